@@ -1,0 +1,9 @@
+namespace FY.Tasks.Base
+{
+    public enum TaskType
+    {
+        NetworkTask,
+        TitleTask,
+        MainTask,
+    }
+}

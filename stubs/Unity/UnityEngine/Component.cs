@@ -1,0 +1,40 @@
+// Stand-in for the Unity engine (not the engine): a part attached to a GameObject.
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        GameObject m_GameObject;
+
+        public GameObject gameObject { get { return m_GameObject; } }
+        public Transform transform { get { return m_GameObject.transform; } }
+
+        internal void Attach(GameObject go)
+        {
+            m_GameObject = go;
+            name = go.name;
+            go.m_Components.Add(this);
+        }
+
+        public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
+    }
+
+    public class Behaviour : Component
+    {
+        bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value) return;
+                m_Enabled = value;
+                if (this is MonoBehaviour mb) mb.EnabledChanged();
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return m_Enabled && gameObject.activeInHierarchy; } }
+    }
+}

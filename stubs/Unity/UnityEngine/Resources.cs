@@ -1,0 +1,99 @@
+// Stand-in for the Unity engine (not the engine): assets. A text file under Resources/ beside the
+// program loads as a TextAsset; a path with no file gives a blank prefab: a GameObject named
+// after the path's last part, carrying the game's MonoBehaviour of that name if there is one,
+// each unset serialized field of a GameObject or Component type filled with a blank child of
+// that name (arrays with a few blank elements). Art is not loaded.
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        public string text;
+    }
+
+    public static class Resources
+    {
+        const int ArrayElements = 3, Depth = 4;
+
+        public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static Object Load(string path) { return Load(path, typeof(GameObject)); }
+
+        static Object Load(string path, Type type)
+        {
+            string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? "");
+            string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+            if (file != null) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+            if (type != typeof(GameObject)) return null;
+            return BuildPrefab(path, false);
+        }
+
+        internal static GameObject BuildPrefab(string path, bool active)
+        {
+            string name = path.TrimEnd('/').Split('/').Last();
+            GameObject go = Blank(name, GameType(name), Depth);
+            go.m_PrefabPath = path;
+            if (active) go.transform.Wake();
+            else
+            {
+                go.SetActive(false);
+                Runtime.m_Roots.Remove(go.transform);
+            }
+            return go;
+        }
+
+        static Type GameType(string name)
+        {
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type t = a.GetTypes().FirstOrDefault(x => x.Name == name && !x.IsAbstract && !x.IsGenericType && typeof(MonoBehaviour).IsAssignableFrom(x));
+                if (t != null) return t;
+            }
+            return null;
+        }
+
+        /// <summary>A blank object built quietly: no message goes out until the whole tree stands.</summary>
+        static GameObject Blank(string name, Type component, int depth)
+        {
+            GameObject go = new GameObject(name);
+            if (component == null || component == typeof(Transform) || component == typeof(GameObject)) return go;
+            Component c = (Component)Activator.CreateInstance(component);
+            c.Attach(go);
+            if (depth > 0) Fill(c, depth - 1);
+            return go;
+        }
+
+        static void Fill(Component c, int depth)
+        {
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute)) || f.GetValue(c) != null && !(f.GetValue(c) is Array a0 && a0.Length == 0)) continue;
+                    Type ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                    if (!typeof(GameObject).IsAssignableFrom(ft) && !typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract) continue;
+                    if (f.FieldType.IsArray)
+                    {
+                        Array arr = Array.CreateInstance(ft, ArrayElements);
+                        for (int i = 0; i < ArrayElements; i++) arr.SetValue(Child(c, f.Name + i, ft, depth), i);
+                        f.SetValue(c, arr);
+                    }
+                    else f.SetValue(c, Child(c, f.Name, ft, depth));
+                }
+        }
+
+        static object Child(Component owner, string name, Type type, int depth)
+        {
+            GameObject go = Blank(name, type, depth);
+            go.transform.parent = owner.transform;
+            if (type == typeof(GameObject)) return go;
+            return type == typeof(Transform) ? go.transform : (object)go.m_Components.First(x => type.IsInstanceOfType(x));
+        }
+    }
+}

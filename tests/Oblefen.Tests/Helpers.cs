@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using FY.Tasks.Base;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Oblefen.Tests
+{
+    static class Game
+    {
+        /// <summary>Starts the game as the player does, on an empty scene.</summary>
+        public static void Start()
+        {
+            foreach (Transform root in Runtime.Roots()) UnityEngine.Object.DestroyImmediate(root.gameObject);
+            foreach (TaskType type in Enum.GetValues(typeof(TaskType)))
+                for (Task task; (task = GData.GetTask(type)) != null; ) GData.ReleaseTask(task);
+            new GameObject("GameMainObject").AddComponent<GameMainObject>();
+            Runtime.Frame();
+        }
+
+        /// <summary>Runs frames until the condition holds or five seconds have passed.</summary>
+        public static bool RunUntil(Func<bool> condition)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.Elapsed.TotalSeconds > 5) return false;
+                System.Threading.Thread.Sleep(10);
+                Runtime.Frame();
+            }
+            return true;
+        }
+
+        public static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+
+    /// <summary>A program of stubs/ run as its own process, its standard output gathered.</summary>
+    sealed class Proc : IDisposable
+    {
+        readonly Process m_Process;
+        readonly List<string> m_Lines = new List<string>();
+
+        public Proc(string assembly, string args, string input = null)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, assembly + ".dll") + " " + args)
+            {
+                RedirectStandardOutput = true,
+                RedirectStandardInput = true,
+                UseShellExecute = false,
+            };
+            m_Process = Process.Start(info);
+            m_Process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (m_Lines) m_Lines.Add(e.Data); };
+            m_Process.BeginOutputReadLine();
+            if (input != null)
+            {
+                m_Process.StandardInput.Write(input);
+                m_Process.StandardInput.Close();
+            }
+        }
+
+        public string Output { get { lock (m_Lines) return string.Join("\n", m_Lines); } }
+
+        public bool WaitFor(string text)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!Output.Contains(text))
+            {
+                if (clock.Elapsed.TotalSeconds > 10) return false;
+                System.Threading.Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        public bool WaitForExit() { return m_Process.WaitForExit(20000); }
+
+        public int ExitCode { get { return m_Process.ExitCode; } }
+
+        public void Dispose()
+        {
+            if (!m_Process.HasExited) m_Process.Kill();
+        }
+    }
+}
