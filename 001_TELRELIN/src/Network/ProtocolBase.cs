@@ -50,13 +50,20 @@ namespace TELRELIN.Network
         protected static string ArrayToString(Array values)
         {
             string p = values.Length.ToString("x");
-            foreach (object v in values)
-            {
-                if (v is ProtocolBase protocol) p += ",{" + protocol.ToString() + "}";
-                else if (v is bool b) p += b ? ",1" : ",0";
-                else p += "," + ((IFormattable)v).ToString("x", CultureInfo.InvariantCulture);
-            }
+            foreach (object v in values) p += "," + ValueToString(v);
             return p;
+        }
+
+        /// <summary>A value as text: a protocol in braces, a bool as 1 or 0, a string escaped,
+        /// a float or double as the hex of its bits, any other number in hex.</summary>
+        protected static string ValueToString(object v)
+        {
+            if (v is ProtocolBase protocol) return "{" + protocol.ToString() + "}";
+            if (v is bool b) return b ? "1" : "0";
+            if (v is string s) return Uri.EscapeDataString(s);
+            if (v is float f) return BitConverter.SingleToInt32Bits(f).ToString("x");
+            if (v is double d) return BitConverter.DoubleToInt64Bits(d).ToString("x");
+            return ((IFormattable)v).ToString("x", CultureInfo.InvariantCulture);
         }
 
         protected static bool ParseArray<T>(ref string p, out T[] values)
@@ -88,6 +95,12 @@ namespace TELRELIN.Network
         protected static bool ParseInt(ref string p, ref int value) { return Parse(ref p, ref value); }
         protected static bool ParseByte(ref string p, ref byte value) { return Parse(ref p, ref value); }
         protected static bool ParseBool(ref string p, ref bool value) { return Parse(ref p, ref value); }
+        protected static bool ParseShort(ref string p, ref short value) { return Parse(ref p, ref value); }
+        protected static bool ParseUShort(ref string p, ref ushort value) { return Parse(ref p, ref value); }
+        protected static bool ParseULong(ref string p, ref ulong value) { return Parse(ref p, ref value); }
+        protected static bool ParseFloat(ref string p, ref float value) { return Parse(ref p, ref value); }
+        protected static bool ParseDouble(ref string p, ref double value) { return Parse(ref p, ref value); }
+        protected static bool ParseString(ref string p, ref string value) { return Parse(ref p, ref value); }
 
         static bool Parse<T>(ref string p, ref T value)
         {
@@ -112,10 +125,22 @@ namespace TELRELIN.Network
                 return true;
             }
             int comma = p.IndexOf(',');
-            ulong raw;
-            if (comma < 0 || !ulong.TryParse(p.Substring(0, comma), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out raw)) return false;
+            if (comma < 0) return false;
+            string token = p.Substring(0, comma);
             p = p.Substring(comma + 1);
+            if (type == typeof(string))
+            {
+                value = Uri.UnescapeDataString(token);
+                return true;
+            }
+            ulong raw;
+            if (!ulong.TryParse(token, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out raw)) return false;
             if (type == typeof(bool)) value = raw != 0;
+            else if (type == typeof(float)) value = BitConverter.Int32BitsToSingle((int)(uint)raw);
+            else if (type == typeof(double)) value = BitConverter.Int64BitsToDouble((long)raw);
+            else if (type == typeof(ulong)) value = raw;
+            else if (type == typeof(short)) value = (short)(ushort)raw;
+            else if (type == typeof(ushort)) value = (ushort)raw;
             else if (type == typeof(long)) value = (long)raw;
             else if (type == typeof(int)) value = (int)(uint)raw;
             else if (type == typeof(uint)) value = (uint)raw;
