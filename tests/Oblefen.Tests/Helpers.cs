@@ -84,7 +84,13 @@ namespace Oblefen.Tests
             return true;
         }
 
-        public bool WaitForExit() { return m_Process.WaitForExit(20000); }
+        public bool WaitForExit()
+        {
+            // The second wait lets the output reader reach the end of the stream.
+            if (!m_Process.WaitForExit(20000)) return false;
+            m_Process.WaitForExit();
+            return true;
+        }
 
         public int ExitCode { get { return m_Process.ExitCode; } }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using TELRELIN.Network;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 using Xunit;
@@ -71,6 +72,56 @@ namespace Oblefen.Tests
             C2M_SetTrainingHero gotIds = new C2M_SetTrainingHero();
             Assert.True(gotIds.Parse(ids.ToString()));
             Assert.Equal(new long[] { -2, 5 }, gotIds.myTrainingHeroIDs);
+        }
+
+        static T RoundTrip<T>(T sent) where T : ProtocolBase, new()
+        {
+            sent.Pack();
+            T got = new T();
+            got.Unpack(sent.Data);
+            Assert.Equal(sent.Data.Length, got.UnpackedIndex);
+            return got;
+        }
+
+        [Fact]
+        public void EachMessageShapeRoundTripsThroughPackAndUnpack()
+        {
+            C2A_Login login = RoundTrip(new C2A_Login { uVersion = 63, pAccount = "player,{1}", pTicket = "", login_id = 9, bReconnect = true });
+            Assert.Equal("player,{1}", login.pAccount);
+            Assert.Equal("", login.pTicket);
+            Assert.Equal(9, login.login_id);
+            Assert.True(login.bReconnect);
+
+            DB_GUILD_MEMBER_DATA member = new DB_GUILD_MEMBER_DATA { lAid = 4, iGuildBattleCount = 2 };
+            M2C_GetMemberList members = RoundTrip(new M2C_GetMemberList { memberObjs = new List<DB_GUILD_MEMBER_DATA> { member, member } });
+            Assert.Equal(2, members.memberObjs.Count);
+            Assert.Equal(2, members.memberObjs[1].iGuildBattleCount);
+
+            M2C_DrawCard draw = RoundTrip(new M2C_DrawCard { GetAndSetResult = M2C_DrawCard.RESULT.SEAT_NO_EMPTY, uHeroPicIDs = new uint[] { 8 } });
+            Assert.Equal(M2C_DrawCard.RESULT.SEAT_NO_EMPTY, draw.GetAndSetResult);
+            Assert.Equal(new uint[] { 8 }, draw.uHeroPicIDs);
+        }
+
+        [Fact]
+        public void SavedBattleStringParsesAndRepacksForItsHandler()
+        {
+            M2C_CreateBattle battle = new M2C_CreateBattle { uMapID = 12, fDropRateBonus = 1.5f, nSeed = -3, uTechDataIDs = new uint[] { 7 } };
+            battle.RightHeros = new[] { new DB_HERO_DATA { lUniqID = 77, uXID = 2 } };
+            battle.FriendData.dbFriendData.lFAid = 31;
+            string saved = battle.ToString();
+
+            // As M2C_LoadMainWndData resumes an unfinished battle: Parse, Pack, then the handler's Unpack.
+            M2C_CreateBattle battleParam = new M2C_CreateBattle();
+            Assert.True(battleParam.Parse(saved));
+            battleParam.Pack();
+            M2C_CreateBattle recvparam = new M2C_CreateBattle();
+            recvparam.Unpack(battleParam.Data);
+            Assert.Equal(12u, recvparam.uMapID);
+            Assert.Equal(1.5f, recvparam.fDropRateBonus);
+            Assert.Equal(77, recvparam.RightHeros[0].lUniqID);
+            Assert.Equal(31, recvparam.FriendData.dbFriendData.lFAid);
+            battle.Pack();
+            Assert.Equal(battle.Data, battleParam.Data);
         }
 
         [Fact]
