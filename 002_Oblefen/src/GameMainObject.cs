@@ -38,5 +38,23 @@ public class GameMainObject : MonoBehaviour
         _MAINTALKDATA_.Load(_GAMEDATA_.ReadTable("_MAINTALKDATA_"));
         _HEROGROUPDATA_.Load(_GAMEDATA_.ReadTable("_HEROGROUPDATA_"));
         _SPECIALNAMEDATA_.Load(_GAMEDATA_.ReadTable("_SPECIALNAMEDATA_"));
+        _STRINGDATA_.Load(_GAMEDATA_.ReadTable("_STRINGDATA_"));
+        _CONNECTION_.Load(_GAMEDATA_.ReadTable("_CONNECTION_"));
+        _IAB_.Load(_GAMEDATA_.ReadTable("_IAB_"));
+        _ITEMDATA_.Load(_GAMEDATA_.ReadTable("_ITEMDATA_"));
+        _SPECIALITEMDATA_.Load(_GAMEDATA_.ReadTable("_SPECIALITEMDATA_"));
+        _COMBINEDATA_.Load(_GAMEDATA_.ReadTable("_COMBINEDATA_"));
+        _EQUIPDATA_.Load(_GAMEDATA_.ReadTable("_EQUIPDATA_"));
+        _BUFFDATA_.Load(_GAMEDATA_.ReadTable("_BUFFDATA_"));
+        _DRAWEQUIPBUFF_.Load(_GAMEDATA_.ReadTable("_DRAWEQUIPBUFF_"));
+        _HERODATA_.Load(_GAMEDATA_.ReadTable("_HERODATA_"));
+        _REPORTTALK_.Load(_GAMEDATA_.ReadTable("_REPORTTALK_"));
+        _MAPDATA_.Load(_GAMEDATA_.ReadTable("_MAPDATA_"));
+        _WAVEDATA_.Load(_GAMEDATA_.ReadTable("_WAVEDATA_"));
+        _ADDENDUMBOSSDATA_.Load(_GAMEDATA_.ReadTable("_ADDENDUMBOSSDATA_"));
+        _ACHIEVEMENT_.Load(_GAMEDATA_.ReadTable("_ACHIEVEMENT_"));
+        _EVENTBOOKDATA_.Load(_GAMEDATA_.ReadTable("_EVENTBOOKDATA_"));
+        _WORKSHOPDATA_.Load(_GAMEDATA_.ReadTable("_WORKSHOPDATA_"));
+        _TACTICSDATA_.Load(_GAMEDATA_.ReadTable("_TACTICSDATA_"));
     }
 }

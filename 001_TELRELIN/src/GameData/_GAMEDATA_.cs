@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace TELRELIN.GameData
 {
@@ -42,6 +43,7 @@ namespace TELRELIN.GameData
 		public static byte GetByte(string name) { return (byte)GetUInt(name); }
 		public static int GetInt(string name) { return int.Parse(GetString(name, "0")); }
 		public static uint GetUInt(string name, uint def = 0) { return uint.Parse(GetString(name, def.ToString())); }
+		public static float GetFloat(string name) { return float.Parse(GetString(name, "0"), CultureInfo.InvariantCulture); }
 
 		/// <summary>Columns name1 .. name<paramref name="count"/>.</summary>
 		public static uint[] GetUIntToArray(string name, int count)
