@@ -10,4 +10,10 @@ public class DataLoadManager
         Object prefab = Resources.Load(folder + name);
         return prefab == null ? null : (GameObject)Object.Instantiate(prefab);
     }
+
+    /// <summary>A particle effect by its number, as a prefab copy.</summary>
+    public GameObject LoadParticleObject(string name)
+    {
+        return LoadObject(name, "ResDATA/PARTICLE/");
+    }
 }

@@ -10,6 +10,32 @@ public static class GData
     public static GameMainObject gameMainObject;
     public static GameObject m_MainPanel;
     public static DataLoadManager dataLoadManager;
+    public static SoundManager soundManager;
+    public static WWWResLoader wwwResLoader;
+    public static FY.PlayerParams PlayerParams = new FY.PlayerParams();
+
+    /// <summary>The phone's push-notification token, sent at map login; this machine has none.</summary>
+    public static string g_NotifyToken = string.Empty;
+
+    /// <summary>Depths (z) of popups over the windows.</summary>
+    public const float DEPTH_POPUP2 = -1400f;
+    public const float DEPTH_POPUP3 = -1500f;
+
+    /// <summary>The build's country, also the suffix of its art ("rank5_TW").</summary>
+    public static string GetCountryString() { return GameMainObject.g_Country; }
+
+    public static bool CheckCountry_JP() { return GameMainObject.g_Country == "JP"; }
+
+    public static bool CheckCountry_CH() { return GameMainObject.g_Country == "CH"; }
+
+    /// <summary>The store channel the build is published through.</summary>
+    public static GameMainObject.Channels GetChannels() { return GameMainObject.g_Channel; }
+
+    /// <summary>Shows the message; its OK goes back to the main window.</summary>
+    public static void ShowMsgAndOpenMainWnd(string pMsg)
+    {
+        AlertWnd.Create(m_MainPanel.transform, new Vector3(0, 0, DEPTH_POPUP3), pMsg, MainScreen.self.OpenMainWnd, false);
+    }
 
     static readonly List<Task> m_Tasks = new List<Task>();
 

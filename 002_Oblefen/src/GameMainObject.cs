@@ -8,17 +8,34 @@ using TELRELIN.NetworkTasks;
 /// </summary>
 public class GameMainObject : MonoBehaviour
 {
+    /// <summary>The stores a build is published through.</summary>
+    public enum Channels
+    {
+        NONE,
+        LJ,
+    }
+
+    /// <summary>The build: its country ("TW", "JP" or "CH") and its store channel.</summary>
+    public static string g_Country = "TW";
+    public static Channels g_Channel = Channels.NONE;
+
+    /// <summary>Check mode: log in to each server in turn and show the player's name and points on each.</summary>
+    public bool g_bCheckPointMode;
+
     void Awake()
     {
         GData.gameMainObject = this;
         GData.m_MainPanel = new GameObject("MainPanel");
         GData.dataLoadManager = new DataLoadManager();
+        GData.soundManager = new SoundManager();
+        GData.wwwResLoader = new WWWResLoader();
         LoadGameData();
     }
 
     void Start()
     {
         GData.AddTask(new NetworkTask(0));
+        GData.AddTask(new C2BTask(0));
     }
 
     void Update()

@@ -42,6 +42,7 @@ namespace TELRELIN.GameData
 			_DAILY = 1,			//購入に期限つきの制限がある商品
 		};
 
+		public string pProduct = GetString ("product");
 		public SALE_MODE saleMode = (SALE_MODE)GetByte ("sale_mode");
 
 		public static void Load(List<Hashtable> Data_list)

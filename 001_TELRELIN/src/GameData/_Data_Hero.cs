@@ -14,6 +14,16 @@ namespace TELRELIN.GameData
 		public byte cRank = GetByte ("rank");
 		//英雄グループ（_HEROGROUPDATA_のID）
 		public uint uPicid = GetUInt ("pic_id");
+		//覚醒した英雄か
+		public bool bAwake = (GetInt ("awake") == 1);
+
+		//Lv1の能力値
+		public int nATK = GetInt ("atk");
+		public int nDEF = GetInt ("def");
+		public int nHP = GetInt ("hp");
+		public float fCRIT = GetFloat ("crit");
+		//Lvが1上がるごとの上昇率（Lv1の値に対して）
+		public float fGrow = GetFloat ("grow");
 
 		/// <summary>
 		/// ランク表示のスプライト名を取得する

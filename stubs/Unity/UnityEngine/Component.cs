@@ -8,10 +8,20 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.transform; } }
 
+        /// <summary>The name of the object it is attached to.</summary>
+        public override string name
+        {
+            get { return (object)m_GameObject != null ? m_GameObject.name : base.name; }
+            set
+            {
+                if ((object)m_GameObject != null) m_GameObject.name = value;
+                else base.name = value;
+            }
+        }
+
         internal void Attach(GameObject go)
         {
             m_GameObject = go;
-            name = go.name;
             go.m_Components.Add(this);
         }
 

@@ -14,9 +14,13 @@ namespace UnityEngine
 
         public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
 
+        /// <summary>The frame's seconds before timeScale (what the toolkit's tweens run on).</summary>
+        internal static float m_RealDeltaTime;
+
         internal static void Advance(float dt)
         {
             frameCount++;
+            m_RealDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
         }
@@ -33,6 +37,9 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>(), s_Next = new HashSet<KeyCode>();
 
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
+
+        /// <summary>The pointer's screen position: this machine has no pointer, so the corner.</summary>
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
 
         /// <summary>Host hook: the key goes down in the next frame.</summary>
         public static void PressKey(KeyCode key) { s_Next.Add(key); }
@@ -72,6 +79,18 @@ namespace UnityEngine
 
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+
+        public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+        public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+
+        /// <summary>The point a fraction <paramref name="t"/> (kept within 0..1) of the way from a to b.</summary>
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+        }
+
+        internal static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
         public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }

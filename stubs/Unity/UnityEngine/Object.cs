@@ -4,8 +4,14 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string m_Name;
         internal bool m_Destroyed;
+
+        public virtual string name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
 
         public static bool operator ==(Object a, Object b)
         {

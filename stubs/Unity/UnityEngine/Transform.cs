@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (not the engine): position in the object tree.
+// Stand-in for the Unity engine (not the engine): the place in the object tree and in space
+// (position, rotation, scale; a child is placed through its parents).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -9,8 +10,46 @@ namespace UnityEngine
         Transform m_Parent;
         readonly List<Transform> m_Children = new List<Transform>();
 
+        Quaternion m_LocalRotation = Quaternion.identity;
+
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
+
+        /// <summary>Rotation in the parent's space; a value that is not of unit length is scaled to it.</summary>
+        public Quaternion localRotation
+        {
+            get { return m_LocalRotation; }
+            set { m_LocalRotation = value.Normalized(); }
+        }
+
+        /// <summary>Rotation in the world.</summary>
+        public Quaternion rotation
+        {
+            get { return (object)m_Parent == null ? m_LocalRotation : m_Parent.rotation.Times(m_LocalRotation); }
+            set { m_LocalRotation = (object)m_Parent == null ? value.Normalized() : m_Parent.rotation.Inverse().Times(value.Normalized()); }
+        }
+
+        /// <summary>Sets the rotation in the world from degrees about z, x and y.</summary>
+        public Vector3 eulerAngles { set { rotation = Quaternion.Euler(value); } }
+
+        /// <summary>Position in the world: the local position taken through each parent's scale, rotation and position.</summary>
+        public Vector3 position
+        {
+            get { return (object)m_Parent == null ? localPosition : m_Parent.ToWorld(localPosition); }
+            set { localPosition = (object)m_Parent == null ? value : m_Parent.ToLocal(value); }
+        }
+
+        Vector3 ToWorld(Vector3 p)
+        {
+            Vector3 q = m_LocalRotation.Rotate(Vector3.Scale(localScale, p)) + localPosition;
+            return (object)m_Parent == null ? q : m_Parent.ToWorld(q);
+        }
+
+        Vector3 ToLocal(Vector3 world)
+        {
+            Vector3 q = m_LocalRotation.Inverse().Rotate(((object)m_Parent == null ? world : m_Parent.ToLocal(world)) - localPosition);
+            return new Vector3(q.x / localScale.x, q.y / localScale.y, q.z / localScale.z);
+        }
 
         public Transform parent
         {
@@ -31,6 +70,12 @@ namespace UnityEngine
         public int childCount { get { return m_Children.Count; } }
 
         public Transform GetChild(int index) { return m_Children[index]; }
+
+        /// <summary>Every child becomes a top object.</summary>
+        public void DetachChildren()
+        {
+            foreach (Transform child in Children()) child.parent = null;
+        }
 
         /// <summary>The child at that name or slash-separated path, or null.</summary>
         public Transform Find(string path)

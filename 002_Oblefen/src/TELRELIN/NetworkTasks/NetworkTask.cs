@@ -60,7 +60,8 @@ namespace TELRELIN.NetworkTasks
                     Connect((MessageObject_ConnectServer)msg.Param);
                     break;
                 case Message_SendMessageToServer:
-                    Send((ProtocolBase)msg.Param);
+                    if (msg.Param is CMD_Disconnect) Close(ConnectStatus.IDLE);
+                    else Send((ProtocolBase)msg.Param);
                     break;
                 case Message_Disconnect:
                     Close(ConnectStatus.IDLE);

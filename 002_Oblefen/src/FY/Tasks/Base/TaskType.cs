@@ -5,5 +5,6 @@ namespace FY.Tasks.Base
         NetworkTask,
         TitleTask,
         MainTask,
+        C2BTask,
     }
 }

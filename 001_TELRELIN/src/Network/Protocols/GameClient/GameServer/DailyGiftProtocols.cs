@@ -132,6 +132,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 
 	public class M2C_GetDailyGift : ProtocolBase
 	{
+		public DB_DAILYGIFT_DATA		aDailyGiftData = new DB_DAILYGIFT_DATA();
+
 		public M2C_GetDailyGift()
 		{
 			ID = ProtocolID.M2C_GetDailyGift;
@@ -140,11 +142,13 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public override void PackMembers(ref BinaryPacker packer)
 		{
 			base.PackMembers(ref packer);
+			packer.PackProtocolBase(aDailyGiftData);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
 		{
 			base.UnpackMembers(ref Unpacker);
+			aDailyGiftData = Unpacker.GetProtocolBase<DB_DAILYGIFT_DATA>();
 		}
 	}
 

@@ -19,6 +19,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public int nRecyclingPoint;
 		public long lDailyGiftTime;
 		public byte cDailyGiftCount;
+		public int nInteractive;
 
 		public PlayerDBData()
 		{
@@ -64,6 +65,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			packer.Pack_int32(nRecyclingPoint);
 			packer.Pack_int64(lDailyGiftTime);
 			packer.Pack_byte(cDailyGiftCount);
+			packer.Pack_int32(nInteractive);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
@@ -84,6 +86,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			nRecyclingPoint = Unpacker.Get_int32();
 			lDailyGiftTime = Unpacker.Get_int64();
 			cDailyGiftCount = Unpacker.Get_byte();
+			nInteractive = Unpacker.Get_int32();
 		}
 
 		public override string DefaultToString()
@@ -109,6 +112,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			p += nRecyclingPoint.ToString("x") + ",";
 			p += lDailyGiftTime.ToString("x") + ",";
 			p += cDailyGiftCount.ToString("x") + ",";
+			p += nInteractive.ToString("x") + ",";
 			return p;
 		}
 
@@ -138,6 +142,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			if (!ParseInt(ref p, ref nRecyclingPoint)) return false;
 			if (!ParseLong(ref p, ref lDailyGiftTime)) return false;
 			if (!ParseByte(ref p, ref cDailyGiftCount)) return false;
+			if (!ParseInt(ref p, ref nInteractive)) return false;
 			return true;
 		}
 	}
@@ -152,6 +157,10 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 
 	public class M2C_PointsData : ProtocolBase
 	{
+		public int		nPoints;
+		public int		nFreePoints;
+		public int		nVIPLevel;
+
 		public M2C_PointsData()
 		{
 			ID = ProtocolID.M2C_PointsData;
@@ -160,16 +169,37 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public override void PackMembers(ref BinaryPacker packer)
 		{
 			base.PackMembers(ref packer);
+			packer.Pack_int32(nPoints);
+			packer.Pack_int32(nFreePoints);
+			packer.Pack_int32(nVIPLevel);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
 		{
 			base.UnpackMembers(ref Unpacker);
+			nPoints = Unpacker.Get_int32();
+			nFreePoints = Unpacker.Get_int32();
+			nVIPLevel = Unpacker.Get_int32();
 		}
 	}
 
 	public class M2C_AccResData : ProtocolBase
 	{
+		public int		nLevel;
+		public int		nMoney;
+		public int		nLink;
+		public int		nCharms;
+		public int		nCasinoCoin;
+		public int		nMeltingPotExp;
+		public int		nMaxMeltingPotExp;
+		public int		nRecyclingPoint;
+		public int		nAP;
+		public int		nAPLimit;
+		public long		lAPTime;
+		public int		nHeroPlusLimit;
+		public int		nItemPlusLimit;
+		public long		lServerTime;
+
 		public M2C_AccResData()
 		{
 			ID = ProtocolID.M2C_AccResData;
@@ -178,11 +208,39 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public override void PackMembers(ref BinaryPacker packer)
 		{
 			base.PackMembers(ref packer);
+			packer.Pack_int32(nLevel);
+			packer.Pack_int32(nMoney);
+			packer.Pack_int32(nLink);
+			packer.Pack_int32(nCharms);
+			packer.Pack_int32(nCasinoCoin);
+			packer.Pack_int32(nMeltingPotExp);
+			packer.Pack_int32(nMaxMeltingPotExp);
+			packer.Pack_int32(nRecyclingPoint);
+			packer.Pack_int32(nAP);
+			packer.Pack_int32(nAPLimit);
+			packer.Pack_int64(lAPTime);
+			packer.Pack_int32(nHeroPlusLimit);
+			packer.Pack_int32(nItemPlusLimit);
+			packer.Pack_int64(lServerTime);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
 		{
 			base.UnpackMembers(ref Unpacker);
+			nLevel = Unpacker.Get_int32();
+			nMoney = Unpacker.Get_int32();
+			nLink = Unpacker.Get_int32();
+			nCharms = Unpacker.Get_int32();
+			nCasinoCoin = Unpacker.Get_int32();
+			nMeltingPotExp = Unpacker.Get_int32();
+			nMaxMeltingPotExp = Unpacker.Get_int32();
+			nRecyclingPoint = Unpacker.Get_int32();
+			nAP = Unpacker.Get_int32();
+			nAPLimit = Unpacker.Get_int32();
+			lAPTime = Unpacker.Get_int64();
+			nHeroPlusLimit = Unpacker.Get_int32();
+			nItemPlusLimit = Unpacker.Get_int32();
+			lServerTime = Unpacker.Get_int64();
 		}
 	}
 
@@ -346,6 +404,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 
 	public class DB_MAP_DATA : ProtocolBase
 	{
+		public uint		uMapID;
+
 		public DB_MAP_DATA()
 		{
 			ID = ProtocolID.DB_MAP_DATA;
@@ -354,11 +414,13 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public override void PackMembers(ref BinaryPacker packer)
 		{
 			base.PackMembers(ref packer);
+			packer.Pack_uint32(uMapID);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
 		{
 			base.UnpackMembers(ref Unpacker);
+			uMapID = Unpacker.Get_uint32();
 		}
 
 		public override string DefaultToString()
@@ -369,6 +431,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			else
 				p = "{}" + ",";
 
+			p += uMapID.ToString("x") + ",";
 			return p;
 		}
 
@@ -383,6 +446,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 				if( find >= 0 )
 					p = p.Substring( find+2 );
 			}
+			if (!ParseUInt(ref p, ref uMapID)) return false;
 			return true;
 		}
 	}

@@ -12,6 +12,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public uint		uShopProductPrice;
 		public uint		uShopProductCoinItem;
 		public uint		uShopProductLimit;
+		public uint		uBuyNum;
 
 		public DB_SHOP_ITEM_DATA()
 		{
@@ -29,6 +30,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			packer.Pack_uint32(uShopProductPrice);
 			packer.Pack_uint32(uShopProductCoinItem);
 			packer.Pack_uint32(uShopProductLimit);
+			packer.Pack_uint32(uBuyNum);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
@@ -42,6 +44,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			uShopProductPrice = Unpacker.Get_uint32();
 			uShopProductCoinItem = Unpacker.Get_uint32();
 			uShopProductLimit = Unpacker.Get_uint32();
+			uBuyNum = Unpacker.Get_uint32();
 		}
 
 		public override string DefaultToString()
@@ -60,6 +63,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			p += uShopProductPrice.ToString("x") + ",";
 			p += uShopProductCoinItem.ToString("x") + ",";
 			p += uShopProductLimit.ToString("x") + ",";
+			p += uBuyNum.ToString("x") + ",";
 			return p;
 		}
 
@@ -82,6 +86,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			if (!ParseUInt(ref p, ref uShopProductPrice)) return false;
 			if (!ParseUInt(ref p, ref uShopProductCoinItem)) return false;
 			if (!ParseUInt(ref p, ref uShopProductLimit)) return false;
+			if (!ParseUInt(ref p, ref uBuyNum)) return false;
 			return true;
 		}
 	}

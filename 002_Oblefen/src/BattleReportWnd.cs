@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using UnityEngine;
+using TELRELIN.GameData;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+
+/// <summary>
+/// The report at the end of a battle: won or lost, the reward, the gold and experience gained,
+/// the items got, the damage dealt and the boss's HP left, and the button to ask for help in a
+/// boss fight (grayed once help is asked). OK, or ExecutePhase after a message, ends the battle.
+/// </summary>
+public class BattleReportWnd : MonoBehaviour
+{
+    public GameObject m_WinObj;
+    public GameObject m_LoseObj;
+    public UILabel m_Reward;
+    public UILabel m_Money;
+    public UILabel m_Exp;
+    public UILabel m_Injure;
+    public UILabel m_BossHP;
+    public UIGrid m_ItemList;
+    public UISprite m_HelpBtnBg;
+    public GameObject m_OKBtn;
+
+    void Start()
+    {
+        UIEventListener.Get(m_OKBtn).onClick = go => ExecutePhase();
+    }
+
+    public void Show(bool bWin, string sReward)
+    {
+        gameObject.SetActive(true);
+        m_WinObj.SetActive(bWin);
+        m_LoseObj.SetActive(!bWin);
+        m_Reward.text = sReward;
+    }
+
+    public void SetBtnBg()
+    {
+        m_HelpBtnBg.color = Color.gray;
+    }
+
+    public void ExecutePhase()
+    {
+        gameObject.SetActive(false);
+        MainScreen.self.m_BattleWnd.FinishBattle();
+    }
+
+    /// <summary>Fills a list with items: the name, and the number under it.</summary>
+    public static void ShowItems(UIGrid list, IEnumerable<DB_ITEM_DATA> items)
+    {
+        ListItemObj.Clear(list);
+        foreach (DB_ITEM_DATA item in items)
+        {
+            if (item.uXID != 0)
+            {
+                ListItemObj.Create(list, _ITEMDATA_.GetData(item.uXID).pName, item.uNum.ToString());
+            }
+        }
+    }
+}

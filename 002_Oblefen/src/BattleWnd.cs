@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using TELRELIN.GameData;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+using FY.Battle;
+
+/// <summary>
+/// The battle: the two sides and the map, over the hidden main screen, then the report of the
+/// result the server sends. Each kind of battle has its Init (the heroes, the map and what the
+/// server set up for it); the battle is resolved by the server, whose reply reaches one of the
+/// finish methods. m_Rank stays below 0 for battles without a rank.
+/// </summary>
+public class BattleWnd : GeneralWnd<BattleWnd>
+{
+    public enum STAGETYPE
+    {
+        MAP_STAGE,
+        PVE_STAGE,
+        BOSS_STAGE,
+        CHALLENGE_STAGE,
+        GUILD_STAGE,
+        HITWALL_STAGE,
+        POINT_COLLECTION_STAGE,
+        TRAINING_STAGE,
+    }
+
+    public BattleAction m_BattleAction;
+    public BattleReportWnd m_BattleReportWnd;
+    public UILabel m_MapLabel;
+    public UIGrid m_AllyList;
+    public UIGrid m_EnemyList;
+    public UIGrid m_DropList;
+    public UILabel m_DropRateBonus;
+    public GameObject m_BossOpenObj;
+
+    public STAGETYPE m_StageType;
+    public uint m_MapID;
+    public int m_Rank = -1;
+    public bool m_FirstWin;
+    public bool m_ForCheckBossOpen;
+
+    public void Init(DB_HERO_DATA[] RightHeros, uint uMapID, float fDropRateBonus, uint[] uTechDataIDs, DB_ITEM_DATA[] cGetWaveDataItems, int nSeed, long lBattleStartTime)
+    {
+        Begin(STAGETYPE.MAP_STAGE, uMapID, RightHeros, new DB_HERO_DATA[0]);
+        ShowDrops(fDropRateBonus, cGetWaveDataItems);
+    }
+
+    public void Init(CHero[] heros, uint uMapID, int nSeed, uint[] uPlayerTechDataIDs, DB_BOSSFIGHT_DATA BossData)
+    {
+        Begin(STAGETYPE.BOSS_STAGE, uMapID, Datas(heros), new DB_HERO_DATA[0]);
+    }
+
+    public void Init(CHero[] heros, int nSeed, uint[] uPlayerTechDataIDs, DB_CHALLENGE_MAP_DATA aChallengeMapData)
+    {
+        m_BattleAction.m_ChallengeMapData = aChallengeMapData;
+        Begin(STAGETYPE.CHALLENGE_STAGE, aChallengeMapData.uMapID, Datas(heros), new DB_HERO_DATA[0]);
+    }
+
+    public void Init(CHero[] heros, uint uMapID, float fDropRateBonus, int nSeed, uint[] uPlayerTechDataIDs, DB_ITEM_DATA[] cGetWaveDataItems)
+    {
+        Begin(STAGETYPE.GUILD_STAGE, uMapID, Datas(heros), new DB_HERO_DATA[0]);
+        ShowDrops(fDropRateBonus, cGetWaveDataItems);
+    }
+
+    public void Init(CHero[] heros, uint uMapID, int nSeed, uint[] uPlayerTechDataIDs, DB_HITWALL_DATA aWallHitData)
+    {
+        Begin(STAGETYPE.HITWALL_STAGE, uMapID, Datas(heros), new DB_HERO_DATA[0]);
+    }
+
+    public void Init(CHero[] offHeros, CHero[] defHeros, uint[] uPlayerTechDataIDs, int nSeed)
+    {
+        Begin(STAGETYPE.POINT_COLLECTION_STAGE, 0, Datas(offHeros), Datas(defHeros));
+    }
+
+    public void Init(CHero[] allyHeros, CHero[] enemyHeros, int nSeed)
+    {
+        Begin(STAGETYPE.TRAINING_STAGE, 0, Datas(allyHeros), Datas(enemyHeros));
+    }
+
+    void Begin(STAGETYPE type, uint uMapID, DB_HERO_DATA[] ally, DB_HERO_DATA[] enemy)
+    {
+        m_StageType = type;
+        m_MapID = uMapID;
+        m_MapLabel.text = uMapID.ToString();
+        ShowHeros(m_AllyList, ally);
+        ShowHeros(m_EnemyList, enemy);
+        m_BattleReportWnd.gameObject.SetActive(false);
+    }
+
+    void ShowDrops(float fDropRateBonus, DB_ITEM_DATA[] items)
+    {
+        m_DropRateBonus.text = fDropRateBonus.ToString();
+        BattleReportWnd.ShowItems(m_DropList, items);
+    }
+
+    static DB_HERO_DATA[] Datas(CHero[] heros)
+    {
+        return Array.ConvertAll(heros, hero => hero.m_HeroData);
+    }
+
+    /// <summary>Fills a list with heroes: the name, and the level under it.</summary>
+    public static void ShowHeros(UIGrid list, IEnumerable<DB_HERO_DATA> heros)
+    {
+        ListItemObj.Clear(list);
+        foreach (DB_HERO_DATA hero in heros)
+        {
+            if (hero != null && hero.uXID != 0)
+            {
+                ListItemObj.Create(list, _HERODATA_.GetData(hero.uXID).pName, _STRINGDATA_.GetString(177) + hero.nLevel);
+            }
+        }
+    }
+
+    public void BattleFinish(bool bWin, int iReward)
+    {
+        m_BattleReportWnd.Show(bWin, iReward == 0 ? string.Empty : string.Format(_STRINGDATA_.GetString(10174), iReward));
+    }
+
+    public void BattleFinish(M2C_VerifyBattle result)
+    {
+        m_FirstWin = result.bFirstWin;
+        BattleFinish(result.bWin, 0);
+        m_BattleReportWnd.m_Money.text = result.nAddMoney.ToString();
+        m_BattleReportWnd.m_Exp.text = result.nAddPlayerExp.ToString();
+        BattleReportWnd.ShowItems(m_BattleReportWnd.m_ItemList, result.AddRewardItems);
+    }
+
+    public void BattleFinishByAddBoss(M2C_AddendumBossVerifyBattle result)
+    {
+        BattleFinish(result.cResult == (byte)M2C_AddendumBossVerifyBattle.ResultType.BOSS_SUCCESS, 0);
+        BattleReportWnd.ShowItems(m_BattleReportWnd.m_ItemList, result.GetReward);
+    }
+
+    public void BossBattleFinish(bool bWin, int iReward, int BossHP, int myInjure, DB_BOSSFIGHT_DATA cBossFightData)
+    {
+        GData.PlayerParams.m_DBBossFightData = cBossFightData;
+        BattleFinish(bWin, iReward);
+        m_BattleReportWnd.m_BossHP.text = BossHP.ToString();
+        m_BattleReportWnd.m_Injure.text = myInjure.ToString();
+    }
+
+    public void HitWallBattleFinish(bool bWin, int iReward, int myInjure)
+    {
+        BattleFinish(bWin, iReward);
+        m_BattleReportWnd.m_Injure.text = myInjure.ToString();
+    }
+
+    /// <summary>The heroes are revived (the nThCmd-th revival): the battle goes on.</summary>
+    public void RebirthAct(int nThCmd)
+    {
+        m_BattleReportWnd.gameObject.SetActive(false);
+    }
+
+    /// <summary>The battle goes on against the addendum boss met after it.</summary>
+    public void GoAddendumBoss(uint uBossID)
+    {
+        m_BattleReportWnd.gameObject.SetActive(false);
+        m_MapLabel.text = uBossID.ToString();
+    }
+
+    public void BossIsOpen()
+    {
+        m_BossOpenObj.SetActive(true);
+    }
+
+    public void BossNotOpen()
+    {
+        m_BossOpenObj.SetActive(false);
+    }
+
+    /// <summary>The player is done with the battle: it closes and the map shows.</summary>
+    public void FinishBattle()
+    {
+        CloseBattle(m_ForCheckBossOpen, m_FirstWin);
+        CheckStatus(m_MapID);
+    }
+
+    /// <summary>Closes the battle and shows the main screen again; bToMain opens the main window.</summary>
+    public void CloseBattle(bool bCheckBossOpen, bool bFirstWin, bool bToMain = false)
+    {
+        m_ForCheckBossOpen = bCheckBossOpen;
+        m_FirstWin = bFirstWin;
+        MainScreen.self.m_SceenObj.SetActive(true);
+        MainScreen.self.m_TopMenu.SetActive(true);
+        MainScreen.self.m_BtmMenu.SetActive(true);
+        Destroy(gameObject);
+        if (bToMain)
+        {
+            MainScreen.self.OpenMainWnd();
+        }
+    }
+
+    /// <summary>After a battle on uMapID the map window shows what is open now.</summary>
+    public void CheckStatus(uint uMapID)
+    {
+        MainScreen.self.OpenMapWnd();
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The casino's fighters to bet on (GData.PlayerParams.m_CasinoBackupData); it closes once the
+/// bet is placed.
+/// </summary>
+public class BetTargetWnd : GeneralWnd<BetTargetWnd>
+{
+}

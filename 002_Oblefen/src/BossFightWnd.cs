@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using UnityEngine;
+using TELRELIN.GameData;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+
+/// <summary>
+/// The world boss event (ranking eType 7): the ranks of the player and of the guild, the boss to
+/// challenge, the report of the last fight, and the personal and guild rank rewards.
+/// </summary>
+public class BossFightWnd : EventRankWnd<BossFightWnd>
+{
+    public UILabel m_GuildRank;
+    public UIGrid m_GuildRankList;
+    public UILabel m_GuildReward;
+    public GameObject m_ChallengeObj;
+    public GameObject m_ReportObj;
+
+    protected override byte RankType { get { return 7; } }
+
+    public void Init(int iMyRank, int iGuildRank, RANKING_DATA cChampionData, string cChampionTalk)
+    {
+        ShowRank(cChampionTalk, iMyRank);
+        m_GuildRank.text = iGuildRank.ToString();
+    }
+
+    /// <summary>The boss to challenge was sent: the challenge part shows.</summary>
+    public void SetMainHeroPic(DB_BOSSFIGHT_DATA bossData)
+    {
+        m_ChallengeObj.SetActive(true);
+    }
+
+    public void SetBossReportData()
+    {
+        m_ReportObj.SetActive(GData.PlayerParams.m_BossReportData != null);
+    }
+
+    public void SetRankingDatas(List<RANKING_DATA> cRankingDatas, string sChampionTalk, int iMyRank, List<RANKING_DATA> cGuildDatas, int iMyGuildRank)
+    {
+        SetRankingDatas(cRankingDatas, sChampionTalk, iMyRank);
+        RankingBoardWnd.ShowLines(m_GuildRankList, cGuildDatas.Count);
+        m_GuildRank.text = iMyGuildRank.ToString();
+    }
+
+    public void ReSetClearRankRewardWnd(uint uItemID, bool bPersonal)
+    {
+        if (bPersonal)
+        {
+            ReSetClearRankRewardWnd(uItemID);
+        }
+        else
+        {
+            m_GuildReward.text = _ITEMDATA_.GetData(uItemID).pName;
+        }
+    }
+}

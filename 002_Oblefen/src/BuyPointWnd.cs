@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using UnityEngine;
+using TELRELIN.GameData;
+
+/// <summary>
+/// The store's gem packages (the _IAB_ table). A package is bought from the phone's store through
+/// FY.Native; the server credits the gems once the store's receipt reaches it (M2C_InAppBilling).
+/// </summary>
+public class BuyPointWnd : GeneralWnd<BuyPointWnd>
+{
+    /// <summary>A purchase asked of the store: the package and the store's token for it.</summary>
+    public class InAppBilling
+    {
+        public string pProduct;
+        public string pToken;
+    }
+
+    /// <summary>A purchase the store has charged and the server has not credited yet.</summary>
+    public class BuyPointData : InAppBilling
+    {
+    }
+
+    /// <summary>The purchases asked of the store in this session.</summary>
+    public static List<InAppBilling> m_Iabs = new List<InAppBilling>();
+
+    public UIGrid m_BuyBtnList;
+    public UILabel m_PointNum;
+
+    private string m_pProduct;
+
+    void Start()
+    {
+        CreateBuyBtn();
+        UpdatePurchaseState();
+    }
+
+    public void CreateBuyBtn()
+    {
+        ListItemObj.Clear(m_BuyBtnList);
+        foreach (_IAB_ iab in _IAB_.GetDataList())
+        {
+            string pProduct = iab.pProduct;
+            UIEventListener.Get(ListItemObj.Create(m_BuyBtnList, pProduct, _STRINGDATA_.GetString(75)).gameObject).onClick = go =>
+            {
+                m_pProduct = pProduct;
+                GoAskToBuy();
+            };
+        }
+    }
+
+    /// <summary>Shows the gems the player has.</summary>
+    public void UpdatePurchaseState()
+    {
+        m_PointNum.text = GData.PlayerParams.GetPoints().ToString();
+    }
+
+    /// <summary>Asks the store to charge for the chosen package.</summary>
+    public void GoAskToBuy()
+    {
+        FY.Native.AskToBuy(m_pProduct);
+    }
+}

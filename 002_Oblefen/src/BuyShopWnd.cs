@@ -1,0 +1,6 @@
+/// <summary>
+/// The point shop: products bought with gems.
+/// </summary>
+public class BuyShopWnd : ShopListWnd<BuyShopWnd>
+{
+}

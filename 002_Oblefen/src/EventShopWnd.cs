@@ -1,0 +1,6 @@
+/// <summary>
+/// The event shop: products bought with the event's coin item.
+/// </summary>
+public class EventShopWnd : ShopListWnd<EventShopWnd>
+{
+}

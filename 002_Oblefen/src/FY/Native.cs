@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+namespace FY
+{
+    /// <summary>
+    /// The game's bridge to the phone: the store's billing and the LINE and Twitter shares, done
+    /// by the phone's side (NativePlugin).
+    /// </summary>
+    public static class Native
+    {
+        /// <summary>Asks the store to confirm the purchases the server has credited, by their tokens.</summary>
+        public static void AskToConfirm(List<string> tokens)
+        {
+            NativePlugin.ConfirmPurchases(tokens.ToArray());
+        }
+
+        /// <summary>Asks the store to charge for a product. NativePlugin has no store to ask:
+        /// the purchase is unpaid and nothing comes back to credit.</summary>
+        public static void AskToBuy(string product)
+        {
+            UnityEngine.Debug.Log("FY.Native.AskToBuy " + product + ": unpaid");
+        }
+
+        public static void ShareViaLINE(string text)
+        {
+            NativePlugin.Share("LINE", text);
+        }
+
+        public static void ShareViaTwitter(string text)
+        {
+            NativePlugin.Share("Twitter", text);
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+
+/// <summary>
+/// The gift box: the gifts waiting for the player, a page of them at a time.
+/// </summary>
+public class GiftBoxWnd : GeneralWnd<GiftBoxWnd>
+{
+    public UILabel m_GiftNum;
+    public UILabel m_PageNum;
+    public UILabel m_TotalNum;
+
+    public void Init(DB_GIFTBOX_DATA[] giftBoxDatas, int iTotalCount)
+    {
+        m_TotalNum.text = iTotalCount.ToString();
+        SetData(giftBoxDatas, 0);
+    }
+
+    /// <summary>Shows the gifts of page iPage (0 the first).</summary>
+    public void SetData(DB_GIFTBOX_DATA[] giftBoxDatas, int iPage)
+    {
+        m_GiftNum.text = giftBoxDatas.Length.ToString();
+        m_PageNum.text = (iPage + 1).ToString();
+    }
+
+    public void GetGiftSuccess()
+    {
+        GData.soundManager.PlayLvUpTake();
+    }
+}

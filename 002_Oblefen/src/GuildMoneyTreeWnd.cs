@@ -1,0 +1,17 @@
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+
+/// <summary>
+/// The guild's money tree, shaken for gold a number of times a day.
+/// </summary>
+public class GuildMoneyTreeWnd : GeneralWnd<GuildMoneyTreeWnd>
+{
+    public UILabel m_RemainTimes;
+    public UILabel m_Money;
+
+    /// <summary>Shakes the tree without the phone's gyro: the gold it gave is shown.</summary>
+    public void PlayAnimWishoutGyro(M2C_PlayMoneyTree reply)
+    {
+        GData.soundManager.PlayLvUpTake();
+        m_Money.text = reply.accResData.nMoney.ToString();
+    }
+}

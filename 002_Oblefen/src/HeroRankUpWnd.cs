@@ -1,0 +1,25 @@
+using UnityEngine;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+
+/// <summary>
+/// A hero's rank up: the hero to raise, shown again after the rank up or a change to the items.
+/// </summary>
+public class HeroRankUpWnd : GeneralWnd<HeroRankUpWnd>
+{
+    public UILabel m_HeroName;
+    public UISprite m_HeroRank;
+    public GameObject m_SuccessAnim;
+    public DB_HERO_DATA m_RankUpHeroDBData;
+
+    public void SetRankUpHero(DB_HERO_DATA hero)
+    {
+        m_RankUpHeroDBData = hero;
+        HeroWnd.ShowHero(hero, m_HeroName, m_HeroRank);
+    }
+
+    public void AfterM2C_RankUp(DB_HERO_DATA hero)
+    {
+        SetRankUpHero(hero);
+        m_SuccessAnim.SetActive(true);
+    }
+}

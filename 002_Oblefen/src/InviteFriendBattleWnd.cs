@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+
+/// <summary>
+/// The friends to invite into a battle, kept by invite ID (g_FriendDatas) with the stamp of the
+/// list the server sent (g_stamp).
+/// </summary>
+public class InviteFriendBattleWnd : GeneralWnd<InviteFriendBattleWnd>
+{
+    public static Dictionary<long, CLIENT_FRIEND_DATA> g_FriendDatas = new Dictionary<long, CLIENT_FRIEND_DATA>();
+    public static long g_stamp;
+
+    public UIGrid m_FriendList;
+
+    public void ObjShow(bool bShow)
+    {
+        gameObject.SetActive(bShow);
+        ListItemObj.Clear(m_FriendList);
+        foreach (long lInviteID in g_FriendDatas.Keys)
+        {
+            ListItemObj.Create(m_FriendList, lInviteID.ToString(), string.Empty);
+        }
+    }
+}

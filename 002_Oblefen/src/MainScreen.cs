@@ -1,0 +1,359 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using FY.Battle;
+using TELRELIN.GameData;
+using TELRELIN.NetworkTasks;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+
+/// <summary>
+/// The main screen: the player's info at the top, the menus, the screen's parts set in its
+/// prefab, and the openers of the screens the game reaches from it. self is the one shown.
+/// </summary>
+public class MainScreen : MonoBehaviour
+{
+    public static MainScreen self;
+
+    public GameObject m_TopMenu;
+    public GameObject m_BtmMenu;
+    public GameObject m_SceenObj;
+    public GameObject m_Rename;
+    public UILabel m_PlayerName;
+    public UILabel m_LevelLabel;
+    public UILabel m_MoneyLabel;
+    public UILabel m_PointLabel;
+    public UILabel m_APLabel;
+    public UISprite m_BG;
+    public UISprite m_MainHeroPic;
+    public BackKeys m_BackKeys;
+    public MenuBottoms m_MenuBottoms;
+    public MenuTitle m_MenuTitle;
+    public AnnounceWnd m_AnnounceWnd;
+    public AdvantureWnd m_AdvantureWnd;
+    public ChangeMainHeroWnd m_ChangeMainHeroWnd;
+    public EventBookWnd m_EventBookWnd;
+    public HeroWnd m_HeroWnd;
+    public MailWnd m_MailWnd;
+    public Vector3 m_TalkWndLocPos;
+
+    [NonSerialized] public BattleWnd m_BattleWnd;
+    [NonSerialized] public FriendWnd m_FriendWnd;
+    [NonSerialized] public HeroMeltingPotWnd m_MeltingPotWnd;
+    [NonSerialized] public QuestWndList m_QuestWndList;
+    [NonSerialized] public InputNameWnd m_InputNameWnd;
+    [NonSerialized] public NewHandWnd m_NewHandWnd;
+
+    /// <summary>Set when quest progress may have changed; the next quest data refreshes the event window.</summary>
+    public bool m_bUpdateQuestData;
+    public int m_GuildApplyNum;
+    public int m_NoReadGuildMsgCount;
+    /// <summary>The map being entered, whose AP cost the AP windows show.</summary>
+    public uint m_uNowMap;
+    public DB_SERVERSET_DATA[] m_ServerSet;
+
+    void Awake()
+    {
+        self = this;
+    }
+
+    void Start()
+    {
+        UIEventListener.Get(m_Rename).onClick = OpenInputNameWnd;
+    }
+
+    public void RefreshPlayerInfo()
+    {
+        PlayerDBData data = GData.PlayerParams.m_SelfData;
+        int nAPLimit = GData.PlayerParams.GetApLimit();
+        m_PlayerName.text = data.pName;
+        m_LevelLabel.text = data.nLevel.ToString();
+        m_MoneyLabel.text = data.nMoney.ToString();
+        m_PointLabel.text = GData.PlayerParams.GetPoints().ToString();
+        m_APLabel.text = GData.PlayerParams.GetAP(GData.PlayerParams.GetServerTimeTicks(), nAPLimit) + "/" + nAPLimit;
+        // Flag bit 61 is the free rename; the JP build renames in the change-main-hero window.
+        m_Rename.SetActive(!GData.CheckCountry_JP() && (data.lFlag & (1L << 61)) != 0);
+    }
+
+    public void ChangeTitleAndBg(string pBG, string pAtlas)
+    {
+        m_BG.LoadAndSetIconExbyAtlas(pBG, pAtlas);
+    }
+
+    /// <summary>Shows the picture of the party's leader, the main hero.</summary>
+    public IEnumerator SetMainHeroPic()
+    {
+        long[] party = GData.PlayerParams.m_Party;
+        DB_HERO_DATA hero = party.Length == 0 ? null : GData.PlayerParams.GetHeroDataBylUniqID(party[0]);
+        if (hero != null)
+        {
+            ProtoHero proto = new ProtoHero(hero);
+            m_MainHeroPic.LoadAndSetIconExbyCharaPic(GData.PlayerParams.GetCharaPic(proto.uXID, proto.bAwakeSet));
+        }
+        yield return null;
+    }
+
+    /// <summary>The reply carries no data: the counts are the player's own, now up to date.</summary>
+    public void UpdateCount(M2C_GetCountByBtnMenuWnd recvparam)
+    {
+        m_MenuBottoms.UpdateCount();
+    }
+
+    public void UpdateEventWnd()
+    {
+        if (GeneralWnd<EventWnd>.m_Self != null)
+            GeneralWnd<EventWnd>.m_Self.Init();
+    }
+
+    public static void SendNote(int nStringID)
+    {
+        AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), _STRINGDATA_.GetString((uint)nStringID), null, false);
+    }
+
+    /// <summary>Before a battle the bag must have room for what it drops.</summary>
+    public void BeforeBattleCheckGiftItem()
+    {
+        GData.PlayerParams.CheckItemFullTip();
+    }
+
+    #region Main window
+    public void OpenMainWnd()
+    {
+        m_BackKeys.Clear();
+        if (GeneralWnd<MainWnd>.m_Self == null)
+            GeneralWnd<MainWnd>.Create("MainWnd", "ResGUI/MainWnd/");
+    }
+
+    public void OpenMainWnd(GameObject go)
+    {
+        OpenMainWnd();
+    }
+
+    void OpenInputNameWnd(GameObject go)
+    {
+        m_InputNameWnd = Load(m_InputNameWnd, "InputNameWnd");
+    }
+
+    /// <summary>The window of that kind, opened from its prefab unless it is open; the main window closes.</summary>
+    static T Open<T>(string pName, string pFolder = null) where T : GeneralWnd<T>
+    {
+        GeneralWnd<MainWnd>.DestroyWnd();
+        return GeneralWnd<T>.m_Self != null ? GeneralWnd<T>.m_Self : GeneralWnd<T>.Create(pName, pFolder ?? "ResGUI/" + pName + "/");
+    }
+
+    /// <summary>The open window, or the window of that kind made from its prefab over the main screen; the main window closes.</summary>
+    T Load<T>(T wnd, string pName) where T : MonoBehaviour
+    {
+        GeneralWnd<MainWnd>.DestroyWnd();
+        if (wnd != null)
+            return wnd;
+        GameObject go = GData.dataLoadManager.LoadObject(pName, "ResGUI/" + pName + "/");
+        go.transform.parent = transform;
+        NGUITools.SetActive(go, true);
+        return go.GetComponent<T>();
+    }
+    #endregion
+
+    #region Shops: each request's reply opens the shop
+    public void GetPointShopData(GameObject go) { GetShopData(EShoppingType.PointShop); }
+
+    public void GetCharmShopData(GameObject go) { GetShopData(EShoppingType.Charm_Shop); }
+
+    public void GetPVPShopData(GameObject go) { GetShopData(EShoppingType.PvP_Shop); }
+
+    public void GetPVEShopData(GameObject go) { GetShopData(EShoppingType.PvE_Shop); }
+
+    public void GetCasinoShopData(GameObject go) { GetShopData(EShoppingType.Casino_Shop); }
+
+    public void GetEventShopData(GameObject go) { GetShopData(EShoppingType.CoinItem_Shop); }
+
+    public void GetRandomShopData(GameObject go) { GetShopData(EShoppingType.Random_Shop); }
+
+    public void GetRandomShopData() { GetShopData(EShoppingType.Random_Shop); }
+
+    static void GetShopData(EShoppingType type)
+    {
+        NetworkTask.PostPacket(new C2M_GetShopProduct { ProductType = (byte)type });
+    }
+
+    public void CreateBuyShopWnd(DB_SHOP_ITEM_DATA[] aProductDatas)
+    {
+        Open<BuyShopWnd>("BuyShopWnd", "ResGUI/ShopWnd/").ObjShow(true, aProductDatas);
+    }
+
+    public void OpenRandomShopWnd(DB_SHOP_ITEM_DATA[] aProductDatas)
+    {
+        Open<RandomShopWnd>("RandomShopWnd").ObjShow(true, aProductDatas);
+    }
+
+    public void CreateAndOpenBuyPointWnd()
+    {
+        Open<BuyPointWnd>("BuyPointWnd");
+    }
+
+    public void OpenBuyShopHeroWnd()
+    {
+        Open<BuyShopheroData>("BuyShopheroData");
+    }
+    #endregion
+
+    #region Battles: the screen's parts hide while the battle window is shown
+    BattleWnd OpenBattleWnd()
+    {
+        m_SceenObj.SetActive(false);
+        m_TopMenu.SetActive(false);
+        m_BtmMenu.SetActive(false);
+        m_BattleWnd = Open<BattleWnd>("BattleWnd");
+        return m_BattleWnd;
+    }
+
+    public void BeforeOpenBattleWnd(DB_HERO_DATA[] aRightHeros, uint uMapID, float fDropRateBonus, uint[] uTechDataIDs,
+                                    DB_ITEM_DATA[] aWaveItems, int nSeed, long lBattleStartTime)
+    {
+        OpenBattleWnd().Init(aRightHeros, uMapID, fDropRateBonus, uTechDataIDs, aWaveItems, nSeed, lBattleStartTime);
+    }
+
+    public void BeforeOpenBossFightBattleWnd(CHero[] aHeros, uint uMapID, int nSeed, uint[] uTechDataIDs, DB_BOSSFIGHT_DATA bossData)
+    {
+        OpenBattleWnd().Init(aHeros, uMapID, nSeed, uTechDataIDs, bossData);
+    }
+
+    public void BeforeOpenChallengeBattleWnd(CHero[] aHeros, int nSeed, uint[] uTechDataIDs, DB_CHALLENGE_MAP_DATA mapData)
+    {
+        OpenBattleWnd().Init(aHeros, nSeed, uTechDataIDs, mapData);
+    }
+
+    public void BeforeOpenGuildBattleWnd(CHero[] aHeros, uint uMapID, float fDropRateBonus, int nSeed, uint[] uTechDataIDs,
+                                         DB_ITEM_DATA[] aWaveItems)
+    {
+        OpenBattleWnd().Init(aHeros, uMapID, fDropRateBonus, nSeed, uTechDataIDs, aWaveItems);
+    }
+
+    public void BeforeOpenHitWallBattleWnd(CHero[] aHeros, uint uMapID, int nSeed, uint[] uTechDataIDs, DB_HITWALL_DATA wallData)
+    {
+        OpenBattleWnd().Init(aHeros, uMapID, nSeed, uTechDataIDs, wallData);
+    }
+
+    public void BeforeOpenPointCollectionBattleWnd(CHero[] aOffHeros, CHero[] aDefHeros, uint[] uTechDataIDs, int nSeed)
+    {
+        OpenBattleWnd().Init(aOffHeros, aDefHeros, uTechDataIDs, nSeed);
+    }
+
+    public void BeforeOpenTrainingBattleWnd(CHero[] aAllyHeros, CHero[] aEnemyHeros, int nSeed)
+    {
+        OpenBattleWnd().Init(aAllyHeros, aEnemyHeros, nSeed);
+    }
+    #endregion
+
+    #region Activities
+    public void OpenMapWnd(GameObject go = null)
+    {
+        Open<MapWnd2>("MapWnd2");
+    }
+
+    public void OpenBossFightWnd(int iMyRank, int iGuildRank, RANKING_DATA champion, string pChampionTalk)
+    {
+        Open<BossFightWnd>("BossFightWnd").Init(iMyRank, iGuildRank, champion, pChampionTalk);
+    }
+
+    public void OpenHitWallWnd(byte cResult, RANKING_DATA champion, string pChampionTalk, long lEndTime, int iMyRank, int iPicID, int iReward)
+    {
+        Open<HitWallWnd>("HitWallWnd").Init(cResult, champion, pChampionTalk, lEndTime, iMyRank, iPicID, iReward);
+    }
+
+    public void OpenImmediateWnd(byte cResult, RANKING_DATA champion, string pChampionTalk, long lEndTime, int iMyRank, int iPicID)
+    {
+        Open<ImmediateWnd>("ImmediateWnd").Init(cResult, champion, pChampionTalk, lEndTime, iMyRank, iPicID);
+    }
+
+    public void OpenPointCollectionWnd(int iActID, byte bResult, RANKING_DATA champion, string pChampionTalk, long lEndTime,
+                                       int iMyRank, int iBannerPic)
+    {
+        Open<PointCollectionWnd>("PointCollectionWnd").Init(iActID, bResult, champion, pChampionTalk, lEndTime, iMyRank, iBannerPic);
+    }
+
+    public void OpenCasinoWnd(M2C_GetCasinoGamblerData recvparam)
+    {
+        Open<CasinoWnd>("CasinoWnd").Init(recvparam);
+    }
+
+    public void OpenChallengeWnd(M2C_GetChallengeMapData recvparam)
+    {
+        Open<ChallengeWnd>("ChallengeWnd").Init(recvparam);
+    }
+    #endregion
+
+    #region Heroes and items
+    public void OpenMeltingPotWnd(bool bSummon = true, bool bSound = true, bool bItemPot = false)
+    {
+        m_MeltingPotWnd = Load(m_MeltingPotWnd, "HeroMeltingPotWnd");
+        m_MeltingPotWnd.Init(bSummon, bSound, bItemPot);
+    }
+
+    public void OpenItemMenuWnd()
+    {
+        Open<ItemMenu>("ItemMenu");
+    }
+
+    public void OpenHeroAppointWnd()
+    {
+        Open<HeroAppointWnd>("HeroAppointWnd");
+    }
+
+    public void OpenDrawEquipBuffWnd(DB_SHOP_ITEM_DATA[] aProducts, DB_HERO_DATA heroData, byte cEquipType)
+    {
+        Open<DrawEquipBuffWnd>("DrawEquipBuffWnd").Init(aProducts, heroData, cEquipType);
+    }
+    #endregion
+
+    #region Social
+    public void OpenFindFriendWnd(FriendWnd.WndType type)
+    {
+        m_FriendWnd = Open<FriendWnd>("FriendWnd");
+        m_FriendWnd.Init(type);
+    }
+
+    public void OpenQuestListWnd()
+    {
+        m_QuestWndList = Load(m_QuestWndList, "QuestWndList");
+    }
+
+    public void OpenMsgBoardWnd(M2C_UpdateMsgDatas recvparam)
+    {
+        Open<MsgBoardWnd>("MsgBoardWnd").Init(recvparam);
+    }
+
+    public void CreateAndOpenGiftBoxWnd(DB_GIFTBOX_DATA[] aGiftBoxDatas, int iTotalCount)
+    {
+        Open<GiftBoxWnd>("GiftBoxWnd").Init(aGiftBoxDatas, iTotalCount);
+    }
+
+    /// <summary>The player's guild, or the guild list for a player with none.</summary>
+    public void EnterGuildWnd()
+    {
+        if (GData.PlayerParams.m_GuildInfo != null && GData.PlayerParams.m_GuildInfo.lGid != 0)
+            OpenGuildWnd();
+        else
+            OpenGuildListBtn(BackKeys.BackBtnType.MAIN_WND);
+    }
+
+    public void OpenGuildWnd()
+    {
+        Open<GuildWnd_Ver2>("GuildWnd_Ver2");
+    }
+
+    public void OpenGuildListBtn(BackKeys.BackBtnType parent)
+    {
+        Open<GuildListWnd>("GuildListWnd").Init(parent);
+    }
+
+    public void OpenGuildMoneyTree()
+    {
+        Open<GuildMoneyTreeWnd>("GuildMoneyTreeWnd");
+    }
+
+    public void OpenGuildWorkShop()
+    {
+        Open<GuildWorkShopWnd>("GuildWorkShopWnd");
+    }
+    #endregion
+}

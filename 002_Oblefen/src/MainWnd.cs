@@ -1,0 +1,74 @@
+using UnityEngine;
+using TELRELIN.NetworkTasks;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+
+/// <summary>
+/// The main menu: one button for each screen the player reaches from it. A screen opened here
+/// goes on the back key's stack, so going back returns to this menu.
+/// </summary>
+public class MainWnd : GeneralWnd<MainWnd>
+{
+    /// <summary>What the login said to show: the day's first gift windows.</summary>
+    public static bool m_bShowDailyGiftWnd;
+    public static bool m_bShowWeeklyGiftWnd;
+    public static bool m_bShowSpDailyGiftWnd;
+    public static bool m_bShowNewHandDailylGiftWnd;
+    /// <summary>Days since the player last logged in.</summary>
+    public static int m_nUnloginDay;
+
+    public GameObject m_MapBtn;
+    public GameObject m_FriendBtn;
+    public GameObject m_QuestBtn;
+    public GameObject m_ItemBtn;
+    public GameObject m_MeltingPotBtn;
+    public GameObject m_GuildBtn;
+    public GameObject m_BossFightBtn;
+    public GameObject m_DailyGiftBtn;
+    public GameObject m_ShopBtn;
+    public GameObject m_RandomShopBtn;
+
+    void Start()
+    {
+        UIEventListener.Get(m_MapBtn).onClick = MainScreen.self.OpenMapWnd;
+        UIEventListener.Get(m_FriendBtn).onClick = OpenFriendWnd;
+        UIEventListener.Get(m_QuestBtn).onClick = OpenQuestListWnd;
+        UIEventListener.Get(m_ItemBtn).onClick = OpenItemMenuWnd;
+        UIEventListener.Get(m_MeltingPotBtn).onClick = OpenMeltingPotWnd;
+        UIEventListener.Get(m_GuildBtn).onClick = go => MainScreen.self.EnterGuildWnd();
+        UIEventListener.Get(m_BossFightBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetBossFightData());
+        UIEventListener.Get(m_DailyGiftBtn).onClick = GetDailyGift;
+        UIEventListener.Get(m_ShopBtn).onClick = MainScreen.self.GetPointShopData;
+        UIEventListener.Get(m_RandomShopBtn).onClick = MainScreen.self.GetRandomShopData;
+        if (m_bShowDailyGiftWnd)
+            GetDailyGift(null);
+    }
+
+    static void GetDailyGift(GameObject go)
+    {
+        NetworkTask.PostPacket(new C2M_RefreshDailyGift());
+    }
+
+    static void OpenFriendWnd(GameObject go)
+    {
+        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.FRIEND_WND);
+        MainScreen.self.OpenFindFriendWnd(FriendWnd.WndType.FRIEND_MENU);
+    }
+
+    static void OpenQuestListWnd(GameObject go)
+    {
+        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.QUEST_LIST_WND);
+        MainScreen.self.OpenQuestListWnd();
+    }
+
+    static void OpenItemMenuWnd(GameObject go)
+    {
+        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.ITEM_MENU);
+        MainScreen.self.OpenItemMenuWnd();
+    }
+
+    static void OpenMeltingPotWnd(GameObject go)
+    {
+        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.HERO_MELTING_POT_WND);
+        MainScreen.self.OpenMeltingPotWnd();
+    }
+}

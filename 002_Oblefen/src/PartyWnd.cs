@@ -1,0 +1,30 @@
+using UnityEngine;
+using TELRELIN.NetworkTasks;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+
+/// <summary>
+/// The party before a map battle. Going to battle blocks the menus and the back button and asks
+/// the server for the battle; if it cannot start, the button comes back.
+/// </summary>
+public class PartyWnd : GeneralWnd<PartyWnd>
+{
+    public PartyObj m_PartyObj;
+    public GameObject m_GoBattleBtn;
+    public UILabel m_GoBattleLabel;
+    public UISprite m_GoBattleBtnBg;
+
+    void Start()
+    {
+        m_PartyObj.SetParty(GData.PlayerParams.m_Party);
+        UIEventListener.Get(m_GoBattleBtn).onClick = go => GoToBattle();
+    }
+
+    public void GoToBattle()
+    {
+        MainScreen.self.m_BackKeys.m_BackBtn.SetActive(false);
+        MainScreen.self.m_MenuBottoms.SetBlock(true, false);
+        NGUITools.SetActive(m_GoBattleLabel.gameObject, false);
+        m_GoBattleBtnBg.alpha = 0.5f;
+        NetworkTask.PostPacket(new C2M_CreateBattle());
+    }
+}

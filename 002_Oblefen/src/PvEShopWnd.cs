@@ -1,0 +1,7 @@
+/// <summary>
+/// The PvE shop: products bought with PvE points (m_PvEPoint).
+/// </summary>
+public class PvEShopWnd : ShopListWnd<PvEShopWnd>
+{
+    public UILabel m_PvEPoint;
+}

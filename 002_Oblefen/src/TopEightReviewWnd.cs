@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// The review of the casino's top eight, with the button to bet on them.
+/// </summary>
+public class TopEightReviewWnd : GeneralWnd<TopEightReviewWnd>
+{
+    public GameObject m_BetBtn;
+
+    /// <summary>The bet is placed: the bet button goes.</summary>
+    public void UpdateBetBtn()
+    {
+        m_BetBtn.SetActive(false);
+    }
+}
