@@ -37,7 +37,11 @@ public class BackKeys : MonoBehaviour
         EQUIP_WND_VER2,
         EVENT_SHOP_WND,
         FRIEND_WND,
+        GIVE_PRESENT_WND,
         HERO_MELTING_POT_WND,
+        INJECT_SKILL_WND,
+        INTERACTIVE_WND,
+        ITEM_APPOINT_WND,
         ITEM_DATA_WND,
         ITEM_DROP_WND,
         ITEM_MENU,
@@ -48,6 +52,7 @@ public class BackKeys : MonoBehaviour
         RANDOMSHOP_WND,
         RECOVER_AP_WND,
         SHOP_STREET_WND,
+        SPECIAL_DAILY_GIFT_WND,
         USE_AP_NUM_WND,
     }
 
@@ -106,11 +111,27 @@ public class BackKeys : MonoBehaviour
             Destroy(child);
         if (top[0] == BackBtnType.MAIN_WND)
             MainScreen.self.OpenMainWnd();
+        else if (g_CombineViews.ContainsKey(top[0]))
+        {
+            if (GeneralWnd<CombineWnd>.m_Self != null)
+                GeneralWnd<CombineWnd>.m_Self.ChangeCombinType(g_CombineViews[top[0]]);
+        }
         else if (Wnd(top[0]) != null)
             Wnd(top[0]).SetActive(true);
     }
 
-    /// <summary>The open window of that kind, or null.</summary>
+    /// <summary>The combine window's views that it goes back to, by the entry it was left from.</summary>
+    static readonly Dictionary<BackBtnType, CombineWnd.CombineType> g_CombineViews = new Dictionary<BackBtnType, CombineWnd.CombineType>
+    {
+        { BackBtnType.COMBINE_WND, CombineWnd.CombineType.MAINSCREEN },
+        { BackBtnType.COMBINEITEM_VIEW, CombineWnd.CombineType.ITEMVIEW },
+        { BackBtnType.COMBINEHEROVIEW, CombineWnd.CombineType.HEROVIEW },
+        { BackBtnType.COMBINEAFTERCHOICE, CombineWnd.CombineType.AFTERCHOICE },
+    };
+
+    /// <summary>The open window of that kind, or null. The combine window's views are no windows of
+    /// their own: only the window of an item to combine (COMBINEHEROVIEW, opened from the item view)
+    /// closes when one is left.</summary>
     static GameObject Wnd(BackBtnType type)
     {
         switch (type)
@@ -123,11 +144,25 @@ public class BackKeys : MonoBehaviour
             case BackBtnType.CASINO_SHOP: return Obj(GeneralWnd<CasinoShopWnd>.m_Self);
             case BackBtnType.CASINO_WND: return Obj(GeneralWnd<CasinoWnd>.m_Self);
             case BackBtnType.CHARM_SHOP_WND: return Obj(GeneralWnd<CharmShopWnd>.m_Self);
+            case BackBtnType.COMBINE_WND: return Obj(GeneralWnd<CombineWnd>.m_Self);
+            case BackBtnType.COMBINEHEROVIEW: return Obj(GeneralWnd<CombineItemData>.m_Self);
+            case BackBtnType.DAILY_GIFT_WND: return Obj(MainScreen.self.m_DailyGiftWnd);
             case BackBtnType.DRAW_CARD_ANIM: return Obj(DrawCardAnim.self);
-            case BackBtnType.DRAW_EQUIP_BUFF_WND: return Obj(GeneralWnd<DrawEquipBuffWnd>.m_Self);
+            case BackBtnType.DRAW_CARD_MENU: return Obj(DrawHeroMenuWnd.m_Self);
+            case BackBtnType.DRAW_CARD_WND: return Obj(GeneralWnd<DrawCardWnd_New>.m_Self);
+            case BackBtnType.DRAW_ITEM_ANIM: return GeneralWnd<DrawCardWnd_New>.m_Self == null ? null : Obj(GeneralWnd<DrawCardWnd_New>.m_Self.m_DrawItemAnim);
+            case BackBtnType.DRAW_EQUIP_BUFF_WND:
+            case BackBtnType.EQUIP_CHANGE_WND_VER2: return Obj(GeneralWnd<DrawEquipBuffWnd>.m_Self);
+            case BackBtnType.EQUIP_UPGRADE_WND: return Obj(GeneralWnd<EquipUpgradeWnd2>.m_Self);
+            case BackBtnType.EQUIP_WND_VER2: return Obj(GeneralWnd<EquipWnd_Ver2>.m_Self);
             case BackBtnType.EVENT_SHOP_WND: return Obj(GeneralWnd<EventShopWnd>.m_Self);
             case BackBtnType.FRIEND_WND: return Obj(MainScreen.self.m_FriendWnd);
+            case BackBtnType.GIVE_PRESENT_WND: return Obj(GeneralWnd<GivePresentWnd>.m_Self);
             case BackBtnType.HERO_MELTING_POT_WND: return Obj(MainScreen.self.m_MeltingPotWnd);
+            case BackBtnType.INJECT_SKILL_WND: return Obj(GeneralWnd<InjectSkillWnd>.m_Self);
+            case BackBtnType.INTERACTIVE_WND: return Obj(GeneralWnd<InteractiveWnd>.m_Self);
+            case BackBtnType.ITEM_APPOINT_WND: return Obj(GeneralWnd<ItemAppointWnd>.m_Self);
+            case BackBtnType.ITEM_DATA_WND: return Obj(GeneralWnd<ItemDataWnd>.m_Self);
             case BackBtnType.ITEM_DROP_WND: return Obj(GeneralWnd<ItemDropWnd>.m_Self);
             case BackBtnType.ITEM_MENU: return Obj(GeneralWnd<ItemMenu>.m_Self);
             case BackBtnType.MAIL_WND: return Obj(MainScreen.self.m_MailWnd);
@@ -135,6 +170,10 @@ public class BackKeys : MonoBehaviour
             case BackBtnType.PVP_WND_SHOP: return Obj(GeneralWnd<PvPShopWnd>.m_Self);
             case BackBtnType.QUEST_LIST_WND: return Obj(MainScreen.self.m_QuestWndList);
             case BackBtnType.RANDOMSHOP_WND: return Obj(GeneralWnd<RandomShopWnd>.m_Self);
+            case BackBtnType.RECOVER_AP_WND: return Obj(RecoverApWnd.m_Self);
+            case BackBtnType.SHOP_STREET_WND: return Obj(GeneralWnd<ShopStreetWnd>.m_Self);
+            case BackBtnType.SPECIAL_DAILY_GIFT_WND: return Obj(MainScreen.self.m_SpecialDailyGiftWnd);
+            case BackBtnType.USE_AP_NUM_WND: return Obj(GeneralWnd<UseAPNumWnd>.m_Self);
         }
         return null;
     }

@@ -3,4 +3,5 @@
 /// </summary>
 public class BuyShopWnd : ShopListWnd<BuyShopWnd>
 {
+    protected override EShoppingType ShopType { get { return EShoppingType.PointShop; } }
 }

@@ -4,4 +4,6 @@
 public class CasinoShopWnd : ShopListWnd<CasinoShopWnd>
 {
     public UILabel m_CasinoCoin;
+
+    protected override EShoppingType ShopType { get { return EShoppingType.Casino_Shop; } }
 }

@@ -210,7 +210,7 @@ public class CombineItemData : GeneralWnd<CombineItemData>
         }
         else
         {
-            GeneralWnd<CombineWnd>.m_Self.ChangeCombinType(GeneralWnd<CombineWnd>.m_Self.m_ChoiceHeroID == 0 ? CombineWnd.CombineType.CHANGECONFIRG : CombineWnd.CombineType.CONFIRMCREATE);
+            GeneralWnd<CombineWnd>.m_Self.ChangeCombinType(CombineWnd.CombineType.AFTERCHOICE);
             MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.COMBINE_WND,
                   GeneralWnd<CombineWnd>.m_Self.m_ChoiceHeroID == 0 ? BackKeys.BackBtnType.COMBINECONFIRE : BackKeys.BackBtnType.COMBINECREATE);
         }

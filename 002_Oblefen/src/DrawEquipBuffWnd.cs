@@ -18,6 +18,8 @@ public class DrawEquipBuffWnd : GeneralWnd<DrawEquipBuffWnd>
     public UISpriteAnimation m_Anim;
     /// <summary>The black cover behind the animation, faded in by its tween.</summary>
     public TweenAlpha m_AnimBlack;
+    /// <summary>Opens the injection of an effect the player holds (InjectSkillWnd).</summary>
+    public GameObject m_InjectBtn;
 
     /// <summary>The recycle shop's products, one for each group of effect items.</summary>
     public DB_SHOP_ITEM_DATA[] m_RecyclingShopDatas;
@@ -28,6 +30,17 @@ public class DrawEquipBuffWnd : GeneralWnd<DrawEquipBuffWnd>
     public byte cEquipType;
 
     DB_HERO_DATA m_HeroDBData;
+
+    void Start()
+    {
+        UIEventListener.Get(m_InjectBtn).onClick = OpenInjectSkillWnd;
+    }
+
+    void OpenInjectSkillWnd(GameObject go)
+    {
+        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.DRAW_EQUIP_BUFF_WND, BackKeys.BackBtnType.INJECT_SKILL_WND);
+        GeneralWnd<InjectSkillWnd>.Create("InjectSkillWnd", "ResGUI/EquipWnd/").SetData(m_HeroDBData, cEquipType);
+    }
 
     /// <summary>Opens on the hero's equipment of kind cEquipType and asks the point shop what a draw costs.</summary>
     public void Init(DB_SHOP_ITEM_DATA[] RecyclingShopDatas, DB_HERO_DATA HeroDBData, byte cEquipType)

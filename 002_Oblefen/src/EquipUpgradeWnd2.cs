@@ -405,7 +405,7 @@ public class EquipUpgradeWnd2 : GeneralWnd<EquipUpgradeWnd2> {
 
 		GetEquipStat(equipType);
 
-		ProtoHero PHeroNude = new ProtoHero(m_HeroDBData.uXID, m_HeroDBData.nLevel, CTeamPos.OUT);
+		ProtoHero PHeroNude = new ProtoHero(m_HeroDBData.uXID, m_HeroDBData.nLevel, CTeamPos.None);
         m_HeroEquipValue[0].text = (uAtk == 0) ? string.Empty : "[006600]+" + GetStatusPoint(PHeroNude, m_EquipData, EquipWndObj_Ver2.StatusType.ATTACK).ToString();
         m_HeroEquipBasic[0].text = (m_EquipData.nATK == 0) ? "0" : m_EquipData.nATK.ToString();
 

@@ -3,4 +3,5 @@
 /// </summary>
 public class EventShopWnd : ShopListWnd<EventShopWnd>
 {
+    protected override EShoppingType ShopType { get { return EShoppingType.CoinItem_Shop; } }
 }

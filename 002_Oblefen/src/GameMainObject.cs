@@ -1,6 +1,7 @@
 using UnityEngine;
 using TELRELIN.GameData;
 using TELRELIN.NetworkTasks;
+using Oblefen.Tasks;
 
 /// <summary>
 /// The scene's start object: sets up GData, loads the game data, adds the tasks and runs them
@@ -36,6 +37,7 @@ public class GameMainObject : MonoBehaviour
     {
         GData.AddTask(new NetworkTask(0));
         GData.AddTask(new C2BTask(0));
+        GData.AddTask(new TitleTask(50));
     }
 
     void Update()

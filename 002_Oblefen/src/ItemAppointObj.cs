@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using TELRELIN.GameData;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// One choice of an item box that lets the player pick the item: its icon and name, and whether it
@@ -29,6 +30,17 @@ public class ItemAppointObj : MonoBehaviour
         obj.m_Select.SetActive(false);
         UIEventListener.Get(obj.gameObject).onClick = go => clickDo(obj);
         NGUITools.SetActive(obj.gameObject, true);
+        return obj;
+    }
+
+    /// <summary>A skill ball to learn: the ball's item, with the comment of the skill it teaches.</summary>
+    public static ItemAppointObj Create(Transform Parent, Vector3 Pos, EQUIP_BUFF_SPEC_DATA specData, Action<ItemAppointObj> clickDo)
+    {
+        ItemAppointObj obj = Create(Parent, Pos, specData.uSkillBallID, clickDo);
+        string target;
+        _BUFFDATA_ buffData = EquipWndObj_Ver2.ToPartBuffData(specData.aBuffdata, out target);
+        obj.m_SpecComment = TransData.GetSkill_BuffTip(buffData, specData.aBuffdata.fProb, target);
+        obj.m_SpecDataID = specData.uSkillDataID;
         return obj;
     }
 

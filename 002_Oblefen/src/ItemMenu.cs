@@ -45,7 +45,7 @@ public class ItemMenu : GeneralWnd<ItemMenu>
     /// <summary>Lists the items again: back at the top when bReset (the number of items changed), else at m_FocusY.</summary>
     public void CreateItemObjs(bool bReset)
     {
-        ItemObj.CreateBagList(m_ItemObjs, m_Grid, null);
+        ItemObj.CreateBagList(m_ItemObjs, m_Grid, obj => MainScreen.self.OpenItemDataWnd(BackKeys.BackBtnType.ITEM_MENU, obj.m_ItemDBData));
         Vector4 clip = m_ItemObj_v2Reset.panel.clipRange;
         m_ItemObj_v2Reset.panel.clipRange = new Vector4(clip.x, bReset ? m_fTopY : m_FocusY, clip.z, clip.w);
     }

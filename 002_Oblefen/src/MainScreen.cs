@@ -14,6 +14,8 @@ public class MainScreen : MonoBehaviour
 {
     public static MainScreen self;
 
+    const float MENU_SLIDE_TIME = 0.2f;
+
     public GameObject m_TopMenu;
     public GameObject m_BtmMenu;
     public GameObject m_SceenObj;
@@ -42,6 +44,9 @@ public class MainScreen : MonoBehaviour
     [NonSerialized] public QuestWndList m_QuestWndList;
     [NonSerialized] public InputNameWnd m_InputNameWnd;
     [NonSerialized] public NewHandWnd m_NewHandWnd;
+    [NonSerialized] public DailyGiftWnd m_DailyGiftWnd;
+    [NonSerialized] public SpecialDailyGiftWnd m_SpecialDailyGiftWnd;
+    [NonSerialized] public TalkWnd m_TalkWnd;
 
     /// <summary>Set when quest progress may have changed; the next quest data refreshes the event window.</summary>
     public bool m_bUpdateQuestData;
@@ -79,11 +84,17 @@ public class MainScreen : MonoBehaviour
         m_BG.LoadAndSetIconExbyAtlas(pBG, pAtlas);
     }
 
-    /// <summary>Shows the picture of the party's leader, the main hero.</summary>
-    public IEnumerator SetMainHeroPic()
+    /// <summary>The party's leader, the main hero; null with no party.</summary>
+    public DB_HERO_DATA GetMainHero()
     {
         long[] party = GData.PlayerParams.m_Party;
-        DB_HERO_DATA hero = party.Length == 0 ? null : GData.PlayerParams.GetHeroDataBylUniqID(party[0]);
+        return party.Length == 0 ? null : GData.PlayerParams.GetHeroDataBylUniqID(party[0]);
+    }
+
+    /// <summary>Shows the picture of the main hero.</summary>
+    public IEnumerator SetMainHeroPic()
+    {
+        DB_HERO_DATA hero = GetMainHero();
         if (hero != null)
         {
             ProtoHero proto = new ProtoHero(hero);
@@ -141,12 +152,12 @@ public class MainScreen : MonoBehaviour
     }
 
     /// <summary>The open window, or the window of that kind made from its prefab over the main screen; the main window closes.</summary>
-    T Load<T>(T wnd, string pName) where T : MonoBehaviour
+    T Load<T>(T wnd, string pName, string pFolder = null) where T : MonoBehaviour
     {
         GeneralWnd<MainWnd>.DestroyWnd();
         if (wnd != null)
             return wnd;
-        GameObject go = GData.dataLoadManager.LoadObject(pName, "ResGUI/" + pName + "/");
+        GameObject go = GData.dataLoadManager.LoadObject(pName, pFolder ?? "ResGUI/" + pName + "/");
         go.transform.parent = transform;
         NGUITools.SetActive(go, true);
         return go.GetComponent<T>();
@@ -193,6 +204,55 @@ public class MainScreen : MonoBehaviour
     public void OpenBuyShopHeroWnd()
     {
         Open<BuyShopheroData>("BuyShopheroData");
+    }
+
+    public void OpenShopStreetWnd()
+    {
+        Open<ShopStreetWnd>("ShopStreetWnd").ObjShow(true);
+    }
+
+    /// <summary>Asks for the draws on offer; the reply opens the draw window on the draw nCenterID
+    /// (OpenDrawCardWndNew). Every caller passes bFlag true: what false asks for is not known.</summary>
+    public void OpenDrawCardWnd(DrawCardWnd_New.OpenType type, bool bFlag, int nCenterID)
+    {
+        DrawCardWnd_New.g_OpenType = type;
+        DrawCardWnd_New.g_CenterIndex = nCenterID;
+        NetworkTask.PostPacket(new C2M_GetDrawcardSchedule());
+    }
+
+    /// <summary>The draw window on the draws on offer. Asked from the shop street (g_OpenType), it
+    /// takes the street's place until it is closed; else it opens over what is open.</summary>
+    public void OpenDrawCardWndNew(M2C_GetDrawcardSchedule recvparam)
+    {
+        if (GeneralWnd<DrawCardWnd_New>.m_Self == null)
+        {
+            if (DrawCardWnd_New.g_OpenType == DrawCardWnd_New.OpenType.CloseShopStreetWnd && GeneralWnd<ShopStreetWnd>.m_Self != null)
+            {
+                GeneralWnd<ShopStreetWnd>.m_Self.ObjShow(false);
+                m_BackKeys.AddWnd(BackKeys.BackBtnType.SHOP_STREET_WND, BackKeys.BackBtnType.DRAW_CARD_WND);
+            }
+            else
+                m_BackKeys.AddWnd(BackKeys.BackBtnType.NULL, BackKeys.BackBtnType.DRAW_CARD_WND);
+            GeneralWnd<DrawCardWnd_New>.Create("DrawCardWnd_New", "ResGUI/ShopWnd/");
+        }
+        GeneralWnd<DrawCardWnd_New>.m_Self.SetData(recvparam);
+    }
+    #endregion
+
+    #region Daily gifts
+    /// <summary>The daily gift window over what is open, the gift data just refreshed.</summary>
+    public void OpenDailyGiftWnd()
+    {
+        m_DailyGiftWnd = GData.dataLoadManager.LoadObject("DailyGiftWnd", "ResGUI/DailyGiftWnd/").GetComponent<DailyGiftWnd>();
+        m_DailyGiftWnd.transform.parent = transform;
+        m_DailyGiftWnd.AfterRefreshDailyGift();
+    }
+
+    /// <summary>The gifts of the first special daily gift schedule.</summary>
+    public void OpenSpecialDailyGiftWnd()
+    {
+        m_SpecialDailyGiftWnd = Load(m_SpecialDailyGiftWnd, "SpecialDailyGiftWnd", "ResGUI/DailyGiftWnd/");
+        m_SpecialDailyGiftWnd.SetDailyGiftWnd(GData.PlayerParams.m_SpecialDailySchedule[0]);
     }
     #endregion
 
@@ -294,6 +354,84 @@ public class MainScreen : MonoBehaviour
         Open<ItemMenu>("ItemMenu");
     }
 
+    public void OpenItemTip(uint uItemID)
+    {
+        OpenItemTip(_ITEMDATA_.GetData(uItemID));
+    }
+
+    /// <summary>The item window on a kind of item, over what is open: none of it is held to sell or use.</summary>
+    public void OpenItemTip(_ITEMDATA_ item)
+    {
+        OpenItemDataWnd(BackKeys.BackBtnType.NULL, new DB_ITEM_DATA { uXID = item.id });
+    }
+
+    /// <summary>The item window on an item, opened from the window parent.</summary>
+    public void OpenItemDataWnd(BackKeys.BackBtnType parent, DB_ITEM_DATA item)
+    {
+        m_BackKeys.AddWnd(parent, BackKeys.BackBtnType.ITEM_DATA_WND);
+        ItemDataWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP2)).SetData(item);
+    }
+
+    /// <summary>Picking what the item of the item window gives.</summary>
+    public void OpenItemAppointWnd()
+    {
+        m_BackKeys.AddWnd(BackKeys.BackBtnType.ITEM_DATA_WND, BackKeys.BackBtnType.ITEM_APPOINT_WND);
+        Open<ItemAppointWnd>("ItemAppointWnd");
+    }
+
+    /// <summary>AP back by item or purchase, over parent; going back returns to the window parentType.</summary>
+    public void OpenRecoverApWnd(GameObject parent, Vector3 pos, BackKeys.BackBtnType parentType, bool bSelectNum)
+    {
+        m_BackKeys.AddWnd(parentType, BackKeys.BackBtnType.RECOVER_AP_WND);
+        RecoverApWnd.Create(parent.transform, pos, bSelectNum);
+    }
+
+    public void OpenCombineWnd()
+    {
+        Open<CombineWnd>("CombineWnd");
+    }
+
+    /// <summary>The main hero's equipment.</summary>
+    public void OpenEquipWnd()
+    {
+        Open<EquipWnd_Ver2>("EquipWnd_Ver2", "ResGUI/EquipWnd/").Init(GetMainHero());
+    }
+
+    public void OpenEquipUpgradeWnd(DB_HERO_DATA heroData, byte cEquipType)
+    {
+        Open<EquipUpgradeWnd2>("EquipUpgradeWnd2", "ResGUI/EquipWnd/").Init(heroData, cEquipType);
+    }
+
+    /// <summary>The added effect of a hero's equipment is changed in the effect window (an effect
+    /// drawn, or one the player holds injected): this asks for the recycle shop, whose reply opens
+    /// the window on the hero and equipment of the equipment window, those given here.</summary>
+    public void OpenEquipChangeWnd(DB_HERO_DATA heroData, byte cEquipType)
+    {
+        NetworkTask.PostPacket(new C2M_GetShopProduct { ProductType = (byte)EShoppingType.Recycling_Shop });
+    }
+
+    /// <summary>Slides the parts aTrans of the window go to aPos, then puts them back and calls callBack
+    /// with args (the window it opens shows in their place). Every caller passes false for both
+    /// flags: what true asks for is not known.</summary>
+    public void ShowMenu(GameObject go, Transform[] aTrans, Vector3[] aPos, bool bFlag1, bool bFlag2, Action<object[]> callBack, params object[] args)
+    {
+        StartCoroutine(SlideMenu(aTrans, aPos, callBack, args));
+    }
+
+    IEnumerator SlideMenu(Transform[] aTrans, Vector3[] aPos, Action<object[]> callBack, object[] args)
+    {
+        Vector3[] aFrom = Array.ConvertAll(aTrans, t => t.localPosition);
+        for (float f = 0f; f < 1f; f += Time.deltaTime / MENU_SLIDE_TIME)
+        {
+            for (int i = 0; i < aTrans.Length; i++)
+                aTrans[i].localPosition = Vector3.Lerp(aFrom[i], aPos[i], f);
+            yield return null;
+        }
+        for (int i = 0; i < aTrans.Length; i++)
+            aTrans[i].localPosition = aFrom[i];
+        callBack(args);
+    }
+
     public void OpenHeroAppointWnd()
     {
         Open<HeroAppointWnd>("HeroAppointWnd");
@@ -302,6 +440,52 @@ public class MainScreen : MonoBehaviour
     public void OpenDrawEquipBuffWnd(DB_SHOP_ITEM_DATA[] aProducts, DB_HERO_DATA heroData, byte cEquipType)
     {
         Open<DrawEquipBuffWnd>("DrawEquipBuffWnd").Init(aProducts, heroData, cEquipType);
+    }
+    #endregion
+
+    #region Heroes' interactions
+    /// <summary>Interactions with the main hero.</summary>
+    public void OpenInteractiveWnd()
+    {
+        GeneralWnd<MainWnd>.DestroyWnd();
+        InteractiveWnd.Create(transform, Vector3.zero, GetMainHero());
+    }
+
+    public void OpenGivePresentWnd(DB_HERO_DATA heroData)
+    {
+        m_BackKeys.AddWnd(BackKeys.BackBtnType.INTERACTIVE_WND, BackKeys.BackBtnType.GIVE_PRESENT_WND);
+        Open<GivePresentWnd>("GivePresentWnd", "ResGUI/HeroWnd/").Init(heroData);
+    }
+
+    public void OpenTalkWndByMoMoHead(uint uHeroXID)
+    {
+        ShowTalkWnd().PlayMoMoHead(uHeroXID);
+    }
+
+    public void OpenTalkWndByGift(uint uHeroXID, uint uItemXID)
+    {
+        ShowTalkWnd().PlayGift(uHeroXID, uItemXID);
+    }
+
+    /// <summary>The hero's story again: the talk that ends the hero's quest.</summary>
+    public void OpenFavorabilityStoryReviewWnd(DB_HERO_DATA heroData)
+    {
+        _HEROGROUPDATA_ groupData = _HEROGROUPDATA_.GetData(_HERODATA_.GetData(heroData.uXID).uPicid);
+        ShowTalkWnd().MainTalkPlay(_QUESTDATA_.GetData(groupData.uHeroQuestID).uEDTalk);
+    }
+
+    /// <summary>The talk window, made over the main screen at m_TalkWndLocPos unless it is open.</summary>
+    TalkWnd ShowTalkWnd()
+    {
+        if (m_TalkWnd == null)
+        {
+            m_TalkWnd = GData.dataLoadManager.LoadObject("TalkWnd", "ResGUI/TalkWnd/").GetComponent<TalkWnd>();
+            m_TalkWnd.transform.parent = transform;
+            m_TalkWnd.transform.localPosition = m_TalkWndLocPos;
+            NGUITools.SetActive(m_TalkWnd.gameObject, true);
+        }
+        m_TalkWnd.ObjShow(true);
+        return m_TalkWnd;
     }
     #endregion
 

@@ -26,6 +26,11 @@ public class MainWnd : GeneralWnd<MainWnd>
     public GameObject m_DailyGiftBtn;
     public GameObject m_ShopBtn;
     public GameObject m_RandomShopBtn;
+    public GameObject m_ShopStreetBtn;
+    public GameObject m_CombineBtn;
+    public GameObject m_EquipBtn;
+    public GameObject m_InteractiveBtn;
+    public GameObject m_SpDailyGiftBtn;
 
     void Start()
     {
@@ -39,6 +44,12 @@ public class MainWnd : GeneralWnd<MainWnd>
         UIEventListener.Get(m_DailyGiftBtn).onClick = GetDailyGift;
         UIEventListener.Get(m_ShopBtn).onClick = MainScreen.self.GetPointShopData;
         UIEventListener.Get(m_RandomShopBtn).onClick = MainScreen.self.GetRandomShopData;
+        UIEventListener.Get(m_ShopStreetBtn).onClick = OpenShopStreetWnd;
+        UIEventListener.Get(m_CombineBtn).onClick = OpenCombineWnd;
+        UIEventListener.Get(m_EquipBtn).onClick = OpenEquipWnd;
+        UIEventListener.Get(m_InteractiveBtn).onClick = OpenInteractiveWnd;
+        UIEventListener.Get(m_SpDailyGiftBtn).onClick = OpenSpecialDailyGiftWnd;
+        m_SpDailyGiftBtn.SetActive(GData.PlayerParams.m_SpecialDailySchedule.Length > 0);
         if (m_bShowDailyGiftWnd)
             GetDailyGift(null);
     }
@@ -70,5 +81,35 @@ public class MainWnd : GeneralWnd<MainWnd>
     {
         MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.HERO_MELTING_POT_WND);
         MainScreen.self.OpenMeltingPotWnd();
+    }
+
+    static void OpenShopStreetWnd(GameObject go)
+    {
+        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.SHOP_STREET_WND);
+        MainScreen.self.OpenShopStreetWnd();
+    }
+
+    static void OpenCombineWnd(GameObject go)
+    {
+        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.COMBINE_WND);
+        MainScreen.self.OpenCombineWnd();
+    }
+
+    static void OpenEquipWnd(GameObject go)
+    {
+        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.EQUIP_WND_VER2);
+        MainScreen.self.OpenEquipWnd();
+    }
+
+    static void OpenInteractiveWnd(GameObject go)
+    {
+        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.INTERACTIVE_WND);
+        MainScreen.self.OpenInteractiveWnd();
+    }
+
+    static void OpenSpecialDailyGiftWnd(GameObject go)
+    {
+        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.SPECIAL_DAILY_GIFT_WND);
+        MainScreen.self.OpenSpecialDailyGiftWnd();
     }
 }

@@ -4,4 +4,6 @@
 public class PvEShopWnd : ShopListWnd<PvEShopWnd>
 {
     public UILabel m_PvEPoint;
+
+    protected override EShoppingType ShopType { get { return EShoppingType.PvE_Shop; } }
 }

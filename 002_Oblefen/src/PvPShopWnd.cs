@@ -4,4 +4,6 @@
 public class PvPShopWnd : ShopListWnd<PvPShopWnd>
 {
     public UILabel m_PvPPoint;
+
+    protected override EShoppingType ShopType { get { return EShoppingType.PvP_Shop; } }
 }

@@ -3,4 +3,5 @@
 /// </summary>
 public class RandomShopWnd : ShopListWnd<RandomShopWnd>
 {
+    protected override EShoppingType ShopType { get { return EShoppingType.Random_Shop; } }
 }

@@ -2,13 +2,8 @@ using UnityEngine;
 using TELRELIN.GameData;
 using Oblefen;
 using TELRELIN.NetworkTasks;
-using TELRELIN.Network.Protocols.PlatformServer;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
-using TELRELIN.Network.Protocols.PGP2;
 using TELRELIN;
-using TELRELIN.Tasks;
-using TELRELIN.Network.Protocols.RechargeServer.PGP;
-using TELRELIN.Network.Protocols.GameClient.PCenter;
 
 public class ShopStreetWnd : GeneralWnd<ShopStreetWnd>
 {

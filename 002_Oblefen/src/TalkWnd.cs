@@ -278,13 +278,13 @@ public class TalkWnd : MonoBehaviour {
 
         if (m_TalkData != null && (int)m_TalkData.cForceOut > 0)
         {
-            if ((m_TalkData.cPos == _MAINTALKDATA_.Pos.Left && (m_TalkData.cForceOut == _MAINTALKDATA_.ForceOut.Player || m_TalkData.cForceOut == _MAINTALKDATA_.ForceOut.All)) ||
-                m_TalkData.cForceOut == _MAINTALKDATA_.ForceOut.All)
+            if ((m_TalkData.cPos == _MAINTALKDATA_.Pos.LEFT && (m_TalkData.cForceOut == _MAINTALKDATA_.ForceOut.YES || m_TalkData.cForceOut == _MAINTALKDATA_.ForceOut.TOTAL)) ||
+                m_TalkData.cForceOut == _MAINTALKDATA_.ForceOut.TOTAL)
             {
-                float posx = m_RightHeroGID == string.Empty && m_TalkData.cForceOut != _MAINTALKDATA_.ForceOut.All ? TalkWnd.DEFAULT_HERO.x : TalkWnd.LEFT_HERO.x;
-                float posy = m_RightHeroGID == string.Empty && m_TalkData.cForceOut != _MAINTALKDATA_.ForceOut.All ? TalkWnd.DEFAULT_HERO.y : TalkWnd.LEFT_HERO.y;
+                float posx = m_RightHeroGID == string.Empty && m_TalkData.cForceOut != _MAINTALKDATA_.ForceOut.TOTAL ? TalkWnd.DEFAULT_HERO.x : TalkWnd.LEFT_HERO.x;
+                float posy = m_RightHeroGID == string.Empty && m_TalkData.cForceOut != _MAINTALKDATA_.ForceOut.TOTAL ? TalkWnd.DEFAULT_HERO.y : TalkWnd.LEFT_HERO.y;
                 Vector3 vTarget = new Vector3(posx, posy, TalkWnd.FRONT_Z);
-                if (m_TalkData.cCutOut == _MAINTALKDATA_.Cut.CutOut)
+                if (m_TalkData.cCutOut == _MAINTALKDATA_.Cut.CUT_IN_OUT)
                 {
                     this.m_LeftHeroPicTweenA.enabled = false;
                     m_HeroPic1.alpha = 1f;
@@ -301,7 +301,7 @@ public class TalkWnd : MonoBehaviour {
 
                     StartCoroutine(this.WaitAndHide(this.m_LeftHero, TalkWnd.CUT_TIME));
                 }
-                else if (m_TalkData.cCutOut == _MAINTALKDATA_.Cut.FadeOut)
+                else if (m_TalkData.cCutOut == _MAINTALKDATA_.Cut.ORIGIN_SPOT_ALPHA)
                 {
                     this.m_LeftHeroTweenP.enabled = false;
                     this.m_LeftHero.transform.localPosition = vTarget;
@@ -325,13 +325,13 @@ public class TalkWnd : MonoBehaviour {
                 }
                 this.m_LeftHeroGID = string.Empty;
             }
-            if ((m_TalkData.cPos == _MAINTALKDATA_.Pos.Right && (m_TalkData.cForceOut == _MAINTALKDATA_.ForceOut.Player || m_TalkData.cForceOut == _MAINTALKDATA_.ForceOut.All)) ||
-                m_TalkData.cForceOut == _MAINTALKDATA_.ForceOut.All)
+            if ((m_TalkData.cPos == _MAINTALKDATA_.Pos.RIGHT && (m_TalkData.cForceOut == _MAINTALKDATA_.ForceOut.YES || m_TalkData.cForceOut == _MAINTALKDATA_.ForceOut.TOTAL)) ||
+                m_TalkData.cForceOut == _MAINTALKDATA_.ForceOut.TOTAL)
             {
-                float posx = m_LeftHeroGID == string.Empty && m_TalkData.cForceOut != _MAINTALKDATA_.ForceOut.All ? TalkWnd.DEFAULT_HERO.x : TalkWnd.RIGHT_HERO.x;
-                float posy = m_LeftHeroGID == string.Empty && m_TalkData.cForceOut != _MAINTALKDATA_.ForceOut.All ? TalkWnd.DEFAULT_HERO.y : TalkWnd.RIGHT_HERO.y;
+                float posx = m_LeftHeroGID == string.Empty && m_TalkData.cForceOut != _MAINTALKDATA_.ForceOut.TOTAL ? TalkWnd.DEFAULT_HERO.x : TalkWnd.RIGHT_HERO.x;
+                float posy = m_LeftHeroGID == string.Empty && m_TalkData.cForceOut != _MAINTALKDATA_.ForceOut.TOTAL ? TalkWnd.DEFAULT_HERO.y : TalkWnd.RIGHT_HERO.y;
                 Vector3 vTarget = new Vector3(posx, posy, 0f);
-                if (m_TalkData.cCutOut == _MAINTALKDATA_.Cut.CutOut)
+                if (m_TalkData.cCutOut == _MAINTALKDATA_.Cut.CUT_IN_OUT)
                 {
                     this.m_RightHeroPicTweenA.enabled = false;
                     m_HeroPic2.alpha = 1f;
@@ -348,7 +348,7 @@ public class TalkWnd : MonoBehaviour {
                     this.m_RightHeroTweenP.onFinished = null;
                     StartCoroutine(this.WaitAndHide(this.m_RightHero, TalkWnd.CUT_TIME));
                 }
-                else if (m_TalkData.cCutOut == _MAINTALKDATA_.Cut.FadeOut)
+                else if (m_TalkData.cCutOut == _MAINTALKDATA_.Cut.ORIGIN_SPOT_ALPHA)
                 {
                     this.m_RightHeroTweenP.enabled = false;
                     this.m_RightHero.transform.localPosition = vTarget;
@@ -549,7 +549,7 @@ public class TalkWnd : MonoBehaviour {
             return;
         }
 
-        if (dialog.cBGPic != _MAINTALKDATA_.MapBGType.None)
+        if (dialog.cBGPic != _MAINTALKDATA_.MapBGType.NULL)
             SetTalkBG(dialog.cBGPic, m_BG);
     }
 
@@ -598,7 +598,7 @@ public class TalkWnd : MonoBehaviour {
         if (m_TalkData == null || m_TalkData != talk)
             yield break;
         bool bCutAni = false;
-        if (m_TalkData.cType == _MAINTALKDATA_.Type.None)
+        if (m_TalkData.cType == _MAINTALKDATA_.Type.BACKGROUND)
         {
             m_HeroPic1.atlas = null;
             m_HeroPic1.spriteName = string.Empty;
@@ -608,12 +608,12 @@ public class TalkWnd : MonoBehaviour {
             m_HeroPic2.spriteName = string.Empty;
             this.m_RightHeroGID = string.Empty;
         }
-        else if (m_TalkData.cPos == _MAINTALKDATA_.Pos.Left)
+        else if (m_TalkData.cPos == _MAINTALKDATA_.Pos.LEFT)
         {
             switch (m_TalkData.cType)
             {
-                    case _MAINTALKDATA_.Type.Player:
-                    case _MAINTALKDATA_.Type.NPC:
+                    case _MAINTALKDATA_.Type.PLAYER:
+                    case _MAINTALKDATA_.Type.DIRECT:
                         if (talk.uHeroID != 0)
                         {
                             if (this.m_LeftHeroGID != talk.uHeroID.ToString())
@@ -649,7 +649,7 @@ public class TalkWnd : MonoBehaviour {
             float posy = this.m_RightHeroGID == string.Empty ? TalkWnd.DEFAULT_HERO.y : TalkWnd.LEFT_HERO.y;
             Vector3 vTarget = new Vector3(posx, posy, 0f);
 
-            if (m_TalkData.cCutIn == _MAINTALKDATA_.Cut.CutOut)
+            if (m_TalkData.cCutIn == _MAINTALKDATA_.Cut.CUT_IN_OUT)
             {
                 this.m_LeftHeroPicTweenA.enabled = false;
                 m_HeroPic1.alpha = 1f;
@@ -675,7 +675,7 @@ public class TalkWnd : MonoBehaviour {
                 }
                 bCutAni = true;
             }
-            else if (m_TalkData.cCutIn == _MAINTALKDATA_.Cut.FadeOut)
+            else if (m_TalkData.cCutIn == _MAINTALKDATA_.Cut.ORIGIN_SPOT_ALPHA)
             {
                 this.m_LeftHeroTweenP.enabled = false;
                 this.m_LeftHero.transform.localPosition = vTarget;
@@ -717,12 +717,12 @@ public class TalkWnd : MonoBehaviour {
             m_Left.transform.localPosition = new Vector3(m_Left.transform.localPosition.x, m_Left.transform.localPosition.y, TalkWnd.FRONT_Z);
             m_Right.transform.localPosition = new Vector3(m_Right.transform.localPosition.x, m_Right.transform.localPosition.y, TalkWnd.REAR_Z);
         }
-        else if (m_TalkData.cPos == _MAINTALKDATA_.Pos.Right)
+        else if (m_TalkData.cPos == _MAINTALKDATA_.Pos.RIGHT)
         {
             switch (m_TalkData.cType)
             {
-                    case _MAINTALKDATA_.Type.Player:
-                    case _MAINTALKDATA_.Type.NPC:
+                    case _MAINTALKDATA_.Type.PLAYER:
+                    case _MAINTALKDATA_.Type.DIRECT:
                         if (talk.uHeroID != 0)
                         {
                             if (!m_RightHeroGID.Equals(talk.uHeroID.ToString()))
@@ -758,7 +758,7 @@ public class TalkWnd : MonoBehaviour {
             float posy = this.m_LeftHeroGID == string.Empty ? TalkWnd.DEFAULT_HERO.y : TalkWnd.RIGHT_HERO.y;
             Vector3 vTarget = new Vector3(posx, posy, 0f);
 
-            if (m_TalkData.cCutIn == _MAINTALKDATA_.Cut.CutOut)
+            if (m_TalkData.cCutIn == _MAINTALKDATA_.Cut.CUT_IN_OUT)
             {
                 this.m_RightHeroPicTweenA.enabled = false;
                 m_HeroPic2.alpha = 1f;
@@ -784,7 +784,7 @@ public class TalkWnd : MonoBehaviour {
                 }
                 bCutAni = true;
             }
-            else if (m_TalkData.cCutIn == _MAINTALKDATA_.Cut.FadeOut)
+            else if (m_TalkData.cCutIn == _MAINTALKDATA_.Cut.ORIGIN_SPOT_ALPHA)
             {
                 this.m_RightHeroTweenP.enabled = false;
                 this.m_RightHero.transform.localPosition = vTarget;
@@ -850,11 +850,11 @@ public class TalkWnd : MonoBehaviour {
         if (m_TalkData == null || m_TalkData != aDialog)
             yield break;
 
-        if (m_TalkData.cPos == _MAINTALKDATA_.Pos.Left)
+        if (m_TalkData.cPos == _MAINTALKDATA_.Pos.LEFT)
         {
             switch (m_TalkData.cType)
             {
-                case _MAINTALKDATA_.Type.Player:
+                case _MAINTALKDATA_.Type.PLAYER:
                     if (GData.PlayerParams != null)
                     {
                         m_Name1.text = GData.PlayerParams.m_SelfData.pName;
@@ -865,7 +865,7 @@ public class TalkWnd : MonoBehaviour {
                     }
                     break;
 
-                case _MAINTALKDATA_.Type.NPC:
+                case _MAINTALKDATA_.Type.DIRECT:
                     m_Name1.text = m_TalkData.pName;
                     break;
                 default:
@@ -889,11 +889,11 @@ public class TalkWnd : MonoBehaviour {
             }
             
         }
-        else if (m_TalkData.cPos == _MAINTALKDATA_.Pos.Right)
+        else if (m_TalkData.cPos == _MAINTALKDATA_.Pos.RIGHT)
         {
             switch (m_TalkData.cType)
             {
-                case _MAINTALKDATA_.Type.Player:
+                case _MAINTALKDATA_.Type.PLAYER:
                     if (GData.PlayerParams != null)
                     {
                         m_Name1.text = GData.PlayerParams.m_SelfData.pName;
@@ -904,7 +904,7 @@ public class TalkWnd : MonoBehaviour {
                     }
                     break;
 
-                case _MAINTALKDATA_.Type.NPC:
+                case _MAINTALKDATA_.Type.DIRECT:
                     m_Name1.text = m_TalkData.pName;
                     break;
                 default:
@@ -938,7 +938,7 @@ public class TalkWnd : MonoBehaviour {
 
         switch (m_TalkData.cEffect)
         {
-            case _MAINTALKDATA_.Effect.Vibration:
+            case _MAINTALKDATA_.Effect.SHAKE_ONCE:
                 m_WndTweenPos.from = m_WndTweenPos.transform.localPosition;
                 m_WndTweenPos.to = new Vector3(0f, 10f, 0f);
                 m_WndTweenPos.duration = 0.0625f;
@@ -963,8 +963,8 @@ public class TalkWnd : MonoBehaviour {
                 m_WndTweenPos.Reset();
                 m_WndTweenPos.Play(true);
                 break;
-            case _MAINTALKDATA_.Effect.LeftHeroVib:
-                if (m_TalkData.cPos == _MAINTALKDATA_.Pos.Left)
+            case _MAINTALKDATA_.Effect.HERO_PIC_SHAKE_LR_ONCE:
+                if (m_TalkData.cPos == _MAINTALKDATA_.Pos.LEFT)
                 {
                     float posx = m_RightHeroGID == string.Empty ? TalkWnd.DEFAULT_HERO.x : TalkWnd.LEFT_HERO.x;
                     float posy = m_RightHeroGID == string.Empty ? TalkWnd.DEFAULT_HERO.y : TalkWnd.LEFT_HERO.y;
@@ -986,7 +986,7 @@ public class TalkWnd : MonoBehaviour {
                     m_LeftHeroTweenP.Reset();
                     m_LeftHeroTweenP.Play(true);
                 }
-                else if (m_TalkData.cPos == _MAINTALKDATA_.Pos.Right)
+                else if (m_TalkData.cPos == _MAINTALKDATA_.Pos.RIGHT)
                 {
                     float posx = this.m_LeftHeroGID == string.Empty ? TalkWnd.DEFAULT_HERO.x : TalkWnd.RIGHT_HERO.x;
                     float posy = this.m_LeftHeroGID == string.Empty ? TalkWnd.DEFAULT_HERO.y : TalkWnd.RIGHT_HERO.y;
@@ -1009,8 +1009,8 @@ public class TalkWnd : MonoBehaviour {
                     m_RightHeroTweenP.Play(true);
                 }
                 break;
-            case _MAINTALKDATA_.Effect.Jump:
-                if (m_TalkData.cPos == _MAINTALKDATA_.Pos.Left)
+            case _MAINTALKDATA_.Effect.HERO_PIC_SHAKE_UD_ONCE:
+                if (m_TalkData.cPos == _MAINTALKDATA_.Pos.LEFT)
                 {
                     float posx = m_RightHeroGID == string.Empty ? TalkWnd.DEFAULT_HERO.x : TalkWnd.LEFT_HERO.x;
                     float posy = m_RightHeroGID == string.Empty ? TalkWnd.DEFAULT_HERO.y : TalkWnd.LEFT_HERO.y;
@@ -1032,7 +1032,7 @@ public class TalkWnd : MonoBehaviour {
                     m_LeftHeroTweenP.Reset();
                     m_LeftHeroTweenP.Play(true);
                 }
-                else if (m_TalkData.cPos == _MAINTALKDATA_.Pos.Right)
+                else if (m_TalkData.cPos == _MAINTALKDATA_.Pos.RIGHT)
                 {
                     float posx = this.m_LeftHeroGID == string.Empty ? TalkWnd.DEFAULT_HERO.x : TalkWnd.RIGHT_HERO.x;
                     float posy = this.m_LeftHeroGID == string.Empty ? TalkWnd.DEFAULT_HERO.y : TalkWnd.RIGHT_HERO.y;
@@ -1055,7 +1055,7 @@ public class TalkWnd : MonoBehaviour {
                     m_RightHeroTweenP.Play(true);
                 }
                 break;
-            case _MAINTALKDATA_.Effect.BlinkWhite:
+            case _MAINTALKDATA_.Effect.FULL_WHITE_THEN_ALPHA_OUT:
                 m_Effect.color = Color.white;
                 m_EffectTweenA.from = 1f;
                 m_EffectTweenA.to = 0f;
@@ -1063,7 +1063,7 @@ public class TalkWnd : MonoBehaviour {
                 m_EffectTweenA.Reset();
                 m_EffectTweenA.Play(true);
                 break;
-            case _MAINTALKDATA_.Effect.BlinkBlack:
+            case _MAINTALKDATA_.Effect.FULL_BLACK_THEN_ALPHA_OUT:
                 m_Effect.color = Color.black;
                 m_EffectTweenA.from = 1f;
                 m_EffectTweenA.to = 0f;
@@ -1071,7 +1071,7 @@ public class TalkWnd : MonoBehaviour {
                 m_EffectTweenA.Reset();
                 m_EffectTweenA.Play(true);
                 break;
-            case _MAINTALKDATA_.Effect.FadeWhite:
+            case _MAINTALKDATA_.Effect.FULL_WHITE_ALPHA_IN_AND_OUT:
                 m_Effect.color = Color.white;
                 m_EffectTweenA.from = 0f;
                 m_EffectTweenA.to = 1f;
@@ -1082,7 +1082,7 @@ public class TalkWnd : MonoBehaviour {
                 if (m_TalkData.uNext.Length > 0 && m_TalkData.uNext[0] > 0)
                 {
                     _MAINTALKDATA_ NextDialog = _GAMEDATA_<uint, _MAINTALKDATA_>.GetData(m_TalkData.uNext[0]);
-                    if (NextDialog != null && dialog.cBGPic != m_TalkData.cBGPic && NextDialog.cBGPic != _MAINTALKDATA_.MapBGType.None)
+                    if (NextDialog != null && dialog.cBGPic != m_TalkData.cBGPic && NextDialog.cBGPic != _MAINTALKDATA_.MapBGType.NULL)
                     {
                         SetTalkBG(dialog.cBGPic, m_BG);
                     }
@@ -1094,7 +1094,7 @@ public class TalkWnd : MonoBehaviour {
                 m_EffectTweenA.Reset();
                 m_EffectTweenA.Play(true);
                 break;
-            case _MAINTALKDATA_.Effect.FadeBlack:
+            case _MAINTALKDATA_.Effect.FULL_BLACK_ALPHA_IN_AND_OUT:
                 m_Effect.color = Color.black;
                 m_EffectTweenA.from = 0f;
                 m_EffectTweenA.to = 1f;
@@ -1105,7 +1105,7 @@ public class TalkWnd : MonoBehaviour {
                 if (m_TalkData.uNext.Length > 0 && m_TalkData.uNext[0] > 0)
                 {
                     _MAINTALKDATA_ NextDialog = _GAMEDATA_<uint, _MAINTALKDATA_>.GetData(m_TalkData.uNext[0]);
-                    if (NextDialog != null && dialog.cBGPic != m_TalkData.cBGPic && NextDialog.cBGPic != _MAINTALKDATA_.MapBGType.None)
+                    if (NextDialog != null && dialog.cBGPic != m_TalkData.cBGPic && NextDialog.cBGPic != _MAINTALKDATA_.MapBGType.NULL)
                     {
                         SetTalkBG(dialog.cBGPic, m_BG);
                     }
@@ -1126,49 +1126,49 @@ public class TalkWnd : MonoBehaviour {
     {
         switch (mapType)
         {
-            case _MAINTALKDATA_.MapBGType.None:	
+            case _MAINTALKDATA_.MapBGType.NULL:	
                 break;
-            case _MAINTALKDATA_.MapBGType.Black:	
+            case _MAINTALKDATA_.MapBGType.BLACK:	
                 background.atlas = null;
                 background.spriteName = string.Empty;
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_1:	
+            case _MAINTALKDATA_.MapBGType.SAKURA:	
                 background.SetIconEx("01", "talk_bg_01", "ResDATA/TALK_BG/", false, true);
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_2:	
+            case _MAINTALKDATA_.MapBGType.OUT_DUSK:	
                 background.SetIconEx("02", "talk_bg_01", "ResDATA/TALK_BG/", false, true);
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_3:		
+            case _MAINTALKDATA_.MapBGType.WATERFALL:		
                 background.SetIconEx("03", "talk_bg_01", "ResDATA/TALK_BG/", false, true);
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_4:	
+            case _MAINTALKDATA_.MapBGType.RIFT_VALLEY:	
                 background.SetIconEx("05", "talk_bg_01", "ResDATA/TALK_BG/", false, true);
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_5:		
+            case _MAINTALKDATA_.MapBGType.GROUND:		
                 background.SetIconEx("06", "talk_bg_01", "ResDATA/TALK_BG/", false, true);
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_6:		
+            case _MAINTALKDATA_.MapBGType.SNOW_MOUNTAIN:		
                 background.SetIconEx("07", "talk_bg_01", "ResDATA/TALK_BG/", false, true);
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_7:		
+            case _MAINTALKDATA_.MapBGType.CAVE_EVENING:		
                 background.SetIconEx("08", "talk_bg_02", "ResDATA/TALK_BG/", false, true);
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_8:		
+            case _MAINTALKDATA_.MapBGType.ALTAR:		
                 background.SetIconEx("09", "talk_bg_02", "ResDATA/TALK_BG/", false, true);
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_9:		
+            case _MAINTALKDATA_.MapBGType.CAVE_NOON:		
                 background.SetIconEx("10", "talk_bg_02", "ResDATA/TALK_BG/", false, true);
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_10:		
+            case _MAINTALKDATA_.MapBGType.DESERT:		
                 background.SetIconEx("11", "talk_bg_02", "ResDATA/TALK_BG/", false, true);
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_11:		
+            case _MAINTALKDATA_.MapBGType.SEASIDE:		
                 background.SetIconEx("12", "talk_bg_02", "ResDATA/TALK_BG/", false, true);
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_12:		
+            case _MAINTALKDATA_.MapBGType.ROOM_IN:		
                 background.SetIconEx("13", "talk_bg_02", "ResDATA/TALK_BG/", false, true);
                 break;
-            case _MAINTALKDATA_.MapBGType.Scene_13:		
+            case _MAINTALKDATA_.MapBGType.FESTIVAL:		
                 background.SetIconEx("14", "talk_bg_03", "ResDATA/TALK_BG/", false, true);
                 break;
         }

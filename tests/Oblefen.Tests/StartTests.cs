@@ -14,7 +14,8 @@ namespace Oblefen.Tests
             {
                 Assert.True(player.WaitForExit());
                 Assert.Equal(0, player.ExitCode);
-                Assert.Equal("GameMainObject\nMainPanel", player.Output);
+                Assert.StartsWith("GameMainObject\nMainPanel\n  BG\n  TitleWnd\n", player.Output);
+                Assert.Contains("m_LoginBtn", player.Output);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TELRELIN.GameData;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
@@ -61,6 +62,8 @@ namespace FY
         public DB_FBSHARE_DATA m_FbshareData;
         public DB_ANNOUNCE_DATA[] m_Announces = new DB_ANNOUNCE_DATA[0];
         public DB_PEACH_CLIENT_DATA m_PeachClientData;
+        /// <summary>Store purchases the server has not credited yet, by the store's token; kept in PlayerPrefs for each login.</summary>
+        public Dictionary<string, BuyPointWnd.BuyPointData> m_UnCashData = new Dictionary<string, BuyPointWnd.BuyPointData>();
 
         public DB_DAILYGIFT_DATA m_DailyGiftData;
         public DB_DAILYGIFT_SCHEDULE[] m_SpecialDailySchedule = new DB_DAILYGIFT_SCHEDULE[0];
@@ -381,6 +384,26 @@ namespace FY
             m_DailyGiftData = data.aDailyGiftData;
             m_SelfData.lDailyGiftTime = data.aDailyGiftData.lDailyGiftTime;
             m_SelfData.cDailyGiftCount = (byte)data.aDailyGiftData.iDailyGiftCount;
+        }
+
+        string UnCashDataKey() { return "UnCashData" + m_SelfData.login_id; }
+
+        /// <summary>The purchases not credited yet, as UpdateUnCashData saved them: a line each, product and token.</summary>
+        public void LoadUnCashData()
+        {
+            m_UnCashData.Clear();
+            foreach (string line in UnityEngine.PlayerPrefs.GetString(UnCashDataKey()).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] parts = line.Split('\t');
+                m_UnCashData[parts[1]] = new BuyPointWnd.BuyPointData { pProduct = parts[0], pToken = parts[1] };
+            }
+        }
+
+        public void UpdateUnCashData(List<BuyPointWnd.BuyPointData> datas)
+        {
+            m_UnCashData = datas.ToDictionary(data => data.pToken);
+            UnityEngine.PlayerPrefs.SetString(UnCashDataKey(), string.Join("\n", datas.Select(data => data.pProduct + "\t" + data.pToken)));
+            UnityEngine.PlayerPrefs.Save();
         }
 
         public void LoadNewHandDailySchedule(DB_DAILYGIFT_SCHEDULE[] datas) { m_NewHandDailySchedule = datas; }

@@ -37,7 +37,15 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
+    /// <summary>The project's own sprite outline (not the toolkit's): set by the game, read by nothing drawn here.</summary>
+    public enum Effect { None, Outline }
+
     public string spriteName = "";
+
+    /// <summary>The project's own sprite options (not the toolkit's): stored only, nothing drawn here.</summary>
+    public string atlasPath = "";
+    public Effect effectStyle = Effect.None;
+    public Vector2 effectDistance;
 
     float m_FillAmount = 1f;
 

@@ -4,9 +4,8 @@ using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 
-using TELRELIN.Tasks.Base;
+using FY.Tasks.Base;
 using TELRELIN.NetworkTasks;
-using TELRELIN.UIControl;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 using TELRELIN.ExtensionMethods;
 using TELRELIN.GameData;

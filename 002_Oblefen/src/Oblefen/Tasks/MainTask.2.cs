@@ -2,16 +2,11 @@ using UnityEngine;
 using System.Collections.Generic;
 using TELRELIN.NetworkTasks;
 using TELRELIN.Network;
-using TELRELIN.Network.ProtocolStructs;
 using TELRELIN.GameData;
-using FY.GameResource;
-using FY.GameStructs;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 using FY.Battle;
-using FY.Data;
-using FY.Utils;
 using UnityEngine.EventSystems;
-using PlayerParams = GData.PlayerParams;
+using static GData;
 
 namespace Oblefen.Tasks
 {

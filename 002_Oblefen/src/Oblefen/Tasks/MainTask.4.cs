@@ -8,12 +8,10 @@ using UnityEngine;
 using TELRELIN.Network;
 using System.Collections.Generic;
 
-using ResGUI;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 using TELRELIN.GameData;
 
 using FY.Tasks.Base;
-using FY.Tasks.Const;
 using FY;
 using FY.Battle;
 

@@ -3,11 +3,9 @@ using System.Linq;
 using UnityEngine;
 using FY.Tasks;
 using FY.Tasks.Base;
-using TELRELIN.Network.NetworkInterface;
 using TELRELIN.Network;
 using TELRELIN.Network.Protocols.GameClient;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
-using TELRELIN.Network.Protocols.GameClient.GameDB;
 using TELRELIN.GameData;
 using TELRELIN.NetworkTasks;
 
@@ -48,7 +46,7 @@ namespace Oblefen.Tasks
         }
 
         // 使用道具
-        public void M2C_UseAppointItemBox(ProtocolBase ptl)
+        public void M2C_UseAppointItemBoxFunc(ProtocolBase ptl)
         {
             M2C_UseAppointItemBox recvparam = new M2C_UseAppointItemBox();
             recvparam.Unpack(ptl.Data);
@@ -89,7 +87,7 @@ namespace Oblefen.Tasks
             }
         }
 
-        public void M2C_UseAppointHeroBox(ProtocolBase ptl)
+        public void M2C_UseAppointHeroBoxFunc(ProtocolBase ptl)
         {
             M2C_UseAppointHeroBox recvparam = new M2C_UseAppointHeroBox();
             recvparam.Unpack(ptl.Data);
@@ -187,7 +185,7 @@ namespace Oblefen.Tasks
         }
 
         // 英魂升将成功
-        public void M2C_AwakeningRankUp(ProtocolBase ptl)
+        public void M2C_AwakeningRankUpFunc(ProtocolBase ptl)
         {
             M2C_AwakeningRankUp awakeRankUpData = new M2C_AwakeningRankUp();
             awakeRankUpData.Unpack(ptl.Data);
@@ -228,7 +226,7 @@ namespace Oblefen.Tasks
         }
 
         // 保存队伍
-        public void M2C_SaveParty(ProtocolBase protocol)
+        public void M2C_SavePartyFunc(ProtocolBase protocol)
         {
             M2C_SaveParty m2c_SaveParty = new M2C_SaveParty();
             m2c_SaveParty.Unpack(protocol.Data);
@@ -451,7 +449,7 @@ namespace Oblefen.Tasks
 
         }
 
-        public void M2C_GuildVerifyBattle(ProtocolBase protocol)
+        public void M2C_GuildVerifyBattleFunc(ProtocolBase protocol)
         {
             M2C_GuildVerifyBattle m2cGuildVerifyBattle = new M2C_GuildVerifyBattle();
             m2cGuildVerifyBattle.Unpack(protocol.Data);
@@ -532,7 +530,7 @@ namespace Oblefen.Tasks
         }
 
         // 聚点收集活动取得数据
-        public void M2C_GetPointCollection(ProtocolBase protocol)
+        public void M2C_GetPointCollectionFunc(ProtocolBase protocol)
         {
             M2C_GetPointCollection m2c_GetPointCollection = new M2C_GetPointCollection();
             m2c_GetPointCollection.Unpack(protocol.Data);
@@ -553,7 +551,7 @@ namespace Oblefen.Tasks
             }
         }
         // 聚点收集活动取得默认英雄所需数据
-        public void M2C_GetPointCollectionDef(ProtocolBase protocol)
+        public void M2C_GetPointCollectionDefFunc(ProtocolBase protocol)
         {
             M2C_GetPointCollectionDef m2c_GetPointCollectionDef = new M2C_GetPointCollectionDef();
             m2c_GetPointCollectionDef.Unpack(protocol.Data);
@@ -598,7 +596,7 @@ namespace Oblefen.Tasks
             }
         }
         // 聚点收集活动购买体力
-        public void M2C_BuyPointCollectionAP(ProtocolBase protocol)
+        public void M2C_BuyPointCollectionAPFunc(ProtocolBase protocol)
         {
             M2C_BuyPointCollectionAP m2c_BuyPointCollectionAP = new M2C_BuyPointCollectionAP();
             m2c_BuyPointCollectionAP.Unpack(protocol.Data);
@@ -700,7 +698,7 @@ namespace Oblefen.Tasks
             }
         }
         // 取得聚点收集活动排名奖励
-        public void M2C_GetPointCollectionRankReward(ProtocolBase protocol)
+        public void M2C_GetPointCollectionRankRewardFunc(ProtocolBase protocol)
         {
             M2C_GetPointCollectionRankReward m2c_GetPointCollectionRankReward = new M2C_GetPointCollectionRankReward();
             m2c_GetPointCollectionRankReward.Unpack(protocol.Data);

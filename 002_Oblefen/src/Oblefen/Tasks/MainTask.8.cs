@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Collections.Generic;
-using Oblefen.Data;
 using FY;
 using TELRELIN.Network;
 using TELRELIN.Network.Protocols.GameClient.GameServer;

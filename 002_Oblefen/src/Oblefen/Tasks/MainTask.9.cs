@@ -1,16 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
-using TELRELIN.NetworkTasks.Base;
-using TELRELIN.Network.Base;
-using FY.GameBase;
-using FY.GameLogic;
 using TELRELIN.GameData;
-using FY.AssetLoad;
 
 namespace Oblefen.Tasks
 {
-    using Sensor;
     using FY.Tasks;
     using FY.Tasks.Base;
     using TELRELIN.Network;

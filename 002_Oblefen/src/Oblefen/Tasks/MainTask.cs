@@ -108,11 +108,12 @@ namespace Oblefen.Tasks
                 case ConnectStatus.Connecting:
                 case ConnectStatus.Connected:
                     break;
-                // Once the link fails or drops, packets stay in the queue instead of being posted;
-                // this handler does not set the flag back to true.
+                // Once the link fails or drops, packets stay in the queue instead of being posted
+                // and the reconnect starts; this handler does not set the flag back to true.
                 case ConnectStatus.FailedConnect:
                 case ConnectStatus.DisConnected:
                     bConnected = false;
+                    Reconnect();
                     break;
             }
         }

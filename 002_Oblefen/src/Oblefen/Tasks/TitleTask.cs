@@ -100,7 +100,7 @@ namespace Oblefen.Tasks
                 case Message_Protocol:
                     {
                         ProtocolBase protocol = (ProtocolBase)msg.Param;
-                        switch (protocol.ID)
+                        switch ((int)protocol.ID)
                         {
                             case (int)GamePacket_ID.D2C_RESPONSE_MAPLOGIN:
                                 {
@@ -441,7 +441,7 @@ namespace Oblefen.Tasks
                 string pIP = connection.pIP;
                 ushort wPort = connection.wPort;
                 Debug.Log("Connecting to " + pIP + " : " + wPort);
-                GData.PostMessage(TaskType.NetworkTask, Message_Protocol, new MessageObject_ConnectServer(pIP, wPort, 10f));
+                GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(pIP, wPort, 10f));
                 if (!is_reconnect)
                 {
                     ShowTitleWnd((byte)TitleWnd.Page.Connecting);

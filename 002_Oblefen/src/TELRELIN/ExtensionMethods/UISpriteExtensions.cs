@@ -1,13 +1,12 @@
-// The screens call these as members of UISprite without importing the namespace, so it is
-// imported for the whole game here.
-global using TELRELIN.ExtensionMethods;
+using UnityEngine;
 
 namespace TELRELIN.ExtensionMethods
 {
     /// <summary>
     /// Loads a picture into a sprite: the sprite takes the picture's name and the callback gets
     /// the caller's param once it is loaded. The art itself is a blank placeholder, so it is
-    /// loaded at once, and the flags for how it is drawn change nothing.
+    /// loaded at once, and the flags for how it is drawn change nothing. Also tints a sprite gray
+    /// or back to its parent's colour.
     /// </summary>
     public static class UISpriteExtensions
     {
@@ -32,6 +31,24 @@ namespace TELRELIN.ExtensionMethods
                                                         WWWResLoader.LoadResBack callBack = null, object param = null, params bool[] aFlags)
         {
             SetIcon(sprite, pPicID, callBack, param);
+        }
+
+        public static void SetIconEx(this UISprite sprite, string pSprite, string pAtlas, string pPath, params bool[] aFlags)
+        {
+            SetIcon(sprite, pSprite, null, null);
+        }
+
+        /// <summary>Shows the sprite grayed out.</summary>
+        public static void ChangeGray(this UISprite sprite)
+        {
+            sprite.color = Color.gray;
+        }
+
+        /// <summary>Shows the sprite in its parent widget's colour (white under a parent that is no widget).</summary>
+        public static void ChangeParentColor(this UISprite sprite)
+        {
+            UIWidget parent = sprite.transform.parent.GetComponent<UIWidget>();
+            sprite.color = parent != null ? parent.color : Color.white;
         }
 
         static void SetIcon(UISprite sprite, string pName, WWWResLoader.LoadResBack callBack, object param)

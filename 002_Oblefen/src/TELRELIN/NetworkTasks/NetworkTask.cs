@@ -7,12 +7,13 @@ using System.Threading;
 using UnityEngine;
 using FY.Tasks.Base;
 using TELRELIN.Network;
+using Oblefen.Tasks;
 
 namespace TELRELIN.NetworkTasks
 {
     /// <summary>
     /// Owns the one TCP connection to the server. A packet on the wire is its Pack() bytes behind
-    /// a U32 length. Every packet received is handed on to the title task.
+    /// a U32 length. Every packet received is handed on to the title and main tasks.
     /// </summary>
     public class NetworkTask : FY.Tasks.Base.Task
     {
@@ -29,6 +30,8 @@ namespace TELRELIN.NetworkTasks
         public ConnectStatus ConnectStatus = ConnectStatus.IDLE;
 
         static GameObject m_ConnectingObject;
+
+        static readonly Dictionary<ProtocolID, KeyValuePair<Action<bool, object>, object>> m_Callbacks = new Dictionary<ProtocolID, KeyValuePair<Action<bool, object>, object>>();
 
         /// <summary>One connection and what its reader thread has received.</summary>
         class Link
@@ -92,10 +95,24 @@ namespace TELRELIN.NetworkTasks
             ProtocolBase packet;
             while (m_Link == link && link.received.TryDequeue(out packet))
             {
-                // TitleTask.Message_Protocol
-                GData.PostMessage(TaskType.TitleTask, 20000, packet);
+                HandOn(packet);
             }
             if (m_Link == link && link.lost) Close(ConnectStatus.DisConnected);
+        }
+
+        /// <summary>To the tasks running when the packet arrived: the title task, the main task's
+        /// handler of that packet, and the callback of the request it answers.</summary>
+        static void HandOn(ProtocolBase packet)
+        {
+            MainTask main = (MainTask)GData.GetTask(TaskType.MainTask);
+            GData.PostMessage(TaskType.TitleTask, TitleTask.Message_Protocol, packet);
+            if (main != null) main.HandleProtocol(packet);
+            KeyValuePair<Action<bool, object>, object> callback;
+            if (m_Callbacks.TryGetValue(packet.ID, out callback))
+            {
+                m_Callbacks.Remove(packet.ID);
+                callback.Key(true, callback.Value);
+            }
         }
 
         void Connect(MessageObject_ConnectServer target)
@@ -182,6 +199,13 @@ namespace TELRELIN.NetworkTasks
         public static void PostPacket(ProtocolBase protocol)
         {
             GData.PostMessage(TaskType.NetworkTask, Message_SendMessageToServer, protocol);
+        }
+
+        /// <summary>Posts the request; its reply (C2M_X answered by M2C_X) calls back with true and param.</summary>
+        public static void PostPacket(ProtocolBase protocol, Action<bool, object> callBack, object param = null)
+        {
+            m_Callbacks[(ProtocolID)Enum.Parse(typeof(ProtocolID), "M2C_" + protocol.GetType().Name.Substring(4))] = new KeyValuePair<Action<bool, object>, object>(callBack, param);
+            PostPacket(protocol);
         }
 
         /// <summary>Shows the connecting overlay for at most <paramref name="timeout"/> seconds.</summary>

@@ -643,6 +643,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetDrawcardSchedule : ProtocolBase
+	{
+		public C2M_GetDrawcardSchedule()
+		{
+			ID = ProtocolID.C2M_GetDrawcardSchedule;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class C2M_ResetDrawPool : ProtocolBase
 	{
 		public byte		cType;

@@ -78,6 +78,10 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 
 	public class EQUIP_BUFF_SPEC_DATA : ProtocolBase
 	{
+		public uint		uSkillBallID;
+		public uint		uSkillDataID;
+		public DB_EQUIP_BUFF_DATA aBuffdata = new DB_EQUIP_BUFF_DATA();
+
 		public EQUIP_BUFF_SPEC_DATA()
 		{
 			ID = ProtocolID.EQUIP_BUFF_SPEC_DATA;
@@ -86,11 +90,17 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public override void PackMembers(ref BinaryPacker packer)
 		{
 			base.PackMembers(ref packer);
+			packer.Pack_uint32(uSkillBallID);
+			packer.Pack_uint32(uSkillDataID);
+			packer.PackProtocolBase(aBuffdata);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
 		{
 			base.UnpackMembers(ref Unpacker);
+			uSkillBallID = Unpacker.Get_uint32();
+			uSkillDataID = Unpacker.Get_uint32();
+			aBuffdata = Unpacker.GetProtocolBase<DB_EQUIP_BUFF_DATA>();
 		}
 
 		public override string DefaultToString()
@@ -101,6 +111,9 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			else
 				p = "{}" + ",";
 
+			p += uSkillBallID.ToString("x") + ",";
+			p += uSkillDataID.ToString("x") + ",";
+			p += "{" + aBuffdata.ToString() + "}" + ",";
 			return p;
 		}
 
@@ -115,6 +128,9 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 				if( find >= 0 )
 					p = p.Substring( find+2 );
 			}
+			if (!ParseUInt(ref p, ref uSkillBallID)) return false;
+			if (!ParseUInt(ref p, ref uSkillDataID)) return false;
+			if (!ParseProtocol<DB_EQUIP_BUFF_DATA>(ref p, out aBuffdata)) return false;
 			return true;
 		}
 	}

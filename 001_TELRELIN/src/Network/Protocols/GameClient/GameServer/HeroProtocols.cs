@@ -643,6 +643,31 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GivePresentToHero : ProtocolBase
+	{
+		public uint		uXID;
+		public long		lItemUniqueID;
+
+		public C2M_GivePresentToHero()
+		{
+			ID = ProtocolID.C2M_GivePresentToHero;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uXID);
+			packer.Pack_int64(lItemUniqueID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uXID = Unpacker.Get_uint32();
+			lItemUniqueID = Unpacker.Get_int64();
+		}
+	}
+
 	public class M2C_GivePresentToHero : ProtocolBase
 	{
 		public byte		result;

@@ -209,6 +209,9 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 
 	public class DB_MERGE_PLAYER_DATA : ProtocolBase
 	{
+		public long		login_id;
+		public string	pName = string.Empty;
+
 		public DB_MERGE_PLAYER_DATA()
 		{
 			ID = ProtocolID.DB_MERGE_PLAYER_DATA;
@@ -217,11 +220,15 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public override void PackMembers(ref BinaryPacker packer)
 		{
 			base.PackMembers(ref packer);
+			packer.Pack_int64(login_id);
+			packer.Pack_string(pName);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
 		{
 			base.UnpackMembers(ref Unpacker);
+			login_id = Unpacker.Get_int64();
+			pName = Unpacker.Get_string();
 		}
 
 		public override string DefaultToString()
@@ -232,6 +239,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			else
 				p = "{}" + ",";
 
+			p += login_id.ToString("x") + ",";
+			p += ValueToString(pName) + ",";
 			return p;
 		}
 
@@ -246,6 +255,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 				if( find >= 0 )
 					p = p.Substring( find+2 );
 			}
+			if (!ParseLong(ref p, ref login_id)) return false;
+			if (!ParseString(ref p, ref pName)) return false;
 			return true;
 		}
 	}
