@@ -62,6 +62,7 @@ static class Program
             case "input":
                 GameObject go = Runtime.Find(arg);
                 if (go == null) Console.WriteLine("no active object " + arg);
+                else if (verb == "click" && go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled) Console.WriteLine("not clickable " + arg);
                 else if (verb == "click") go.SendMessage("OnClick");
                 else if (go.GetComponent<UIInput>() == null) Console.WriteLine("no input on " + arg);
                 else go.GetComponent<UIInput>().text = words.Length > 2 ? words[2] : "";

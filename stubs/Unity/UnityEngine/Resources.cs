@@ -2,7 +2,8 @@
 // program loads as a TextAsset; a path with no file gives a blank prefab: a GameObject named
 // after the path's last part, carrying the game's MonoBehaviour of that name if there is one,
 // each unset serialized field of a GameObject or Component type filled with a blank child of
-// that name (arrays with a few blank elements). Art is not loaded.
+// that name (arrays with a few blank elements; a GameObject child carries a collider, as a
+// button does). Art is not loaded.
 using System;
 using System.Collections;
 using System.IO;
@@ -18,7 +19,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        const int ArrayElements = 3, Depth = 4;
+        const int ArrayElements = 6, Depth = 4;
 
         public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
@@ -75,16 +76,20 @@ namespace UnityEngine
             for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute)) || f.GetValue(c) != null && !(f.GetValue(c) is Array a0 && a0.Length == 0)) continue;
+                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     Type ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                     if (!typeof(GameObject).IsAssignableFrom(ft) && !typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract) continue;
+                    object value = f.GetValue(c);
                     if (f.FieldType.IsArray)
                     {
-                        Array arr = Array.CreateInstance(ft, ArrayElements);
-                        for (int i = 0; i < ArrayElements; i++) arr.SetValue(Child(c, f.Name + i, ft, depth), i);
+                        // An array the code made at a fixed size keeps its size; its empty slots are filled.
+                        Array arr = value as Array;
+                        if (arr == null || arr.Length == 0) arr = Array.CreateInstance(ft, ArrayElements);
+                        for (int i = 0; i < arr.Length; i++)
+                            if (arr.GetValue(i) == null) arr.SetValue(Child(c, f.Name + i, ft, depth), i);
                         f.SetValue(c, arr);
                     }
-                    else f.SetValue(c, Child(c, f.Name, ft, depth));
+                    else if (value == null) f.SetValue(c, Child(c, f.Name, ft, depth));
                 }
         }
 
@@ -92,6 +97,8 @@ namespace UnityEngine
         {
             GameObject go = Blank(name, type, depth);
             go.transform.parent = owner.transform;
+            // A widget object in a prefab answers clicks: it carries a collider, as NGUI's buttons do.
+            if (type == typeof(GameObject)) go.AddComponent<BoxCollider>();
             if (type == typeof(GameObject)) return go;
             return type == typeof(Transform) ? go.transform : (object)go.m_Components.First(x => type.IsInstanceOfType(x));
         }
