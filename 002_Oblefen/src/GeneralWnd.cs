@@ -8,6 +8,12 @@ public class GeneralWnd<T> : MonoBehaviour where T : GeneralWnd<T>
 {
     public static T m_Self;
 
+    /// <summary>A window that its prefab's parent builds, not Create, is the open one of its kind too.</summary>
+    protected void Awake()
+    {
+        m_Self = (T)this;
+    }
+
     /// <summary>Loads the prefab under the UI root and makes it m_Self.</summary>
     public static T Create(string name, string folder, bool bActive = true)
     {

@@ -77,6 +77,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute))) continue;
+                    if (f.FieldType.IsArray && f.FieldType.GetArrayRank() != 1) continue;
                     Type ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                     if (!typeof(GameObject).IsAssignableFrom(ft) && !typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract) continue;
                     object value = f.GetValue(c);
