@@ -14,11 +14,10 @@ namespace FY
             NativePlugin.ConfirmPurchases(tokens.ToArray());
         }
 
-        /// <summary>Asks the store to charge for a product. NativePlugin has no store to ask:
-        /// the purchase is unpaid and nothing comes back to credit.</summary>
+        /// <summary>Asks the store to charge for a product; what it answers comes back from the server.</summary>
         public static void AskToBuy(string product)
         {
-            UnityEngine.Debug.Log("FY.Native.AskToBuy " + product + ": unpaid");
+            NativePlugin.Buy(product);
         }
 
         public static void ShareViaLINE(string text)

@@ -1,6 +1,6 @@
 // Stand-in for the phone's side of the game's native bridge (FY.Native): the store's billing and
-// the LINE and Twitter apps. There is no phone here: billing answers unpaid, shares are logged and
-// reported not done.
+// the LINE and Twitter apps. There is no phone here: a purchase and its confirmation answer
+// unpaid, shares are logged and reported not done.
 using UnityEngine;
 
 public static class NativePlugin
@@ -8,6 +8,11 @@ public static class NativePlugin
     public static void ConfirmPurchases(string[] tokens)
     {
         Debug.Log("NativePlugin.ConfirmPurchases " + string.Join(",", tokens) + ": unpaid");
+    }
+
+    public static void Buy(string product)
+    {
+        Debug.Log("NativePlugin.Buy " + product + ": unpaid");
     }
 
     public static void Share(string app, string text)
