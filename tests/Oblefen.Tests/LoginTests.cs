@@ -88,7 +88,6 @@ namespace Oblefen.Tests
             Game.Start();
             int port = Game.FreePort();
             string replies = EntryWorld(port) + "," + MapLogin;
-            Server(port, replies).Dispose();
             using (Proc first = Server(port, replies))
             {
                 LogIn(port);
