@@ -35,81 +35,34 @@ public class MainWnd : GeneralWnd<MainWnd>
     void Start()
     {
         UIEventListener.Get(m_MapBtn).onClick = MainScreen.self.OpenMapWnd;
-        UIEventListener.Get(m_FriendBtn).onClick = OpenFriendWnd;
-        UIEventListener.Get(m_QuestBtn).onClick = OpenQuestListWnd;
-        UIEventListener.Get(m_ItemBtn).onClick = OpenItemMenuWnd;
-        UIEventListener.Get(m_MeltingPotBtn).onClick = OpenMeltingPotWnd;
+        UIEventListener.Get(m_FriendBtn).onClick = go => Open(BackKeys.BackBtnType.FRIEND_WND, () => MainScreen.self.OpenFindFriendWnd(FriendWnd.WndType.FRIEND_MENU));
+        UIEventListener.Get(m_QuestBtn).onClick = go => Open(BackKeys.BackBtnType.QUEST_LIST_WND, () => MainScreen.self.OpenQuestListWnd());
+        UIEventListener.Get(m_ItemBtn).onClick = go => Open(BackKeys.BackBtnType.ITEM_MENU, () => MainScreen.self.OpenItemMenuWnd());
+        UIEventListener.Get(m_MeltingPotBtn).onClick = go => Open(BackKeys.BackBtnType.HERO_MELTING_POT_WND, () => MainScreen.self.OpenMeltingPotWnd());
         UIEventListener.Get(m_GuildBtn).onClick = go => MainScreen.self.EnterGuildWnd();
         UIEventListener.Get(m_BossFightBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetBossFightData());
         UIEventListener.Get(m_DailyGiftBtn).onClick = GetDailyGift;
         UIEventListener.Get(m_ShopBtn).onClick = MainScreen.self.GetPointShopData;
         UIEventListener.Get(m_RandomShopBtn).onClick = MainScreen.self.GetRandomShopData;
-        UIEventListener.Get(m_ShopStreetBtn).onClick = OpenShopStreetWnd;
-        UIEventListener.Get(m_CombineBtn).onClick = OpenCombineWnd;
-        UIEventListener.Get(m_EquipBtn).onClick = OpenEquipWnd;
-        UIEventListener.Get(m_InteractiveBtn).onClick = OpenInteractiveWnd;
-        UIEventListener.Get(m_SpDailyGiftBtn).onClick = OpenSpecialDailyGiftWnd;
+        UIEventListener.Get(m_ShopStreetBtn).onClick = go => Open(BackKeys.BackBtnType.SHOP_STREET_WND, () => MainScreen.self.OpenShopStreetWnd());
+        UIEventListener.Get(m_CombineBtn).onClick = go => Open(BackKeys.BackBtnType.COMBINE_WND, () => MainScreen.self.OpenCombineWnd());
+        UIEventListener.Get(m_EquipBtn).onClick = go => Open(BackKeys.BackBtnType.EQUIP_WND_VER2, () => MainScreen.self.OpenEquipWnd());
+        UIEventListener.Get(m_InteractiveBtn).onClick = go => Open(BackKeys.BackBtnType.INTERACTIVE_WND, () => MainScreen.self.OpenInteractiveWnd());
+        UIEventListener.Get(m_SpDailyGiftBtn).onClick = go => Open(BackKeys.BackBtnType.SPECIAL_DAILY_GIFT_WND, () => MainScreen.self.OpenSpecialDailyGiftWnd());
         m_SpDailyGiftBtn.SetActive(GData.PlayerParams.m_SpecialDailySchedule.Length > 0);
         if (m_bShowDailyGiftWnd)
             GetDailyGift(null);
     }
 
+    /// <summary>Opens a screen on top of this menu: going back returns here.</summary>
+    static void Open(BackKeys.BackBtnType type, System.Action open)
+    {
+        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, type);
+        open();
+    }
+
     static void GetDailyGift(GameObject go)
     {
         NetworkTask.PostPacket(new C2M_RefreshDailyGift());
-    }
-
-    static void OpenFriendWnd(GameObject go)
-    {
-        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.FRIEND_WND);
-        MainScreen.self.OpenFindFriendWnd(FriendWnd.WndType.FRIEND_MENU);
-    }
-
-    static void OpenQuestListWnd(GameObject go)
-    {
-        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.QUEST_LIST_WND);
-        MainScreen.self.OpenQuestListWnd();
-    }
-
-    static void OpenItemMenuWnd(GameObject go)
-    {
-        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.ITEM_MENU);
-        MainScreen.self.OpenItemMenuWnd();
-    }
-
-    static void OpenMeltingPotWnd(GameObject go)
-    {
-        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.HERO_MELTING_POT_WND);
-        MainScreen.self.OpenMeltingPotWnd();
-    }
-
-    static void OpenShopStreetWnd(GameObject go)
-    {
-        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.SHOP_STREET_WND);
-        MainScreen.self.OpenShopStreetWnd();
-    }
-
-    static void OpenCombineWnd(GameObject go)
-    {
-        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.COMBINE_WND);
-        MainScreen.self.OpenCombineWnd();
-    }
-
-    static void OpenEquipWnd(GameObject go)
-    {
-        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.EQUIP_WND_VER2);
-        MainScreen.self.OpenEquipWnd();
-    }
-
-    static void OpenInteractiveWnd(GameObject go)
-    {
-        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.INTERACTIVE_WND);
-        MainScreen.self.OpenInteractiveWnd();
-    }
-
-    static void OpenSpecialDailyGiftWnd(GameObject go)
-    {
-        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.MAIN_WND, BackKeys.BackBtnType.SPECIAL_DAILY_GIFT_WND);
-        MainScreen.self.OpenSpecialDailyGiftWnd();
     }
 }

@@ -180,12 +180,18 @@ namespace FY
         }
         #endregion
 
-        #region Heroes
-        public void LoadHeroData(DB_HERO_DATA[] datas)
+        /// <summary>Replaces a keyed list with what the server sent.</summary>
+        static void Reload<K, T>(Dictionary<K, T> list, T[] datas, Func<T, K> key)
         {
-            m_HeroDatas.Clear();
-            UpdateHeroData(datas);
+            list.Clear();
+            foreach (T data in datas)
+            {
+                list[key(data)] = data;
+            }
         }
+
+        #region Heroes
+        public void LoadHeroData(DB_HERO_DATA[] datas) { Reload(m_HeroDatas, datas, data => data.lUniqID); }
 
         public void UpdateHeroData(DB_HERO_DATA[] datas)
         {
@@ -237,14 +243,7 @@ namespace FY
 
         public void LoadParty(long[] lUniqIDs) { m_Party = lUniqIDs; }
 
-        public void LoadHeroFeeling(DB_HERO_FEELING[] datas)
-        {
-            m_HeroFeelings.Clear();
-            foreach (DB_HERO_FEELING data in datas)
-            {
-                UpdateHeroFeeling(data);
-            }
-        }
+        public void LoadHeroFeeling(DB_HERO_FEELING[] datas) { Reload(m_HeroFeelings, datas, data => data.uPic_XID); }
 
         public void UpdateHeroFeeling(DB_HERO_FEELING data) { m_HeroFeelings[data.uPic_XID] = data; }
 
@@ -276,14 +275,7 @@ namespace FY
         #endregion
 
         #region Items
-        public void LoadItemData(DB_ITEM_DATA[] datas)
-        {
-            m_ItemDatas.Clear();
-            foreach (DB_ITEM_DATA data in datas)
-            {
-                m_ItemDatas[data.lUniqID] = data;
-            }
-        }
+        public void LoadItemData(DB_ITEM_DATA[] datas) { Reload(m_ItemDatas, datas, data => data.lUniqID); }
 
         /// <summary>Stores one item; an item whose count reached 0 leaves the bag.</summary>
         public void UpdateItem(DB_ITEM_DATA data)
@@ -349,14 +341,7 @@ namespace FY
         #endregion
 
         #region Shop and gifts
-        public void LoadShopData(DB_SHOP_ITEM_DATA[] datas)
-        {
-            m_ShopDatas.Clear();
-            foreach (DB_SHOP_ITEM_DATA data in datas)
-            {
-                m_ShopDatas[data.uShopProductID] = data;
-            }
-        }
+        public void LoadShopData(DB_SHOP_ITEM_DATA[] datas) { Reload(m_ShopDatas, datas, data => data.uShopProductID); }
 
         /// <summary>How many of product <paramref name="uProductID"/> the player has bought.</summary>
         public uint GetShopItemNum(uint uProductID)
@@ -416,14 +401,7 @@ namespace FY
         #endregion
 
         #region Friends
-        public void LoadFriendData(CLIENT_FRIEND_DATA[] datas)
-        {
-            m_FriendDatas.Clear();
-            foreach (CLIENT_FRIEND_DATA data in datas)
-            {
-                UpdaFriendData(data);
-            }
-        }
+        public void LoadFriendData(CLIENT_FRIEND_DATA[] datas) { Reload(m_FriendDatas, datas, data => data.dbFriendData.lFAid); }
 
         public void UpdaFriendData(CLIENT_FRIEND_DATA data) { m_FriendDatas[data.dbFriendData.lFAid] = data; }
 
@@ -455,58 +433,23 @@ namespace FY
 
         public void LoadBKEvent(DB_BKEVENT_DATA[] datas) { m_BKEventDatas = datas; }
 
-        public void LoadAchievementData(DB_ACHIEVEMENT_DATA[] datas)
-        {
-            m_AchievementDatas.Clear();
-            foreach (DB_ACHIEVEMENT_DATA data in datas)
-            {
-                UpdateAchievement(data);
-            }
-        }
+        public void LoadAchievementData(DB_ACHIEVEMENT_DATA[] datas) { Reload(m_AchievementDatas, datas, data => data.XID); }
 
         public void UpdateAchievement(DB_ACHIEVEMENT_DATA data) { m_AchievementDatas[data.XID] = data; }
 
-        public void LoadEventBookData(DB_EVENTBOOK_DATA[] datas)
-        {
-            m_EventBookDatas.Clear();
-            foreach (DB_EVENTBOOK_DATA data in datas)
-            {
-                UpdateEvent(data);
-            }
-        }
+        public void LoadEventBookData(DB_EVENTBOOK_DATA[] datas) { Reload(m_EventBookDatas, datas, data => data.uXID); }
 
         public void UpdateEvent(DB_EVENTBOOK_DATA data) { m_EventBookDatas[data.uXID] = data; }
 
-        public void LoadMapData(DB_MAP_DATA[] datas)
-        {
-            m_MapDatas.Clear();
-            foreach (DB_MAP_DATA data in datas)
-            {
-                UpdateMap(data);
-            }
-        }
+        public void LoadMapData(DB_MAP_DATA[] datas) { Reload(m_MapDatas, datas, data => data.uMapID); }
 
         public void UpdateMap(DB_MAP_DATA data) { m_MapDatas[data.uMapID] = data; }
 
-        public void LoadChallengeData(DB_CHALLENGE_DATA[] datas)
-        {
-            m_ChallengeDatas.Clear();
-            foreach (DB_CHALLENGE_DATA data in datas)
-            {
-                UpdateChallengeData(data);
-            }
-        }
+        public void LoadChallengeData(DB_CHALLENGE_DATA[] datas) { Reload(m_ChallengeDatas, datas, data => data.uSpMapID); }
 
         public void UpdateChallengeData(DB_CHALLENGE_DATA data) { m_ChallengeDatas[data.uSpMapID] = data; }
 
-        public void LoadAdvantureData(DB_ADVANTURE_DATA[] datas)
-        {
-            m_AdvantureDatas.Clear();
-            foreach (DB_ADVANTURE_DATA data in datas)
-            {
-                UpdateAdvanture(data);
-            }
-        }
+        public void LoadAdvantureData(DB_ADVANTURE_DATA[] datas) { Reload(m_AdvantureDatas, datas, data => data.cAdvantureIndex); }
 
         public void UpdateAdvanture(DB_ADVANTURE_DATA data) { m_AdvantureDatas[data.cAdvantureIndex] = data; }
         #endregion
