@@ -2,7 +2,8 @@
 // Listens on 127.0.0.1 at the port given, prints every packet it receives (class name and
 // fields), and answers each from the reply file: JSON mapping a request class name to a list of
 // replies, each {"class": "M2C_Xxx", "field": value, ...}, filled into the game's protocol class
-// and sent with the game's own framing.
+// and sent with the game's own framing. A key may also name one of the request's field values
+// ("C2M_Xxx Field=8"); such a key is taken before the bare class name.
 //   usage: GameServer <port> <replies.json>
 using System;
 using System.Collections;
@@ -63,8 +64,8 @@ static class Program
                     ProtocolBase request = (ProtocolBase)Activator.CreateInstance(type);
                     request.Unpack(packet.Data);
                     Console.WriteLine("recv " + Describe(request));
-                    JsonElement replies;
-                    if (!s_Replies.TryGetProperty(type.Name, out replies)) continue;
+                    JsonElement replies = s_Replies.EnumerateObject().Where(p => Matches(p.Name, request)).Select(p => p.Value).FirstOrDefault();
+                    if (replies.ValueKind == JsonValueKind.Undefined && !s_Replies.TryGetProperty(type.Name, out replies)) continue;
                     foreach (JsonElement reply in replies.EnumerateArray())
                     {
                         ProtocolBase answer = (ProtocolBase)Fill(s_ByName[reply.GetProperty("class").GetString()], reply);
@@ -80,17 +81,28 @@ static class Program
         Console.WriteLine("disconnected");
     }
 
+    /// <summary>Whether a key "C2M_Xxx Field=value" names this request and the value of its field.</summary>
+    static bool Matches(string key, ProtocolBase request)
+    {
+        string[] parts = key.Split(' ', '=');
+        FieldInfo f = request.GetType().GetField(parts.Length == 3 && parts[0] == request.GetType().Name ? parts[1] : "");
+        return f != null && Convert.ToString(f.GetValue(request), System.Globalization.CultureInfo.InvariantCulture) == parts[2];
+    }
+
     static object Fill(Type type, JsonElement json)
     {
         if (type == typeof(string)) return json.GetString();
         if (type == typeof(bool)) return json.GetBoolean();
         if (type.IsEnum) return json.ValueKind == JsonValueKind.String ? Enum.Parse(type, json.GetString()) : Enum.ToObject(type, json.GetInt64());
         if (type.IsPrimitive) return Convert.ChangeType(json.GetDouble(), type);
-        if (type.IsArray)
+        if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
         {
-            JsonElement[] items = json.EnumerateArray().ToArray();
-            Array array = Array.CreateInstance(type.GetElementType(), items.Length);
-            for (int i = 0; i < items.Length; i++) array.SetValue(Fill(type.GetElementType(), items[i]), i);
+            Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+            IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+            foreach (JsonElement item in json.EnumerateArray()) list.Add(Fill(element, item));
+            if (!type.IsArray) return list;
+            Array array = Array.CreateInstance(element, list.Count);
+            list.CopyTo(array, 0);
             return array;
         }
         object value = Activator.CreateInstance(type);

@@ -38,8 +38,11 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
 
-        /// <summary>The pointer's screen position: this machine has no pointer, so the corner.</summary>
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        /// <summary>The pointer's screen position (the finger's, as the host moves it; the corner at first).</summary>
+        public static Vector3 mousePosition { get; private set; }
+
+        /// <summary>Host hook: the pointer is at that screen position from now on.</summary>
+        public static void MovePointer(Vector3 position) { mousePosition = position; }
 
         /// <summary>Host hook: the key goes down in the next frame.</summary>
         public static void PressKey(KeyCode key) { s_Next.Add(key); }

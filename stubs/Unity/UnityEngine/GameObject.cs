@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not the engine): a scene object with its components.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -47,11 +48,17 @@ namespace UnityEngine
             return c;
         }
 
+        /// <summary>The first component of that type. A blank prefab (or its copy) carries any game
+        /// behaviour that is read off it, as the real prefab does: it is added, blank-filled.</summary>
         public T GetComponent<T>()
         {
             foreach (Component c in m_Components) if (c is T t) return t;
+            if (m_PrefabPath != null && typeof(MonoBehaviour).IsAssignableFrom(typeof(T)) && !typeof(T).IsAbstract) return (T)(object)Resources.Carry(this, typeof(T));
             return default(T);
         }
+
+        /// <summary>The components of that type that it has (none is added).</summary>
+        public T[] GetComponents<T>() { return m_Components.OfType<T>().ToArray(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -60,11 +67,11 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        /// <summary>Calls the method of that name on every behaviour of this object.</summary>
-        public void SendMessage(string methodName)
+        /// <summary>Calls the method of that name (taking the value, where one is given) on every behaviour of this object.</summary>
+        public void SendMessage(string methodName, object value = null)
         {
             foreach (Component c in m_Components.ToArray())
-                if (c is MonoBehaviour mb) mb.Invoke(methodName);
+                if (c is MonoBehaviour mb) mb.Invoke(methodName, value);
         }
 
         internal void RemoveComponent(Component c)

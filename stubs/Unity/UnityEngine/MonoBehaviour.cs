@@ -24,24 +24,26 @@ namespace UnityEngine
 
         public void StopAllCoroutines() { Runtime.Stop(this, null); }
 
-        internal static MethodInfo Find(Type type, string name)
+        /// <summary>The method of that name taking no value, or the value's type where one is given.</summary>
+        internal static MethodInfo Find(Type type, string name, Type arg = null)
         {
             lock (s_Methods)
             {
-                if (s_Methods.TryGetValue((type, name), out MethodInfo m)) return m;
+                string key = arg == null ? name : name + "(" + arg.Name;
+                if (s_Methods.TryGetValue((type, key), out MethodInfo m)) return m;
                 for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                    m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                return s_Methods[(type, name)] = m;
+                    m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, arg == null ? Type.EmptyTypes : new[] { arg }, null);
+                return s_Methods[(type, key)] = m;
             }
         }
 
-        internal void Invoke(string message)
+        internal void Invoke(string message, object value = null)
         {
-            MethodInfo m = Find(GetType(), message);
+            MethodInfo m = Find(GetType(), message, value == null ? null : value.GetType());
             if (m == null) return;
             try
             {
-                if (m.Invoke(this, null) is IEnumerator routine) StartCoroutine(routine);
+                if (m.Invoke(this, value == null ? null : new[] { value }) is IEnumerator routine) StartCoroutine(routine);
             }
             catch (TargetInvocationException e)
             {

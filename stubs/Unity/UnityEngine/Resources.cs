@@ -1,9 +1,9 @@
 // Stand-in for the Unity engine (not the engine): assets. A text file under Resources/ beside the
 // program loads as a TextAsset; a path with no file gives a blank prefab: a GameObject named
-// after the path's last part, carrying the game's MonoBehaviour of that name if there is one,
-// each unset serialized field of a GameObject or Component type filled with a blank child of
-// that name (arrays with a few blank elements; a GameObject child carries a collider, as a
-// button does). Art is not loaded.
+// after the path's last part, carrying the game's MonoBehaviour of that name if there is one
+// (and any other behaviour the game reads off it, once it is read), each unset serialized field
+// of a GameObject or Component type filled with a blank child of that name (arrays with a few
+// blank elements; a GameObject child carries a collider, as a button does). Art is not loaded.
 using System;
 using System.Collections;
 using System.IO;
@@ -69,6 +69,16 @@ namespace UnityEngine
             c.Attach(go);
             if (depth > 0) Fill(c, depth - 1);
             return go;
+        }
+
+        /// <summary>A behaviour the game reads off a blank prefab that lacks it: added, blank-filled.</summary>
+        internal static Component Carry(GameObject go, Type type)
+        {
+            Component c = (Component)Activator.CreateInstance(type);
+            c.Attach(go);
+            Fill(c, Depth - 1);
+            if (go.activeInHierarchy) ((MonoBehaviour)c).Activate();
+            return c;
         }
 
         static void Fill(Component c, int depth)
