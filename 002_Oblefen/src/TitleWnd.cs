@@ -4,8 +4,8 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 using Oblefen.Tasks;
 
 /// <summary>
-/// The title window: the account page (account and password inputs, log-in, ID log-in,
-/// register and continue-code buttons) and the connecting page. Its buttons call the title task.
+/// The title window: the account page (the server picker, account and password inputs, log-in,
+/// ID log-in, register and continue-code buttons) and the connecting page. Its buttons call the title task.
 /// </summary>
 public class TitleWnd : MonoBehaviour
 {
@@ -32,9 +32,13 @@ public class TitleWnd : MonoBehaviour
     public GameObject m_ContinueCodeBtn;
     public UILabel m_MessageLabel;
     public Transform m_MergePlayerList;
+    public Transform m_ServerList;
+    public UILabel m_ServerName;
 
     void Start()
     {
+        UIEventListener.Get(m_SerSelect_IDPW).onClick = ShowServers;
+        m_ServerName.text = Connection().pName;
         UIEventListener.Get(m_LoginBtn).onClick = Login;
         UIEventListener.Get(m_SecretLoginBtn).onClick = SecretLogin;
         UIEventListener.Get(m_RegisterBtn).onClick = Register;
@@ -48,6 +52,28 @@ public class TitleWnd : MonoBehaviour
             m_CurrentConnection = _CONNECTION_.GetNewsetConnection();
         }
         return m_CurrentConnection;
+    }
+
+    /// <summary>Opens (or closes) the list of the servers of _CONNECTION_; clicking one makes it the one logged in to.</summary>
+    void ShowServers(GameObject go)
+    {
+        bool open = m_ServerList.childCount == 0;
+        foreach (Transform btn in m_ServerList) Destroy(btn.gameObject);
+        if (!open) return;
+        foreach (_CONNECTION_ connection in _GAMEDATA_<_CONNECTION_>.GetDataList())
+        {
+            GameObject btn = GData.dataLoadManager.LoadObject("ServerBtn", "ResGUI/TitleWnd/");
+            btn.transform.parent = m_ServerList;
+            btn.name = "Server" + connection.id;
+            btn.GetComponent<UILabel>().text = connection.pName;
+            _CONNECTION_ chosen = connection;
+            UIEventListener.Get(btn).onClick = b =>
+            {
+                m_CurrentConnection = chosen;
+                m_ServerName.text = chosen.pName;
+                ShowServers(b);
+            };
+        }
     }
 
     public void ShowPage(Page page)

@@ -12,7 +12,7 @@ public class WWWResLoader
     /// <summary>The terms of use; the title task waits for them and asks the player to agree.</summary>
     public static WWW m_Agreement;
 
-    public string URL = "https://203.0.113.10/res/";
+    public string URL = "http://127.0.0.1/res/";
 
     public WWWResLoader()
     {

@@ -20,6 +20,7 @@ namespace Oblefen.Tests
             foreach (Transform root in Runtime.Roots()) UnityEngine.Object.DestroyImmediate(root.gameObject);
             foreach (TaskType type in Enum.GetValues(typeof(TaskType)))
                 for (Task task; (task = GData.GetTask(type)) != null; ) GData.ReleaseTask(task);
+            TitleWnd.m_CurrentConnection = null;
             new GameObject("GameMainObject").AddComponent<GameMainObject>();
             Runtime.Frame();
         }

@@ -16,7 +16,7 @@ namespace Oblefen.Tests
             { ""class"": ""M2C_LoadMainWndData"" } ]";
 
         /// <summary>The server stand-in on a free port with these replies; the game's connection setting points at it.</summary>
-        static Proc Server(int port, string replies)
+        internal static Proc Server(int port, string replies)
         {
             string file = Path.Combine(Path.GetTempPath(), "replies-" + port + ".json");
             File.WriteAllText(file, "{" + replies + "}");
@@ -30,16 +30,22 @@ namespace Oblefen.Tests
             return @"""C2A_Login"": [ { ""class"": ""A2C_EntryWorld"", ""id"": 1, ""login_id"": 10001, ""pIP"": ""127.0.0.1"", ""wPort"": " + port + @", ""pVerify"": ""v1"" } ]";
         }
 
-        static void LogIn(int port)
+        /// <summary>Every server of the connection setting at this port, once the title window is up.</summary>
+        internal static void PointAt(int port)
         {
-            _GAMEDATA_<_CONNECTION_>.GetData(1).wPort = (ushort)port;
+            foreach (_CONNECTION_ connection in _GAMEDATA_<_CONNECTION_>.GetDataList()) connection.wPort = (ushort)port;
             Assert.True(Game.RunUntil(() => TitleTask.m_TitleWnd != null));
+        }
+
+        internal static void LogIn(int port)
+        {
+            PointAt(port);
             TitleTask.m_TitleWnd.m_AccountInput.text = "player-1";
             Click(TitleTask.m_TitleWnd.m_LoginBtn);
         }
 
         /// <summary>A click as the player makes it, once the window has started.</summary>
-        static void Click(UnityEngine.GameObject button)
+        internal static void Click(UnityEngine.GameObject button)
         {
             UnityEngine.Runtime.Frame();
             button.SendMessage("OnClick");

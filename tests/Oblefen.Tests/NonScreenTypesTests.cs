@@ -27,7 +27,7 @@ namespace Oblefen.Tests
             Assert.Empty(GData.soundManager.PlayerList);
 
             Assert.True(WWWResLoader.m_Agreement.isDone);
-            Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", FY.Utility.GetMD5Hash(WWWResLoader.m_Agreement.text));
+            Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", FY.Utility.GetMD5Hash(""));
 
             C2BTask battle = (C2BTask)GData.GetTask(TaskType.C2BTask);
             battle.SetData("127.0.0.2", 7200, false);

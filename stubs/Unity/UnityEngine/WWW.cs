@@ -1,14 +1,27 @@
 // Stand-in for the Unity engine (not the engine): a download from a URL. This machine reaches no
-// web server: a download is done at once and gives a blank placeholder, empty text.
+// web server: the stand-in serves the web server's files from the WebRes/ folder beside the
+// program (the URL's path under it, whatever the host), at once; a path with no file gives empty
+// text. Pictures are a blank placeholder.
+using System;
+using System.IO;
+
 namespace UnityEngine
 {
     public class WWW
     {
-        public WWW(string url) { }
+        public static string Root = Path.Combine(AppContext.BaseDirectory, "WebRes");
+
+        readonly string m_Text;
+
+        public WWW(string url)
+        {
+            string file = Path.Combine(Root, new Uri(url).AbsolutePath.TrimStart('/'));
+            m_Text = File.Exists(file) ? File.ReadAllText(file) : string.Empty;
+        }
 
         public bool isDone { get { return true; } }
 
-        public string text { get { return string.Empty; } }
+        public string text { get { return m_Text; } }
 
         /// <summary>Null: the blank placeholder counts as loaded.</summary>
         public string error { get { return null; } }
