@@ -1,12 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 using TELRELIN.GameData;
+using TELRELIN.NetworkTasks;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// The report at the end of a battle: won or lost, the reward, the gold and experience gained,
-/// the items got, the damage dealt and the boss's HP left, and the button to ask for help in a
-/// boss fight (grayed once help is asked). OK, or ExecutePhase after a message, ends the battle.
+/// the items got, the damage dealt and the boss's HP left, and the button to ask friends for help in
+/// a boss fight (grayed once help is asked), and the one that shows a friend's call for help.
+/// OK, or ExecutePhase after a message, ends the battle.
 /// </summary>
 public class BattleReportWnd : MonoBehaviour
 {
@@ -20,10 +22,14 @@ public class BattleReportWnd : MonoBehaviour
     public UIGrid m_ItemList;
     public UISprite m_HelpBtnBg;
     public GameObject m_OKBtn;
+    public GameObject m_HelpBtn;
+    public GameObject m_FriendHelpBtn;
 
     void Start()
     {
         UIEventListener.Get(m_OKBtn).onClick = go => ExecutePhase();
+        UIEventListener.Get(m_HelpBtn).onClick = go => NetworkTask.PostPacket(new C2M_BossFightSendFriendHelp());
+        UIEventListener.Get(m_FriendHelpBtn).onClick = go => NetworkTask.PostPacket(new C2M_BossFightForFriendHelp());
     }
 
     public void Show(bool bWin, string sReward)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using TELRELIN.GameData;
+using TELRELIN.NetworkTasks;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 using FY.Battle;
 
@@ -9,7 +10,8 @@ using FY.Battle;
 /// The battle: the two sides and the map, over the hidden main screen, then the report of the
 /// result the server sends. Each kind of battle has its Init (the heroes, the map and what the
 /// server set up for it); the battle is resolved by the server, whose reply reaches one of the
-/// finish methods. m_Rank stays below 0 for battles without a rank.
+/// finish methods. m_Rank stays below 0 for battles without a rank. The verify button ends the
+/// battle: the server is asked for the result of a battle of its kind.
 /// </summary>
 public class BattleWnd : GeneralWnd<BattleWnd>
 {
@@ -33,12 +35,29 @@ public class BattleWnd : GeneralWnd<BattleWnd>
     public UIGrid m_DropList;
     public UILabel m_DropRateBonus;
     public GameObject m_BossOpenObj;
+    public GameObject m_VerifyBtn;
 
     public STAGETYPE m_StageType;
     public uint m_MapID;
     public int m_Rank = -1;
     public bool m_FirstWin;
     public bool m_ForCheckBossOpen;
+
+    void Start()
+    {
+        UIEventListener.Get(m_VerifyBtn).onClick = go => Verify();
+    }
+
+    void Verify()
+    {
+        switch (m_StageType)
+        {
+            case STAGETYPE.BOSS_STAGE: NetworkTask.PostPacket(new C2M_BossVerifyBattle()); break;
+            case STAGETYPE.HITWALL_STAGE: NetworkTask.PostPacket(new C2M_HitWallVerifyBattle()); break;
+            case STAGETYPE.POINT_COLLECTION_STAGE: NetworkTask.PostPacket(new C2M_PointCollectionVerifyBattle()); break;
+            case STAGETYPE.TRAINING_STAGE: NetworkTask.PostPacket(new C2M_TrainingVerifyBattle()); break;
+        }
+    }
 
     public void Init(DB_HERO_DATA[] RightHeros, uint uMapID, float fDropRateBonus, uint[] uTechDataIDs, DB_ITEM_DATA[] cGetWaveDataItems, int nSeed, long lBattleStartTime)
     {

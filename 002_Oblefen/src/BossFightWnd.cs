@@ -5,7 +5,9 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// The world boss event (ranking eType 7): the ranks of the player and of the guild, the boss to
-/// challenge, the report of the last fight, and the personal and guild rank rewards.
+/// challenge, the report of the last fight, and the personal and guild rank rewards. Its buttons
+/// buy AP, ask for the boss to challenge and fight it, and ask for the report, the accumulated
+/// item and the two rank rewards.
 /// </summary>
 public class BossFightWnd : EventRankWnd<BossFightWnd>
 {
@@ -14,8 +16,23 @@ public class BossFightWnd : EventRankWnd<BossFightWnd>
     public UILabel m_GuildReward;
     public GameObject m_ChallengeObj;
     public GameObject m_ReportObj;
+    public GameObject m_ChallengeBtn;
+    public GameObject m_ReportBtn;
+    public GameObject m_GuildRewardBtn;
 
     protected override byte RankType { get { return 7; } }
+
+    protected override void Start()
+    {
+        base.Start();
+        Post(m_APBtn, new C2M_BuyBossAP());
+        Post(m_ChallengeBtn, new C2M_GetChallengeBossData());
+        Post(m_BattleBtn, new C2M_BossCreateBattle());
+        Post(m_ReportBtn, new C2M_GetBossReport());
+        Post(m_AccItemBtn, new C2M_GetBossFightAccItem());
+        Post(m_RankRewardBtn, new C2M_GetBossFightRankReward());
+        Post(m_GuildRewardBtn, new C2M_GetBossFightGuildRankReward());
+    }
 
     public void Init(int iMyRank, int iGuildRank, RANKING_DATA cChampionData, string cChampionTalk)
     {

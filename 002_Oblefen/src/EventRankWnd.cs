@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using TELRELIN.GameData;
+using TELRELIN.Network;
 using TELRELIN.NetworkTasks;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
@@ -9,11 +10,16 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 /// The base of the event windows that rank their players (activity map, point collection, world
 /// boss, hit wall, immediate battle): the ranking asked with the rank button (RankType is the
 /// ranking's eType), the champion's words and the player's rank, the time left, the event's
-/// picture, and the items that an event bonus or a rank reward just gave.
+/// picture, and the items that an event bonus or a rank reward just gave. An event's Start wires
+/// its AP, accumulated item, rank reward and battle buttons to its requests.
 /// </summary>
 public abstract class EventRankWnd<T> : GeneralWnd<T> where T : EventRankWnd<T>
 {
     public GameObject m_RankBtn;
+    public GameObject m_APBtn;
+    public GameObject m_AccItemBtn;
+    public GameObject m_RankRewardBtn;
+    public GameObject m_BattleBtn;
     public UIGrid m_RankList;
     public UILabel m_ChampionTalk;
     public UILabel m_MyRank;
@@ -26,9 +32,15 @@ public abstract class EventRankWnd<T> : GeneralWnd<T> where T : EventRankWnd<T>
 
     protected abstract byte RankType { get; }
 
-    void Start()
+    protected virtual void Start()
     {
-        UIEventListener.Get(m_RankBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetRanking { eType = RankType });
+        Post(m_RankBtn, new C2M_GetRanking { eType = RankType });
+    }
+
+    /// <summary>A click on the button sends the request.</summary>
+    protected static void Post(GameObject button, ProtocolBase request)
+    {
+        UIEventListener.Get(button).onClick = go => NetworkTask.PostPacket(request);
     }
 
     protected void Init(string sChampionTalk, int iMyRank, long lEndTime, int iPicID)

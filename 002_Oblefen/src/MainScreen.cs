@@ -310,6 +310,11 @@ public class MainScreen : MonoBehaviour
         Open<MapWnd2>("MapWnd2");
     }
 
+    public void OpenActivityMapWnd(GameObject go = null)
+    {
+        Open<ActivityMapWnd>("ActivityMapWnd");
+    }
+
     public void OpenBossFightWnd(int iMyRank, int iGuildRank, RANKING_DATA champion, string pChampionTalk)
     {
         Open<BossFightWnd>("BossFightWnd").Init(iMyRank, iGuildRank, champion, pChampionTalk);
@@ -329,6 +334,18 @@ public class MainScreen : MonoBehaviour
                                        int iMyRank, int iBannerPic)
     {
         Open<PointCollectionWnd>("PointCollectionWnd").Init(iActID, bResult, champion, pChampionTalk, lEndTime, iMyRank, iBannerPic);
+    }
+
+    /// <summary>The arena, which asks for its PvP data as it opens.</summary>
+    public void OpenPvPWnd(GameObject go = null)
+    {
+        Open<PvPWnd>("PvPWnd", "ResGUI/MapWnd/");
+    }
+
+    /// <summary>The ranking board, which asks for its ranking as it opens.</summary>
+    public void OpenRankingBoardWnd(GameObject go = null)
+    {
+        Open<RankingBoardWnd>("RankingBoardWnd");
     }
 
     public void OpenCasinoWnd(M2C_GetCasinoGamblerData recvparam)

@@ -23,6 +23,12 @@ public class MainWnd : GeneralWnd<MainWnd>
     public GameObject m_MeltingPotBtn;
     public GameObject m_GuildBtn;
     public GameObject m_BossFightBtn;
+    public GameObject m_HitWallBtn;
+    public GameObject m_PointCollectionBtn;
+    public GameObject m_ImmediateBtn;
+    public GameObject m_ActivityMapBtn;
+    public GameObject m_PvPBtn;
+    public GameObject m_RankingBtn;
     public GameObject m_DailyGiftBtn;
     public GameObject m_ShopBtn;
     public GameObject m_RandomShopBtn;
@@ -41,6 +47,12 @@ public class MainWnd : GeneralWnd<MainWnd>
         UIEventListener.Get(m_MeltingPotBtn).onClick = go => Open(BackKeys.BackBtnType.HERO_MELTING_POT_WND, () => MainScreen.self.OpenMeltingPotWnd());
         UIEventListener.Get(m_GuildBtn).onClick = go => MainScreen.self.EnterGuildWnd();
         UIEventListener.Get(m_BossFightBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetBossFightData());
+        UIEventListener.Get(m_HitWallBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetHitWallData());
+        UIEventListener.Get(m_PointCollectionBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetPointCollection());
+        UIEventListener.Get(m_ImmediateBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetImmediateData());
+        UIEventListener.Get(m_ActivityMapBtn).onClick = MainScreen.self.OpenActivityMapWnd;
+        UIEventListener.Get(m_PvPBtn).onClick = MainScreen.self.OpenPvPWnd;
+        UIEventListener.Get(m_RankingBtn).onClick = MainScreen.self.OpenRankingBoardWnd;
         UIEventListener.Get(m_DailyGiftBtn).onClick = GetDailyGift;
         UIEventListener.Get(m_ShopBtn).onClick = MainScreen.self.GetPointShopData;
         UIEventListener.Get(m_RandomShopBtn).onClick = MainScreen.self.GetRandomShopData;

@@ -6,7 +6,9 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 /// <summary>
 /// The arena: the player's PvP team and points, the defenders to challenge, the battle buffs of
 /// each hero group until lChangeBuffTime, the team edit part, the notice that points wait to be
-/// spent, and the bonus button, which opens the PvP shop on its products.
+/// spent, and the bonus button, which opens the PvP shop on its products. Opening asks for the
+/// PvP data; the edit button shows the team edit part, whose set button makes the player's party
+/// the PvP team; the buy button buys more battles.
 /// </summary>
 public class PvPWnd : GeneralWnd<PvPWnd>
 {
@@ -18,10 +20,17 @@ public class PvPWnd : GeneralWnd<PvPWnd>
     public GameObject m_EditWnd;
     public GameObject m_RewardNotice;
     public GameObject m_BonusBtn;
+    public GameObject m_EditBtn;
+    public GameObject m_SetTeamBtn;
+    public GameObject m_BuyCountBtn;
 
     void Start()
     {
         UIEventListener.Get(m_BonusBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetShopProduct { ProductType = (byte)EShoppingType.PvP_Shop });
+        UIEventListener.Get(m_EditBtn).onClick = go => GoPvPEditWnd(true);
+        UIEventListener.Get(m_SetTeamBtn).onClick = go => NetworkTask.PostPacket(new C2M_SetPvPTeam { lHeroUniqIDs = GData.PlayerParams.m_Party });
+        UIEventListener.Get(m_BuyCountBtn).onClick = go => NetworkTask.PostPacket(new C2M_BuyPvPBattleCount());
+        NetworkTask.PostPacket(new C2M_GetPvPBattleData());
     }
 
     public void SetDefenders(DB_PVP_DATA playerPvPData, Dictionary<byte, List<uint>> PvPBattleBuffs = null, long lChangeBuffTime = 0)

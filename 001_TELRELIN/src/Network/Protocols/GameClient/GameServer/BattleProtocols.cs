@@ -278,6 +278,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_TrainingVerifyBattle : ProtocolBase
+	{
+		public C2M_TrainingVerifyBattle()
+		{
+			ID = ProtocolID.C2M_TrainingVerifyBattle;
+		}
+	}
+
 	public class M2C_TrainingVerifyBattle : ProtocolBase
 	{
 		public byte		cResult;

@@ -263,6 +263,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetChallengeBossData : ProtocolBase
+	{
+		public C2M_GetChallengeBossData()
+		{
+			ID = ProtocolID.C2M_GetChallengeBossData;
+		}
+	}
+
 	public class M2C_GetChallengeBossData : ProtocolBase
 	{
 		public byte		cResult;
@@ -357,6 +365,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_BossCreateBattle : ProtocolBase
+	{
+		public C2M_BossCreateBattle()
+		{
+			ID = ProtocolID.C2M_BossCreateBattle;
+		}
+	}
+
 	public class M2C_BossCreateBattle : ProtocolBase
 	{
 		public byte		cResult;
@@ -408,6 +424,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			if (!ParseByte(ref p, ref cResult)) return false;
 			if (!ParseProtocol<BOSS_CREATE_BATTLE>(ref p, out pBattle)) return false;
 			return true;
+		}
+	}
+
+	public class C2M_BossVerifyBattle : ProtocolBase
+	{
+		public C2M_BossVerifyBattle()
+		{
+			ID = ProtocolID.C2M_BossVerifyBattle;
 		}
 	}
 
@@ -474,6 +498,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_BossFightForHelp : ProtocolBase
+	{
+		public long		lFAid;
+
+		public C2M_BossFightForHelp()
+		{
+			ID = ProtocolID.C2M_BossFightForHelp;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lFAid);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lFAid = Unpacker.Get_int64();
+		}
+	}
+
 	public class M2C_BossFightForHelp : ProtocolBase
 	{
 		public byte		cResult;
@@ -496,6 +542,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			cResult = Unpacker.Get_byte();
 			BossData = Unpacker.GetProtocolBase<DB_BOSSFIGHT_DATA>();
+		}
+	}
+
+	public class C2M_BossFightSendFriendHelp : ProtocolBase
+	{
+		public C2M_BossFightSendFriendHelp()
+		{
+			ID = ProtocolID.C2M_BossFightSendFriendHelp;
 		}
 	}
 
@@ -524,6 +578,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_BossFightForFriendHelp : ProtocolBase
+	{
+		public C2M_BossFightForFriendHelp()
+		{
+			ID = ProtocolID.C2M_BossFightForFriendHelp;
+		}
+	}
+
 	public class M2C_BossFightForFriendHelp : ProtocolBase
 	{
 		public byte		cResult;
@@ -546,6 +608,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			cResult = Unpacker.Get_byte();
 			FriendData = Unpacker.GetProtocolBase<CLIENT_FRIEND_DATA>();
+		}
+	}
+
+	public class C2M_BuyBossAP : ProtocolBase
+	{
+		public C2M_BuyBossAP()
+		{
+			ID = ProtocolID.C2M_BuyBossAP;
 		}
 	}
 
@@ -577,6 +647,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			cBossData = Unpacker.GetProtocolBase<DB_BOSSFIGHT_DATA>();
 			aAllItems = Unpacker.GetArray_ProtocolBase<DB_ITEM_DATA>();
 			cPointsData = Unpacker.GetProtocolBase<M2C_PointsData>();
+		}
+	}
+
+	public class C2M_GetBossFightAccItem : ProtocolBase
+	{
+		public C2M_GetBossFightAccItem()
+		{
+			ID = ProtocolID.C2M_GetBossFightAccItem;
 		}
 	}
 
@@ -613,6 +691,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetBossFightRankReward : ProtocolBase
+	{
+		public C2M_GetBossFightRankReward()
+		{
+			ID = ProtocolID.C2M_GetBossFightRankReward;
+		}
+	}
+
 	public class M2C_GetBossFightRankReward : ProtocolBase
 	{
 		public byte		bResult;
@@ -644,6 +730,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetBossFightGuildRankReward : ProtocolBase
+	{
+		public C2M_GetBossFightGuildRankReward()
+		{
+			ID = ProtocolID.C2M_GetBossFightGuildRankReward;
+		}
+	}
+
 	public class M2C_GetBossFightGuildRankReward : ProtocolBase
 	{
 		public byte		bResult;
@@ -672,6 +766,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			aBossData = Unpacker.GetProtocolBase<DB_BOSSFIGHT_DATA>();
 			aAllItems = Unpacker.GetArray_ProtocolBase<DB_ITEM_DATA>();
 			guilditemID = Unpacker.Get_uint32();
+		}
+	}
+
+	public class C2M_GetBossReport : ProtocolBase
+	{
+		public C2M_GetBossReport()
+		{
+			ID = ProtocolID.C2M_GetBossReport;
 		}
 	}
 

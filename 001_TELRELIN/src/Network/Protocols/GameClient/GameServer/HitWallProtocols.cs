@@ -94,6 +94,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetHitWallData : ProtocolBase
+	{
+		public C2M_GetHitWallData()
+		{
+			ID = ProtocolID.C2M_GetHitWallData;
+		}
+	}
+
 	public class M2C_GetHitWallData : ProtocolBase
 	{
 		public byte		cResult;
@@ -206,6 +214,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_HitWallCreateBattle : ProtocolBase
+	{
+		public C2M_HitWallCreateBattle()
+		{
+			ID = ProtocolID.C2M_HitWallCreateBattle;
+		}
+	}
+
 	public class M2C_HitWallCreateBattle : ProtocolBase
 	{
 		public byte		cResult;
@@ -260,6 +276,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_HitWallVerifyBattle : ProtocolBase
+	{
+		public C2M_HitWallVerifyBattle()
+		{
+			ID = ProtocolID.C2M_HitWallVerifyBattle;
+		}
+	}
+
 	public class M2C_HitWallVerifyBattle : ProtocolBase
 	{
 		public byte		cResult;
@@ -294,6 +318,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_BuyHitWallAP : ProtocolBase
+	{
+		public C2M_BuyHitWallAP()
+		{
+			ID = ProtocolID.C2M_BuyHitWallAP;
+		}
+	}
+
 	public class M2C_BuyHitWallAP : ProtocolBase
 	{
 		public byte		bResult;
@@ -322,6 +354,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			cHitWallData = Unpacker.GetProtocolBase<DB_HITWALL_DATA>();
 			aAllItems = Unpacker.GetArray_ProtocolBase<DB_ITEM_DATA>();
 			cPointsData = Unpacker.GetProtocolBase<M2C_PointsData>();
+		}
+	}
+
+	public class C2M_GetHitWallAccItem : ProtocolBase
+	{
+		public C2M_GetHitWallAccItem()
+		{
+			ID = ProtocolID.C2M_GetHitWallAccItem;
 		}
 	}
 
@@ -356,6 +396,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetHitWallRankReward : ProtocolBase
+	{
+		public C2M_GetHitWallRankReward()
+		{
+			ID = ProtocolID.C2M_GetHitWallRankReward;
+		}
+	}
+
 	public class M2C_GetHitWallRankReward : ProtocolBase
 	{
 		public byte		bResult;
@@ -387,6 +435,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_HitWallResetSkill : ProtocolBase
+	{
+		public C2M_HitWallResetSkill()
+		{
+			ID = ProtocolID.C2M_HitWallResetSkill;
+		}
+	}
+
 	public class M2C_HitWallResetSkill : ProtocolBase
 	{
 		public byte		cResult;
@@ -409,6 +465,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			cResult = Unpacker.Get_byte();
 			aHitWalldata = Unpacker.GetProtocolBase<DB_HITWALL_DATA>();
+		}
+	}
+
+	public class C2M_HitWallUpgradeSkill : ProtocolBase
+	{
+		public byte		bType;
+
+		public C2M_HitWallUpgradeSkill()
+		{
+			ID = ProtocolID.C2M_HitWallUpgradeSkill;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_byte(bType);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			bType = Unpacker.Get_byte();
 		}
 	}
 
@@ -437,6 +515,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			cResult = Unpacker.Get_byte();
 			bType = Unpacker.Get_byte();
 			aHitWalldata = Unpacker.GetProtocolBase<DB_HITWALL_DATA>();
+		}
+	}
+
+	public class C2M_HitWallBuySkillPoint : ProtocolBase
+	{
+		public C2M_HitWallBuySkillPoint()
+		{
+			ID = ProtocolID.C2M_HitWallBuySkillPoint;
 		}
 	}
 

@@ -94,6 +94,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetImmediateData : ProtocolBase
+	{
+		public C2M_GetImmediateData()
+		{
+			ID = ProtocolID.C2M_GetImmediateData;
+		}
+	}
+
 	public class M2C_GetImmediateData : ProtocolBase
 	{
 		public byte		cResult;
@@ -134,6 +142,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetImmediateDailyRankData : ProtocolBase
+	{
+		public C2M_GetImmediateDailyRankData()
+		{
+			ID = ProtocolID.C2M_GetImmediateDailyRankData;
+		}
+	}
+
 	public class M2C_GetImmediateDailyRankData : ProtocolBase
 	{
 		public byte		cResult;
@@ -165,6 +181,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetImmediatePlaceReward : ProtocolBase
+	{
+		public C2M_GetImmediatePlaceReward()
+		{
+			ID = ProtocolID.C2M_GetImmediatePlaceReward;
+		}
+	}
+
 	public class M2C_GetImmediatePlaceReward : ProtocolBase
 	{
 		public byte		bResult;
@@ -193,6 +217,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			aImmediateData = Unpacker.GetProtocolBase<DB_IMMEDIATE_DATA>();
 			aAllItems = Unpacker.GetArray_ProtocolBase<DB_ITEM_DATA>();
 			personitemID = Unpacker.Get_uint32();
+		}
+	}
+
+	public class C2M_GetImmediateDailyQuestReward : ProtocolBase
+	{
+		public C2M_GetImmediateDailyQuestReward()
+		{
+			ID = ProtocolID.C2M_GetImmediateDailyQuestReward;
 		}
 	}
 

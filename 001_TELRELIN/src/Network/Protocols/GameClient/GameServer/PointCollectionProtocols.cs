@@ -109,6 +109,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetPointCollection : ProtocolBase
+	{
+		public C2M_GetPointCollection()
+		{
+			ID = ProtocolID.C2M_GetPointCollection;
+		}
+	}
+
 	public class M2C_GetPointCollection : ProtocolBase
 	{
 		public byte		bResult;
@@ -154,6 +162,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetPointCollectionDef : ProtocolBase
+	{
+		public C2M_GetPointCollectionDef()
+		{
+			ID = ProtocolID.C2M_GetPointCollectionDef;
+		}
+	}
+
 	public class M2C_GetPointCollectionDef : ProtocolBase
 	{
 		public byte		bResult;
@@ -178,6 +194,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			bResult = Unpacker.Get_byte();
 			cDefHeros = Unpacker.GetProtocolBase<DB_POINTCOLLECTION_DEF_HERO>();
+		}
+	}
+
+	public class C2M_BuyPointCollectionAP : ProtocolBase
+	{
+		public C2M_BuyPointCollectionAP()
+		{
+			ID = ProtocolID.C2M_BuyPointCollectionAP;
 		}
 	}
 
@@ -214,6 +238,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetPointCollectionAccItem : ProtocolBase
+	{
+		public C2M_GetPointCollectionAccItem()
+		{
+			ID = ProtocolID.C2M_GetPointCollectionAccItem;
+		}
+	}
+
 	public class M2C_GetPointCollectionAccItem : ProtocolBase
 	{
 		public byte		bResult;
@@ -247,6 +279,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetPointCollectionRankReward : ProtocolBase
+	{
+		public C2M_GetPointCollectionRankReward()
+		{
+			ID = ProtocolID.C2M_GetPointCollectionRankReward;
+		}
+	}
+
 	public class M2C_GetPointCollectionRankReward : ProtocolBase
 	{
 		public byte		bResult;
@@ -277,6 +317,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			cPointCollectionData = Unpacker.GetProtocolBase<DB_POINTCOLLECTION_DATA>();
 			aAllItems = Unpacker.GetArray_ProtocolBase<DB_ITEM_DATA>();
 			itemID = Unpacker.Get_uint32();
+		}
+	}
+
+	public class C2M_PointCollectionCreateBattle : ProtocolBase
+	{
+		public C2M_PointCollectionCreateBattle()
+		{
+			ID = ProtocolID.C2M_PointCollectionCreateBattle;
 		}
 	}
 
@@ -361,6 +409,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			if (!ParseProtocol<DB_HERO_DATA>(ref p, out cPlayerHeroBD)) return false;
 			if (!ParseProtocol<DB_POINTCOLLECTION_DEF_HERO>(ref p, out cDefHero)) return false;
 			return true;
+		}
+	}
+
+	public class C2M_PointCollectionVerifyBattle : ProtocolBase
+	{
+		public C2M_PointCollectionVerifyBattle()
+		{
+			ID = ProtocolID.C2M_PointCollectionVerifyBattle;
 		}
 	}
 

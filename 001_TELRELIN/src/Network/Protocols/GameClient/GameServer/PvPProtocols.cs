@@ -105,6 +105,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetPvPBattleData : ProtocolBase
+	{
+		public C2M_GetPvPBattleData()
+		{
+			ID = ProtocolID.C2M_GetPvPBattleData;
+		}
+	}
+
 	public class M2C_GetPvPBattleData : ProtocolBase
 	{
 		public byte		result;
@@ -157,6 +165,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_SetPvPTeam : ProtocolBase
+	{
+		public long[] lHeroUniqIDs = new long[0];
+
+		public C2M_SetPvPTeam()
+		{
+			ID = ProtocolID.C2M_SetPvPTeam;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.PackArray(lHeroUniqIDs);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lHeroUniqIDs = Unpacker.GetArray_int64();
+		}
+	}
+
 	public class M2C_SetPvPTeam : ProtocolBase
 	{
 		public byte		result;
@@ -182,6 +212,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			result = Unpacker.Get_byte();
 			playerPvPData = Unpacker.GetProtocolBase<DB_PVP_DATA>();
 			defenderPvPDatas = Unpacker.GetArray_ProtocolBase<DB_PVP_DATA>();
+		}
+	}
+
+	public class C2M_BuyPvPBattleCount : ProtocolBase
+	{
+		public C2M_BuyPvPBattleCount()
+		{
+			ID = ProtocolID.C2M_BuyPvPBattleCount;
 		}
 	}
 
