@@ -4,16 +4,32 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// The combine window's view of one hero: its name, the chosen recipe's success rate with it,
-/// and whether it is the hero chosen for the combine.
+/// and whether it is the hero chosen for the combine. Its button makes it the chosen hero.
 /// </summary>
 public class CombineHeroData : GeneralWnd<CombineHeroData>
 {
     public UILabel m_HeroName;
     public UILabel m_CombineOdds;
     public GameObject m_ChoiceMark;
+    public GameObject m_ChoiceBtn;
+    uint m_uHeroID;
+
+    void Start()
+    {
+        UIEventListener.Get(m_ChoiceBtn).onClick = Choose;
+    }
+
+    /// <summary>The combine goes on with this hero: the window shows the recipe with it.</summary>
+    void Choose(GameObject go)
+    {
+        GeneralWnd<CombineWnd>.m_Self.m_ChoiceHeroID = m_uHeroID;
+        GeneralWnd<CombineWnd>.m_Self.ChangeCombinType(CombineWnd.CombineType.AFTERCHOICE);
+        MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.COMBINEHEROVIEW, BackKeys.BackBtnType.COMBINEAFTERCHOICE);
+    }
 
     public void SetData(_HEROGROUPDATA_ group, uint uItemID, uint uChoiceHeroID)
     {
+        m_uHeroID = group.id;
         _HERODATA_ hero = _HERODATA_.GetData(group.uHeroXID);
         m_HeroName.text = hero == null ? string.Empty : hero.pName;
         m_ChoiceMark.SetActive(group.id == uChoiceHeroID);

@@ -1,12 +1,13 @@
 // Stand-in for the NGUI toolkit (not NGUI): panels. A panel shows the part of its children inside
-// its clip range (centre x, y; width z, height w); nothing is drawn. A draggable panel scrolls the
+// its clip range (centre x, y; width z, height w; a blank panel's is the whole 720 by 1280
+// screen); nothing is drawn. A draggable panel scrolls the
 // panel on its object; nobody drags here, and a spring panel (which would ease it back) moves
 // nothing.
 using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-    public Vector4 clipRange;
+    public Vector4 clipRange = new Vector4(0f, 0f, 720f, 1280f);
 
     Vector4 m_CheckedClip;
     Vector3 m_CheckedPosition;

@@ -9,6 +9,8 @@ namespace UnityEngine
     {
         internal readonly List<Component> m_Components = new List<Component>();
         internal string m_PrefabPath;
+        /// <summary>Built blank, as a blank prefab or one of its parts.</summary>
+        internal bool m_Blank;
         internal bool m_Active = true;
 
         public GameObject() : this("New Game Object") { }
@@ -48,12 +50,12 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>The first component of that type. A blank prefab (or its copy) carries any game
-        /// behaviour that is read off it, as the real prefab does: it is added, blank-filled.</summary>
+        /// <summary>The first component of that type. A blank prefab (its copy, or a part of it) carries
+        /// any game behaviour that is read off it, as the real prefab does: it is added, blank-filled.</summary>
         public T GetComponent<T>()
         {
             foreach (Component c in m_Components) if (c is T t) return t;
-            if (m_PrefabPath != null && typeof(MonoBehaviour).IsAssignableFrom(typeof(T)) && !typeof(T).IsAbstract) return (T)(object)Resources.Carry(this, typeof(T));
+            if (m_Blank && typeof(MonoBehaviour).IsAssignableFrom(typeof(T)) && !typeof(T).IsAbstract) return (T)(object)Resources.Carry(this, typeof(T));
             return default(T);
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (not the engine): assets. A text file under Resources/ beside the
 // program loads as a TextAsset; a path with no file gives a blank prefab: a GameObject named
 // after the path's last part, carrying the game's MonoBehaviour of that name if there is one
-// (and any other behaviour the game reads off it, once it is read), each unset serialized field
+// (and, it or its parts, any other behaviour the game reads off them, once it is read), each unset serialized field
 // of a GameObject or Component type filled with a blank child of that name (arrays with a few
 // blank elements; a GameObject child carries a collider, as a button does). Art is not loaded.
 using System;
@@ -63,7 +63,7 @@ namespace UnityEngine
         /// <summary>A blank object built quietly: no message goes out until the whole tree stands.</summary>
         static GameObject Blank(string name, Type component, int depth)
         {
-            GameObject go = new GameObject(name);
+            GameObject go = new GameObject(name) { m_Blank = true };
             if (component == null || component == typeof(Transform) || component == typeof(GameObject)) return go;
             Component c = (Component)Activator.CreateInstance(component);
             c.Attach(go);
