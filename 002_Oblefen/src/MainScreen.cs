@@ -340,6 +340,17 @@ public class MainScreen : MonoBehaviour
     {
         Open<ChallengeWnd>("ChallengeWnd").Init(recvparam);
     }
+
+    /// <summary>The personal workshop: the player's techs.</summary>
+    public void OpenWorkShopWnd()
+    {
+        Open<WorkShopWnd>("WorkShopWnd");
+    }
+
+    public void OpenPeachTreeWnd()
+    {
+        Open<PeachTreeWnd>("PeachTreeWnd");
+    }
     #endregion
 
     #region Heroes and items
@@ -455,6 +466,18 @@ public class MainScreen : MonoBehaviour
     {
         m_BackKeys.AddWnd(BackKeys.BackBtnType.INTERACTIVE_WND, BackKeys.BackBtnType.GIVE_PRESENT_WND);
         Open<GivePresentWnd>("GivePresentWnd", "ResGUI/HeroWnd/").Init(heroData);
+    }
+
+    /// <summary>The main hero's titles.</summary>
+    public void OpenMadelCollectionWnd()
+    {
+        Open<MadelCollectionWnd>("MadelCollectionWnd", "ResGUI/HeroWnd/").SetHero(GetMainHero());
+    }
+
+    /// <summary>The main hero's affection quest.</summary>
+    public void OpenPrincessQuestWnd()
+    {
+        Open<PrincessQuestWnd>("PrincessQuestWnd", "ResGUI/HeroWnd/").SetHero(GetMainHero());
     }
 
     public void OpenTalkWndByMoMoHead(uint uHeroXID)

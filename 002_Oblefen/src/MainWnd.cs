@@ -30,6 +30,10 @@ public class MainWnd : GeneralWnd<MainWnd>
     public GameObject m_CombineBtn;
     public GameObject m_EquipBtn;
     public GameObject m_InteractiveBtn;
+    public GameObject m_MadelCollectionBtn;
+    public GameObject m_PrincessQuestBtn;
+    public GameObject m_WorkShopBtn;
+    public GameObject m_PeachTreeBtn;
     public GameObject m_SpDailyGiftBtn;
 
     void Start()
@@ -48,6 +52,10 @@ public class MainWnd : GeneralWnd<MainWnd>
         UIEventListener.Get(m_CombineBtn).onClick = go => Open(BackKeys.BackBtnType.COMBINE_WND, () => MainScreen.self.OpenCombineWnd());
         UIEventListener.Get(m_EquipBtn).onClick = go => Open(BackKeys.BackBtnType.EQUIP_WND_VER2, () => MainScreen.self.OpenEquipWnd());
         UIEventListener.Get(m_InteractiveBtn).onClick = go => Open(BackKeys.BackBtnType.INTERACTIVE_WND, () => MainScreen.self.OpenInteractiveWnd());
+        UIEventListener.Get(m_MadelCollectionBtn).onClick = go => MainScreen.self.OpenMadelCollectionWnd();
+        UIEventListener.Get(m_PrincessQuestBtn).onClick = go => MainScreen.self.OpenPrincessQuestWnd();
+        UIEventListener.Get(m_WorkShopBtn).onClick = go => MainScreen.self.OpenWorkShopWnd();
+        UIEventListener.Get(m_PeachTreeBtn).onClick = go => MainScreen.self.OpenPeachTreeWnd();
         UIEventListener.Get(m_SpDailyGiftBtn).onClick = go => Open(BackKeys.BackBtnType.SPECIAL_DAILY_GIFT_WND, () => MainScreen.self.OpenSpecialDailyGiftWnd());
         m_SpDailyGiftBtn.SetActive(GData.PlayerParams.m_SpecialDailySchedule.Length > 0);
         if (m_bShowDailyGiftWnd)

@@ -1,12 +1,30 @@
 using UnityEngine;
 using TELRELIN.GameData;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+using TELRELIN.NetworkTasks;
 
 /// <summary>
-/// A hero's affection quest: marks it cleared, or says the affection is too low.
+/// A hero's affection quest: its button asks to clear it; the window marks it cleared, or says
+/// the affection is too low.
 /// </summary>
 public class PrincessQuestWnd : GeneralWnd<PrincessQuestWnd>
 {
     public GameObject m_ClearObj;
+    public GameObject m_ClearBtn;
+
+    DB_HERO_DATA m_Hero;
+
+    void Start()
+    {
+        UIEventListener.Get(m_ClearBtn).onClick = go =>
+            NetworkTask.PostPacket(new C2M_ClearFavorabilityQuest { uXID = _HERODATA_.GetData(m_Hero.uXID).uPicid });
+    }
+
+    public void SetHero(DB_HERO_DATA hero)
+    {
+        m_Hero = hero;
+        m_ClearObj.SetActive(false);
+    }
 
     public void ClearQuest()
     {

@@ -349,6 +349,31 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_ChangeSpecialName : ProtocolBase
+	{
+		public long		lHeroUniqID;
+		public uint		uSpecialNameID;
+
+		public C2M_ChangeSpecialName()
+		{
+			ID = ProtocolID.C2M_ChangeSpecialName;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lHeroUniqID);
+			packer.Pack_uint32(uSpecialNameID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lHeroUniqID = Unpacker.Get_int64();
+			uSpecialNameID = Unpacker.Get_uint32();
+		}
+	}
+
 	public class M2C_ChangeSpecialName : ProtocolBase
 	{
 		public byte result;

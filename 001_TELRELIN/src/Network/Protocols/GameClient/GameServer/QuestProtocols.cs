@@ -409,6 +409,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_ClearFavorabilityQuest : ProtocolBase
+	{
+		public uint		uXID;
+
+		public C2M_ClearFavorabilityQuest()
+		{
+			ID = ProtocolID.C2M_ClearFavorabilityQuest;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uXID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uXID = Unpacker.Get_uint32();
+		}
+	}
+
 	public class M2C_ClearFavorabilityQuest : ProtocolBase
 	{
 		public byte result;

@@ -110,6 +110,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_TechResearch : ProtocolBase
+	{
+		public uint		uTechID;
+
+		public C2M_TechResearch()
+		{
+			ID = ProtocolID.C2M_TechResearch;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uTechID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uTechID = Unpacker.Get_uint32();
+		}
+	}
+
 	public class M2C_TechResearch : ProtocolBase
 	{
 		public byte		cType;
@@ -132,6 +154,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			cType = Unpacker.Get_byte();
 			TechData = Unpacker.GetProtocolBase<DB_TECH_DATA>();
+		}
+	}
+
+	public class C2M_TechReset : ProtocolBase
+	{
+		public C2M_TechReset()
+		{
+			ID = ProtocolID.C2M_TechReset;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
 		}
 	}
 

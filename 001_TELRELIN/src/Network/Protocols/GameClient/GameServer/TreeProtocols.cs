@@ -4,6 +4,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 {
 	public class DB_PEACH_CLIENT_DATA : ProtocolBase
 	{
+		public int		nWaterCount;
+
 		public DB_PEACH_CLIENT_DATA()
 		{
 			ID = ProtocolID.DB_PEACH_CLIENT_DATA;
@@ -12,11 +14,13 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public override void PackMembers(ref BinaryPacker packer)
 		{
 			base.PackMembers(ref packer);
+			packer.Pack_int32(nWaterCount);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
 		{
 			base.UnpackMembers(ref Unpacker);
+			nWaterCount = Unpacker.Get_int32();
 		}
 
 		public override string DefaultToString()
@@ -27,6 +31,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			else
 				p = "{}" + ",";
 
+			p += nWaterCount.ToString("x") + ",";
 			return p;
 		}
 
@@ -41,6 +46,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 				if( find >= 0 )
 					p = p.Substring( find+2 );
 			}
+			if (!ParseInt(ref p, ref nWaterCount)) return false;
 			return true;
 		}
 	}
@@ -67,6 +73,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_UpdatePeachClientData : ProtocolBase
+	{
+		public C2M_UpdatePeachClientData()
+		{
+			ID = ProtocolID.C2M_UpdatePeachClientData;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_UpdatePeachClientData : ProtocolBase
 	{
 		public DB_PEACH_CLIENT_DATA PeachClientData = new DB_PEACH_CLIENT_DATA();
@@ -86,6 +110,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		{
 			base.UnpackMembers(ref Unpacker);
 			PeachClientData = Unpacker.GetProtocolBase<DB_PEACH_CLIENT_DATA>();
+		}
+	}
+
+	public class C2M_PeachTreeGetWater : ProtocolBase
+	{
+		public C2M_PeachTreeGetWater()
+		{
+			ID = ProtocolID.C2M_PeachTreeGetWater;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
 		}
 	}
 
@@ -114,6 +156,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_PeachTreeGetItem : ProtocolBase
+	{
+		public C2M_PeachTreeGetItem()
+		{
+			ID = ProtocolID.C2M_PeachTreeGetItem;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_PeachTreeGetItem : ProtocolBase
 	{
 		public byte		aResult;
@@ -133,6 +193,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		{
 			base.UnpackMembers(ref Unpacker);
 			aResult = Unpacker.Get_byte();
+		}
+	}
+
+	public class C2M_PeachTreeEvent : ProtocolBase
+	{
+		public C2M_PeachTreeEvent()
+		{
+			ID = ProtocolID.C2M_PeachTreeEvent;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
 		}
 	}
 
