@@ -185,8 +185,10 @@ namespace Oblefen.Tests
         public void PeachTreeShowsItsDataIsWateredAndGivesItsItemAndEvent()
         {
             LogIn();
+            Assert.True(Game.RunUntil(() => GData.PlayerParams.m_PeachClientData != null && GData.PlayerParams.m_PeachClientData.nWaterCount == 1));
             Click("m_PeachTreeBtn");
             PeachTreeWnd tree = GeneralWnd<PeachTreeWnd>.m_Self;
+            Received("C2M_UpdatePeachClientData {}");
             Assert.True(Game.RunUntil(() => tree.m_WaterCount.text == "2"));
             Click("m_WaterBtn");
             Assert.True(Game.RunUntil(() => tree.m_WaterEffect.activeSelf));
