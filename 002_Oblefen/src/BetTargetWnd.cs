@@ -4,4 +4,10 @@
 /// </summary>
 public class BetTargetWnd : GeneralWnd<BetTargetWnd>
 {
+    public UnityEngine.GameObject m_BetBtn;
+
+    void Start()
+    {
+        UIEventListener.Get(m_BetBtn).onClick = CasinoWnd.Bet;
+    }
 }

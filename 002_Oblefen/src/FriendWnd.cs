@@ -19,6 +19,18 @@ public class FriendWnd : GeneralWnd<FriendWnd>
     public UIGrid m_FriendList;
     public UIGrid m_RandomFriendList;
     public UILabel m_InputStatus;
+    public GameObject m_LinkBoxBtn;
+    public GameObject m_ShareBtn;
+    public GameObject m_LineBtn;
+    public GameObject m_TwitterBtn;
+
+    void Start()
+    {
+        UIEventListener.Get(m_LinkBoxBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetLinkBox());
+        UIEventListener.Get(m_ShareBtn).onClick = go => m_ShareWnd.SetActive(true);
+        UIEventListener.Get(m_LineBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetLineShareGift());
+        UIEventListener.Get(m_TwitterBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetTwitterShareGift());
+    }
 
     public void Init(WndType eType)
     {
@@ -53,7 +65,7 @@ public class FriendWnd : GeneralWnd<FriendWnd>
         foreach (CLIENT_FRIEND_DATA friendData in friendDatas)
         {
             CLIENT_FRIEND_DATA data = friendData;
-            ListItemObj item = ListItemObj.Create(list, SVR_DEFINE.LoginID2InviteID(data.dbFriendData.lFAid).ToString(), string.Empty);
+            ListItemObj item = ListItemObj.Create(list, SVR_DEFINE.LoginID2InviteID(data.dbFriendData.lFAid).ToString(), ((FRIEND_STATUS_DEFINE_)data.dbFriendData.uStatus).ToString());
             UIEventListener.Get(item.gameObject).onClick = go => GeneralWnd<FriendDataTip>.Create("FriendDataTip", "ResGUI/FriendDataTip/").Init(data);
         }
     }

@@ -1,10 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
+using TELRELIN.NetworkTasks;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// The guild's members, or the players asking to join it (seen by its leaders): each with the
-/// guild battles they have left.
+/// guild battles they have left. A player picked in the list is the one the buttons act on: a
+/// member is named reserve leader, a recruit is taken in or refused; the usurp button takes the
+/// leadership.
 /// </summary>
 public class GuildMemberWnd : GeneralWnd<GuildMemberWnd>
 {
@@ -17,15 +20,35 @@ public class GuildMemberWnd : GeneralWnd<GuildMemberWnd>
     public GameObject m_MemberTitle;
     public GameObject m_RecruitTitle;
     public UIGrid m_MemberList;
+    public GameObject m_ReserveLeaderBtn;
+    public GameObject m_UsurpBtn;
+    public GameObject m_AgreeBtn;
+    public GameObject m_RefuseBtn;
+
+    private long m_lSelectAid;
+
+    void Start()
+    {
+        UIEventListener.Get(m_ReserveLeaderBtn).onClick = go => NetworkTask.PostPacket(new C2M_SetReserveLeader { lAid = m_lSelectAid });
+        UIEventListener.Get(m_UsurpBtn).onClick = go => NetworkTask.PostPacket(new C2M_DoUsurpTheThrone());
+        UIEventListener.Get(m_AgreeBtn).onClick = go => NetworkTask.PostPacket(new C2M_ReplyGuildRecruit { lAid = m_lSelectAid, bAgree = true });
+        UIEventListener.Get(m_RefuseBtn).onClick = go => NetworkTask.PostPacket(new C2M_ReplyGuildRecruit { lAid = m_lSelectAid, bAgree = false });
+    }
 
     public void Init(List<DB_GUILD_MEMBER_DATA> memberDatas, WNDTYPE eType)
     {
         m_MemberTitle.SetActive(eType == WNDTYPE.MEMBER);
         m_RecruitTitle.SetActive(eType == WNDTYPE.RECRUIT);
+        m_ReserveLeaderBtn.SetActive(eType == WNDTYPE.MEMBER);
+        m_UsurpBtn.SetActive(eType == WNDTYPE.MEMBER);
+        m_AgreeBtn.SetActive(eType == WNDTYPE.RECRUIT);
+        m_RefuseBtn.SetActive(eType == WNDTYPE.RECRUIT);
         ListItemObj.Clear(m_MemberList);
         foreach (DB_GUILD_MEMBER_DATA member in memberDatas)
         {
-            ListItemObj.Create(m_MemberList, SVR_DEFINE.LoginID2InviteID(member.lAid).ToString(), member.iGuildBattleCount.ToString());
+            long lAid = member.lAid;
+            ListItemObj item = ListItemObj.Create(m_MemberList, SVR_DEFINE.LoginID2InviteID(lAid).ToString(), member.iGuildBattleCount.ToString());
+            UIEventListener.Get(item.gameObject).onClick = go => m_lSelectAid = lAid;
         }
     }
 }

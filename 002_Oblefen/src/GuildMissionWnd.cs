@@ -1,14 +1,18 @@
 using UnityEngine;
+using TELRELIN.NetworkTasks;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
-/// The guild's missions, fought with the player's guild battles.
+/// The guild's missions, fought with the player's guild battles; its button starts a battle.
 /// </summary>
 public class GuildMissionWnd : GeneralWnd<GuildMissionWnd>
 {
     public UILabel m_BattleCount;
+    public GameObject m_BattleBtn;
 
     void Start()
     {
+        UIEventListener.Get(m_BattleBtn).onClick = go => NetworkTask.PostPacket(new C2M_GuildCreateBattle());
         GoMissionBattle(null);
     }
 

@@ -1,12 +1,20 @@
+using UnityEngine;
+using TELRELIN.NetworkTasks;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
-/// The guild's money tree, shaken for gold a number of times a day.
+/// The guild's money tree, shaken for gold a number of times a day with its button.
 /// </summary>
 public class GuildMoneyTreeWnd : GeneralWnd<GuildMoneyTreeWnd>
 {
     public UILabel m_RemainTimes;
     public UILabel m_Money;
+    public GameObject m_PlayBtn;
+
+    void Start()
+    {
+        UIEventListener.Get(m_PlayBtn).onClick = go => NetworkTask.PostPacket(new C2M_PlayMoneyTree());
+    }
 
     /// <summary>Shakes the tree without the phone's gyro: the gold it gave is shown.</summary>
     public void PlayAnimWishoutGyro(M2C_PlayMoneyTree reply)

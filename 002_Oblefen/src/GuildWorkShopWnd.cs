@@ -1,7 +1,9 @@
+using TELRELIN.NetworkTasks;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
-/// The guild's workshop: the guild's techs and the items invested in each.
+/// The guild's workshop: the guild's techs and the items invested in each; a tech clicked is
+/// researched.
 /// </summary>
 public class GuildWorkShopWnd : GeneralWnd<GuildWorkShopWnd>
 {
@@ -17,7 +19,9 @@ public class GuildWorkShopWnd : GeneralWnd<GuildWorkShopWnd>
         ListItemObj.Clear(m_TechList);
         foreach (DB_GTECH_DATA tech in GData.PlayerParams.m_GTechDatas)
         {
-            ListItemObj.Create(m_TechList, WorkShopWnd.TechName(tech.uTechID), tech.nInvestItemCount.ToString());
+            uint uTechID = tech.uTechID;
+            ListItemObj item = ListItemObj.Create(m_TechList, WorkShopWnd.TechName(uTechID), tech.nInvestItemCount.ToString());
+            UIEventListener.Get(item.gameObject).onClick = go => NetworkTask.PostPacket(new C2M_GuildTechResearch { uTechID = uTechID });
         }
     }
 }

@@ -530,6 +530,23 @@ public class MainScreen : MonoBehaviour
         Open<GuildListWnd>("GuildListWnd").Init(parent);
     }
 
+    /// <summary>The guild's members, or with bRecruit the players asking to join it, asked of the server.</summary>
+    public void OpenGuildMemberWnd(bool bRecruit)
+    {
+        Open<GuildMemberWnd>("GuildMemberWnd");
+        NetworkTask.PostPacket(new C2M_GetMemberList { bRecruit = bRecruit });
+    }
+
+    public void OpenGuildMessageWnd()
+    {
+        Open<GuildMessageWnd>("GuildMessageWnd");
+    }
+
+    public void OpenGuildMissionWnd()
+    {
+        Open<GuildMissionWnd>("GuildMissionWnd");
+    }
+
     public void OpenGuildMoneyTree()
     {
         Open<GuildMoneyTreeWnd>("GuildMoneyTreeWnd");

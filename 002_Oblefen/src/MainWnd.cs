@@ -23,6 +23,7 @@ public class MainWnd : GeneralWnd<MainWnd>
     public GameObject m_MeltingPotBtn;
     public GameObject m_GuildBtn;
     public GameObject m_BossFightBtn;
+    public GameObject m_CasinoBtn;
     public GameObject m_DailyGiftBtn;
     public GameObject m_ShopBtn;
     public GameObject m_RandomShopBtn;
@@ -39,8 +40,9 @@ public class MainWnd : GeneralWnd<MainWnd>
         UIEventListener.Get(m_QuestBtn).onClick = go => Open(BackKeys.BackBtnType.QUEST_LIST_WND, () => MainScreen.self.OpenQuestListWnd());
         UIEventListener.Get(m_ItemBtn).onClick = go => Open(BackKeys.BackBtnType.ITEM_MENU, () => MainScreen.self.OpenItemMenuWnd());
         UIEventListener.Get(m_MeltingPotBtn).onClick = go => Open(BackKeys.BackBtnType.HERO_MELTING_POT_WND, () => MainScreen.self.OpenMeltingPotWnd());
-        UIEventListener.Get(m_GuildBtn).onClick = go => MainScreen.self.EnterGuildWnd();
+        UIEventListener.Get(m_GuildBtn).onClick = go => NetworkTask.PostPacket(new C2M_EnterGuild());
         UIEventListener.Get(m_BossFightBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetBossFightData());
+        UIEventListener.Get(m_CasinoBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetCasinoGamblerData());
         UIEventListener.Get(m_DailyGiftBtn).onClick = GetDailyGift;
         UIEventListener.Get(m_ShopBtn).onClick = MainScreen.self.GetPointShopData;
         UIEventListener.Get(m_RandomShopBtn).onClick = MainScreen.self.GetRandomShopData;

@@ -7,6 +7,11 @@ public class TopEightReviewWnd : GeneralWnd<TopEightReviewWnd>
 {
     public GameObject m_BetBtn;
 
+    void Start()
+    {
+        UIEventListener.Get(m_BetBtn).onClick = CasinoWnd.Bet;
+    }
+
     /// <summary>The bet is placed: the bet button goes.</summary>
     public void UpdateBetBtn()
     {

@@ -88,6 +88,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetCasinoGamblerData : ProtocolBase
+	{
+		public C2M_GetCasinoGamblerData()
+		{
+			ID = ProtocolID.C2M_GetCasinoGamblerData;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_GetCasinoGamblerData : ProtocolBase
 	{
 		public byte		cResult;
@@ -107,6 +125,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		{
 			base.UnpackMembers(ref Unpacker);
 			cResult = Unpacker.Get_byte();
+		}
+	}
+
+	public class C2M_CasinoGetHistory : ProtocolBase
+	{
+		public C2M_CasinoGetHistory()
+		{
+			ID = ProtocolID.C2M_CasinoGetHistory;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
 		}
 	}
 
@@ -135,6 +171,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_SignCasinoKnockout : ProtocolBase
+	{
+		public int		nStage;
+
+		public C2M_SignCasinoKnockout()
+		{
+			ID = ProtocolID.C2M_SignCasinoKnockout;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int32(nStage);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			nStage = Unpacker.Get_int32();
+		}
+	}
+
 	public class M2C_SignCasinoKnockout : ProtocolBase
 	{
 		public byte		result;
@@ -160,6 +218,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetBetFighterData : ProtocolBase
+	{
+		public int		nStage;
+
+		public C2M_GetBetFighterData()
+		{
+			ID = ProtocolID.C2M_GetBetFighterData;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int32(nStage);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			nStage = Unpacker.Get_int32();
+		}
+	}
+
 	public class M2C_GetBetFighterData : ProtocolBase
 	{
 		public byte		result;
@@ -179,6 +259,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		{
 			base.UnpackMembers(ref Unpacker);
 			result = Unpacker.Get_byte();
+		}
+	}
+
+	public class C2M_GamblerBetEntrant : ProtocolBase
+	{
+		public int		nStage;
+
+		public C2M_GamblerBetEntrant()
+		{
+			ID = ProtocolID.C2M_GamblerBetEntrant;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int32(nStage);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			nStage = Unpacker.Get_int32();
 		}
 	}
 
@@ -210,6 +312,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GamblerGetReviewData : ProtocolBase
+	{
+		public int		nStage;
+
+		public C2M_GamblerGetReviewData()
+		{
+			ID = ProtocolID.C2M_GamblerGetReviewData;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int32(nStage);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			nStage = Unpacker.Get_int32();
+		}
+	}
+
 	public class M2C_GamblerGetReviewData : ProtocolBase
 	{
 		public byte		result;
@@ -232,6 +356,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GamblerGetResult : ProtocolBase
+	{
+		public int		nStage;
+
+		public C2M_GamblerGetResult()
+		{
+			ID = ProtocolID.C2M_GamblerGetResult;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int32(nStage);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			nStage = Unpacker.Get_int32();
+		}
+	}
+
 	public class M2C_GamblerGetResult : ProtocolBase
 	{
 		public byte		result;
@@ -251,6 +397,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		{
 			base.UnpackMembers(ref Unpacker);
 			result = Unpacker.Get_byte();
+		}
+	}
+
+	public class C2M_GamblerGetReward : ProtocolBase
+	{
+		public int		nStage;
+
+		public C2M_GamblerGetReward()
+		{
+			ID = ProtocolID.C2M_GamblerGetReward;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int32(nStage);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			nStage = Unpacker.Get_int32();
 		}
 	}
 

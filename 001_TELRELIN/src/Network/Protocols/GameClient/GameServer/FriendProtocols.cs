@@ -203,6 +203,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_AddNewFriend : ProtocolBase
+	{
+		public long		lInviteID;
+
+		public C2M_AddNewFriend()
+		{
+			ID = ProtocolID.C2M_AddNewFriend;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lInviteID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lInviteID = Unpacker.Get_int64();
+		}
+	}
+
 	public class M2C_AddNewFriend : ProtocolBase
 	{
 		public byte		cResult;
@@ -236,6 +258,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_AgreeFriend : ProtocolBase
+	{
+		public long		lFAid;
+
+		public C2M_AgreeFriend()
+		{
+			ID = ProtocolID.C2M_AgreeFriend;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lFAid);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lFAid = Unpacker.Get_int64();
+		}
+	}
+
 	public class M2C_AgreeFriend : ProtocolBase
 	{
 		public byte		cResult;
@@ -266,6 +310,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			cResult = Unpacker.Get_byte();
 			FriendData = Unpacker.GetArray_ProtocolBase<CLIENT_FRIEND_DATA>();
+		}
+	}
+
+	public class C2M_NoAgreeFriend : ProtocolBase
+	{
+		public long		lFAid;
+
+		public C2M_NoAgreeFriend()
+		{
+			ID = ProtocolID.C2M_NoAgreeFriend;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lFAid);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lFAid = Unpacker.Get_int64();
 		}
 	}
 
@@ -335,6 +401,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_DeleteFriend : ProtocolBase
+	{
+		public long		lFAid;
+
+		public C2M_DeleteFriend()
+		{
+			ID = ProtocolID.C2M_DeleteFriend;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lFAid);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lFAid = Unpacker.Get_int64();
+		}
+	}
+
 	public class M2C_DeleteFriend : ProtocolBase
 	{
 		public byte		cResult;
@@ -365,6 +453,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			cResult = Unpacker.Get_byte();
 			FriendData = Unpacker.GetArray_ProtocolBase<CLIENT_FRIEND_DATA>();
+		}
+	}
+
+	public class C2M_FriendTicket : ProtocolBase
+	{
+		public long		lFAid;
+
+		public C2M_FriendTicket()
+		{
+			ID = ProtocolID.C2M_FriendTicket;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lFAid);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lFAid = Unpacker.Get_int64();
 		}
 	}
 

@@ -76,6 +76,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GuildCreateBattle : ProtocolBase
+	{
+		public C2M_GuildCreateBattle()
+		{
+			ID = ProtocolID.C2M_GuildCreateBattle;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_GuildCreateBattle : ProtocolBase
 	{
 		public int		iResult;

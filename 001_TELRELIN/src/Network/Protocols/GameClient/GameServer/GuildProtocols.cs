@@ -9,6 +9,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public string	pName = string.Empty;
 		public uint		flag;
 		public bool		bAutoJoin;
+		public string	pBulletinBoard = string.Empty;
+		public string	pRecruitBoard = string.Empty;
 
 		public DB_GUILD_DATA()
 		{
@@ -22,6 +24,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			packer.Pack_string(pName);
 			packer.Pack_uint32(flag);
 			packer.Pack_boolean(bAutoJoin);
+			packer.Pack_string(pBulletinBoard);
+			packer.Pack_string(pRecruitBoard);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
@@ -31,6 +35,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			pName = Unpacker.Get_string();
 			flag = Unpacker.Get_uint32();
 			bAutoJoin = Unpacker.Get_boolean();
+			pBulletinBoard = Unpacker.Get_string();
+			pRecruitBoard = Unpacker.Get_string();
 		}
 
 		public override string DefaultToString()
@@ -45,6 +51,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			p += ValueToString(pName) + ",";
 			p += flag.ToString("x") + ",";
 			p += ValueToString(bAutoJoin) + ",";
+			p += ValueToString(pBulletinBoard) + ",";
+			p += ValueToString(pRecruitBoard) + ",";
 			return p;
 		}
 
@@ -63,6 +71,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			if (!ParseString(ref p, ref pName)) return false;
 			if (!ParseUInt(ref p, ref flag)) return false;
 			if (!ParseBool(ref p, ref bAutoJoin)) return false;
+			if (!ParseString(ref p, ref pBulletinBoard)) return false;
+			if (!ParseString(ref p, ref pRecruitBoard)) return false;
 			return true;
 		}
 	}
@@ -164,6 +174,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_CreateGuild : ProtocolBase
+	{
+		public string		pName = string.Empty;
+
+		public C2M_CreateGuild()
+		{
+			ID = ProtocolID.C2M_CreateGuild;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_string(pName);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			pName = Unpacker.Get_string();
+		}
+	}
+
 	public class M2C_CreateGuild : ProtocolBase
 	{
 		public byte		aResult;
@@ -211,9 +243,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetGuildList : ProtocolBase
+	{
+		public C2M_GetGuildList()
+		{
+			ID = ProtocolID.C2M_GetGuildList;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_GetGuildList : ProtocolBase
 	{
 		public DB_GUILD_DATA myGuildInfo = new DB_GUILD_DATA();
+		public DB_GUILD_DATA[] guildList = new DB_GUILD_DATA[0];
 
 		public M2C_GetGuildList()
 		{
@@ -224,12 +275,36 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		{
 			base.PackMembers(ref packer);
 			packer.PackProtocolBase(myGuildInfo);
+			packer.PackArray(guildList);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
 		{
 			base.UnpackMembers(ref Unpacker);
 			myGuildInfo = Unpacker.GetProtocolBase<DB_GUILD_DATA>();
+			guildList = Unpacker.GetArray_ProtocolBase<DB_GUILD_DATA>();
+		}
+	}
+
+	public class C2M_GuildAsk : ProtocolBase
+	{
+		public long		lGid;
+
+		public C2M_GuildAsk()
+		{
+			ID = ProtocolID.C2M_GuildAsk;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lGid);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lGid = Unpacker.Get_int64();
 		}
 	}
 
@@ -258,6 +333,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			aResult = Unpacker.Get_byte();
 			pNewGuildName = Unpacker.Get_string();
 			pOldGuildName = Unpacker.Get_string();
+		}
+	}
+
+	public class C2M_EnterGuild : ProtocolBase
+	{
+		public C2M_EnterGuild()
+		{
+			ID = ProtocolID.C2M_EnterGuild;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
 		}
 	}
 
@@ -317,6 +410,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetMemberList : ProtocolBase
+	{
+		public bool		bRecruit;
+
+		public C2M_GetMemberList()
+		{
+			ID = ProtocolID.C2M_GetMemberList;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_boolean(bRecruit);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			bRecruit = Unpacker.Get_boolean();
+		}
+	}
+
 	public class M2C_GetMemberList : ProtocolBase
 	{
 		public byte		aResult;
@@ -339,6 +454,31 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			aResult = Unpacker.Get_byte();
 			memberObjs = new List<DB_GUILD_MEMBER_DATA>(Unpacker.GetArray_ProtocolBase<DB_GUILD_MEMBER_DATA>());
+		}
+	}
+
+	public class C2M_ReplyGuildRecruit : ProtocolBase
+	{
+		public long		lAid;
+		public bool		bAgree;
+
+		public C2M_ReplyGuildRecruit()
+		{
+			ID = ProtocolID.C2M_ReplyGuildRecruit;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lAid);
+			packer.Pack_boolean(bAgree);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lAid = Unpacker.Get_int64();
+			bAgree = Unpacker.Get_boolean();
 		}
 	}
 
@@ -392,6 +532,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_DropGuild : ProtocolBase
+	{
+		public C2M_DropGuild()
+		{
+			ID = ProtocolID.C2M_DropGuild;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_DropGuild : ProtocolBase
 	{
 		public byte		aResult;
@@ -414,6 +572,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			aResult = Unpacker.Get_byte();
 			myGuildInfo = Unpacker.GetProtocolBase<DB_GUILD_DATA>();
+		}
+	}
+
+	public class C2M_DoUsurpTheThrone : ProtocolBase
+	{
+		public C2M_DoUsurpTheThrone()
+		{
+			ID = ProtocolID.C2M_DoUsurpTheThrone;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
 		}
 	}
 
@@ -473,6 +649,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_SetReserveLeader : ProtocolBase
+	{
+		public long		lAid;
+
+		public C2M_SetReserveLeader()
+		{
+			ID = ProtocolID.C2M_SetReserveLeader;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lAid);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lAid = Unpacker.Get_int64();
+		}
+	}
+
 	public class M2C_SetReserveLeader : ProtocolBase
 	{
 		public byte		result;
@@ -523,6 +721,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_SetRecruitBoard : ProtocolBase
+	{
+		public string		pBoard = string.Empty;
+
+		public C2M_SetRecruitBoard()
+		{
+			ID = ProtocolID.C2M_SetRecruitBoard;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_string(pBoard);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			pBoard = Unpacker.Get_string();
+		}
+	}
+
 	public class M2C_SetRecruitBoard : ProtocolBase
 	{
 		public byte		aResult;
@@ -545,6 +765,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			aResult = Unpacker.Get_byte();
 			myGuildInfo = Unpacker.GetProtocolBase<DB_GUILD_DATA>();
+		}
+	}
+
+	public class C2M_SetBulletinBoard : ProtocolBase
+	{
+		public string		pBoard = string.Empty;
+
+		public C2M_SetBulletinBoard()
+		{
+			ID = ProtocolID.C2M_SetBulletinBoard;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_string(pBoard);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			pBoard = Unpacker.Get_string();
 		}
 	}
 
@@ -573,6 +815,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_SetAutoJoinSwitch : ProtocolBase
+	{
+		public bool		bAutoJoin;
+
+		public C2M_SetAutoJoinSwitch()
+		{
+			ID = ProtocolID.C2M_SetAutoJoinSwitch;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_boolean(bAutoJoin);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			bAutoJoin = Unpacker.Get_boolean();
+		}
+	}
+
 	public class M2C_SetAutoJoinSwitch : ProtocolBase
 	{
 		public byte		result;
@@ -598,6 +862,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_SendGuildMsg : ProtocolBase
+	{
+		public string		pMsg = string.Empty;
+
+		public C2M_SendGuildMsg()
+		{
+			ID = ProtocolID.C2M_SendGuildMsg;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_string(pMsg);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			pMsg = Unpacker.Get_string();
+		}
+	}
+
 	public class M2C_SendGuildMsg : ProtocolBase
 	{
 		public byte		aResult;
@@ -620,6 +906,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			aResult = Unpacker.Get_byte();
 			guildMsg = Unpacker.GetProtocolBase<DB_GUILD_MSG_DATA>();
+		}
+	}
+
+	public class C2M_GetOldGuildMsg : ProtocolBase
+	{
+		public int		nMsgCount;
+
+		public C2M_GetOldGuildMsg()
+		{
+			ID = ProtocolID.C2M_GetOldGuildMsg;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int32(nMsgCount);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			nMsgCount = Unpacker.Get_int32();
 		}
 	}
 

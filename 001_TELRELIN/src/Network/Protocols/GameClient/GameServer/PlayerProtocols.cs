@@ -770,6 +770,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetLineShareGift : ProtocolBase
+	{
+		public C2M_GetLineShareGift()
+		{
+			ID = ProtocolID.C2M_GetLineShareGift;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_GetLineShareGift : ProtocolBase
 	{
 		public byte cResult;
@@ -795,6 +813,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetTwitterShareGift : ProtocolBase
+	{
+		public C2M_GetTwitterShareGift()
+		{
+			ID = ProtocolID.C2M_GetTwitterShareGift;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_GetTwitterShareGift : ProtocolBase
 	{
 		public byte cResult;
@@ -817,6 +853,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			cResult = Unpacker.Get_byte();
 			fbShareData = Unpacker.GetProtocolBase<DB_FBSHARE_DATA>();
+		}
+	}
+
+	public class C2M_GetLinkBox : ProtocolBase
+	{
+		public C2M_GetLinkBox()
+		{
+			ID = ProtocolID.C2M_GetLinkBox;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
 		}
 	}
 

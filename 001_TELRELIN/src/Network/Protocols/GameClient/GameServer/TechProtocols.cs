@@ -185,6 +185,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetGuildTechDBData : ProtocolBase
+	{
+		public C2M_GetGuildTechDBData()
+		{
+			ID = ProtocolID.C2M_GetGuildTechDBData;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_GetGuildTechDBData : ProtocolBase
 	{
 		public byte		result;
@@ -207,6 +225,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			result = Unpacker.Get_byte();
 			GTechDBData = Unpacker.GetArray_ProtocolBase<DB_GTECH_DATA>();
+		}
+	}
+
+	public class C2M_GuildTechResearch : ProtocolBase
+	{
+		public uint		uTechID;
+
+		public C2M_GuildTechResearch()
+		{
+			ID = ProtocolID.C2M_GuildTechResearch;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uTechID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uTechID = Unpacker.Get_uint32();
 		}
 	}
 

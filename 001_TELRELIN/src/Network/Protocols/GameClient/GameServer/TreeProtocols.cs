@@ -161,6 +161,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_EnablePlayMoneyTree : ProtocolBase
+	{
+		public C2M_EnablePlayMoneyTree()
+		{
+			ID = ProtocolID.C2M_EnablePlayMoneyTree;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_EnablePlayMoneyTree : ProtocolBase
 	{
 		public bool		bEnable;
@@ -183,6 +201,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			bEnable = Unpacker.Get_boolean();
 			allTechData = Unpacker.GetArray_ProtocolBase<DB_TECH_DATA>();
+		}
+	}
+
+	public class C2M_PlayMoneyTree : ProtocolBase
+	{
+		public C2M_PlayMoneyTree()
+		{
+			ID = ProtocolID.C2M_PlayMoneyTree;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
 		}
 	}
 
