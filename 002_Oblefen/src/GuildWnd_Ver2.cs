@@ -4,7 +4,7 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// The player's guild: its name, the rename button while the guild may still be renamed (bit 0
-/// of its flag), the auto-join switch, its boards with the input that sets them, and the buttons to
+/// of its flag) with the window of the new name, the auto-join switch, its boards with the input that sets them, and the buttons to
 /// its members, recruits, messages, money tree, workshop and missions and to leave it.
 /// </summary>
 public class GuildWnd_Ver2 : GeneralWnd<GuildWnd_Ver2>
@@ -12,6 +12,8 @@ public class GuildWnd_Ver2 : GeneralWnd<GuildWnd_Ver2>
     public UILabel m_GuildName;
     public GameObject m_Rename;
     public GameObject m_InputRenameWnd;
+    public UIInput m_RenameInput;
+    public GameObject m_RenameOkBtn;
     public GameObject m_AutoJoinBtnSprite;
     public GameObject m_AutoJoinBtn;
     public UILabel m_BulletinBoard;
@@ -29,6 +31,8 @@ public class GuildWnd_Ver2 : GeneralWnd<GuildWnd_Ver2>
 
     void Start()
     {
+        UIEventListener.Get(m_Rename).onClick = go => m_InputRenameWnd.SetActive(true);
+        UIEventListener.Get(m_RenameOkBtn).onClick = go => NetworkTask.PostPacket(new C2M_RenameGuild { name = m_RenameInput.text });
         UIEventListener.Get(m_AutoJoinBtn).onClick = go => NetworkTask.PostPacket(new C2M_SetAutoJoinSwitch { bAutoJoin = !GData.PlayerParams.m_GuildInfo.bAutoJoin });
         UIEventListener.Get(m_BulletinBoardBtn).onClick = go => NetworkTask.PostPacket(new C2M_SetBulletinBoard { pBoard = m_BoardInput.text });
         UIEventListener.Get(m_RecruitBoardBtn).onClick = go => NetworkTask.PostPacket(new C2M_SetRecruitBoard { pBoard = m_BoardInput.text });

@@ -15,6 +15,8 @@ namespace Oblefen.Tests
 
         public FriendGuildCasinoTests()
         {
+            // The player's state as a fresh start of the program has it.
+            GData.PlayerParams = new FY.PlayerParams();
             Game.Start();
             m_Server = new Proc("GameServer", "7100 " + Path.Combine(AppContext.BaseDirectory, "replies.json"));
             Assert.True(m_Server.WaitFor("listening"));
@@ -173,6 +175,19 @@ namespace Oblefen.Tests
             Runtime.Frame();
             Assert.Equal("Moonlight", guild.m_GuildName.text);
             Assert.True(guild.m_Rename.activeSelf);
+        }
+
+        [Fact]
+        public void TheGuildIsRenamedOnce()
+        {
+            GuildWnd_Ver2 guild = CreateGuild(OpenGuildList(), "Moonlight");
+            Click(guild.m_Rename);
+            guild.m_RenameInput.text = "Moonrise";
+            Click(guild.m_RenameOkBtn);
+            Sent("C2M_RenameGuild {name=\"Moonrise\"}");
+            Assert.True(Note("Name changed."));
+            Assert.Equal("Moonrise", guild.m_GuildName.text);
+            Assert.False(guild.m_Rename.activeSelf);
         }
 
         [Fact]

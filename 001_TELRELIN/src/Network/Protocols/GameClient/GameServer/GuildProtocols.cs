@@ -218,6 +218,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_RenameGuild : ProtocolBase
+	{
+		public string		name = string.Empty;
+
+		public C2M_RenameGuild()
+		{
+			ID = ProtocolID.C2M_RenameGuild;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_string(name);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			name = Unpacker.Get_string();
+		}
+	}
+
 	public class M2C_RenameGuild : ProtocolBase
 	{
 		public byte		result;
@@ -621,6 +643,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_ResetLeader : ProtocolBase
+	{
+		public C2M_ResetLeader()
+		{
+			ID = ProtocolID.C2M_ResetLeader;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_ResetLeader : ProtocolBase
 	{
 		public byte		result;
@@ -693,6 +733,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			result = Unpacker.Get_byte();
 			cMemberObjs = new List<DB_GUILD_MEMBER_DATA>(Unpacker.GetArray_ProtocolBase<DB_GUILD_MEMBER_DATA>());
+		}
+	}
+
+	public class C2M_RecallReserveLeader : ProtocolBase
+	{
+		public C2M_RecallReserveLeader()
+		{
+			ID = ProtocolID.C2M_RecallReserveLeader;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
 		}
 	}
 
