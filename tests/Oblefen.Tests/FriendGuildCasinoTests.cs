@@ -220,6 +220,20 @@ namespace Oblefen.Tests
         }
 
         [Fact]
+        public void TheRecruitsAreListedAndOneTakenIn()
+        {
+            Click(CreateGuild(OpenGuildList(), "Moonlight").m_RecruitBtn);
+            Assert.True(Game.RunUntil(() => GeneralWnd<GuildMemberWnd>.m_Self != null && GeneralWnd<GuildMemberWnd>.m_Self.m_MemberList.transform.childCount == 1));
+            GuildMemberWnd wnd = GeneralWnd<GuildMemberWnd>.m_Self;
+            Assert.True(wnd.m_RecruitTitle.activeSelf);
+            Assert.False(wnd.m_ReserveLeaderBtn.activeSelf);
+            Click(Line(wnd.m_MemberList, 0));
+            Click(wnd.m_AgreeBtn);
+            Sent("C2M_ReplyGuildRecruit {lAid=10006, bAgree=True}");
+            Assert.True(Note("Application accepted."));
+        }
+
+        [Fact]
         public void TheBoardsAreSetFromTheInput()
         {
             GuildWnd_Ver2 guild = CreateGuild(OpenGuildList(), "Moonlight");
