@@ -66,6 +66,7 @@ public class FriendWnd : GeneralWnd<FriendWnd>
         {
             CLIENT_FRIEND_DATA data = friendData;
             ListItemObj item = ListItemObj.Create(list, SVR_DEFINE.LoginID2InviteID(data.dbFriendData.lFAid).ToString(), ((FRIEND_STATUS_DEFINE_)data.dbFriendData.uStatus).ToString());
+            item.name = item.m_Name.text;
             UIEventListener.Get(item.gameObject).onClick = go => GeneralWnd<FriendDataTip>.Create("FriendDataTip", "ResGUI/FriendDataTip/").Init(data);
         }
     }

@@ -41,6 +41,7 @@ public class GuildListWnd : GeneralWnd<GuildListWnd>
         {
             DB_GUILD_DATA data = guild;
             ListItemObj item = ListItemObj.Create(m_GuildList, data.pName, data.lGid.ToString());
+            item.name = data.pName;
             UIEventListener.Get(item.gameObject).onClick = go => GeneralWnd<GuildDetailWnd>.Create("GuildDetailWnd", "ResGUI/GuildDetailWnd/").Init(data);
         }
     }

@@ -54,6 +54,7 @@ public class GuildMemberWnd : GeneralWnd<GuildMemberWnd>
         {
             long lAid = member.lAid;
             ListItemObj item = ListItemObj.Create(m_MemberList, SVR_DEFINE.LoginID2InviteID(lAid).ToString(), member.iGuildBattleCount.ToString());
+            item.name = item.m_Name.text;
             UIEventListener.Get(item.gameObject).onClick = go => m_lSelectAid = lAid;
         }
     }
