@@ -29,6 +29,7 @@ public class MainWnd : GeneralWnd<MainWnd>
     public GameObject m_ActivityMapBtn;
     public GameObject m_PvPBtn;
     public GameObject m_RankingBtn;
+    public GameObject m_CasinoBtn;
     public GameObject m_DailyGiftBtn;
     public GameObject m_ShopBtn;
     public GameObject m_RandomShopBtn;
@@ -49,7 +50,7 @@ public class MainWnd : GeneralWnd<MainWnd>
         UIEventListener.Get(m_QuestBtn).onClick = go => Open(BackKeys.BackBtnType.QUEST_LIST_WND, () => MainScreen.self.OpenQuestListWnd());
         UIEventListener.Get(m_ItemBtn).onClick = go => Open(BackKeys.BackBtnType.ITEM_MENU, () => MainScreen.self.OpenItemMenuWnd());
         UIEventListener.Get(m_MeltingPotBtn).onClick = go => Open(BackKeys.BackBtnType.HERO_MELTING_POT_WND, () => MainScreen.self.OpenMeltingPotWnd());
-        UIEventListener.Get(m_GuildBtn).onClick = go => MainScreen.self.EnterGuildWnd();
+        UIEventListener.Get(m_GuildBtn).onClick = go => NetworkTask.PostPacket(new C2M_EnterGuild());
         UIEventListener.Get(m_BossFightBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetBossFightData());
         UIEventListener.Get(m_HitWallBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetHitWallData());
         UIEventListener.Get(m_PointCollectionBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetPointCollection());
@@ -57,6 +58,7 @@ public class MainWnd : GeneralWnd<MainWnd>
         UIEventListener.Get(m_ActivityMapBtn).onClick = MainScreen.self.OpenActivityMapWnd;
         UIEventListener.Get(m_PvPBtn).onClick = MainScreen.self.OpenPvPWnd;
         UIEventListener.Get(m_RankingBtn).onClick = MainScreen.self.OpenRankingBoardWnd;
+        UIEventListener.Get(m_CasinoBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetCasinoGamblerData());
         UIEventListener.Get(m_DailyGiftBtn).onClick = GetDailyGift;
         UIEventListener.Get(m_ShopBtn).onClick = MainScreen.self.GetPointShopData;
         UIEventListener.Get(m_RandomShopBtn).onClick = MainScreen.self.GetRandomShopData;

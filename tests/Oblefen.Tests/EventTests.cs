@@ -46,7 +46,7 @@ namespace Oblefen.Tests
 
         const string Boss = "m_BossFightBtn,m_ChallengeBtn,m_BattleBtn,m_VerifyBtn";
         const string Skill = "m_HitWallBtn,m_SkillBtn,";
-        const string Training = "m_FriendBtn,m_FriendList/ListItemObj,m_TrainingBtn";
+        const string Training = "m_FriendBtn,m_FriendList/1000010002,m_TrainingBtn";
 
         [Theory]
         [InlineData("m_BossFightBtn,m_RankBtn", "C2M_GetRanking {eType=7}", "BossFightWnd/m_GuildRankList")]
