@@ -539,6 +539,8 @@ namespace Oblefen.Tasks
 		{
 			TELRELIN.Network.Protocols.GameClient.GameServer.M2C_RandomName recvparam = new TELRELIN.Network.Protocols.GameClient.GameServer.M2C_RandomName();
 			recvparam.Unpack(protocol.Data);
+			if (GeneralWnd<InputNameWnd>.m_Self != null)
+				GeneralWnd<InputNameWnd>.m_Self.m_NameInput.text = recvparam.pName;
 		}
 
 		public void M2C_UpdataLevelUp(TELRELIN.Network.ProtocolBase protocol)

@@ -69,6 +69,9 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 
 	public class DB_MARQUEE_DATA : ProtocolBase
 	{
+		public long lUniqID;
+		public string pMsg = string.Empty;
+
 		public DB_MARQUEE_DATA()
 		{
 			ID = ProtocolID.DB_MARQUEE_DATA;
@@ -77,11 +80,15 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public override void PackMembers(ref BinaryPacker packer)
 		{
 			base.PackMembers(ref packer);
+			packer.Pack_int64(lUniqID);
+			packer.Pack_string(pMsg);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
 		{
 			base.UnpackMembers(ref Unpacker);
+			lUniqID = Unpacker.Get_int64();
+			pMsg = Unpacker.Get_string();
 		}
 
 		public override string DefaultToString()

@@ -200,6 +200,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_ChangeMainHero : ProtocolBase
+	{
+		public long lUniqID;
+
+		public C2M_ChangeMainHero()
+		{
+			ID = ProtocolID.C2M_ChangeMainHero;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lUniqID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lUniqID = Unpacker.Get_int64();
+		}
+	}
+
 	public class M2C_ChangeMainHero : ProtocolBase
 	{
 		public byte		cResult;

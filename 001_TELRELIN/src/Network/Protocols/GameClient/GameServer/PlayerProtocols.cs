@@ -244,6 +244,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_ChangeMessage : ProtocolBase
+	{
+		public string pMessage = string.Empty;
+
+		public C2M_ChangeMessage()
+		{
+			ID = ProtocolID.C2M_ChangeMessage;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_string(pMessage);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			pMessage = Unpacker.Get_string();
+		}
+	}
+
 	public class M2C_ChangeMessage : ProtocolBase
 	{
 		public PlayerDBData SelfData = new PlayerDBData();
@@ -266,11 +288,11 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
-	public class M2C_RandomName : ProtocolBase
+	public class C2M_RandomName : ProtocolBase
 	{
-		public M2C_RandomName()
+		public C2M_RandomName()
 		{
-			ID = ProtocolID.M2C_RandomName;
+			ID = ProtocolID.C2M_RandomName;
 		}
 
 		public override void PackMembers(ref BinaryPacker packer)
@@ -281,6 +303,50 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
 		{
 			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
+	public class M2C_RandomName : ProtocolBase
+	{
+		public string pName = string.Empty;
+
+		public M2C_RandomName()
+		{
+			ID = ProtocolID.M2C_RandomName;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_string(pName);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			pName = Unpacker.Get_string();
+		}
+	}
+
+	public class C2M_Rename : ProtocolBase
+	{
+		public string new_name = string.Empty;
+
+		public C2M_Rename()
+		{
+			ID = ProtocolID.C2M_Rename;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_string(new_name);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			new_name = Unpacker.Get_string();
 		}
 	}
 
@@ -742,6 +808,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_CreateRole : ProtocolBase
+	{
+		public string pName = string.Empty;
+
+		public C2M_CreateRole()
+		{
+			ID = ProtocolID.C2M_CreateRole;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_string(pName);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			pName = Unpacker.Get_string();
+		}
+	}
+
 	public class M2C_CreateRole : ProtocolBase
 	{
 		public byte cResult;
@@ -928,8 +1016,63 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class DB_MSG_DATA : ProtocolBase
+	{
+		public long lMsgID;
+		public string pName = string.Empty;
+		public string pMsg = string.Empty;
+		public int nLike;
+
+		public DB_MSG_DATA()
+		{
+			ID = ProtocolID.DB_MSG_DATA;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lMsgID);
+			packer.Pack_string(pName);
+			packer.Pack_string(pMsg);
+			packer.Pack_int32(nLike);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lMsgID = Unpacker.Get_int64();
+			pName = Unpacker.Get_string();
+			pMsg = Unpacker.Get_string();
+			nLike = Unpacker.Get_int32();
+		}
+	}
+
+	public class C2M_UpdateMsgDatas : ProtocolBase
+	{
+		public string pMsg = string.Empty;
+
+		public C2M_UpdateMsgDatas()
+		{
+			ID = ProtocolID.C2M_UpdateMsgDatas;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_string(pMsg);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			pMsg = Unpacker.Get_string();
+		}
+	}
+
 	public class M2C_UpdateMsgDatas : ProtocolBase
 	{
+		public DB_MSG_DATA[] MsgDatas = new DB_MSG_DATA[0];
+
 		public M2C_UpdateMsgDatas()
 		{
 			ID = ProtocolID.M2C_UpdateMsgDatas;
@@ -938,11 +1081,35 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public override void PackMembers(ref BinaryPacker packer)
 		{
 			base.PackMembers(ref packer);
+			packer.PackArray(MsgDatas);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
 		{
 			base.UnpackMembers(ref Unpacker);
+			MsgDatas = Unpacker.GetArray_ProtocolBase<DB_MSG_DATA>();
+		}
+	}
+
+	public class C2M_MsgLike : ProtocolBase
+	{
+		public long lMsgID;
+
+		public C2M_MsgLike()
+		{
+			ID = ProtocolID.C2M_MsgLike;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lMsgID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lMsgID = Unpacker.Get_int64();
 		}
 	}
 

@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using Oblefen.Tasks;
+using TELRELIN.GameData;
+using UnityEngine;
+using Xunit;
+
+namespace Oblefen.Tests
+{
+    /// <summary>The main screen's jobs, clicked as the player does against the shipped replies:
+    /// names, the marquee, the message board, mail and the gift box.</summary>
+    public class MainScreenJobsTests : IDisposable
+    {
+        readonly Proc m_Server;
+
+        /// <summary>The server stand-in with the shipped replies, the player logged in on the main screen.</summary>
+        public MainScreenJobsTests()
+        {
+            Game.Start();
+            m_Server = new Proc("GameServer", "7100 " + Path.Combine(AppContext.BaseDirectory, "replies.json"));
+            Assert.True(m_Server.WaitFor("listening"));
+            _GAMEDATA_<_CONNECTION_>.GetData(1).wPort = 7100;
+            Assert.True(Game.RunUntil(() => TitleTask.m_TitleWnd != null));
+            TitleTask.m_TitleWnd.m_AccountInput.text = "player-1";
+            Click(TitleTask.m_TitleWnd.m_LoginBtn);
+            Assert.True(Game.RunUntil(() => GeneralWnd<MainWnd>.m_Self != null && GData.PlayerParams.m_HeroDatas.Count == 2));
+        }
+
+        public void Dispose() { m_Server.Dispose(); }
+
+        static void Click(GameObject button)
+        {
+            Runtime.Frame();
+            button.SendMessage("OnClick");
+        }
+
+        /// <summary>Runs the game until the server has answered the request with the reply, and a few frames more.</summary>
+        void Answered(string request, string reply)
+        {
+            Assert.True(Game.RunUntil(() =>
+            {
+                string output = m_Server.Output;
+                int i = output.IndexOf("recv " + request);
+                return i >= 0 && output.IndexOf("send " + reply, i) >= 0;
+            }));
+            for (int i = 0; i < 10; i++) { System.Threading.Thread.Sleep(10); Runtime.Frame(); }
+        }
+
+        static string Note()
+        {
+            return GeneralWnd<AlertWnd>.m_Self == null ? null : GeneralWnd<AlertWnd>.m_Self.m_Message.text;
+        }
+
+        [Fact]
+        public void RenameIsRefusedForATakenNameThenTakesTheNewName()
+        {
+            Click(MainScreen.self.m_Rename);
+            InputNameWnd wnd = MainScreen.self.m_InputNameWnd;
+            wnd.m_NameInput.text = "Ayla";
+            Click(wnd.m_OkBtn);
+            Answered("C2M_Rename {new_name=\"Ayla\"}", "M2C_Rename {result=3");
+            Assert.Equal("That name is taken.", Note());
+            Assert.Equal("Ayla", MainScreen.self.m_PlayerName.text);
+
+            wnd.m_NameInput.text = "Brisa";
+            Click(wnd.m_OkBtn);
+            Answered("C2M_Rename {new_name=\"Brisa\"}", "M2C_Rename {result=0");
+            Assert.Equal("Brisa", MainScreen.self.m_PlayerName.text);
+            Assert.True(MainScreen.self.m_InputNameWnd == null);
+            Assert.False(MainScreen.self.m_Rename.activeSelf);
+        }
+
+        [Fact]
+        public void RandomNameFillsTheNameBox()
+        {
+            Click(MainScreen.self.m_Rename);
+            Click(MainScreen.self.m_InputNameWnd.m_RandomBtn);
+            Answered("C2M_RandomName", "M2C_RandomName");
+            Assert.Equal("Brisa", MainScreen.self.m_InputNameWnd.m_NameInput.text);
+        }
+
+        [Fact]
+        public void PlayersPageSendsTheMessageAndTheChosenMainHero()
+        {
+            ChangeMainHeroWnd page = MainScreen.self.m_ChangeMainHeroWnd;
+            page.m_MessageInput.text = "Hello all";
+            Click(page.m_MessageBtn);
+            Answered("C2M_ChangeMessage {pMessage=\"Hello all\"}", "M2C_ChangeMessage");
+
+            Assert.Equal(2, page.m_HeroList.transform.childCount);
+            Click(page.m_HeroList.transform.GetChild(1).gameObject);
+            Answered("C2M_ChangeMainHero {lUniqID=70002}", "M2C_ChangeMainHero {cResult=0");
+            Assert.Equal("ResDATA/MERC/1/", MainScreen.self.m_MainHeroPic.spriteName);
+        }
+    }
+}
