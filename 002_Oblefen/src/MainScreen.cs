@@ -36,6 +36,7 @@ public class MainScreen : MonoBehaviour
     public EventBookWnd m_EventBookWnd;
     public HeroWnd m_HeroWnd;
     public MailWnd m_MailWnd;
+    public MarqueeWnd m_MarqueeWnd;
     public Vector3 m_TalkWndLocPos;
 
     [NonSerialized] public BattleWnd m_BattleWnd;

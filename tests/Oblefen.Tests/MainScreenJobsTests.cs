@@ -17,6 +17,7 @@ namespace Oblefen.Tests
         public MainScreenJobsTests()
         {
             Game.Start();
+            MarqueeWnd.m_Marquees.Clear();
             m_Server = new Proc("GameServer", "7100 " + Path.Combine(AppContext.BaseDirectory, "replies.json"));
             Assert.True(m_Server.WaitFor("listening"));
             _GAMEDATA_<_CONNECTION_>.GetData(1).wPort = 7100;
@@ -91,6 +92,16 @@ namespace Oblefen.Tests
             Click(page.m_HeroList.transform.GetChild(1).gameObject);
             Answered("C2M_ChangeMainHero {lUniqID=70002}", "M2C_ChangeMainHero {cResult=0");
             Assert.Equal("ResDATA/MERC/1/", MainScreen.self.m_MainHeroPic.spriteName);
+        }
+
+        [Fact]
+        public void MarqueeShowsTheTwoLinesOneAfterAnother()
+        {
+            UILabel line = MainScreen.self.m_MarqueeWnd.m_Label;
+            Assert.True(Game.RunUntil(() => line.text == "Double drops in the forest this weekend!"));
+            Runtime.Frame(5f);
+            Assert.Equal("The guild battle starts at 20:00.", line.text);
+            Assert.Equal("42", PlayerPrefs.GetString("MarqueePlayNow"));
         }
     }
 }
