@@ -103,5 +103,25 @@ namespace Oblefen.Tests
             Assert.Equal("The guild battle starts at 20:00.", line.text);
             Assert.Equal("42", PlayerPrefs.GetString("MarqueePlayNow"));
         }
+
+        static MsgObj Msg(int i)
+        {
+            return GeneralWnd<MsgBoardWnd>.m_Self.m_MsgList.transform.GetChild(i).GetComponent<MsgObj>();
+        }
+
+        [Fact]
+        public void MessageBoardOpensFromTheMainMenuAndLikesAMessage()
+        {
+            Click(GeneralWnd<MainWnd>.m_Self.m_MsgBoardBtn);
+            Assert.True(Game.RunUntil(() => GeneralWnd<MsgBoardWnd>.m_Self != null));
+            Assert.Equal("Who wants to raid tonight?", Msg(0).m_Info.text);
+            Assert.Equal("3", Msg(0).m_LikeNum.text);
+
+            Click(Msg(0).m_LikeBtn);
+            Assert.True(Game.RunUntil(() => Msg(0).m_LikeNum.text == "4"));
+            Click(Msg(1).m_LikeBtn);
+            Assert.True(Game.RunUntil(() => Note() == "You already liked this."));
+            Assert.Contains("recv C2M_MsgLike {lMsgID=2}", m_Server.Output);
+        }
     }
 }
