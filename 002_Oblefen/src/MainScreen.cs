@@ -502,6 +502,14 @@ public class MainScreen : MonoBehaviour
         m_QuestWndList = Load(m_QuestWndList, "QuestWndList");
     }
 
+    /// <summary>The mailbox of the main screen, its list asked for; the main window closes.</summary>
+    public void OpenMailWnd()
+    {
+        GeneralWnd<MainWnd>.DestroyWnd();
+        m_MailWnd.gameObject.SetActive(true);
+        NetworkTask.PostPacket(new C2M_LoadMailList());
+    }
+
     public void OpenMsgBoardWnd(M2C_UpdateMsgDatas recvparam)
     {
         Open<MsgBoardWnd>("MsgBoardWnd").Init(recvparam);

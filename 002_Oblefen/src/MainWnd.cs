@@ -18,6 +18,7 @@ public class MainWnd : GeneralWnd<MainWnd>
 
     public GameObject m_MapBtn;
     public GameObject m_FriendBtn;
+    public GameObject m_MailBtn;
     public GameObject m_MsgBoardBtn;
     public GameObject m_QuestBtn;
     public GameObject m_ItemBtn;
@@ -37,6 +38,7 @@ public class MainWnd : GeneralWnd<MainWnd>
     {
         UIEventListener.Get(m_MapBtn).onClick = MainScreen.self.OpenMapWnd;
         UIEventListener.Get(m_FriendBtn).onClick = go => Open(BackKeys.BackBtnType.FRIEND_WND, () => MainScreen.self.OpenFindFriendWnd(FriendWnd.WndType.FRIEND_MENU));
+        UIEventListener.Get(m_MailBtn).onClick = go => MainScreen.self.OpenMailWnd();
         UIEventListener.Get(m_MsgBoardBtn).onClick = go => NetworkTask.PostPacket(new C2M_UpdateMsgDatas());
         UIEventListener.Get(m_QuestBtn).onClick = go => Open(BackKeys.BackBtnType.QUEST_LIST_WND, () => MainScreen.self.OpenQuestListWnd());
         UIEventListener.Get(m_ItemBtn).onClick = go => Open(BackKeys.BackBtnType.ITEM_MENU, () => MainScreen.self.OpenItemMenuWnd());

@@ -121,7 +121,88 @@ namespace Oblefen.Tests
             Assert.True(Game.RunUntil(() => Msg(0).m_LikeNum.text == "4"));
             Click(Msg(1).m_LikeBtn);
             Assert.True(Game.RunUntil(() => Note() == "You already liked this."));
-            Assert.Contains("recv C2M_MsgLike {lMsgID=2}", m_Server.Output);
+            Assert.True(m_Server.WaitFor("recv C2M_MsgLike {lMsgID=2}"));
+        }
+
+        /// <summary>The mailbox opened from the main menu, its two mails listed.</summary>
+        static MailWnd OpenMailbox()
+        {
+            Click(GeneralWnd<MainWnd>.m_Self.m_MailBtn);
+            MailWnd mail = MainScreen.self.m_MailWnd;
+            Assert.True(Game.RunUntil(() => mail.m_MailList.transform.childCount == 2));
+            return mail;
+        }
+
+        static MailObj Mail(MailWnd mail, int i)
+        {
+            return mail.m_MailList.transform.GetChild(i).GetComponent<MailObj>();
+        }
+
+        /// <summary>The first mail, with its gift, opened from the list.</summary>
+        static MailReadObj ReadFirstMail(MailWnd mail)
+        {
+            Click(Mail(mail, 0).gameObject);
+            Assert.True(Game.RunUntil(() => mail.m_MailRead.gameObject.activeSelf));
+            return mail.m_MailRead;
+        }
+
+        [Fact]
+        public void MailboxListsTwoMailsWithTheirReadMarks()
+        {
+            MailWnd mail = OpenMailbox();
+            Assert.Equal("Welcome gift", Mail(mail, 0).m_Name.text);
+            Assert.False(Mail(mail, 0).m_ReadMark.activeSelf);
+            Assert.Equal("Cora", Mail(mail, 1).m_Info.text);
+            Assert.True(Mail(mail, 1).m_ReadMark.activeSelf);
+        }
+
+        [Fact]
+        public void ClickingAMailReadsItInPlaceOfTheList()
+        {
+            MailReadObj read = ReadFirstMail(OpenMailbox());
+            Assert.True(m_Server.WaitFor("recv C2M_LoadMailData {lMailID=501}"));
+            Assert.Equal("Thank you for playing. Here are some potions.", read.m_Text.text);
+            Assert.Equal("AP potion S x5", read.m_Gift.text);
+            Assert.True(read.m_GetGiftBtn.activeSelf);
+            Assert.False(MainScreen.self.m_MailWnd.m_MailList.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TakingAMailsGiftStoresTheItemsAndTheButtonGoes()
+        {
+            MailReadObj read = ReadFirstMail(OpenMailbox());
+            Click(read.m_GetGiftBtn);
+            Assert.True(Game.RunUntil(() => !read.m_GetGiftBtn.activeSelf));
+            Assert.True(m_Server.WaitFor("recv C2M_GetMailGift {lMailID=501}"));
+            Assert.Equal(8u, GData.PlayerParams.GetItemNum(101));
+            Assert.Equal("40/60", MainScreen.self.m_APLabel.text);
+        }
+
+        [Fact]
+        public void DeletingTheSelectedMailsEmptiesTheList()
+        {
+            MailWnd mail = OpenMailbox();
+            Click(mail.m_DeleteBtn);
+            Click(mail.m_AllCheckBtn);
+            Assert.Equal("BtnRed", mail.m_DeleteBtnPic.spriteName);
+            Click(mail.m_DeleteBtn);
+            Assert.True(Game.RunUntil(() => mail.m_MailList.transform.childCount == 0));
+            Assert.True(m_Server.WaitFor("recv C2M_DeleteMail {lMailIDs=[501, 502]}"));
+            Assert.Equal(1, System.Text.RegularExpressions.Regex.Matches(m_Server.Output, "recv C2M_DeleteMail").Count);
+            Assert.Equal("BtnBlack", mail.m_DeleteBtnPic.spriteName);
+            Assert.False(mail.m_AllCheckBtnSprite.activeSelf);
+        }
+
+        [Fact]
+        public void SendingAMailGoesToTheInviteIDAndEmptiesItsText()
+        {
+            MailWnd mail = OpenMailbox();
+            mail.m_SendToInput.text = "1000000007";
+            mail.m_SendTitleInput.text = "Hi";
+            mail.m_SendTextInput.text = "See you tonight";
+            Click(mail.m_SendBtn);
+            Assert.True(Game.RunUntil(() => mail.m_SendTextInput.text == ""));
+            Assert.True(m_Server.WaitFor("recv C2M_SendMail {lInviteID=1000000007, pTitle=\"Hi\", pText=\"See you tonight\"}"));
         }
     }
 }
