@@ -26,6 +26,7 @@ public class MainWnd : GeneralWnd<MainWnd>
     public GameObject m_GuildBtn;
     public GameObject m_BossFightBtn;
     public GameObject m_DailyGiftBtn;
+    public GameObject m_GiftBoxBtn;
     public GameObject m_ShopBtn;
     public GameObject m_RandomShopBtn;
     public GameObject m_ShopStreetBtn;
@@ -46,6 +47,7 @@ public class MainWnd : GeneralWnd<MainWnd>
         UIEventListener.Get(m_GuildBtn).onClick = go => MainScreen.self.EnterGuildWnd();
         UIEventListener.Get(m_BossFightBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetBossFightData());
         UIEventListener.Get(m_DailyGiftBtn).onClick = GetDailyGift;
+        UIEventListener.Get(m_GiftBoxBtn).onClick = go => NetworkTask.PostPacket(new C2M_LoadGiftBoxList());
         UIEventListener.Get(m_ShopBtn).onClick = MainScreen.self.GetPointShopData;
         UIEventListener.Get(m_RandomShopBtn).onClick = MainScreen.self.GetRandomShopData;
         UIEventListener.Get(m_ShopStreetBtn).onClick = go => Open(BackKeys.BackBtnType.SHOP_STREET_WND, () => MainScreen.self.OpenShopStreetWnd());

@@ -204,5 +204,21 @@ namespace Oblefen.Tests
             Assert.True(Game.RunUntil(() => mail.m_SendTextInput.text == ""));
             Assert.True(m_Server.WaitFor("recv C2M_SendMail {lInviteID=1000000007, pTitle=\"Hi\", pText=\"See you tonight\"}"));
         }
+
+        [Fact]
+        public void GiftBoxOpensWithTwoGiftsAndTakingOneLeavesTheOther()
+        {
+            Click(GeneralWnd<MainWnd>.m_Self.m_GiftBoxBtn);
+            Assert.True(Game.RunUntil(() => GeneralWnd<GiftBoxWnd>.m_Self != null));
+            GiftBoxWnd box = GeneralWnd<GiftBoxWnd>.m_Self;
+            Assert.Equal("2", box.m_GiftNum.text);
+            Assert.Equal("AP potion M", box.m_GiftList.transform.GetChild(0).GetComponent<ListItemObj>().m_Name.text);
+
+            Click(box.m_GiftList.transform.GetChild(0).gameObject);
+            Assert.True(Game.RunUntil(() => box.m_GiftNum.text == "1"));
+            Assert.True(m_Server.WaitFor("recv C2M_GetGiftBox {lGiftID=601}"));
+            Assert.Equal("Sign-in ticket", box.m_GiftList.transform.GetChild(0).GetComponent<ListItemObj>().m_Name.text);
+            Assert.Equal(2u, GData.PlayerParams.GetItemNum(102));
+        }
     }
 }
