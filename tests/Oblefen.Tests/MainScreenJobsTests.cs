@@ -81,6 +81,18 @@ namespace Oblefen.Tests
         }
 
         [Fact]
+        public void APlayerWithoutARoleCreatesItFromTheNameBox()
+        {
+            GData.PlayerParams.m_SelfData.pName = "";
+            Click(MainScreen.self.m_Rename);
+            MainScreen.self.m_InputNameWnd.m_NameInput.text = "Brisa";
+            Click(MainScreen.self.m_InputNameWnd.m_OkBtn);
+            Assert.True(Game.RunUntil(() => MainScreen.self.m_PlayerName.text == "Brisa"));
+            Assert.True(m_Server.WaitFor("recv C2M_CreateRole {pName=\"Brisa\"}"));
+            Assert.NotNull(GeneralWnd<MainWnd>.m_Self);
+        }
+
+        [Fact]
         public void PlayersPageSendsTheMessageAndTheChosenMainHero()
         {
             ChangeMainHeroWnd page = MainScreen.self.m_ChangeMainHeroWnd;
