@@ -36,6 +36,7 @@ public class MainScreen : MonoBehaviour
     public EventBookWnd m_EventBookWnd;
     public HeroWnd m_HeroWnd;
     public MailWnd m_MailWnd;
+    public MarqueeWnd m_MarqueeWnd;
     public Vector3 m_TalkWndLocPos;
 
     [NonSerialized] public BattleWnd m_BattleWnd;
@@ -539,6 +540,14 @@ public class MainScreen : MonoBehaviour
     public void OpenQuestListWnd()
     {
         m_QuestWndList = Load(m_QuestWndList, "QuestWndList");
+    }
+
+    /// <summary>The mailbox of the main screen, its list asked for; the main window closes.</summary>
+    public void OpenMailWnd()
+    {
+        GeneralWnd<MainWnd>.DestroyWnd();
+        m_MailWnd.gameObject.SetActive(true);
+        NetworkTask.PostPacket(new C2M_LoadMailList());
     }
 
     public void OpenMsgBoardWnd(M2C_UpdateMsgDatas recvparam)

@@ -18,6 +18,8 @@ public class MainWnd : GeneralWnd<MainWnd>
 
     public GameObject m_MapBtn;
     public GameObject m_FriendBtn;
+    public GameObject m_MailBtn;
+    public GameObject m_MsgBoardBtn;
     public GameObject m_QuestBtn;
     public GameObject m_ItemBtn;
     public GameObject m_MeltingPotBtn;
@@ -31,6 +33,7 @@ public class MainWnd : GeneralWnd<MainWnd>
     public GameObject m_RankingBtn;
     public GameObject m_CasinoBtn;
     public GameObject m_DailyGiftBtn;
+    public GameObject m_GiftBoxBtn;
     public GameObject m_ShopBtn;
     public GameObject m_RandomShopBtn;
     public GameObject m_ShopStreetBtn;
@@ -47,6 +50,8 @@ public class MainWnd : GeneralWnd<MainWnd>
     {
         UIEventListener.Get(m_MapBtn).onClick = MainScreen.self.OpenMapWnd;
         UIEventListener.Get(m_FriendBtn).onClick = go => Open(BackKeys.BackBtnType.FRIEND_WND, () => MainScreen.self.OpenFindFriendWnd(FriendWnd.WndType.FRIEND_MENU));
+        UIEventListener.Get(m_MailBtn).onClick = go => MainScreen.self.OpenMailWnd();
+        UIEventListener.Get(m_MsgBoardBtn).onClick = go => NetworkTask.PostPacket(new C2M_UpdateMsgDatas());
         UIEventListener.Get(m_QuestBtn).onClick = go => Open(BackKeys.BackBtnType.QUEST_LIST_WND, () => MainScreen.self.OpenQuestListWnd());
         UIEventListener.Get(m_ItemBtn).onClick = go => Open(BackKeys.BackBtnType.ITEM_MENU, () => MainScreen.self.OpenItemMenuWnd());
         UIEventListener.Get(m_MeltingPotBtn).onClick = go => Open(BackKeys.BackBtnType.HERO_MELTING_POT_WND, () => MainScreen.self.OpenMeltingPotWnd());
@@ -60,6 +65,7 @@ public class MainWnd : GeneralWnd<MainWnd>
         UIEventListener.Get(m_RankingBtn).onClick = MainScreen.self.OpenRankingBoardWnd;
         UIEventListener.Get(m_CasinoBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetCasinoGamblerData());
         UIEventListener.Get(m_DailyGiftBtn).onClick = GetDailyGift;
+        UIEventListener.Get(m_GiftBoxBtn).onClick = go => NetworkTask.PostPacket(new C2M_LoadGiftBoxList());
         UIEventListener.Get(m_ShopBtn).onClick = MainScreen.self.GetPointShopData;
         UIEventListener.Get(m_RandomShopBtn).onClick = MainScreen.self.GetRandomShopData;
         UIEventListener.Get(m_ShopStreetBtn).onClick = go => Open(BackKeys.BackBtnType.SHOP_STREET_WND, () => MainScreen.self.OpenShopStreetWnd());

@@ -144,7 +144,7 @@ namespace Oblefen.Tests
             LogIn();
             Click("m_MadelCollectionBtn");
             Assert.Equal("Phoenix", GeneralWnd<MadelCollectionWnd>.m_Self.m_NameList.transform.GetChild(0).GetComponent<ListItemObj>().m_Name.text);
-            Click("ListItemObj");
+            Click("m_NameList/ListItemObj");
             Received("C2M_ChangeSpecialName {lHeroUniqID=70001, uSpecialNameID=1}");
             Note(3902);
         }
