@@ -54,9 +54,14 @@ public class BuyPointWnd : GeneralWnd<BuyPointWnd>
         m_PointNum.text = GData.PlayerParams.GetPoints().ToString();
     }
 
-    /// <summary>Asks the store to charge for the chosen package.</summary>
+    /// <summary>Records the purchase of the chosen package under a new token, kept until the server
+    /// credits it (M2C_InAppBilling), and asks the store to charge for it.</summary>
     public void GoAskToBuy()
     {
-        FY.Native.AskToBuy(m_pProduct);
+        BuyPointData data = new BuyPointData { pProduct = m_pProduct, pToken = System.Guid.NewGuid().ToString("N") };
+        m_Iabs.Add(data);
+        List<BuyPointData> uncash = new List<BuyPointData>(GData.PlayerParams.m_UnCashData.Values) { data };
+        GData.PlayerParams.UpdateUnCashData(uncash);
+        FY.Native.AskToBuy(data.pProduct, data.pToken);
     }
 }

@@ -52,8 +52,8 @@ public class MainScreen : MonoBehaviour
     public bool m_bUpdateQuestData;
     public int m_GuildApplyNum;
     public int m_NoReadGuildMsgCount;
-    /// <summary>The map being entered, whose AP cost the AP windows show.</summary>
-    public uint m_uNowMap;
+    /// <summary>The map being entered, whose AP cost the AP windows show; the first map until one is entered.</summary>
+    public uint m_uNowMap = 1;
     public DB_SERVERSET_DATA[] m_ServerSet;
 
     void Awake()
@@ -64,6 +64,8 @@ public class MainScreen : MonoBehaviour
     void Start()
     {
         UIEventListener.Get(m_Rename).onClick = OpenInputNameWnd;
+        UIEventListener.Get(m_APLabel.gameObject).onClick = go => GetSpecialProducts(() =>
+            OpenRecoverApWnd(gameObject, new Vector3(0, 0, GData.DEPTH_POPUP3), BackKeys.BackBtnType.NULL, true));
     }
 
     public void RefreshPlayerInfo()
@@ -184,6 +186,12 @@ public class MainScreen : MonoBehaviour
     static void GetShopData(EShoppingType type)
     {
         NetworkTask.PostPacket(new C2M_GetShopProduct { ProductType = (byte)type });
+    }
+
+    /// <summary>Asks for the special shop's products, which the daily gift and AP windows read, then goes on.</summary>
+    public static void GetSpecialProducts(Action next)
+    {
+        NetworkTask.PostPacket(new C2M_GetShopProduct { ProductType = (byte)EShoppingType.Special_Shop }, (bReplied, param) => next());
     }
 
     public void CreateBuyShopWnd(DB_SHOP_ITEM_DATA[] aProductDatas)

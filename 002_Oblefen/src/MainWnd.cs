@@ -63,6 +63,6 @@ public class MainWnd : GeneralWnd<MainWnd>
 
     static void GetDailyGift(GameObject go)
     {
-        NetworkTask.PostPacket(new C2M_RefreshDailyGift());
+        MainScreen.GetSpecialProducts(() => NetworkTask.PostPacket(new C2M_RefreshDailyGift()));
     }
 }

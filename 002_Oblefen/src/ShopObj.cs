@@ -166,7 +166,7 @@ public class ShopObj : GeneralWnd<ShopObj>
             MainScreen.self.OpenItemTip(temp);
         }
     }
-    public void CheckEnoughCurrency()
+    public bool CheckEnoughCurrency()
     {
         switch (m_CurrencyType)
         {
@@ -174,46 +174,47 @@ public class ShopObj : GeneralWnd<ShopObj>
                 if (m_ShopData.uShopProductPrice > (uint)GData.PlayerParams.GetPoints())
                 {
                     MainTask.m_MainTask.GoToChargePoint();
-                    return;
+                    return false;
                 }
                 break;
             case 2:
                 if (m_ShopData.uShopProductPrice > (uint)GData.PlayerParams.m_SelfData.nCharms)
                 {
                     MainScreen.SendNote(3601);
-                    return;
+                    return false;
                 }
                 break;
             case 3:
                 if (m_ShopData.uShopProductPrice > (uint)GData.PlayerParams.m_MyPvPBattleData.iPvPPoint)
                 {
                     MainScreen.SendNote(8229);
-                    return;
+                    return false;
                 }
                 break;
             case 6:
                 if (m_ShopData.uShopProductPrice > (uint)GData.PlayerParams.m_MyPvEBattleData.iPvEPoint)
                 {
                     MainScreen.SendNote(8341);
-                    return;
+                    return false;
                 }
                 break;
             case 9:
                 if (m_ShopData.uShopProductPrice > (uint)GData.PlayerParams.m_SelfData.nCasinoCoin)
                 {
                     MainScreen.SendNote(10364);
-                    return;
+                    return false;
                 }
                 break;
             case 10:
                 if (m_ShopData.uShopProductPrice > GData.PlayerParams.GetItemNum(GData.PlayerParams.m_EventShopSchedule.uCoinItem))
                 {
 					MainScreen.SendNote(3828);
-                    return;
+                    return false;
                 }
                 break;
             default: break;
         }
+        return true;
     }
     public void IsBuyShopItem(GameObject Obj)
     {
@@ -298,7 +299,18 @@ public class ShopObj : GeneralWnd<ShopObj>
     }
 	private void BuyShopItem()
     {
-        CheckEnoughCurrency();
+        if (!CheckEnoughCurrency())
+            return;
+        if (m_CurrencyType == (byte)EShoppingType.PvP_Shop)
+        {
+            BuyPvPShopItem();
+            return;
+        }
+        if (m_CurrencyType == (byte)EShoppingType.PvE_Shop)
+        {
+            BuyPvEShopItem();
+            return;
+        }
         C2M_BuyShopItem Packet = new C2M_BuyShopItem();
         Packet.cCurrency = m_CurrencyType;
         Packet.uCount = 1;

@@ -14,10 +14,10 @@ namespace FY
             NativePlugin.ConfirmPurchases(tokens.ToArray());
         }
 
-        /// <summary>Asks the store to charge for a product; what it answers comes back from the server.</summary>
-        public static void AskToBuy(string product)
+        /// <summary>Asks the store to charge for a product, the purchase known by its token; what it answers comes back from the server.</summary>
+        public static void AskToBuy(string product, string token)
         {
-            NativePlugin.Buy(product);
+            NativePlugin.Buy(product, token);
         }
 
         public static void ShareViaLINE(string text)

@@ -80,8 +80,8 @@ namespace FY
         public DB_IMMEDIATE_DATA m_ImmediateData;
         public DB_IMMEDIATE_SCHEDULE_DATA m_ImmediateSchedule;
         public DB_POINTCOLLECTION_DATA m_MyPointCollectionData;
-        public DB_PVP_DATA m_MyPvPBattleData;
-        public DB_PVE_DATA m_MyPvEBattleData;
+        public DB_PVP_DATA m_MyPvPBattleData = new DB_PVP_DATA();
+        public DB_PVE_DATA m_MyPvEBattleData = new DB_PVE_DATA();
         public DB_PVP_DATA[] m_PvPBattleDefenders = new DB_PVP_DATA[0];
         public M2C_GetBetFighterData m_CasinoBackupData;
 

@@ -10,9 +10,9 @@ public static class NativePlugin
         Debug.Log("NativePlugin.ConfirmPurchases " + string.Join(",", tokens) + ": unpaid");
     }
 
-    public static void Buy(string product)
+    public static void Buy(string product, string token)
     {
-        Debug.Log("NativePlugin.Buy " + product + ": unpaid");
+        Debug.Log("NativePlugin.Buy " + product + " " + token + ": unpaid");
     }
 
     public static void Share(string app, string text)
