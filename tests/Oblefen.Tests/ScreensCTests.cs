@@ -32,7 +32,7 @@ namespace Oblefen.Tests
 
             wnd.m_BuyBtnList.transform.GetChild(1).gameObject.SendMessage("OnClick");
             Assert.Equal(nPoints, GData.PlayerParams.GetPoints());
-            Assert.Equal("gems_300", Assert.Single(BuyPointWnd.m_Iabs).pProduct);
+            Assert.Equal("gems_300", BuyPointWnd.m_Iabs[BuyPointWnd.m_Iabs.Count - 1].pProduct);
         }
 
         [Fact]

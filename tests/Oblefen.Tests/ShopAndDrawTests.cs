@@ -101,17 +101,30 @@ namespace Oblefen.Tests
         }
 
         [Fact]
-        public void ShopListsItsProductsAndBuysAQuantity()
+        public void ShopRowShowsWhatIsLeftAndBuysAQuantity()
         {
             Click("m_ShopStreetBtn");
             Click("ShopStreetWnd/m_BuyShopBtn");
             Sent("C2M_GetShopProduct {ProductType=1}");
-            Assert.True(Game.RunUntil(() => GeneralWnd<BuyShopWnd>.m_Self != null && GeneralWnd<BuyShopWnd>.m_Self.m_Grid.transform.childCount == 2));
             Assert.Equal("10 left", Text("ShopObj/m_BuyLimit"));
             Click("ShopObj/m_BuyBtn");
             Click("SelectNumWnd/m_PlusBtn");
             Click("SelectNumWnd/m_BuyBtn");
             Sent("C2M_BuyShopItem {cCurrency=1, uShopID=201, uCount=2}");
+        }
+
+        [Fact]
+        public void EachShopOfTheStreetListsItsTwoProducts()
+        {
+            Click("m_ShopStreetBtn");
+            string[] shops = { "BuyShop", "CharmShop", "PVPShop", "PVEShop", "RandomShop", "CasinoShop", "EventShop" };
+            string[] wnds = { "BuyShopWnd", "CharmShopWnd", "PvPShopWnd", "PvEShopWnd", "RandomShopWnd", "CasinoShopWnd", "EventShopWnd" };
+            for (int i = 0; i < shops.Length; i++)
+            {
+                Click("ShopStreetWnd/m_" + shops[i] + "Btn");
+                Assert.True(Game.RunUntil(() => Runtime.Find(wnds[i] + "/m_Grid") != null && Runtime.Find(wnds[i] + "/m_Grid").transform.childCount == 2), wnds[i]);
+                Click("m_BackBtn");
+            }
         }
 
         [Fact]
@@ -169,6 +182,13 @@ namespace Oblefen.Tests
             Assert.Equal("You need Sign-in ticket. Buy 5 for 100 gems?", Text("AlertYesNo/m_Message"));
             Click("AlertYesNo/m_YesBtn");
             Sent("C2M_BuyShopItem {cCurrency=1, uShopID=9013, uCount=5}");
+        }
+
+        [Fact]
+        public void EachMonthHasADailyGiftForEachOfItsDays()
+        {
+            for (uint uMonth = 1; uMonth <= 12; uMonth++)
+                Assert.True(TELRELIN.GameData._SPECIALITEMDATA_.GetData(uMonth).nItem.Length >= DateTime.DaysInMonth(2028, (int)uMonth), "month " + uMonth);
         }
 
         [Fact]
