@@ -64,8 +64,7 @@ public class MainScreen : MonoBehaviour
     void Start()
     {
         UIEventListener.Get(m_Rename).onClick = OpenInputNameWnd;
-        UIEventListener.Get(m_APLabel.gameObject).onClick = go => GetSpecialProducts(() =>
-            OpenRecoverApWnd(gameObject, new Vector3(0, 0, GData.DEPTH_POPUP3), BackKeys.BackBtnType.NULL, true));
+        UIEventListener.Get(m_APLabel.gameObject).onClick = go => OpenRecoverApWnd(gameObject, new Vector3(0, 0, GData.DEPTH_POPUP3), BackKeys.BackBtnType.NULL, true);
     }
 
     public void RefreshPlayerInfo()
@@ -387,11 +386,15 @@ public class MainScreen : MonoBehaviour
         Open<ItemAppointWnd>("ItemAppointWnd");
     }
 
-    /// <summary>AP back by item or purchase, over parent; going back returns to the window parentType.</summary>
+    /// <summary>AP back by item or purchase, over parent, once the AP items on sale are known;
+    /// going back returns to the window parentType.</summary>
     public void OpenRecoverApWnd(GameObject parent, Vector3 pos, BackKeys.BackBtnType parentType, bool bSelectNum)
     {
-        m_BackKeys.AddWnd(parentType, BackKeys.BackBtnType.RECOVER_AP_WND);
-        RecoverApWnd.Create(parent.transform, pos, bSelectNum);
+        GetSpecialProducts(() =>
+        {
+            m_BackKeys.AddWnd(parentType, BackKeys.BackBtnType.RECOVER_AP_WND);
+            RecoverApWnd.Create(parent.transform, pos, bSelectNum);
+        });
     }
 
     public void OpenCombineWnd()
