@@ -6,7 +6,8 @@ using TELRELIN.NetworkTasks;
 
 /// <summary>
 /// Added effects of a hero's equipment: the effect it has, the recycle points, what a draw costs,
-/// and the animation and result of a draw or an injection.
+/// the buttons that draw an effect and change the equipment's effect to the one drawn, and the
+/// animation and result of a draw or an injection.
 /// </summary>
 public class DrawEquipBuffWnd : GeneralWnd<DrawEquipBuffWnd>
 {
@@ -20,6 +21,8 @@ public class DrawEquipBuffWnd : GeneralWnd<DrawEquipBuffWnd>
     public TweenAlpha m_AnimBlack;
     /// <summary>Opens the injection of an effect the player holds (InjectSkillWnd).</summary>
     public GameObject m_InjectBtn;
+    public GameObject m_DrawBtn;
+    public GameObject m_ChangeBtn;
 
     /// <summary>The recycle shop's products, one for each group of effect items.</summary>
     public DB_SHOP_ITEM_DATA[] m_RecyclingShopDatas;
@@ -34,6 +37,8 @@ public class DrawEquipBuffWnd : GeneralWnd<DrawEquipBuffWnd>
     void Start()
     {
         UIEventListener.Get(m_InjectBtn).onClick = OpenInjectSkillWnd;
+        UIEventListener.Get(m_DrawBtn).onClick = go => NetworkTask.PostPacket(new C2M_DrawEquipBuff { cType = cEquipType, lHeroUniqueID = m_HeroDBData.lUniqID });
+        UIEventListener.Get(m_ChangeBtn).onClick = go => NetworkTask.PostPacket(new C2M_ChangeEquipBuff { cType = cEquipType, lHeroUniqueID = m_HeroDBData.lUniqID });
     }
 
     void OpenInjectSkillWnd(GameObject go)

@@ -60,7 +60,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 
 	private int m_nSellNum;
 
-	private _ITEMDATA_.Type[] types;
+	private _ITEMDATA_.Type[] types = { (_ITEMDATA_.Type)_ITEMDATA_.BOX, (_ITEMDATA_.Type)_ITEMDATA_.OPENMELTINGPOT };
 
 	void Start()
 	{

@@ -4,13 +4,14 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 using TELRELIN.NetworkTasks;
 
 /// <summary>
-/// Melting items down into recycle points: the items of the bag to pick from, the points, and the
-/// point shop's product 221 offered from its buy button.
+/// Melting items down into recycle points: the items of the bag to pick from, the melt button, the
+/// points, and the point shop's product 221 offered from its buy button.
 /// </summary>
 public class ItemMeltingPotWnd : GeneralWnd<ItemMeltingPotWnd>
 {
     public UIGrid m_Grid;
     public UILabel m_RecyclingPoint;
+    public GameObject m_MeltBtn;
     public GameObject m_BuyBtn;
     public GameObject m_SuccessAnim;
     /// <summary>The items picked to melt.</summary>
@@ -23,6 +24,7 @@ public class ItemMeltingPotWnd : GeneralWnd<ItemMeltingPotWnd>
 
     void Start()
     {
+        UIEventListener.Get(m_MeltBtn).onClick = Melt;
         UIEventListener.Get(m_BuyBtn).onClick = AskForProducts;
         UpdateData();
     }
@@ -45,6 +47,12 @@ public class ItemMeltingPotWnd : GeneralWnd<ItemMeltingPotWnd>
             m_ToRecycleList.Add(obj.m_ItemDBData);
             obj.Select();
         }
+    }
+
+    void Melt(GameObject go)
+    {
+        if (m_ToRecycleList.Count > 0)
+            NetworkTask.PostPacket(new C2M_ItemMeltingPot { lItemUniqueIDs = m_ToRecycleList.ConvertAll(item => item.lUniqID).ToArray() });
     }
 
     public void UpdateRecyclingPoint()

@@ -39,14 +39,17 @@ public class ItemObj : MonoBehaviour
         return obj;
     }
 
-    /// <summary>Makes objs, in grid, the items of the bag as they are now.</summary>
+    /// <summary>Makes objs, in grid, the items of the bag as they are now, each named by its item's id.</summary>
     public static void CreateBagList(List<ItemObj> objs, UIGrid grid, Action<ItemObj> clickDo)
     {
         foreach (ItemObj obj in objs)
             DestroyImmediate(obj.gameObject);
         objs.Clear();
         foreach (DB_ITEM_DATA item in GData.PlayerParams.m_ItemDatas.Values)
+        {
             objs.Add(Create(grid.transform, Vector3.zero, item, clickDo, null, false, false));
+            objs[objs.Count - 1].name = item.lUniqID.ToString();
+        }
         grid.Reposition();
     }
 

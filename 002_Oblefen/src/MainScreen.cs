@@ -349,6 +349,31 @@ public class MainScreen : MonoBehaviour
         m_MeltingPotWnd.Init(bSummon, bSound, bItemPot);
     }
 
+    public void OpenHeroMenuWnd(HeroMenuWnd.SubsetType type)
+    {
+        Open<HeroMenuWnd>("HeroMenuWnd", "ResGUI/HeroWnd/").OpenWndCallBack(type);
+    }
+
+    public void OpenHeroLevelUpWnd(DB_HERO_DATA heroData)
+    {
+        Open<HeroLevelUpWnd>("HeroLevelUpWnd", "ResGUI/HeroWnd/").Init(heroData);
+    }
+
+    public void OpenHeroRankUpWnd(DB_HERO_DATA heroData)
+    {
+        Open<HeroRankUpWnd>("HeroRankUpWnd", "ResGUI/HeroWnd/").SetRankUpHero(heroData);
+    }
+
+    public void OpenHeroRankUpAwakeningWnd(DB_HERO_DATA heroData)
+    {
+        Open<HeroRankUpAwakeningWnd>("HeroRankUpAwakeningWnd", "ResGUI/HeroWnd/").Init(heroData);
+    }
+
+    public void OpenExplodeWnd()
+    {
+        Open<ExplodeWnd>("ExplodeWnd", "ResGUI/HeroWnd/");
+    }
+
     public void OpenItemMenuWnd()
     {
         Open<ItemMenu>("ItemMenu");
@@ -391,9 +416,10 @@ public class MainScreen : MonoBehaviour
         Open<CombineWnd>("CombineWnd");
     }
 
-    /// <summary>The main hero's equipment.</summary>
+    /// <summary>The main hero's equipment; the special products are asked for, to price the extract.</summary>
     public void OpenEquipWnd()
     {
+        GetShopData(EShoppingType.Special_Shop);
         Open<EquipWnd_Ver2>("EquipWnd_Ver2", "ResGUI/EquipWnd/").Init(GetMainHero());
     }
 

@@ -184,6 +184,30 @@ namespace Oblefen.Tasks
 		}
 
 		#region 里装备
+		public void M2C_SmithEquip2Func(M2C_SmithEquip2 recvparam)
+		{
+			switch (recvparam.result)
+			{
+				case 0:
+					// The hero is stored before the animation: its check point draws the window
+					// again from the hero the player data holds.
+					GData.PlayerParams.SetAccResData(recvparam.accResData);
+					GData.PlayerParams.LoadItemData(recvparam.UpdateItem);
+					GData.PlayerParams.m_ReloadItem = true;
+					GData.PlayerParams.UpdateHeroData(new DB_HERO_DATA[1] { recvparam.heroDBData });
+					ReFreshUIData();
+					if (GeneralWnd<EquipUpgradeWnd2>.m_Self != null)
+					{
+						GeneralWnd<EquipUpgradeWnd2>.m_Self.StartUpgradeAnimation();
+						GeneralWnd<EquipUpgradeWnd2>.m_Self.ShowResult(recvparam.uTotal, recvparam.uBonus);
+					}
+					break;
+				default:
+					SendNote(1249);
+					break;
+			}
+		}
+
 		public void M2C_DrawEquipBuffFunc(M2C_DrawEquipBuff recvparam)
 		{
 			switch (recvparam.result)

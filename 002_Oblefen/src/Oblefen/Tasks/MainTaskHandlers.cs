@@ -221,6 +221,7 @@ namespace Oblefen.Tasks
                 { ProtocolID.M2C_SetRecruitBoard, M2C_SetRecruitBoard },
                 { ProtocolID.M2C_SetReserveLeader, M2C_SetReserveLeader },
                 { ProtocolID.M2C_SignCasinoKnockout, p => M2C_SignCasinoKnockoutFunc(Unpacked<M2C_SignCasinoKnockout>(p)) },
+                { ProtocolID.M2C_SmithEquip2, p => M2C_SmithEquip2Func(Unpacked<M2C_SmithEquip2>(p)) },
                 { ProtocolID.M2C_StartAdvanture, M2C_StartAdvantureFunc },
                 { ProtocolID.M2C_StartTrainingBattle, p => M2C_StartTrainingBattle(Unpacked<M2C_StartTrainingBattle>(p)) },
                 { ProtocolID.M2C_TechResearch, M2C_TechResearch },

@@ -166,6 +166,43 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class M2C_SmithEquip2 : ProtocolBase
+	{
+		public byte		result;
+		public M2C_AccResData accResData = new M2C_AccResData();
+		public DB_ITEM_DATA[] UpdateItem = new DB_ITEM_DATA[0];
+		public DB_HERO_DATA heroDBData = new DB_HERO_DATA();
+		public uint		uTotal;
+		public uint		uBonus;
+
+		public M2C_SmithEquip2()
+		{
+			ID = ProtocolID.M2C_SmithEquip2;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_byte(result);
+			packer.PackProtocolBase(accResData);
+			packer.PackArray(UpdateItem);
+			packer.PackProtocolBase(heroDBData);
+			packer.Pack_uint32(uTotal);
+			packer.Pack_uint32(uBonus);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			result = Unpacker.Get_byte();
+			accResData = Unpacker.GetProtocolBase<M2C_AccResData>();
+			UpdateItem = Unpacker.GetArray_ProtocolBase<DB_ITEM_DATA>();
+			heroDBData = Unpacker.GetProtocolBase<DB_HERO_DATA>();
+			uTotal = Unpacker.Get_uint32();
+			uBonus = Unpacker.Get_uint32();
+		}
+	}
+
 	public class C2M_LoadEquipBuffData : ProtocolBase
 	{
 		public long		lItemUniqueID;
@@ -213,6 +250,35 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	/// <summary>A request about the added effect of a hero's equipment of kind cType; each request of this form derives from it with its own ID.</summary>
+	public abstract class C2M_EquipBuffRequest : ProtocolBase
+	{
+		public byte		cType;
+		public long		lHeroUniqueID;
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_byte(cType);
+			packer.Pack_int64(lHeroUniqueID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			cType = Unpacker.Get_byte();
+			lHeroUniqueID = Unpacker.Get_int64();
+		}
+	}
+
+	public class C2M_DrawEquipBuff : C2M_EquipBuffRequest
+	{
+		public C2M_DrawEquipBuff()
+		{
+			ID = ProtocolID.C2M_DrawEquipBuff;
+		}
+	}
+
 	public class M2C_DrawEquipBuff : ProtocolBase
 	{
 		public byte		result;
@@ -247,6 +313,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			UpdateItem = Unpacker.GetArray_ProtocolBase<DB_ITEM_DATA>();
 			heroDBData = Unpacker.GetProtocolBase<DB_HERO_DATA>();
 			confirm = Unpacker.GetProtocolBase<DB_EQUIP_BUFF_DATA>();
+		}
+	}
+
+	public class C2M_ChangeEquipBuff : C2M_EquipBuffRequest
+	{
+		public C2M_ChangeEquipBuff()
+		{
+			ID = ProtocolID.C2M_ChangeEquipBuff;
 		}
 	}
 

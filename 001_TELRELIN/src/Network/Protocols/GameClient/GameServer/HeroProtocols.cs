@@ -233,6 +233,50 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	/// <summary>A request about one hero, lHeroUID; each request of this form derives from it with its own ID.</summary>
+	public abstract class C2M_HeroRequest : ProtocolBase
+	{
+		public long		lHeroUID;
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lHeroUID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lHeroUID = Unpacker.Get_int64();
+		}
+	}
+
+	/// <summary>A request about the heroes picked, lHeroUIDs; each request of this form derives from it with its own ID.</summary>
+	public abstract class C2M_HeroesRequest : ProtocolBase
+	{
+		public long[] lHeroUIDs = new long[0];
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.PackArray(lHeroUIDs);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lHeroUIDs = Unpacker.GetArray_int64();
+		}
+	}
+
+	public class C2M_DeleteHero : C2M_HeroesRequest
+	{
+		public C2M_DeleteHero()
+		{
+			ID = ProtocolID.C2M_DeleteHero;
+		}
+	}
+
 	public class M2C_DeleteHero : ProtocolBase
 	{
 		public long[] HerolUniqIDs = new long[0];
@@ -307,6 +351,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_EatHero : C2M_HeroesRequest
+	{
+		public C2M_EatHero()
+		{
+			ID = ProtocolID.C2M_EatHero;
+		}
+	}
+
 	public class M2C_EatHero : ProtocolBase
 	{
 		public byte		cResultType;
@@ -341,6 +393,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_FireHero : C2M_HeroesRequest
+	{
+		public C2M_FireHero()
+		{
+			ID = ProtocolID.C2M_FireHero;
+		}
+	}
+
 	public class M2C_FireHero : ProtocolBase
 	{
 		public M2C_AccResData aAccResData = new M2C_AccResData();
@@ -360,6 +420,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		{
 			base.UnpackMembers(ref Unpacker);
 			aAccResData = Unpacker.GetProtocolBase<M2C_AccResData>();
+		}
+	}
+
+	public class C2M_RankUp : C2M_HeroRequest
+	{
+		public C2M_RankUp()
+		{
+			ID = ProtocolID.C2M_RankUp;
 		}
 	}
 
@@ -394,6 +462,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_BlessRankUp : C2M_HeroRequest
+	{
+		public C2M_BlessRankUp()
+		{
+			ID = ProtocolID.C2M_BlessRankUp;
+		}
+	}
+
 	public class M2C_BlessRankUp : ProtocolBase
 	{
 		public byte		cType;
@@ -422,6 +498,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			accResData = Unpacker.GetProtocolBase<M2C_AccResData>();
 			itemData = Unpacker.GetProtocolBase<DB_ITEM_DATA>();
 			HeroDBdata = Unpacker.GetProtocolBase<DB_HERO_DATA>();
+		}
+	}
+
+	public class C2M_AwakeningRankUp : C2M_HeroRequest
+	{
+		public C2M_AwakeningRankUp()
+		{
+			ID = ProtocolID.C2M_AwakeningRankUp;
 		}
 	}
 
@@ -458,6 +542,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetExplodeData : C2M_HeroRequest
+	{
+		public C2M_GetExplodeData()
+		{
+			ID = ProtocolID.C2M_GetExplodeData;
+		}
+	}
+
 	public class M2C_GetExplodeData : ProtocolBase
 	{
 		public byte		cType;
@@ -483,6 +575,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			cType = Unpacker.Get_byte();
 			uCertainlyGets = Unpacker.GetArray_uint32();
 			uOddsGets = Unpacker.GetArray_uint32();
+		}
+	}
+
+	public class C2M_Explode : C2M_HeroRequest
+	{
+		public C2M_Explode()
+		{
+			ID = ProtocolID.C2M_Explode;
 		}
 	}
 

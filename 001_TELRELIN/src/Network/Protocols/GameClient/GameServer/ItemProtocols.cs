@@ -327,6 +327,31 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_UseAppointHeroBox : ProtocolBase
+	{
+		public uint		AppointHeroBoxID;
+		public uint		ChoiceHeroID;
+
+		public C2M_UseAppointHeroBox()
+		{
+			ID = ProtocolID.C2M_UseAppointHeroBox;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(AppointHeroBoxID);
+			packer.Pack_uint32(ChoiceHeroID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			AppointHeroBoxID = Unpacker.Get_uint32();
+			ChoiceHeroID = Unpacker.Get_uint32();
+		}
+	}
+
 	public class M2C_UseAppointHeroBox : ProtocolBase
 	{
 		public byte		cType;
@@ -409,6 +434,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			cType = Unpacker.Get_byte();
 			itemData = Unpacker.GetArray_ProtocolBase<DB_ITEM_DATA>();
+		}
+	}
+
+	public class C2M_ItemMeltingPot : ProtocolBase
+	{
+		public long[] lItemUniqueIDs = new long[0];
+
+		public C2M_ItemMeltingPot()
+		{
+			ID = ProtocolID.C2M_ItemMeltingPot;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.PackArray(lItemUniqueIDs);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lItemUniqueIDs = Unpacker.GetArray_int64();
 		}
 	}
 

@@ -374,6 +374,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_UpdataLevelUp : C2M_HeroRequest
+	{
+		public C2M_UpdataLevelUp()
+		{
+			ID = ProtocolID.C2M_UpdataLevelUp;
+		}
+	}
+
 	public class M2C_UpdataLevelUp : ProtocolBase
 	{
 		public byte cResultType;
