@@ -161,5 +161,117 @@ namespace Oblefen.Tests
             Assert.True(Game.RunUntil(() => Label("HeroMeltingPotWnd/m_Exp") == "1/1000"));
             Assert.Null(Runtime.Find("HeroMeltingPotWnd/m_HeroList/70003"));
         }
+
+        [Fact]
+        public void UsingAnItemTakesOneAndRestoresAP()
+        {
+            LogIn();
+            Click("m_ItemBtn");
+            Click("80001");
+            Click("m_UseBtn");
+            Asked("C2M_UseItem {lUniqID=80001, uUseNum=1}");
+            Assert.True(Game.RunUntil(() => MainScreen.self.m_APLabel.text == "50/60"));
+            Assert.Equal("2", Label("ItemDataWnd/m_SellNumLabel"));
+            Assert.Equal("2/30", Label("ItemMenu/m_ItemNum"));
+        }
+
+        [Fact]
+        public void RefusedItemUseShowsItsNote()
+        {
+            LogIn("\"class\": \"M2C_UseItem\", \"cResult\": 0", "\"class\": \"M2C_UseItem\", \"cResult\": 4");
+            Click("m_ItemBtn");
+            Click("80001");
+            Click("m_UseBtn");
+            Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
+            Assert.Equal(_STRINGDATA_.GetString(4918), AlertWnd.m_Self.m_Message.text);
+            Assert.Equal(3u, GData.PlayerParams.m_ItemDatas[80001].uNum);
+        }
+
+        [Fact]
+        public void SellingAnItemAfterTheQuestionPaysForIt()
+        {
+            LogIn();
+            Click("m_ItemBtn");
+            Click("80001");
+            Click("m_SellBtn");
+            Click("m_YesBtn");
+            Asked("C2M_SellItem {lItemUniqueID=80001, uSellNum=3}");
+            Assert.True(Game.RunUntil(() => MainScreen.self.m_MoneyLabel.text == "5030"));
+            Assert.Equal(_STRINGDATA_.GetString(4913), AlertWnd.m_Self.m_Message.text);
+            Assert.Null(Runtime.Find("ItemMenu/m_Grid/80001"));
+        }
+
+        [Fact]
+        public void UseAllOpensEveryBoxHeld()
+        {
+            LogIn();
+            Click("m_ItemBtn");
+            Click("80002");
+            Assert.Equal(_STRINGDATA_.GetString(4941), Label("ItemDataWnd/m_AlluseNum"));
+            Click("m_AlluseBtn");
+            Asked("C2M_UseItem {lUniqID=80002, uUseNum=3}");
+            Assert.True(Game.RunUntil(() => !GData.PlayerParams.m_ItemDatas.ContainsKey(80002)));
+        }
+
+        [Fact]
+        public void AppointItemBoxGivesTheItemPicked()
+        {
+            LogIn();
+            Click("m_ItemBtn");
+            Click("80004");
+            Click("m_UseBtn");
+            Click("ItemAppointWnd/m_Grid/102");
+            Click("m_ReceiveButton");
+            Asked("C2M_UseAppointItemBox {AppointItemBoxID=8001, ChoiceItemID=102, ChoiceItemNum=1}");
+            Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
+            Assert.Equal(_STRINGDATA_.GetString(8706) + "\nAP potion M", AlertWnd.m_Self.m_Message.text);
+            Assert.Equal(102u, GData.PlayerParams.m_ItemDatas[80008].uXID);
+        }
+
+        [Fact]
+        public void AppointHeroBoxCallsUpTheHeroPicked()
+        {
+            LogIn();
+            Click("m_ItemBtn");
+            Click("80005");
+            Click("m_UseBtn");
+            Click("HeroAppointWnd/m_HeroList/1003");
+            Click("HeroAppointWnd/m_UseBtn");
+            Asked("C2M_UseAppointHeroBox {AppointHeroBoxID=8002, ChoiceHeroID=1003}");
+            Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
+            Assert.Equal(string.Format(_STRINGDATA_.GetString(8806), "Monk"), AlertWnd.m_Self.m_Message.text);
+            Assert.Equal(1003u, GData.PlayerParams.GetHeroDataBylUniqID(70004).uXID);
+        }
+
+        [Fact]
+        public void SkillBallBoxOffersTheServersSkillsAndGivesTheBall()
+        {
+            LogIn();
+            Click("m_ItemBtn");
+            Click("80006");
+            Click("m_UseBtn");
+            Asked("C2M_LoadEquipBuffData {lItemUniqueID=80006}");
+            Assert.True(Game.RunUntil(() => Runtime.Find("ItemAppointWnd/m_Grid/8004") != null));
+            Click("ItemAppointWnd/m_Grid/8004");
+            Assert.Equal("Enemy: DEF up 10%, 40% chance for 2 turns", Label("ItemAppointWnd/m_ItemDetail"));
+            Click("m_ReceiveButton");
+            Asked("C2M_GetSkillBall {uItemID=8003, uGetSkillBallID=8004, uGetSkillDataID=3}");
+            Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
+            Assert.Equal(_STRINGDATA_.GetString(8706) + "Skill ball", AlertWnd.m_Self.m_Message.text);
+        }
+
+        [Fact]
+        public void ItemMeltingPotMeltsTheItemsPicked()
+        {
+            LogIn();
+            Click("m_MeltingPotBtn");
+            Click("m_ItemPotBtn");
+            Click("ItemMeltingPotWnd/m_Grid/80001");
+            Click("m_MeltBtn");
+            Asked("C2M_ItemMeltingPot {lItemUniqueIDs=[80001]}");
+            Assert.True(Game.RunUntil(() => Label("ItemMeltingPotWnd/m_RecyclingPoint") == "130"));
+            Assert.Null(Runtime.Find("ItemMeltingPotWnd/m_Grid/80001"));
+            Assert.Empty(GeneralWnd<ItemMeltingPotWnd>.m_Self.m_ToRecycleList);
+        }
     }
 }
