@@ -61,7 +61,7 @@ public class InjectSkillWnd : GeneralWnd<InjectSkillWnd>
         {
             string strID = item.Key.ToString();
 
-            ItemGiftObj cItemGiftObj = ItemGiftObj.Create(m_Grid.transform, new Vector3(0, 0, -5), strID, item.Value, null, this.ClickItem);
+            ItemGiftObj cItemGiftObj = ItemGiftObj.Create(m_Grid.transform, new Vector3(0, 0, -5), strID, item.Value, null, this.ClickItem, true);
 
             m_ItemGiftObjs.Add(strID, cItemGiftObj);
         }

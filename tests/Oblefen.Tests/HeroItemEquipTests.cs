@@ -273,5 +273,90 @@ namespace Oblefen.Tests
             Assert.Null(Runtime.Find("ItemMeltingPotWnd/m_Grid/80001"));
             Assert.Empty(GeneralWnd<ItemMeltingPotWnd>.m_Self.m_ToRecycleList);
         }
+
+        /// <summary>The effect window on the main hero's weapon, opened from its equipment.</summary>
+        void OpenDrawEquipBuffWnd(string from = null, string to = null)
+        {
+            LogIn(from, to);
+            Click("m_EquipBtn");
+            Click("m_DrawBuffBtn");
+            Assert.True(Game.RunUntil(() => GeneralWnd<DrawEquipBuffWnd>.m_Self != null));
+            Assert.Equal("ATK up", Label("DrawEquipBuffWnd/m_BuffName"));
+        }
+
+        [Fact]
+        public void EquipmentUpgradeAnimatesAndShowsItsResult()
+        {
+            LogIn();
+            Click("m_EquipBtn");
+            Click("m_UpgradeBtn");
+            Assert.True(Game.RunUntil(() => GeneralWnd<EquipUpgradeWnd2>.m_Self != null));
+            Click("m_PlusBtn");
+            Click("m_MoneyBtn");
+            Click("m_YesBtn");
+            Asked("C2M_SmithEquip2 {lHeroUID=70001, cEquipType=1, lUpgradeItemUIDs=[80003], nUpgradeItemCounts=[1]}");
+            Assert.True(Game.RunUntil(() => GeneralWnd<EquipUpgradeWnd2>.m_Self.m_UpgradeAnimEnable));
+            Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
+            Assert.Equal(_STRINGDATA_.GetString(1271), AlertWnd.m_Self.m_Message.text);
+            Assert.Equal(1u, GData.PlayerParams.GetHeroDataBylUniqID(70001).uWReinATK);
+        }
+
+        [Fact]
+        public void DrawingAnEffectShowsTheOneDrawn()
+        {
+            OpenDrawEquipBuffWnd();
+            Click("m_DrawBtn");
+            Asked("C2M_DrawEquipBuff {cType=1, lHeroUniqueID=70001}");
+            Assert.True(Game.RunUntil(() => Label("DrawEquipBuffWnd/m_ConformName") == "HP up"));
+            Assert.Equal("80", Label("DrawEquipBuffWnd/m_MyPoints"));
+        }
+
+        [Fact]
+        public void ChangingTheEffectShowsTheEquipmentsNewEffect()
+        {
+            OpenDrawEquipBuffWnd();
+            Click("m_ChangeBtn");
+            Asked("C2M_ChangeEquipBuff {cType=1, lHeroUniqueID=70001}");
+            Assert.True(Game.RunUntil(() => Label("DrawEquipBuffWnd/m_BuffName") == "HP up"));
+        }
+
+        [Fact]
+        public void InjectingAHeldEffectTellsTheEquipmentsNewEffect()
+        {
+            OpenDrawEquipBuffWnd();
+            Click("m_InjectBtn");
+            Assert.Equal("Ally: HP up 200, 30% chance for 3 turns", Label("InjectSkillWnd/m_ItemDetail"));
+            Click("m_SendOneButton");
+            Click("m_YesBtn");
+            Asked("C2M_InjectEquipBuff {cType=1, cWayToDraw=0, lHeroUniqueID=70001, lItemUniqueID=80007}");
+            Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
+            Assert.Equal("HP up", AlertWnd.m_Self.m_Message.text);
+        }
+
+        [Fact]
+        public void ExtractingAnEffectAsksItsSpecialPriceAndClearsTheEquipment()
+        {
+            LogIn();
+            Click("m_EquipBtn");
+            Asked("C2M_GetShopProduct {ProductType=7}");
+            Assert.True(Game.RunUntil(() => GData.PlayerParams.GetSpecialProduct(9722) != null));
+            Click("m_ExtractBtn");
+            Assert.Equal(string.Format(_STRINGDATA_.GetString(9948), 30), Label("AlertYesNo/m_Message"));
+            Click("m_YesBtn");
+            Asked("C2M_ExtractEquipBuff {cType=1, lUniqueID=70001}");
+            Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
+            Assert.Equal(_STRINGDATA_.GetString(9949), AlertWnd.m_Self.m_Message.text);
+            Assert.Equal(_STRINGDATA_.GetString(4576), Label("EquipWndObj2/m_EquipComment"));
+        }
+
+        [Fact]
+        public void RefusedEffectDrawShowsItsNote()
+        {
+            OpenDrawEquipBuffWnd("\"class\": \"M2C_DrawEquipBuff\", \"result\": 0", "\"class\": \"M2C_DrawEquipBuff\", \"result\": 1");
+            Click("m_DrawBtn");
+            Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
+            Assert.Equal(_STRINGDATA_.GetString(7622), AlertWnd.m_Self.m_Message.text);
+            Assert.Equal(string.Empty, Label("DrawEquipBuffWnd/m_ConformName"));
+        }
     }
 }
