@@ -12,16 +12,17 @@ namespace Oblefen.Tests
     {
         Proc m_Server;
 
-        /// <summary>Logs in against the shipped replies, the text from in them turned to to.</summary>
+        /// <summary>Logs in against the shipped replies on a free port, the text from in them turned to to.</summary>
         void LogIn(string from = null, string to = null)
         {
-            string replies = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies.json"));
-            string file = Path.Combine(Path.GetTempPath(), "replies-14.json");
+            int port = Game.FreePort();
+            string replies = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies.json")).Replace("\"wPort\": 7100", "\"wPort\": " + port);
+            string file = Path.Combine(Path.GetTempPath(), "replies-" + port + ".json");
             File.WriteAllText(file, from == null ? replies : replies.Replace(from, to));
-            m_Server = new Proc("GameServer", "7100 " + file);
+            m_Server = new Proc("GameServer", port + " " + file);
             Assert.True(m_Server.WaitFor("listening"));
             Game.Start();
-            _GAMEDATA_<_CONNECTION_>.GetData(1).wPort = 7100;
+            _GAMEDATA_<_CONNECTION_>.GetData(1).wPort = (ushort)port;
             Assert.True(Game.RunUntil(() => TitleTask.m_TitleWnd != null));
             TitleTask.m_TitleWnd.m_AccountInput.text = "player-1";
             Click("m_LoginBtn");
