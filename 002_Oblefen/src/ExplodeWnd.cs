@@ -41,12 +41,14 @@ public class ExplodeWnd : GeneralWnd<ExplodeWnd>
         });
     }
 
-    /// <summary>The hero to break up; null clears the choice.</summary>
+    /// <summary>The hero to break up; null clears the choice, and the pick in the list.</summary>
     public void SetExplodeHero(DB_HERO_DATA hero)
     {
         m_HeroObj.SetActive(hero != null);
         if (hero != null)
             HeroWnd.ShowHero(hero, m_HeroName, m_HeroRank);
+        else
+            m_Picked.Clear();
         m_CertainlyGets.text = m_OddsGets.text = string.Empty;
     }
 
