@@ -82,7 +82,7 @@ namespace Oblefen.Tests
             Click("m_BlessBtn");
             Asked("C2M_BlessRankUp {lHeroUID=70001}");
             Assert.True(Game.RunUntil(() => Label("HeroRankUpWnd/m_HeroName") == "Swordsman Lv.1"));
-            Assert.Equal(3u, GData.PlayerParams.m_ItemDatas[80003].uNum);
+            Assert.Equal(3u, GData.PlayerParams.m_ItemDatas[80021].uNum);
             Assert.Equal(3u, GData.PlayerParams.m_ItemDatas[80001].uNum);
         }
 
@@ -121,7 +121,7 @@ namespace Oblefen.Tests
             Asked("C2M_Explode {lHeroUID=70003}");
             Assert.True(Game.RunUntil(() => Label("ExplodeWnd/m_Comment") == "The hero broke up."));
             Assert.Null(GData.PlayerParams.GetHeroDataBylUniqID(70003));
-            Assert.Equal(6u, GData.PlayerParams.m_ItemDatas[80003].uNum);
+            Assert.Equal(6u, GData.PlayerParams.m_ItemDatas[80021].uNum);
         }
 
         [Fact]
@@ -207,11 +207,11 @@ namespace Oblefen.Tests
         {
             LogIn();
             Click("m_ItemBtn");
-            Click("80002");
+            Click("80020");
             Assert.Equal(_STRINGDATA_.GetString(4941), Label("ItemDataWnd/m_AlluseNum"));
             Click("m_AlluseBtn");
-            Asked("C2M_UseItem {lUniqID=80002, uUseNum=3}");
-            Assert.True(Game.RunUntil(() => !GData.PlayerParams.m_ItemDatas.ContainsKey(80002)));
+            Asked("C2M_UseItem {lUniqID=80020, uUseNum=3}");
+            Assert.True(Game.RunUntil(() => !GData.PlayerParams.m_ItemDatas.ContainsKey(80020)));
         }
 
         [Fact]
@@ -219,14 +219,14 @@ namespace Oblefen.Tests
         {
             LogIn();
             Click("m_ItemBtn");
-            Click("80004");
+            Click("80022");
             Click("m_UseBtn");
             Click("ItemAppointWnd/m_Grid/102");
             Click("m_ReceiveButton");
             Asked("C2M_UseAppointItemBox {AppointItemBoxID=8001, ChoiceItemID=102, ChoiceItemNum=1}");
             Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
             Assert.Equal(_STRINGDATA_.GetString(8706) + "\nAP potion M", AlertWnd.m_Self.m_Message.text);
-            Assert.Equal(102u, GData.PlayerParams.m_ItemDatas[80008].uXID);
+            Assert.Equal(102u, GData.PlayerParams.m_ItemDatas[80026].uXID);
         }
 
         [Fact]
@@ -234,7 +234,7 @@ namespace Oblefen.Tests
         {
             LogIn();
             Click("m_ItemBtn");
-            Click("80005");
+            Click("80023");
             Click("m_UseBtn");
             Click("HeroAppointWnd/m_HeroList/1003");
             Click("HeroAppointWnd/m_UseBtn");
@@ -249,9 +249,9 @@ namespace Oblefen.Tests
         {
             LogIn();
             Click("m_ItemBtn");
-            Click("80006");
+            Click("80024");
             Click("m_UseBtn");
-            Asked("C2M_LoadEquipBuffData {lItemUniqueID=80006}");
+            Asked("C2M_LoadEquipBuffData {lItemUniqueID=80024}");
             Assert.True(Game.RunUntil(() => Runtime.Find("ItemAppointWnd/m_Grid/8004") != null));
             Click("ItemAppointWnd/m_Grid/8004");
             Assert.Equal("Enemy: DEF up 10%, 40% chance for 2 turns", Label("ItemAppointWnd/m_ItemDetail"));
@@ -295,7 +295,7 @@ namespace Oblefen.Tests
             Click("m_PlusBtn");
             Click("m_MoneyBtn");
             Click("m_YesBtn");
-            Asked("C2M_SmithEquip2 {lHeroUID=70001, cEquipType=1, lUpgradeItemUIDs=[80003], nUpgradeItemCounts=[1]}");
+            Asked("C2M_SmithEquip2 {lHeroUID=70001, cEquipType=1, lUpgradeItemUIDs=[80021], nUpgradeItemCounts=[1]}");
             Assert.True(Game.RunUntil(() => GeneralWnd<EquipUpgradeWnd2>.m_Self.m_UpgradeAnimEnable));
             Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
             Assert.Equal(_STRINGDATA_.GetString(1271), AlertWnd.m_Self.m_Message.text);
@@ -329,7 +329,7 @@ namespace Oblefen.Tests
             Assert.Equal("Ally: HP up 200, 30% chance for 3 turns", Label("InjectSkillWnd/m_ItemDetail"));
             Click("m_SendOneButton");
             Click("m_YesBtn");
-            Asked("C2M_InjectEquipBuff {cType=1, cWayToDraw=0, lHeroUniqueID=70001, lItemUniqueID=80007}");
+            Asked("C2M_InjectEquipBuff {cType=1, cWayToDraw=0, lHeroUniqueID=70001, lItemUniqueID=80025}");
             Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
             Assert.Equal("HP up", AlertWnd.m_Self.m_Message.text);
         }
