@@ -35,9 +35,8 @@ namespace Oblefen.Tests
         static void Click(string name)
         {
             Runtime.Frame();
-            GameObject go = Runtime.Find(name);
-            Assert.True(go != null, name);
-            go.SendMessage("OnClick");
+            Assert.True(Game.RunUntil(() => Runtime.Find(name) != null), name);
+            Runtime.Find(name).SendMessage("OnClick");
             Runtime.Frame();
         }
 

@@ -97,7 +97,9 @@ namespace Oblefen.Tests
 
         public void Dispose()
         {
-            if (!m_Process.HasExited) m_Process.Kill();
+            if (m_Process.HasExited) return;
+            m_Process.Kill();
+            m_Process.WaitForExit();
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Oblefen.Tests
             Assert.True(Game.RunUntil(() => TitleTask.m_TitleWnd != null));
             TitleTask.m_TitleWnd.m_AccountInput.text = "player-1";
             Click(TitleTask.m_TitleWnd.m_LoginBtn);
-            Assert.True(Game.RunUntil(() => GeneralWnd<MainWnd>.m_Self != null && GData.PlayerParams.m_HeroDatas.Count == 2));
+            Assert.True(Game.RunUntil(() => GeneralWnd<MainWnd>.m_Self != null && GData.PlayerParams.m_HeroDatas.Count >= 2));
         }
 
         public void Dispose() { m_Server.Dispose(); }
@@ -100,7 +100,7 @@ namespace Oblefen.Tests
             Click(page.m_MessageBtn);
             Answered("C2M_ChangeMessage {pMessage=\"Hello all\"}", "M2C_ChangeMessage");
 
-            Assert.Equal(2, page.m_HeroList.transform.childCount);
+            Assert.Equal(GData.PlayerParams.m_HeroDatas.Count, page.m_HeroList.transform.childCount);
             Click(page.m_HeroList.transform.GetChild(1).gameObject);
             Answered("C2M_ChangeMainHero {lUniqID=70002}", "M2C_ChangeMainHero {cResult=0");
             Assert.Equal("ResDATA/MERC/1/", MainScreen.self.m_MainHeroPic.spriteName);

@@ -60,10 +60,11 @@ namespace Oblefen.Tests
             Assert.True(Game.RunUntil(() => DrawCardAnim.self != null && DrawCardAnim.self.m_HeroName.text == "Archer Lv.1"));
             Assert.Equal("45", Text("m_PointLabel"));
 
+            int heroes = GData.PlayerParams.m_HeroDatas.Count;
             Click("RESCRUIT_NEW/m_DrawCardTenBtn");
             Click("AlertYesNo/m_YesBtn");
             Sent("C2M_DrawCardNew {cType=1, bTenDraw=True}");
-            Assert.True(Game.RunUntil(() => GData.PlayerParams.m_HeroDatas.Count == 12));
+            Assert.True(Game.RunUntil(() => GData.PlayerParams.m_HeroDatas.Count == heroes + 10));
         }
 
         [Fact]
