@@ -6,7 +6,8 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 /// <summary>
 /// The report at the end of a battle: won or lost, the reward, the gold and experience gained,
 /// the items got, the damage dealt and the boss's HP left, and the button to ask for help in a
-/// boss fight (grayed once help is asked). OK, or ExecutePhase after a message, ends the battle.
+/// boss fight (grayed once help is asked). OK, or ExecutePhase after a message, goes to the next
+/// page and at the last ends the battle.
 /// </summary>
 public class BattleReportWnd : MonoBehaviour
 {
@@ -39,8 +40,19 @@ public class BattleReportWnd : MonoBehaviour
         m_HelpBtnBg.color = Color.gray;
     }
 
+    /// <summary>The next page: the first-kill reward the battle's result stored, then the addendum
+    /// boss the battle offers; with neither, the battle ends.</summary>
     public void ExecutePhase()
     {
+        if (GData.PlayerParams.FirstKillRewardItems.Length > 0)
+        {
+            m_Reward.text = _STRINGDATA_.GetString(10175);
+            ShowItems(m_ItemList, GData.PlayerParams.FirstKillRewardItems);
+            GData.PlayerParams.FirstKillRewardItems = new DB_ITEM_DATA[0];
+            return;
+        }
+        if (MainScreen.self.m_BattleWnd.OfferAddendumBoss())
+            return;
         gameObject.SetActive(false);
         MainScreen.self.m_BattleWnd.FinishBattle();
     }

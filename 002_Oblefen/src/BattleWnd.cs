@@ -1,15 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using TELRELIN.GameData;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
+using TELRELIN.NetworkTasks;
 using FY.Battle;
 
 /// <summary>
 /// The battle: the two sides and the map, over the hidden main screen, then the report of the
 /// result the server sends. Each kind of battle has its Init (the heroes, the map and what the
-/// server set up for it); the battle is resolved by the server, whose reply reaches one of the
-/// finish methods. m_Rank stays below 0 for battles without a rank.
+/// server set up for it); the battle is resolved by the server: the verify button asks for the
+/// result of the battle's kind, whose reply reaches one of the finish methods, and the rebirth
+/// button revives the heroes. m_Rank stays below 0 for battles without a rank. A won map battle
+/// on a map with an addendum boss (the _ADDENDUMBOSSDATA_ row of the map's id) offers it.
 /// </summary>
 public class BattleWnd : GeneralWnd<BattleWnd>
 {
@@ -33,17 +37,55 @@ public class BattleWnd : GeneralWnd<BattleWnd>
     public UIGrid m_DropList;
     public UILabel m_DropRateBonus;
     public GameObject m_BossOpenObj;
+    public GameObject m_VerifyBtn;
+    public GameObject m_RebirthBtn;
+    public UILabel m_RebirthNum;
 
     public STAGETYPE m_StageType;
     public uint m_MapID;
     public int m_Rank = -1;
     public bool m_FirstWin;
     public bool m_ForCheckBossOpen;
+    /// <summary>The addendum boss fought after the map battle, 0 before; once set it is not offered again.</summary>
+    public uint m_AddendumBossID;
+    bool m_bWin;
+    int m_nRebirth;
 
+    void Start()
+    {
+        UIEventListener.Get(m_VerifyBtn).onClick = go => Verify();
+        UIEventListener.Get(m_RebirthBtn).onClick = go => NetworkTask.PostPacket(new C2M_BattleRebirth { nThCmd = m_nRebirth + 1 });
+    }
+
+    /// <summary>Asks the server for the result of the battle, by its kind.</summary>
+    void Verify()
+    {
+        if (m_AddendumBossID != 0)
+            NetworkTask.PostPacket(new C2M_AddendumBossVerifyBattle { uBossID = m_AddendumBossID });
+        else if (m_StageType == STAGETYPE.MAP_STAGE)
+            NetworkTask.PostPacket(new C2M_VerifyBattle { uMapID = m_MapID });
+        else if (m_StageType == STAGETYPE.CHALLENGE_STAGE)
+            NetworkTask.PostPacket(new C2M_ChallengeVerifyBattle { uMapID = m_MapID });
+        else if (m_StageType == STAGETYPE.PVE_STAGE)
+            NetworkTask.PostPacket(new C2M_PvEVerifyBattle());
+    }
+
+    /// <summary>A map battle: the party against the heroes on the right.</summary>
     public void Init(DB_HERO_DATA[] RightHeros, uint uMapID, float fDropRateBonus, uint[] uTechDataIDs, DB_ITEM_DATA[] cGetWaveDataItems, int nSeed, long lBattleStartTime)
     {
-        Begin(STAGETYPE.MAP_STAGE, uMapID, RightHeros, new DB_HERO_DATA[0]);
+        Begin(STAGETYPE.MAP_STAGE, uMapID, Party(), RightHeros);
         ShowDrops(fDropRateBonus, cGetWaveDataItems);
+    }
+
+    /// <summary>A PvE battle of the party.</summary>
+    public void Init(DB_HERO_DATA[] party)
+    {
+        Begin(STAGETYPE.PVE_STAGE, 0, party, new DB_HERO_DATA[0]);
+    }
+
+    public static DB_HERO_DATA[] Party()
+    {
+        return Array.ConvertAll(GData.PlayerParams.m_Party, GData.PlayerParams.GetHeroDataBylUniqID);
     }
 
     public void Init(CHero[] heros, uint uMapID, int nSeed, uint[] uPlayerTechDataIDs, DB_BOSSFIGHT_DATA BossData)
@@ -114,6 +156,7 @@ public class BattleWnd : GeneralWnd<BattleWnd>
 
     public void BattleFinish(bool bWin, int iReward)
     {
+        m_bWin = bWin;
         m_BattleReportWnd.Show(bWin, iReward == 0 ? string.Empty : string.Format(_STRINGDATA_.GetString(10174), iReward));
     }
 
@@ -149,14 +192,29 @@ public class BattleWnd : GeneralWnd<BattleWnd>
     /// <summary>The heroes are revived (the nThCmd-th revival): the battle goes on.</summary>
     public void RebirthAct(int nThCmd)
     {
+        m_nRebirth = nThCmd;
+        m_RebirthNum.text = nThCmd.ToString();
         m_BattleReportWnd.gameObject.SetActive(false);
+    }
+
+    /// <summary>After a won map battle, offers the map's addendum boss once; false when there is none to offer.</summary>
+    public bool OfferAddendumBoss()
+    {
+        if (!m_bWin || m_StageType != STAGETYPE.MAP_STAGE || m_AddendumBossID != 0 || _ADDENDUMBOSSDATA_.GetData(m_MapID) == null)
+            return false;
+        m_AddendumBossID = m_MapID;
+        GeneralWnd<AddendumBossWnd>.Create("AddendumBossWnd", "ResGUI/BattleWnd/").ObjShow(true, m_MapID);
+        return true;
     }
 
     /// <summary>The battle goes on against the addendum boss met after it.</summary>
     public void GoAddendumBoss(uint uBossID)
     {
+        m_AddendumBossID = uBossID;
         m_BattleReportWnd.gameObject.SetActive(false);
         m_MapLabel.text = uBossID.ToString();
+        uint uPicID = _ADDENDUMBOSSDATA_.GetData(uBossID).uPicID;
+        ShowHeros(m_EnemyList, new[] { new DB_HERO_DATA { uXID = _HERODATA_.GetDataList().First(hero => hero.uPicid == uPicID).id } });
     }
 
     public void BossIsOpen()
@@ -184,6 +242,8 @@ public class BattleWnd : GeneralWnd<BattleWnd>
         MainScreen.self.m_SceenObj.SetActive(true);
         MainScreen.self.m_TopMenu.SetActive(true);
         MainScreen.self.m_BtmMenu.SetActive(true);
+        if (GeneralWnd<PartyWnd>.m_Self != null)
+            GeneralWnd<PartyWnd>.m_Self.ResetGoBattle();
         Destroy(gameObject);
         if (bToMain)
         {

@@ -1,17 +1,30 @@
 using UnityEngine;
 using TELRELIN.GameData;
+using TELRELIN.NetworkTasks;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// The challenge stages of a special map (m_ChallengeData), the bonus item just got, and the
-/// stage's missions.
+/// stage's missions; its buttons ask for the missions, the bonus item, the battle and story B.
 /// </summary>
 public class ChallengeWnd : GeneralWnd<ChallengeWnd>
 {
     public UILabel m_MapID;
     public UILabel m_BonusItem;
     public GameObject m_MissionObj;
+    public GameObject m_MissionBtn;
+    public GameObject m_ItemBtn;
+    public GameObject m_BattleBtn;
+    public GameObject m_BuyStoryBBtn;
     public DB_CHALLENGE_DATA m_ChallengeData;
+
+    void Start()
+    {
+        UIEventListener.Get(m_MissionBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetChallengeMissionData { uMapID = m_ChallengeData.uSpMapID });
+        UIEventListener.Get(m_ItemBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetChallengeAccItem { uSpMapID = m_ChallengeData.uSpMapID });
+        UIEventListener.Get(m_BattleBtn).onClick = go => NetworkTask.PostPacket(new C2M_ChallengeCreateBattle { uMapID = m_ChallengeData.uSpMapID });
+        UIEventListener.Get(m_BuyStoryBBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetChallengeAllItem { uSpMapID = m_ChallengeData.uSpMapID });
+    }
 
     public void Init(M2C_GetChallengeMapData mapData)
     {

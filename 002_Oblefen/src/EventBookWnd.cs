@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 using TELRELIN.GameData;
+using TELRELIN.NetworkTasks;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// The main screen's event book: the player's books, each with the item it rewards, until its
-/// reward is taken.
+/// reward is taken by a click.
 /// </summary>
 public class EventBookWnd : MonoBehaviour
 {
@@ -18,7 +20,9 @@ public class EventBookWnd : MonoBehaviour
         {
             _EVENTBOOKDATA_ book = _EVENTBOOKDATA_.GetData(uXID);
             _ITEMDATA_ item = book == null ? null : _ITEMDATA_.GetData(book.uItem);
+            uint uBook = uXID;
             m_EventBookObjs[uXID] = ListItemObj.Create(m_EventBookList, uXID.ToString(), item == null ? string.Empty : item.pName);
+            UIEventListener.Get(m_EventBookObjs[uXID].gameObject).onClick = go => NetworkTask.PostPacket(new C2M_FinishEventBook { uXID = uBook });
         }
     }
 

@@ -293,6 +293,11 @@ public class MainScreen : MonoBehaviour
         OpenBattleWnd().Init(aHeros, uMapID, nSeed, uTechDataIDs, wallData);
     }
 
+    public void BeforeOpenPvEBattleWnd(DB_HERO_DATA[] aParty)
+    {
+        OpenBattleWnd().Init(aParty);
+    }
+
     public void BeforeOpenPointCollectionBattleWnd(CHero[] aOffHeros, CHero[] aDefHeros, uint[] uTechDataIDs, int nSeed)
     {
         OpenBattleWnd().Init(aOffHeros, aDefHeros, uTechDataIDs, nSeed);

@@ -4,7 +4,8 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// The party before a map battle. Going to battle blocks the menus and the back button and asks
-/// the server for the battle; if it cannot start, the button comes back.
+/// the server for the battle on the map picked (MainScreen.m_uNowMap); if it cannot start, or once
+/// it is over, the button comes back.
 /// </summary>
 public class PartyWnd : GeneralWnd<PartyWnd>
 {
@@ -25,6 +26,15 @@ public class PartyWnd : GeneralWnd<PartyWnd>
         MainScreen.self.m_MenuBottoms.SetBlock(true, false);
         NGUITools.SetActive(m_GoBattleLabel.gameObject, false);
         m_GoBattleBtnBg.alpha = 0.5f;
-        NetworkTask.PostPacket(new C2M_CreateBattle());
+        NetworkTask.PostPacket(new C2M_CreateBattle { uMapID = MainScreen.self.m_uNowMap });
+    }
+
+    /// <summary>After the battle the button comes back, and the menus and the back button with it.</summary>
+    public void ResetGoBattle()
+    {
+        MainScreen.self.m_BackKeys.m_BackBtn.SetActive(true);
+        MainScreen.self.m_MenuBottoms.SetBlock(false, false);
+        NGUITools.SetActive(m_GoBattleLabel.gameObject, true);
+        m_GoBattleBtnBg.alpha = 1f;
     }
 }

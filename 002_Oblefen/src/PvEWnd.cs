@@ -3,16 +3,18 @@ using TELRELIN.NetworkTasks;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
-/// The PvE window: the player's PvE points and the bonus button, which opens the PvE shop on its
-/// products.
+/// The PvE window: the player's PvE points, the battle button (the party's PvE battle) and the
+/// bonus button, which opens the PvE shop on its products.
 /// </summary>
 public class PvEWnd : GeneralWnd<PvEWnd>
 {
     public UILabel m_PvEPointLabel;
     public GameObject m_BonusBtn;
+    public GameObject m_BattleBtn;
 
     void Start()
     {
+        UIEventListener.Get(m_BattleBtn).onClick = go => MainScreen.self.BeforeOpenPvEBattleWnd(BattleWnd.Party());
         UIEventListener.Get(m_BonusBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetShopProduct { ProductType = (byte)EShoppingType.PvE_Shop });
     }
 

@@ -1,11 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 using TELRELIN.GameData;
+using TELRELIN.NetworkTasks;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// The quest window: the player's quests, the tip of the quest picked (m_QuestTarget), the
-/// achievements whose rewards wait, and the way to the special areas once there are some.
+/// achievements whose rewards wait, and the way to the special areas once there are some. The
+/// tip finishes its quest or sweeps (raids) the map the quest asks to clear; a waiting
+/// achievement is claimed by a click; the activity and records windows open from here.
 /// </summary>
 public class QuestWnd : GeneralWnd<QuestWnd>
 {
@@ -16,6 +19,11 @@ public class QuestWnd : GeneralWnd<QuestWnd>
     public UIGrid m_AchievementList;
     public UILabel m_AchievementPoint;
     public GameObject m_SPAreaBtn;
+    public GameObject m_GetSPAreaBtn;
+    public GameObject m_FinishBtn;
+    public GameObject m_RaidsBtn;
+    public GameObject m_ActivityBtn;
+    public GameObject m_VariousInfoBtn;
     [System.NonSerialized]
     public QuestObj m_QuestTarget;
 
@@ -27,9 +35,24 @@ public class QuestWnd : GeneralWnd<QuestWnd>
         foreach (DB_ACHIEVEMENT_DATA achievement in GData.PlayerParams.m_AchievementDatas.Values)
         {
             _ACHIEVEMENT_ data = _ACHIEVEMENT_.GetData(achievement.XID);
-            m_AchievementObjs[achievement.XID] = ListItemObj.Create(m_AchievementList, achievement.XID.ToString(), data == null ? string.Empty : data.GetRewardString());
+            uint XID = achievement.XID;
+            m_AchievementObjs[XID] = ListItemObj.Create(m_AchievementList, XID.ToString(), data == null ? string.Empty : data.GetRewardString());
+            UIEventListener.Get(m_AchievementObjs[XID].gameObject).onClick = go => NetworkTask.PostPacket(new C2M_FinishAchievement { XID = XID });
         }
         SetAchievementPoint();
+        UIEventListener.Get(m_FinishBtn).onClick = go => NetworkTask.PostPacket(new C2M_FinishQuest { uQuestID = m_QuestTarget.m_QuestDBData.uQuestID });
+        UIEventListener.Get(m_RaidsBtn).onClick = go => NetworkTask.PostPacket(new C2M_Raids { uMapID = _QUESTDATA_.GetData(m_QuestTarget.m_QuestDBData.uQuestID).uFinTar1 });
+        UIEventListener.Get(m_GetSPAreaBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetOneSPArea());
+        UIEventListener.Get(m_ActivityBtn).onClick = go =>
+        {
+            GeneralWnd<ActivityWnd>.Create("ActivityWnd", "ResGUI/ActivityWnd/", false);
+            NetworkTask.PostPacket(new C2M_LoadQuestData());
+        };
+        UIEventListener.Get(m_VariousInfoBtn).onClick = go =>
+        {
+            GeneralWnd<VariousInfoWnd>.Create("VariousInfoWnd", "ResGUI/VariousInfoWnd/");
+            NetworkTask.PostPacket(new C2M_GetVariousInfo());
+        };
     }
 
     public void UpdateQuestList()

@@ -56,6 +56,31 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_StartAdvanture : ProtocolBase
+	{
+		public byte		cAdvantureIndex;
+		public long		lHeroUniqID;
+
+		public C2M_StartAdvanture()
+		{
+			ID = ProtocolID.C2M_StartAdvanture;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_byte(cAdvantureIndex);
+			packer.Pack_int64(lHeroUniqID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			cAdvantureIndex = Unpacker.Get_byte();
+			lHeroUniqID = Unpacker.Get_int64();
+		}
+	}
+
 	public class M2C_StartAdvanture : ProtocolBase
 	{
 		public byte		cResult;
@@ -101,6 +126,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_AdvantureAddSpeed : ProtocolBase
+	{
+		public byte		cAdvantureIndex;
+
+		public C2M_AdvantureAddSpeed()
+		{
+			ID = ProtocolID.C2M_AdvantureAddSpeed;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_byte(cAdvantureIndex);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			cAdvantureIndex = Unpacker.Get_byte();
+		}
+	}
+
 	public class M2C_AdvantureAddSpeed : ProtocolBase
 	{
 		public DB_ADVANTURE_DATA UpdateData = new DB_ADVANTURE_DATA();
@@ -126,6 +173,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			UpdateData = Unpacker.GetProtocolBase<DB_ADVANTURE_DATA>();
 			accResData = Unpacker.GetProtocolBase<M2C_AccResData>();
 			pointsData = Unpacker.GetProtocolBase<M2C_PointsData>();
+		}
+	}
+
+	public class C2M_RemoveAdvanture : ProtocolBase
+	{
+		public byte		cIndex;
+
+		public C2M_RemoveAdvanture()
+		{
+			ID = ProtocolID.C2M_RemoveAdvanture;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_byte(cIndex);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			cIndex = Unpacker.Get_byte();
 		}
 	}
 
@@ -162,6 +231,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			cResult = Unpacker.Get_byte();
 			cIndex = Unpacker.Get_byte();
 			HeroDBData = Unpacker.GetProtocolBase<DB_HERO_DATA>();
+		}
+	}
+
+	public class C2M_FinishAdvanture : ProtocolBase
+	{
+		public byte[] cIndexs = new byte[0];
+
+		public C2M_FinishAdvanture()
+		{
+			ID = ProtocolID.C2M_FinishAdvanture;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.PackArray(cIndexs);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			cIndexs = Unpacker.GetArray_byte();
 		}
 	}
 

@@ -4,6 +4,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 {
 	public class C2M_CreateBattle : ProtocolBase
 	{
+		public uint		uMapID;
+
 		public C2M_CreateBattle()
 		{
 			ID = ProtocolID.C2M_CreateBattle;
@@ -14,11 +16,13 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public override void PackMembers(ref BinaryPacker packer)
 		{
 			base.PackMembers(ref packer);
+			packer.Pack_uint32(uMapID);
 		}
 
 		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
 		{
 			base.UnpackMembers(ref Unpacker);
+			uMapID = Unpacker.Get_uint32();
 		}
 	}
 
@@ -116,6 +120,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_VerifyBattle : ProtocolBase
+	{
+		public uint		uMapID;
+
+		public C2M_VerifyBattle()
+		{
+			ID = ProtocolID.C2M_VerifyBattle;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uMapID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uMapID = Unpacker.Get_uint32();
+		}
+	}
+
 	public class M2C_VerifyBattle : ProtocolBase
 	{
 		public uint		uMapID;
@@ -189,6 +215,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_BattleRebirth : ProtocolBase
+	{
+		public int		nThCmd;
+
+		public C2M_BattleRebirth()
+		{
+			ID = ProtocolID.C2M_BattleRebirth;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int32(nThCmd);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			nThCmd = Unpacker.Get_int32();
+		}
+	}
+
 	public class M2C_BattleRebirth : ProtocolBase
 	{
 		public int		nThCmd;
@@ -211,6 +259,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			nThCmd = Unpacker.Get_int32();
 			UpdateItem = Unpacker.GetArray_ProtocolBase<DB_ITEM_DATA>();
+		}
+	}
+
+	public class C2M_Raids : ProtocolBase
+	{
+		public uint		uMapID;
+
+		public C2M_Raids()
+		{
+			ID = ProtocolID.C2M_Raids;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uMapID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uMapID = Unpacker.Get_uint32();
 		}
 	}
 
@@ -365,6 +435,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		{
 			base.UnpackMembers(ref Unpacker);
 			aSPMapDatas = Unpacker.GetArray_ProtocolBase<DB_SPMAP_DATA>();
+		}
+	}
+
+	public class C2M_GetOneSPArea : ProtocolBase
+	{
+		public C2M_GetOneSPArea()
+		{
+			ID = ProtocolID.C2M_GetOneSPArea;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
 		}
 	}
 

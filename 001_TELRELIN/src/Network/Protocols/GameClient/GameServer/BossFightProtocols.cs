@@ -447,6 +447,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_AddendumBossVerifyBattle : ProtocolBase
+	{
+		public uint		uBossID;
+
+		public C2M_AddendumBossVerifyBattle()
+		{
+			ID = ProtocolID.C2M_AddendumBossVerifyBattle;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uBossID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uBossID = Unpacker.Get_uint32();
+		}
+	}
+
 	public class M2C_AddendumBossVerifyBattle : ProtocolBase
 	{
 		public byte		cResult;

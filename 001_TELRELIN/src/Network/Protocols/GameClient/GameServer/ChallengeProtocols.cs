@@ -122,6 +122,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetChallengeMapData : ProtocolBase
+	{
+		public C2M_GetChallengeMapData()
+		{
+			ID = ProtocolID.C2M_GetChallengeMapData;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_GetChallengeMapData : ProtocolBase
 	{
 		public byte		cResult;
@@ -259,6 +277,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_ChallengeCreateBattle : ProtocolBase
+	{
+		public uint		uMapID;
+
+		public C2M_ChallengeCreateBattle()
+		{
+			ID = ProtocolID.C2M_ChallengeCreateBattle;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uMapID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uMapID = Unpacker.Get_uint32();
+		}
+	}
+
 	public class M2C_ChallengeCreateBattle : ProtocolBase
 	{
 		public byte		cResult;
@@ -281,6 +321,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			base.UnpackMembers(ref Unpacker);
 			cResult = Unpacker.Get_byte();
 			pBattle = Unpacker.GetProtocolBase<CHALLENGE_CREATE_BATTLE>();
+		}
+	}
+
+	public class C2M_ChallengeVerifyBattle : ProtocolBase
+	{
+		public uint		uMapID;
+
+		public C2M_ChallengeVerifyBattle()
+		{
+			ID = ProtocolID.C2M_ChallengeVerifyBattle;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uMapID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uMapID = Unpacker.Get_uint32();
 		}
 	}
 
@@ -314,6 +376,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetChallengeAccItem : ProtocolBase
+	{
+		public uint		uSpMapID;
+
+		public C2M_GetChallengeAccItem()
+		{
+			ID = ProtocolID.C2M_GetChallengeAccItem;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uSpMapID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uSpMapID = Unpacker.Get_uint32();
+		}
+	}
+
 	public class M2C_GetChallengeAccItem : ProtocolBase
 	{
 		public byte		cResult;
@@ -342,6 +426,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			aChallengeData = Unpacker.GetProtocolBase<DB_CHALLENGE_DATA>();
 			aAllItems = Unpacker.GetArray_ProtocolBase<DB_ITEM_DATA>();
 			uItemID = Unpacker.Get_uint32();
+		}
+	}
+
+	public class C2M_GetChallengeAllItem : ProtocolBase
+	{
+		public uint		uSpMapID;
+
+		public C2M_GetChallengeAllItem()
+		{
+			ID = ProtocolID.C2M_GetChallengeAllItem;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uSpMapID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uSpMapID = Unpacker.Get_uint32();
 		}
 	}
 

@@ -906,6 +906,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetVariousInfo : ProtocolBase
+	{
+		public C2M_GetVariousInfo()
+		{
+			ID = ProtocolID.C2M_GetVariousInfo;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_GetVariousInfo : ProtocolBase
 	{
 		public DB_VARIOUS_INFO[] variousInfos = new DB_VARIOUS_INFO[0];

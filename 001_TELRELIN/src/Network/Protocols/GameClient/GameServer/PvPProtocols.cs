@@ -316,6 +316,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_PvEVerifyBattle : ProtocolBase
+	{
+		public C2M_PvEVerifyBattle()
+		{
+			ID = ProtocolID.C2M_PvEVerifyBattle;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_PvEVerifyBattle : ProtocolBase
 	{
 		public bool		bWin;

@@ -242,6 +242,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_LoadQuestData : ProtocolBase
+	{
+		public C2M_LoadQuestData()
+		{
+			ID = ProtocolID.C2M_LoadQuestData;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_LoadQuestData : ProtocolBase
 	{
 		public DB_QUEST_DATA[] QuestDatas = new DB_QUEST_DATA[0];
@@ -261,6 +279,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		{
 			base.UnpackMembers(ref Unpacker);
 			QuestDatas = Unpacker.GetArray_ProtocolBase<DB_QUEST_DATA>();
+		}
+	}
+
+	public class C2M_FinishQuest : ProtocolBase
+	{
+		public uint		uQuestID;
+
+		public C2M_FinishQuest()
+		{
+			ID = ProtocolID.C2M_FinishQuest;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uQuestID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uQuestID = Unpacker.Get_uint32();
 		}
 	}
 
@@ -321,6 +361,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_FinishAchievement : ProtocolBase
+	{
+		public uint		XID;
+
+		public C2M_FinishAchievement()
+		{
+			ID = ProtocolID.C2M_FinishAchievement;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(XID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			XID = Unpacker.Get_uint32();
+		}
+	}
+
 	public class M2C_FinishAchievement : ProtocolBase
 	{
 		public byte cResult;
@@ -364,6 +426,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			accResData = Unpacker.GetProtocolBase<M2C_AccResData>();
 			AchievementData = Unpacker.GetProtocolBase<DB_ACHIEVEMENT_DATA>();
 			UpdateItem = Unpacker.GetArray_ProtocolBase<DB_ITEM_DATA>();
+		}
+	}
+
+	public class C2M_FinishEventBook : ProtocolBase
+	{
+		public uint		uXID;
+
+		public C2M_FinishEventBook()
+		{
+			ID = ProtocolID.C2M_FinishEventBook;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uXID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uXID = Unpacker.Get_uint32();
 		}
 	}
 
