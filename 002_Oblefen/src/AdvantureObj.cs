@@ -36,6 +36,7 @@ public class AdvantureObj : MonoBehaviour
             return;
         m_HeroDBData = hero;
         MainScreen.self.m_AdvantureWnd.m_ChosenHero = null;
+        MainScreen.self.m_AdvantureWnd.m_ChosenHeroName.text = string.Empty;
         NetworkTask.PostPacket(new C2M_StartAdvanture { cAdvantureIndex = m_cIndex, lHeroUniqID = hero.lUniqID });
     }
 

@@ -29,7 +29,8 @@ public class MapWnd2 : GeneralWnd<MapWnd2>
             UIEventListener.Get(item.gameObject).onClick = go =>
             {
                 MainScreen.self.m_uNowMap = uMapID;
-                GeneralWnd<PartyWnd>.Create("PartyWnd", "ResGUI/PartyWnd/");
+                if (GeneralWnd<PartyWnd>.m_Self == null)
+                    GeneralWnd<PartyWnd>.Create("PartyWnd", "ResGUI/PartyWnd/");
             };
         }
     }

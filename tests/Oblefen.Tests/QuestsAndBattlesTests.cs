@@ -129,5 +129,138 @@ namespace Oblefen.Tests
             Click("m_VariousInfoBtn");
             Shows("C2M_GetVariousInfo {}", "VariousInfoWnd/m_InfoNum", "3");
         }
+
+        static void StartAdvanture(byte cIndex, long lHero)
+        {
+            Click("m_AdvantureWnd/m_HeroList/" + lHero);
+            Click("m_AdvantureObjs" + cIndex + "/m_StartBtn");
+        }
+
+        [Fact]
+        public void TwoAdventuresStartSpeedUpOneIsRemovedAndBothFinish()
+        {
+            StartAdvanture(0, 70001);
+            Shows("C2M_StartAdvanture {cAdvantureIndex=0, lHeroUniqID=70001}", "m_AdvantureNum", "1/6");
+            StartAdvanture(1, 70002);
+            Shows("C2M_StartAdvanture {cAdvantureIndex=1, lHeroUniqID=70002}", "m_AdvantureNum", "2/6");
+            Assert.Equal("Archer", Text("m_AdvantureObjs1/m_HeroName"));
+            Click("m_AdvantureObjs0/m_SpeedUpBtn");
+            Shows("C2M_AdvantureAddSpeed {cAdvantureIndex=0}", "m_PointLabel", "45");
+            Click("m_AdvantureObjs1/m_RemoveBtn");
+            Shows("C2M_RemoveAdvanture {cIndex=1}", "m_AdvantureNum", "1/6");
+            Assert.NotNull(Runtime.Find("m_AdvantureWnd/m_HeroList/70002"));
+            StartAdvanture(1, 70002);
+            Assert.True(Game.RunUntil(() => Text("m_AdvantureNum") == "2/6"));
+            Click("m_AdvantureWnd/m_FinishBtn");
+            Shows("C2M_FinishAdvanture {cIndexs=[0, 1]}", "m_AdvantureNum", "0/6");
+            Assert.Equal("Expedition complete!Found: AP potion S ", Text("AlertWnd/m_Message"));
+            Assert.Equal(13, GData.PlayerParams.m_HeroDatas[70001].nLevel);
+        }
+
+        [Fact]
+        public void AdventureRefusalShowsItsNote()
+        {
+            StartAdvanture(2, 70001);
+            Shows("C2M_StartAdvanture {cAdvantureIndex=2, lHeroUniqID=70001}", "AlertWnd/m_Message", _STRINGDATA_.GetString(4315));
+            Assert.Equal("0/6", Text("m_AdvantureNum"));
+        }
+
+        static void StartMapBattle(uint uMapID)
+        {
+            Click("m_MapBtn");
+            Click("m_MapList/" + uMapID);
+            Click("m_GoBattleBtn");
+        }
+
+        [Fact]
+        public void MapBattleIsWonWithItsItemsThenItsFirstKillReward()
+        {
+            StartMapBattle(1);
+            Shows("C2M_CreateBattle {uMapID=1}", "m_EnemyList/ListItemObj/m_Name", "Monk");
+            Assert.Equal("Swordsman", Text("m_AllyList/ListItemObj/m_Name"));
+            Click("BattleWnd/m_VerifyBtn");
+            Shows("C2M_VerifyBattle {uMapID=1}", "m_BattleReportWnd/m_Money", "150");
+            Assert.Equal("AP potion S", Text("m_BattleReportWnd/m_ItemList/ListItemObj/m_Name"));
+            Click("m_BattleReportWnd/m_OKBtn");
+            Assert.Equal(_STRINGDATA_.GetString(10175), Text("m_BattleReportWnd/m_Reward"));
+            Assert.True(Game.RunUntil(() => Text("m_BattleReportWnd/m_ItemList/ListItemObj/m_Name") == "Smith stone"));
+        }
+
+        [Fact]
+        public void RebirthRevivesTheHeroes()
+        {
+            StartMapBattle(1);
+            Assert.True(Game.RunUntil(() => Runtime.Find("BattleWnd/m_RebirthBtn") != null));
+            Click("BattleWnd/m_RebirthBtn");
+            Shows("C2M_BattleRebirth {nThCmd=1}", "BattleWnd/m_RebirthNum", "1");
+        }
+
+        [Fact]
+        public void PvEBattleIsVerified()
+        {
+            Click("m_MapBtn");
+            Click("m_PvEBtn");
+            Click("PvEWnd/m_BattleBtn");
+            Assert.Equal("Swordsman", Text("m_AllyList/ListItemObj/m_Name"));
+            Click("BattleWnd/m_VerifyBtn");
+            Assert.True(m_Server.WaitFor("recv C2M_PvEVerifyBattle {}"));
+            Assert.True(Game.RunUntil(() => Runtime.Find("m_BattleReportWnd/m_WinObj") != null));
+        }
+
+        [Fact]
+        public void BattleRefusalShowsItsNoteAndTheButtonComesBack()
+        {
+            StartMapBattle(3);
+            Shows("C2M_CreateBattle {uMapID=3}", "AlertWnd/m_Message", _STRINGDATA_.GetString(5001));
+            Assert.Null(Runtime.Find("BattleWnd"));
+        }
+
+        [Fact]
+        public void ChallengeWindowShowsAMissionAndFightsItsBattle()
+        {
+            Click("m_MapBtn");
+            Click("MapWnd2/m_ChallengeBtn");
+            Assert.True(m_Server.WaitFor("recv C2M_GetChallengeMissionData {uMapID=2}"));
+            Assert.True(Game.RunUntil(() => Runtime.Find("ChallengeWnd/m_MissionObj") != null));
+            Assert.Equal("2", Text("ChallengeWnd/m_MapID"));
+            Click("ChallengeWnd/m_ItemBtn");
+            Shows("C2M_GetChallengeAccItem {uSpMapID=2}", "ChallengeWnd/m_BonusItem", "AP potion S");
+            Click("ChallengeWnd/m_BattleBtn");
+            Shows("C2M_ChallengeCreateBattle {uMapID=2}", "BattleWnd/m_MapLabel", "2");
+            Click("BattleWnd/m_VerifyBtn");
+            Assert.True(m_Server.WaitFor("recv C2M_ChallengeVerifyBattle {uMapID=2}"));
+            Assert.True(Game.RunUntil(() => Runtime.Find("m_BattleReportWnd/m_WinObj") != null));
+            Assert.True(GData.PlayerParams.m_LastChallengeFirstWin);
+        }
+
+        [Fact]
+        public void ChallengeRefusalShowsItsNote()
+        {
+            Click("m_MapBtn");
+            Click("MapWnd2/m_ChallengeBtn");
+            Assert.True(Game.RunUntil(() => Runtime.Find("ChallengeWnd/m_BuyStoryBBtn") != null));
+            Click("ChallengeWnd/m_BuyStoryBBtn");
+            Shows("C2M_GetChallengeAllItem {uSpMapID=2}", "AlertWnd/m_Message", _STRINGDATA_.GetString(8924));
+        }
+
+        [Fact]
+        public void AddendumBossIsOfferedAfterTheBattleChallengedAndFinished()
+        {
+            StartMapBattle(1);
+            Assert.True(Game.RunUntil(() => Runtime.Find("BattleWnd/m_VerifyBtn") != null));
+            Click("BattleWnd/m_VerifyBtn");
+            Assert.True(Game.RunUntil(() => Text("m_BattleReportWnd/m_Money") == "150"));
+            Click("m_BattleReportWnd/m_OKBtn");
+            Click("m_BattleReportWnd/m_OKBtn");
+            Assert.Equal("ResDATA/MERC/1/", Runtime.Find("AddendumBossWnd/m_HeroBigPic").GetComponent<UISprite>().spriteName);
+            Click("AddendumBossWnd/m_ChallengeBtn");
+            Assert.Null(Runtime.Find("AddendumBossWnd"));
+            Assert.Equal("Swordsman", Text("m_EnemyList/ListItemObj/m_Name"));
+            Click("BattleWnd/m_VerifyBtn");
+            Shows("C2M_AddendumBossVerifyBattle {uBossID=1}", "m_BattleReportWnd/m_ItemList/ListItemObj/m_Name", "Old book");
+            Click("m_BattleReportWnd/m_OKBtn");
+            Assert.Null(Runtime.Find("BattleWnd"));
+            Assert.True(Runtime.Find("PartyWnd/m_GoBattleLabel").activeSelf);
+        }
     }
 }
