@@ -173,7 +173,7 @@ namespace Oblefen.Tests
         }
 
         [Fact]
-        public void MapBattleIsWonWithItsItemsThenItsFirstKillReward()
+        public void MapBattleShowsItsItemsAndFirstKillRewardThenFinishReturnsToTheParty()
         {
             StartMapBattle(1);
             Shows("C2M_CreateBattle {uMapID=1}", "m_EnemyList/ListItemObj/m_Name", "Monk");
@@ -184,6 +184,21 @@ namespace Oblefen.Tests
             Click("m_BattleReportWnd/m_OKBtn");
             Assert.Equal(_STRINGDATA_.GetString(10175), Text("m_BattleReportWnd/m_Reward"));
             Assert.True(Game.RunUntil(() => Text("m_BattleReportWnd/m_ItemList/ListItemObj/m_Name") == "Smith stone"));
+            Click("m_BattleReportWnd/m_OKBtn");
+            Click("AddendumBossWnd/m_FinishBtn");
+            Assert.Null(Runtime.Find("BattleWnd"));
+            Assert.True(Runtime.Find("PartyWnd/m_GoBattleLabel").activeSelf);
+        }
+
+        [Fact]
+        public void LostBattleOffersNoAddendumBoss()
+        {
+            StartMapBattle(1);
+            Assert.True(Game.RunUntil(() => MainScreen.self.m_BattleWnd != null));
+            MainScreen.self.m_BattleWnd.BattleFinish(new TELRELIN.Network.Protocols.GameClient.GameServer.M2C_VerifyBattle { bWin = false });
+            Click("m_BattleReportWnd/m_OKBtn");
+            Assert.Null(Runtime.Find("AddendumBossWnd"));
+            Assert.Null(Runtime.Find("BattleWnd"));
         }
 
         [Fact]
@@ -260,7 +275,6 @@ namespace Oblefen.Tests
             Shows("C2M_AddendumBossVerifyBattle {uBossID=1}", "m_BattleReportWnd/m_ItemList/ListItemObj/m_Name", "Old book");
             Click("m_BattleReportWnd/m_OKBtn");
             Assert.Null(Runtime.Find("BattleWnd"));
-            Assert.True(Runtime.Find("PartyWnd/m_GoBattleLabel").activeSelf);
         }
     }
 }
