@@ -44,10 +44,16 @@ namespace Oblefen.Tests
             return go == null ? null : go.GetComponent<UILabel>().text;
         }
 
+        /// <summary>The server got the request, the game running on.</summary>
+        void Recv(string request)
+        {
+            Assert.True(Game.RunUntil(() => m_Server.Output.Contains("recv " + request)), request);
+        }
+
         /// <summary>The server got the request, and the screen then shows the text at path.</summary>
         void Shows(string request, string path, string text)
         {
-            Assert.True(m_Server.WaitFor("recv " + request), request);
+            Recv(request);
             Assert.True(Game.RunUntil(() => Text(path) == text), path + " = " + Text(path));
         }
 
@@ -110,7 +116,7 @@ namespace Oblefen.Tests
             Click("m_RaidsBtn");
             Shows("C2M_Raids {uMapID=1}", "RaidsResultWnd/m_ItemList/ListItemObj/m_Name", "Smith stone");
             Assert.Equal("Monk", Text("RaidsResultWnd/m_HeroList/ListItemObj/m_Name"));
-            Assert.True(m_Server.WaitFor("recv C2M_UpdateQuest {update_type=0}"));
+            Recv("C2M_UpdateQuest {update_type=0}");
         }
 
         [Fact]
@@ -218,7 +224,7 @@ namespace Oblefen.Tests
             Click("PvEWnd/m_BattleBtn");
             Assert.Equal("Swordsman", Text("m_AllyList/ListItemObj/m_Name"));
             Click("BattleWnd/m_VerifyBtn");
-            Assert.True(m_Server.WaitFor("recv C2M_PvEVerifyBattle {}"));
+            Recv("C2M_PvEVerifyBattle {}");
             Assert.True(Game.RunUntil(() => Runtime.Find("m_BattleReportWnd/m_WinObj") != null));
         }
 
@@ -235,7 +241,7 @@ namespace Oblefen.Tests
         {
             Click("m_MapBtn");
             Click("MapWnd2/m_ChallengeBtn");
-            Assert.True(m_Server.WaitFor("recv C2M_GetChallengeMissionData {uMapID=2}"));
+            Recv("C2M_GetChallengeMissionData {uMapID=2}");
             Assert.True(Game.RunUntil(() => Runtime.Find("ChallengeWnd/m_MissionObj") != null));
             Assert.Equal("2", Text("ChallengeWnd/m_MapID"));
             Click("ChallengeWnd/m_ItemBtn");
@@ -243,7 +249,7 @@ namespace Oblefen.Tests
             Click("ChallengeWnd/m_BattleBtn");
             Shows("C2M_ChallengeCreateBattle {uMapID=2}", "BattleWnd/m_MapLabel", "2");
             Click("BattleWnd/m_VerifyBtn");
-            Assert.True(m_Server.WaitFor("recv C2M_ChallengeVerifyBattle {uMapID=2}"));
+            Recv("C2M_ChallengeVerifyBattle {uMapID=2}");
             Assert.True(Game.RunUntil(() => Runtime.Find("m_BattleReportWnd/m_WinObj") != null));
             Assert.True(GData.PlayerParams.m_LastChallengeFirstWin);
         }
