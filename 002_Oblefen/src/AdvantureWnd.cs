@@ -59,13 +59,12 @@ public class AdvantureWnd : MonoBehaviour
         {
             if (m_AdvantureObjs.Any(obj => obj.m_AdvantureDBData != null && obj.m_HeroDBData != null && obj.m_HeroDBData.lUniqID == hero.lUniqID))
                 continue;
-            DB_HERO_DATA chosen = hero;
             ListItemObj item = ListItemObj.Create(m_HeroList, _HERODATA_.GetData(hero.uXID).pName, _STRINGDATA_.GetString(177) + hero.nLevel);
             item.name = hero.lUniqID.ToString();
             UIEventListener.Get(item.gameObject).onClick = go =>
             {
-                m_ChosenHero = chosen;
-                m_ChosenHeroName.text = _HERODATA_.GetData(chosen.uXID).pName;
+                m_ChosenHero = hero;
+                m_ChosenHeroName.text = _HERODATA_.GetData(hero.uXID).pName;
             };
         }
     }

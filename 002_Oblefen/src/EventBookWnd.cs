@@ -20,9 +20,8 @@ public class EventBookWnd : MonoBehaviour
         {
             _EVENTBOOKDATA_ book = _EVENTBOOKDATA_.GetData(uXID);
             _ITEMDATA_ item = book == null ? null : _ITEMDATA_.GetData(book.uItem);
-            uint uBook = uXID;
             m_EventBookObjs[uXID] = ListItemObj.Create(m_EventBookList, uXID.ToString(), item == null ? string.Empty : item.pName);
-            UIEventListener.Get(m_EventBookObjs[uXID].gameObject).onClick = go => NetworkTask.PostPacket(new C2M_FinishEventBook { uXID = uBook });
+            UIEventListener.Get(m_EventBookObjs[uXID].gameObject).onClick = go => NetworkTask.PostPacket(new C2M_FinishEventBook { uXID = uXID });
         }
     }
 

@@ -35,9 +35,8 @@ public class QuestWnd : GeneralWnd<QuestWnd>
         foreach (DB_ACHIEVEMENT_DATA achievement in GData.PlayerParams.m_AchievementDatas.Values)
         {
             _ACHIEVEMENT_ data = _ACHIEVEMENT_.GetData(achievement.XID);
-            uint XID = achievement.XID;
-            m_AchievementObjs[XID] = ListItemObj.Create(m_AchievementList, XID.ToString(), data == null ? string.Empty : data.GetRewardString());
-            UIEventListener.Get(m_AchievementObjs[XID].gameObject).onClick = go => NetworkTask.PostPacket(new C2M_FinishAchievement { XID = XID });
+            m_AchievementObjs[achievement.XID] = ListItemObj.Create(m_AchievementList, achievement.XID.ToString(), data == null ? string.Empty : data.GetRewardString());
+            UIEventListener.Get(m_AchievementObjs[achievement.XID].gameObject).onClick = go => NetworkTask.PostPacket(new C2M_FinishAchievement { XID = achievement.XID });
         }
         SetAchievementPoint();
         UIEventListener.Get(m_FinishBtn).onClick = go => NetworkTask.PostPacket(new C2M_FinishQuest { uQuestID = m_QuestTarget.m_QuestDBData.uQuestID });
