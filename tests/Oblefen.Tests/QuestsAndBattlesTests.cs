@@ -229,7 +229,7 @@ namespace Oblefen.Tests
         }
 
         [Fact]
-        public void BattleRefusalShowsItsNoteAndTheButtonComesBack()
+        public void BattleRefusalShowsItsNote()
         {
             StartMapBattle(3);
             Shows("C2M_CreateBattle {uMapID=3}", "AlertWnd/m_Message", _STRINGDATA_.GetString(5001));
