@@ -66,7 +66,7 @@ namespace Oblefen.Tests
         [InlineData(Boss, "C2M_BossVerifyBattle {}", "m_BossHP", "5000")]
         [InlineData("m_HitWallBtn,m_BattleBtn,m_VerifyBtn", "C2M_HitWallVerifyBattle {}", "m_Injure", "800")]
         [InlineData("m_PointCollectionBtn,m_DefBtn,m_BattleBtn,m_VerifyBtn", "C2M_PointCollectionVerifyBattle {}", "m_BattleReportWnd/m_Reward", "Reward: 30")]
-        [InlineData(Training + ",m_StartBtn,m_VerifyBtn", "C2M_TrainingVerifyBattle {}", "m_EnemyList/ListItemObj/m_Name", "Archer")]
+        [InlineData(Training + ",AlertPartyWnd/m_StartBtn,m_VerifyBtn", "C2M_TrainingVerifyBattle {}", "m_EnemyList/ListItemObj/m_Name", "Archer")]
         public void EachBattleIsCreatedAndVerified(string clicks, string request, string labelPath, string text)
         {
             Play(clicks, request, labelPath, text);
@@ -94,7 +94,7 @@ namespace Oblefen.Tests
         [InlineData(Skill + "m_UpgradeBtn", "C2M_HitWallUpgradeSkill {bType=1}", "m_Message", "Skill upgraded.")]
         [InlineData(Skill + "m_ResetBtn", "C2M_HitWallResetSkill {}", "m_Message", "Skills reset.")]
         [InlineData("m_PointCollectionBtn,m_DefBtn", "C2M_GetPointCollectionDef {}", "m_DefHeroList/ListItemObj/m_Name", "Archer")]
-        [InlineData("m_PvPBtn,m_EditBtn,m_SetTeamBtn", "C2M_SetPvPTeam {lHeroUniqIDs=[70001]}", "m_DefenderList/ListItemObj/m_Name", "100")]
+        [InlineData("m_PvPBtn,m_EditBtn,m_SetTeamBtn", "C2M_SetPvPTeam {lHeroUniqIDs=[70001, 70002]}", "m_DefenderList/ListItemObj/m_Name", "100")]
         [InlineData("m_PvPBtn,m_BuyCountBtn", "C2M_BuyPvPBattleCount {}", "m_Message", "PvP battles bought.")]
         public void EachButtonSendsItsRequestAndShowsTheReply(string clicks, string request, string labelPath, string text)
         {
@@ -107,7 +107,7 @@ namespace Oblefen.Tests
         [InlineData("m_PointCollectionBtn,m_DefBtn", @"{ ""C2M_GetPointCollectionDef"": [ { ""class"": ""M2C_GetPointCollectionDef"", ""bResult"": 4 } ] }", "Not enough AP.")]
         [InlineData("m_ImmediateBtn,m_DailyQuestBtn", @"{ ""C2M_GetImmediateDailyQuestReward"": [ { ""class"": ""M2C_GetImmediateDailyQuestReward"", ""cResult"": 3 } ] }", "Already joined today.")]
         [InlineData("m_PvPBtn,m_BuyCountBtn", @"{ ""C2M_BuyPvPBattleCount"": [ { ""class"": ""M2C_BuyPvPBattleCount"", ""result"": 1 } ] }", "Not enough gems.")]
-        [InlineData(Training + ",m_StartBtn", @"{ ""C2M_StartTrainingBattle"": [ { ""class"": ""M2C_StartTrainingBattle"", ""cResult"": 2 } ] }", "No training battles left.")]
+        [InlineData(Training + ",AlertPartyWnd/m_StartBtn", @"{ ""C2M_StartTrainingBattle"": [ { ""class"": ""M2C_StartTrainingBattle"", ""cResult"": 2 } ] }", "No training battles left.")]
         public void EachRefusalShowsItsNote(string clicks, string replaced, string note)
         {
             Play(clicks, JsonNode.Parse(replaced).AsObject().First().Key + " {", "m_Message", note, replaced);

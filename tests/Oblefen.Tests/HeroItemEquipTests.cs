@@ -100,7 +100,7 @@ namespace Oblefen.Tests
         public void AwakeningRaisesThePickedHero()
         {
             LogIn();
-            Click("m_HeroList/70002");
+            Click("m_HeroSelectWnd2/m_HeroList/70002");
             Click("m_HeroAwakeningBtn");
             Click("m_AwakeningBtn");
             Asked("C2M_AwakeningRankUp {lHeroUID=70002}");
