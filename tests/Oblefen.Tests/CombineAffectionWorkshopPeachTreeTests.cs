@@ -21,6 +21,7 @@ namespace Oblefen.Tests
         {
             m_Server = new Proc("GameServer", "7100 " + (replies ?? Path.Combine(AppContext.BaseDirectory, "replies.json")));
             Assert.True(m_Server.WaitFor("listening"));
+            GData.PlayerParams = new FY.PlayerParams();
             Game.Start();
             Assert.True(Game.RunUntil(() => TitleTask.m_TitleWnd != null));
             _GAMEDATA_<_CONNECTION_>.GetData(1).wPort = 7100;
