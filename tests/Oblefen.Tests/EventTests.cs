@@ -26,6 +26,7 @@ namespace Oblefen.Tests
                     replies[reply.Key] = reply.Value.DeepClone();
             string file = Path.Combine(Path.GetTempPath(), "replies-events.json");
             File.WriteAllText(file, replies.ToJsonString());
+            GData.PlayerParams = new FY.PlayerParams();
             Game.Start();
             using (Proc server = new Proc("GameServer", "7100 " + file))
             {
