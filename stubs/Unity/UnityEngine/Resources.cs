@@ -1,9 +1,10 @@
 // Stand-in for the Unity engine (not the engine): assets. A text file under Resources/ beside the
 // program loads as a TextAsset; a path with no file gives a blank prefab: a GameObject named
 // after the path's last part, carrying the game's MonoBehaviour of that name if there is one
-// (and, it or its parts, any other behaviour the game reads off them, once it is read), each unset serialized field
-// of a GameObject or Component type filled with a blank child of that name (arrays with a few
-// blank elements; a GameObject child carries a collider, as a button does). Art is not loaded.
+// (and, on it or its parts, any other behaviour the game reads off them, once it is read), each
+// unset serialized field of a GameObject or Component type filled with a blank child of that name
+// (arrays with a few blank elements; a GameObject child carries a collider, as a button does).
+// Art is not loaded.
 using System;
 using System.Collections;
 using System.IO;
@@ -65,18 +66,23 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(name) { m_Blank = true };
             if (component == null || component == typeof(Transform) || component == typeof(GameObject)) return go;
-            Component c = (Component)Activator.CreateInstance(component);
+            Part(go, component, depth);
+            return go;
+        }
+
+        /// <summary>A component of that type attached to go, its fields filled to that depth.</summary>
+        static Component Part(GameObject go, Type type, int depth)
+        {
+            Component c = (Component)Activator.CreateInstance(type);
             c.Attach(go);
             if (depth > 0) Fill(c, depth - 1);
-            return go;
+            return c;
         }
 
         /// <summary>A behaviour the game reads off a blank prefab that lacks it: added, blank-filled.</summary>
         internal static Component Carry(GameObject go, Type type)
         {
-            Component c = (Component)Activator.CreateInstance(type);
-            c.Attach(go);
-            Fill(c, Depth - 1);
+            Component c = Part(go, type, Depth);
             if (go.activeInHierarchy) ((MonoBehaviour)c).Activate();
             return c;
         }
