@@ -14,6 +14,9 @@ public class GuildMoneyTreeWnd : GeneralWnd<GuildMoneyTreeWnd>
     void Start()
     {
         UIEventListener.Get(m_PlayBtn).onClick = go => NetworkTask.PostPacket(new C2M_PlayMoneyTree());
+        // In JP the tries left come from the VIP bonus data, as M2C_GetCHVIPBounsData writes them.
+        if (GData.CheckCountry_JP())
+            m_RemainTimes.text = string.Format(TELRELIN.GameData._STRINGDATA_.GetString(5496), GData.PlayerParams.m_CHVIPBounsData.nMoneyTreeTimes);
     }
 
     /// <summary>Shakes the tree without the phone's gyro: the gold it gave is shown.</summary>

@@ -166,6 +166,9 @@ namespace Oblefen.Tests
         {
             LogIn();
             Click("m_WorkShopBtn");
+            // The log-in's tech is reset first, so the line starts from its first level.
+            Click("m_ResetBtn");
+            Note(5321);
             Click("m_ResearchList/ListItemObj");
             Received("C2M_TechResearch {uTechID=101}");
             Note(string.Format(_STRINGDATA_.GetString(5315), "Injection study Lv1"));
