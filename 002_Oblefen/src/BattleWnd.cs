@@ -13,7 +13,9 @@ using FY.Battle;
 /// server set up for it); the battle is resolved by the server: the verify button asks for the
 /// result of the battle's kind, whose reply reaches one of the finish methods, and the rebirth
 /// button revives the heroes. m_Rank stays below 0 for battles without a rank. A won map battle
-/// on a map with an addendum boss (the _ADDENDUMBOSSDATA_ row of the map's id) offers it.
+/// on a map with an addendum boss (the _ADDENDUMBOSSDATA_ row of the map's id) offers it. After a won
+/// map battle the window asks whether the boss fight opened before it closes: the boss-open mark
+/// shows until the player taps it.
 /// </summary>
 public class BattleWnd : GeneralWnd<BattleWnd>
 {
@@ -55,6 +57,8 @@ public class BattleWnd : GeneralWnd<BattleWnd>
     {
         UIEventListener.Get(m_VerifyBtn).onClick = go => Verify();
         UIEventListener.Get(m_RebirthBtn).onClick = go => NetworkTask.PostPacket(new C2M_BattleRebirth { nThCmd = m_nRebirth + 1 });
+        UIEventListener.Get(m_BossOpenObj).onClick = go => CloseBattle(false, m_FirstWin);
+        m_BossOpenObj.SetActive(false);
     }
 
     /// <summary>Asks the server for the result of the battle, by its kind.</summary>
@@ -66,6 +70,8 @@ public class BattleWnd : GeneralWnd<BattleWnd>
             NetworkTask.PostPacket(new C2M_VerifyBattle { uMapID = m_MapID });
         else if (m_StageType == STAGETYPE.CHALLENGE_STAGE)
             NetworkTask.PostPacket(new C2M_ChallengeVerifyBattle { uMapID = m_MapID });
+        else if (m_StageType == STAGETYPE.GUILD_STAGE)
+            NetworkTask.PostPacket(new C2M_GuildVerifyBattle());
         else if (m_StageType == STAGETYPE.PVE_STAGE)
             NetworkTask.PostPacket(new C2M_PvEVerifyBattle());
         else if (m_StageType == STAGETYPE.BOSS_STAGE)
@@ -171,6 +177,7 @@ public class BattleWnd : GeneralWnd<BattleWnd>
     public void BattleFinish(M2C_VerifyBattle result)
     {
         m_FirstWin = result.bFirstWin;
+        m_ForCheckBossOpen = result.bWin && m_StageType == STAGETYPE.MAP_STAGE;
         BattleFinish(result.bWin, 0);
         m_BattleReportWnd.m_Money.text = result.nAddMoney.ToString();
         m_BattleReportWnd.m_Exp.text = result.nAddPlayerExp.ToString();
@@ -233,6 +240,7 @@ public class BattleWnd : GeneralWnd<BattleWnd>
     public void BossNotOpen()
     {
         m_BossOpenObj.SetActive(false);
+        CloseBattle(false, m_FirstWin);
     }
 
     /// <summary>The player is done with the battle: it closes and the map shows.</summary>
@@ -242,11 +250,17 @@ public class BattleWnd : GeneralWnd<BattleWnd>
         CheckStatus(m_MapID);
     }
 
-    /// <summary>Closes the battle and shows the main screen again; bToMain opens the main window.</summary>
+    /// <summary>Closes the battle and shows the main screen again; bToMain opens the main window.
+    /// With bCheckBossOpen it first asks whether the boss fight opened, and stays for the answer.</summary>
     public void CloseBattle(bool bCheckBossOpen, bool bFirstWin, bool bToMain = false)
     {
         m_ForCheckBossOpen = bCheckBossOpen;
         m_FirstWin = bFirstWin;
+        if (bCheckBossOpen)
+        {
+            NetworkTask.PostPacket(new C2M_CheckBossOpen());
+            return;
+        }
         MainScreen.self.m_SceenObj.SetActive(true);
         MainScreen.self.m_TopMenu.SetActive(true);
         MainScreen.self.m_BtmMenu.SetActive(true);

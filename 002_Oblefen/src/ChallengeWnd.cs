@@ -5,7 +5,8 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// The challenge stages of a special map (m_ChallengeData), the bonus item just got, and the
-/// stage's missions; its buttons ask for the missions, the bonus item, the battle and story B.
+/// stage's missions; its buttons ask for the missions, the bonus item, the upgrade of all the bonus
+/// items, the battle and story B.
 /// </summary>
 public class ChallengeWnd : GeneralWnd<ChallengeWnd>
 {
@@ -16,6 +17,7 @@ public class ChallengeWnd : GeneralWnd<ChallengeWnd>
     public GameObject m_ItemBtn;
     public GameObject m_BattleBtn;
     public GameObject m_BuyStoryBBtn;
+    public GameObject m_AllItemBtn;
     public DB_CHALLENGE_DATA m_ChallengeData;
 
     void Start()
@@ -23,7 +25,8 @@ public class ChallengeWnd : GeneralWnd<ChallengeWnd>
         UIEventListener.Get(m_MissionBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetChallengeMissionData { uMapID = m_ChallengeData.uSpMapID });
         UIEventListener.Get(m_ItemBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetChallengeAccItem { uSpMapID = m_ChallengeData.uSpMapID });
         UIEventListener.Get(m_BattleBtn).onClick = go => NetworkTask.PostPacket(new C2M_ChallengeCreateBattle { uMapID = m_ChallengeData.uSpMapID });
-        UIEventListener.Get(m_BuyStoryBBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetChallengeAllItem { uSpMapID = m_ChallengeData.uSpMapID });
+        UIEventListener.Get(m_BuyStoryBBtn).onClick = go => NetworkTask.PostPacket(new C2M_BuyStoryB { uSpMapID = m_ChallengeData.uSpMapID });
+        UIEventListener.Get(m_AllItemBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetChallengeAllItem { uSpMapID = m_ChallengeData.uSpMapID });
     }
 
     public void Init(M2C_GetChallengeMapData mapData)

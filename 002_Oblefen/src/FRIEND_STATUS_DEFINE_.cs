@@ -8,4 +8,6 @@ public enum FRIEND_STATUS_DEFINE_ : uint
     /// <summary>Asks to be a friend and waits for the player's answer.</summary>
     _UNACCEPT_FRIEND_ = 1,
     _FRIEND_ = 2,
+    /// <summary>Asked by the player to be a friend; the answer is awaited.</summary>
+    _INVITE_FRIEND_ = 3,
 }

@@ -4,8 +4,9 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// The tip about one player, opened from a list of players, with what the player may do with
-/// them: ask a random player to be a friend, answer a request, send a friend a ticket or delete them,
-/// and ask for the player's own training party, to fight this player (m_lFAid) with.
+/// them: ask a random player to be a friend or take the request back, answer a request, send a friend
+/// a ticket, push them for AP or delete them, and ask for the player's own training party, to fight
+/// this player (m_lFAid) with.
 /// </summary>
 public class FriendDataTip : GeneralWnd<FriendDataTip>
 {
@@ -17,6 +18,8 @@ public class FriendDataTip : GeneralWnd<FriendDataTip>
     public GameObject m_RefuseBtn;
     public GameObject m_TicketBtn;
     public GameObject m_DeleteBtn;
+    public GameObject m_CancelBtn;
+    public GameObject m_PushBtn;
     public long m_lFAid;
 
     void Start()
@@ -28,6 +31,8 @@ public class FriendDataTip : GeneralWnd<FriendDataTip>
         UIEventListener.Get(m_RefuseBtn).onClick = go => NetworkTask.PostPacket(new C2M_NoAgreeFriend { lFAid = m_lFAid });
         UIEventListener.Get(m_TicketBtn).onClick = go => NetworkTask.PostPacket(new C2M_FriendTicket { lFAid = m_lFAid });
         UIEventListener.Get(m_DeleteBtn).onClick = go => NetworkTask.PostPacket(new C2M_DeleteFriend { lFAid = m_lFAid });
+        UIEventListener.Get(m_CancelBtn).onClick = go => NetworkTask.PostPacket(new C2M_CancelInviteFriend { lFAid = m_lFAid });
+        UIEventListener.Get(m_PushBtn).onClick = go => NetworkTask.PostPacket(new C2M_PushFriend { lFAid = m_lFAid });
     }
 
     public void Init(CLIENT_FRIEND_DATA friendData)
@@ -39,6 +44,8 @@ public class FriendDataTip : GeneralWnd<FriendDataTip>
         m_RefuseBtn.SetActive(eStatus == FRIEND_STATUS_DEFINE_._UNACCEPT_FRIEND_);
         m_TicketBtn.SetActive(eStatus == FRIEND_STATUS_DEFINE_._FRIEND_);
         m_DeleteBtn.SetActive(eStatus == FRIEND_STATUS_DEFINE_._FRIEND_);
+        m_PushBtn.SetActive(eStatus == FRIEND_STATUS_DEFINE_._FRIEND_);
+        m_CancelBtn.SetActive(eStatus == FRIEND_STATUS_DEFINE_._INVITE_FRIEND_);
         m_InviteID.text = SVR_DEFINE.LoginID2InviteID(friendData.dbFriendData.lFAid).ToString();
     }
 

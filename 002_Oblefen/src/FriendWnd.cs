@@ -6,7 +6,8 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// The friends window: the player's friends, random players to befriend, the answer to the last
-/// friend request, and the share panel. A player in a list opens its FriendDataTip.
+/// friend request, the share panel, and the friends to invite into a battle. A player in a list
+/// opens its FriendDataTip.
 /// </summary>
 public class FriendWnd : GeneralWnd<FriendWnd>
 {
@@ -23,6 +24,7 @@ public class FriendWnd : GeneralWnd<FriendWnd>
     public GameObject m_ShareBtn;
     public GameObject m_LineBtn;
     public GameObject m_TwitterBtn;
+    public GameObject m_InviteBattleBtn;
 
     void Start()
     {
@@ -30,6 +32,7 @@ public class FriendWnd : GeneralWnd<FriendWnd>
         UIEventListener.Get(m_ShareBtn).onClick = go => m_ShareWnd.SetActive(true);
         UIEventListener.Get(m_LineBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetLineShareGift());
         UIEventListener.Get(m_TwitterBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetTwitterShareGift());
+        UIEventListener.Get(m_InviteBattleBtn).onClick = go => GeneralWnd<InviteFriendBattleWnd>.Create("InviteFriendBattleWnd", "ResGUI/InviteFriendBattleWnd/");
     }
 
     public void Init(WndType eType)

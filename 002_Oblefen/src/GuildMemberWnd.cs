@@ -6,8 +6,8 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 /// <summary>
 /// The guild's members, or the players asking to join it (seen by its leaders): each with the
 /// guild battles they have left. A player picked in the list is the one the buttons act on: a
-/// member is named reserve leader, a recruit is taken in or refused; the other buttons recall the
-/// reserve leader, take the leadership, or reset it.
+/// member is named reserve leader or changes rank, a recruit is taken in or refused; the other
+/// buttons recall the reserve leader, take the leadership, or reset it.
 /// </summary>
 public class GuildMemberWnd : GeneralWnd<GuildMemberWnd>
 {
@@ -21,6 +21,7 @@ public class GuildMemberWnd : GeneralWnd<GuildMemberWnd>
     public GameObject m_RecruitTitle;
     public UIGrid m_MemberList;
     public GameObject m_ReserveLeaderBtn;
+    public GameObject m_ChangeTypeBtn;
     public GameObject m_RecallBtn;
     public GameObject m_UsurpBtn;
     public GameObject m_ResetLeaderBtn;
@@ -32,6 +33,7 @@ public class GuildMemberWnd : GeneralWnd<GuildMemberWnd>
     void Start()
     {
         UIEventListener.Get(m_ReserveLeaderBtn).onClick = go => NetworkTask.PostPacket(new C2M_SetReserveLeader { lAid = m_lSelectAid });
+        UIEventListener.Get(m_ChangeTypeBtn).onClick = go => NetworkTask.PostPacket(new C2M_ChangeMemberType { lAid = m_lSelectAid });
         UIEventListener.Get(m_RecallBtn).onClick = go => NetworkTask.PostPacket(new C2M_RecallReserveLeader());
         UIEventListener.Get(m_UsurpBtn).onClick = go => NetworkTask.PostPacket(new C2M_DoUsurpTheThrone());
         UIEventListener.Get(m_ResetLeaderBtn).onClick = go => NetworkTask.PostPacket(new C2M_ResetLeader());
@@ -44,6 +46,7 @@ public class GuildMemberWnd : GeneralWnd<GuildMemberWnd>
         m_MemberTitle.SetActive(eType == WNDTYPE.MEMBER);
         m_RecruitTitle.SetActive(eType == WNDTYPE.RECRUIT);
         m_ReserveLeaderBtn.SetActive(eType == WNDTYPE.MEMBER);
+        m_ChangeTypeBtn.SetActive(eType == WNDTYPE.MEMBER);
         m_RecallBtn.SetActive(eType == WNDTYPE.MEMBER);
         m_UsurpBtn.SetActive(eType == WNDTYPE.MEMBER);
         m_ResetLeaderBtn.SetActive(eType == WNDTYPE.MEMBER);

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
+using TELRELIN.NetworkTasks;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
-/// The friends to invite into a battle, kept by invite ID (g_FriendDatas) with the stamp of the
-/// list the server sent (g_stamp).
+/// The friends to invite into a battle, asked for as it opens, kept by invite ID (g_FriendDatas)
+/// with the stamp of the list the server sent (g_stamp).
 /// </summary>
 public class InviteFriendBattleWnd : GeneralWnd<InviteFriendBattleWnd>
 {
@@ -11,6 +12,11 @@ public class InviteFriendBattleWnd : GeneralWnd<InviteFriendBattleWnd>
     public static long g_stamp;
 
     public UIGrid m_FriendList;
+
+    void Start()
+    {
+        NetworkTask.PostPacket(new C2M_GetInviteBattleFriend());
+    }
 
     public void ObjShow(bool bShow)
     {

@@ -41,6 +41,8 @@ public class QuestWnd : GeneralWnd<QuestWnd>
         SetAchievementPoint();
         UIEventListener.Get(m_FinishBtn).onClick = go => NetworkTask.PostPacket(new C2M_FinishQuest { uQuestID = m_QuestTarget.m_QuestDBData.uQuestID });
         UIEventListener.Get(m_RaidsBtn).onClick = go => NetworkTask.PostPacket(new C2M_Raids { uMapID = _QUESTDATA_.GetData(m_QuestTarget.m_QuestDBData.uQuestID).uFinTar1 });
+        m_SPAreaBtn.SetActive(GData.PlayerParams.m_SpecialMapData.Count > 0);
+        UIEventListener.Get(m_SPAreaBtn).onClick = go => GeneralWnd<VientianeBookWnd>.Create("VientianeBookWnd", "ResGUI/VientianeBookWnd/");
         UIEventListener.Get(m_GetSPAreaBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetOneSPArea());
         UIEventListener.Get(m_ActivityBtn).onClick = go =>
         {

@@ -192,6 +192,9 @@ namespace Oblefen.Tests
             Assert.True(Game.RunUntil(() => Text("m_BattleReportWnd/m_ItemList/ListItemObj/m_Name") == "Smith stone"));
             Click("m_BattleReportWnd/m_OKBtn");
             Click("AddendumBossWnd/m_FinishBtn");
+            Recv("C2M_CheckBossOpen {}");
+            Assert.True(Game.RunUntil(() => Runtime.Find("BattleWnd/m_BossOpenObj") != null));
+            Click("BattleWnd/m_BossOpenObj");
             Assert.Null(Runtime.Find("BattleWnd"));
             Assert.True(Runtime.Find("PartyWnd/m_GoBattleLabel").activeSelf);
         }
@@ -255,16 +258,6 @@ namespace Oblefen.Tests
         }
 
         [Fact]
-        public void ChallengeRefusalShowsItsNote()
-        {
-            Click("m_MapBtn");
-            Click("MapWnd2/m_ChallengeBtn");
-            Assert.True(Game.RunUntil(() => Runtime.Find("ChallengeWnd/m_BuyStoryBBtn") != null));
-            Click("ChallengeWnd/m_BuyStoryBBtn");
-            Shows("C2M_GetChallengeAllItem {uSpMapID=2}", "AlertWnd/m_Message", _STRINGDATA_.GetString(8924));
-        }
-
-        [Fact]
         public void AddendumBossIsOfferedAfterTheBattleChallengedAndFinished()
         {
             StartMapBattle(1);
@@ -280,6 +273,8 @@ namespace Oblefen.Tests
             Click("BattleWnd/m_VerifyBtn");
             Shows("C2M_AddendumBossVerifyBattle {uBossID=1}", "m_BattleReportWnd/m_ItemList/ListItemObj/m_Name", "Old book");
             Click("m_BattleReportWnd/m_OKBtn");
+            Assert.True(Game.RunUntil(() => Runtime.Find("BattleWnd/m_BossOpenObj") != null));
+            Click("BattleWnd/m_BossOpenObj");
             Assert.Null(Runtime.Find("BattleWnd"));
         }
     }

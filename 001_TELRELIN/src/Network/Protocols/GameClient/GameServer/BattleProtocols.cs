@@ -424,6 +424,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_LoadSPArea : ProtocolBase
+	{
+		public C2M_LoadSPArea()
+		{
+			ID = ProtocolID.C2M_LoadSPArea;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_LoadSPArea : ProtocolBase
 	{
 		public DB_SPMAP_DATA[] aSPMapDatas = new DB_SPMAP_DATA[0];

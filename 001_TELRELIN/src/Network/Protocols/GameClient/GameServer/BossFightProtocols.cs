@@ -238,6 +238,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_CheckBossOpen : ProtocolBase
+	{
+		public C2M_CheckBossOpen()
+		{
+			ID = ProtocolID.C2M_CheckBossOpen;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_CheckBossOpen : ProtocolBase
 	{
 		public byte		cResult;

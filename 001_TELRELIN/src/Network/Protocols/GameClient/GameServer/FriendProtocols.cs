@@ -156,6 +156,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GetInviteBattleFriend : ProtocolBase
+	{
+		public C2M_GetInviteBattleFriend()
+		{
+			ID = ProtocolID.C2M_GetInviteBattleFriend;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_GetInviteBattleFriend : ProtocolBase
 	{
 		public CLIENT_FRIEND_DATA[] Friends = new CLIENT_FRIEND_DATA[0];
@@ -368,6 +386,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_CancelInviteFriend : ProtocolBase
+	{
+		public long		lFAid;
+
+		public C2M_CancelInviteFriend()
+		{
+			ID = ProtocolID.C2M_CancelInviteFriend;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lFAid);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lFAid = Unpacker.Get_int64();
+		}
+	}
+
 	public class M2C_CancelInviteFriend : ProtocolBase
 	{
 		public byte		cResult;
@@ -514,6 +554,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			FriendData = Unpacker.GetArray_ProtocolBase<CLIENT_FRIEND_DATA>();
 			aAccResData = Unpacker.GetProtocolBase<M2C_AccResData>();
 			UpdateItem = Unpacker.GetArray_ProtocolBase<DB_ITEM_DATA>();
+		}
+	}
+
+	public class C2M_PushFriend : ProtocolBase
+	{
+		public long		lFAid;
+
+		public C2M_PushFriend()
+		{
+			ID = ProtocolID.C2M_PushFriend;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lFAid);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lFAid = Unpacker.Get_int64();
 		}
 	}
 

@@ -119,6 +119,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_GuildVerifyBattle : ProtocolBase
+	{
+		public C2M_GuildVerifyBattle()
+		{
+			ID = ProtocolID.C2M_GuildVerifyBattle;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+		}
+	}
+
 	public class M2C_GuildVerifyBattle : ProtocolBase
 	{
 		public int		iResult;
@@ -173,6 +191,24 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			PointsData = Unpacker.GetProtocolBase<M2C_PointsData>();
 			guildInfo = Unpacker.GetProtocolBase<DB_GUILD_DATA>();
 			guildMyInfo = Unpacker.GetProtocolBase<DB_GUILD_MEMBER_DATA>();
+		}
+	}
+
+	public class C2M_AddGuildBattleCount : ProtocolBase
+	{
+		public C2M_AddGuildBattleCount()
+		{
+			ID = ProtocolID.C2M_AddGuildBattleCount;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
 		}
 	}
 

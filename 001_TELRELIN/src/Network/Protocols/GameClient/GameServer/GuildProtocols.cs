@@ -529,6 +529,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_ChangeMemberType : ProtocolBase
+	{
+		public long		lAid;
+
+		public C2M_ChangeMemberType()
+		{
+			ID = ProtocolID.C2M_ChangeMemberType;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_int64(lAid);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			lAid = Unpacker.Get_int64();
+		}
+	}
+
 	public class M2C_ChangeMemberType : ProtocolBase
 	{
 		public byte		aResult;

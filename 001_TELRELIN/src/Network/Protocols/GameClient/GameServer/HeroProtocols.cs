@@ -346,6 +346,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_SaveParty : ProtocolBase
+	{
+		public long[] LogParty = new long[0];
+
+		public C2M_SaveParty()
+		{
+			ID = ProtocolID.C2M_SaveParty;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.PackArray(LogParty);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			LogParty = Unpacker.GetArray_int64();
+		}
+	}
+
 	public class M2C_SaveParty : ProtocolBase
 	{
 		public byte		cType;

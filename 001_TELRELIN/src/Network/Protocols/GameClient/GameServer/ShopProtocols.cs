@@ -309,6 +309,28 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_BuyStoryB : ProtocolBase
+	{
+		public uint		uSpMapID;
+
+		public C2M_BuyStoryB()
+		{
+			ID = ProtocolID.C2M_BuyStoryB;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_uint32(uSpMapID);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			uSpMapID = Unpacker.Get_uint32();
+		}
+	}
+
 	public class M2C_BuyStoryB : ProtocolBase
 	{
 		public byte		cResult;
