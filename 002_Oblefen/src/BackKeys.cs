@@ -45,7 +45,10 @@ public class BackKeys : MonoBehaviour
         ITEM_DATA_WND,
         ITEM_DROP_WND,
         ITEM_MENU,
+        MADEL_COLLECTION_WND,
         MAIL_WND,
+        PEACH_TREE_WND,
+        PRINCESS_QUEST_WND,
         PVE_SHOP_WND,
         PVP_WND_SHOP,
         QUEST_LIST_WND,
@@ -54,6 +57,7 @@ public class BackKeys : MonoBehaviour
         SHOP_STREET_WND,
         SPECIAL_DAILY_GIFT_WND,
         USE_AP_NUM_WND,
+        WORKSHOP_WND,
     }
 
     public static BackKeys self;
@@ -165,7 +169,10 @@ public class BackKeys : MonoBehaviour
             case BackBtnType.ITEM_DATA_WND: return Obj(GeneralWnd<ItemDataWnd>.m_Self);
             case BackBtnType.ITEM_DROP_WND: return Obj(GeneralWnd<ItemDropWnd>.m_Self);
             case BackBtnType.ITEM_MENU: return Obj(GeneralWnd<ItemMenu>.m_Self);
+            case BackBtnType.MADEL_COLLECTION_WND: return Obj(GeneralWnd<MadelCollectionWnd>.m_Self);
             case BackBtnType.MAIL_WND: return Obj(MainScreen.self.m_MailWnd);
+            case BackBtnType.PEACH_TREE_WND: return Obj(GeneralWnd<PeachTreeWnd>.m_Self);
+            case BackBtnType.PRINCESS_QUEST_WND: return Obj(GeneralWnd<PrincessQuestWnd>.m_Self);
             case BackBtnType.PVE_SHOP_WND: return Obj(GeneralWnd<PvEShopWnd>.m_Self);
             case BackBtnType.PVP_WND_SHOP: return Obj(GeneralWnd<PvPShopWnd>.m_Self);
             case BackBtnType.QUEST_LIST_WND: return Obj(MainScreen.self.m_QuestWndList);
@@ -174,6 +181,7 @@ public class BackKeys : MonoBehaviour
             case BackBtnType.SHOP_STREET_WND: return Obj(GeneralWnd<ShopStreetWnd>.m_Self);
             case BackBtnType.SPECIAL_DAILY_GIFT_WND: return Obj(MainScreen.self.m_SpecialDailyGiftWnd);
             case BackBtnType.USE_AP_NUM_WND: return Obj(GeneralWnd<UseAPNumWnd>.m_Self);
+            case BackBtnType.WORKSHOP_WND: return Obj(GeneralWnd<WorkShopWnd>.m_Self);
         }
         return null;
     }

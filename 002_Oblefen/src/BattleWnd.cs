@@ -180,6 +180,7 @@ public class BattleWnd : GeneralWnd<BattleWnd>
     public void BattleFinishByAddBoss(M2C_AddendumBossVerifyBattle result)
     {
         BattleFinish(result.cResult == (byte)M2C_AddendumBossVerifyBattle.ResultType.BOSS_SUCCESS, 0);
+        m_BattleReportWnd.m_Money.text = m_BattleReportWnd.m_Exp.text = string.Empty;
         BattleReportWnd.ShowItems(m_BattleReportWnd.m_ItemList, result.GetReward);
     }
 

@@ -11,6 +11,10 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 /// </summary>
 public class BossFightWnd : EventRankWnd<BossFightWnd>
 {
+    public GameObject m_APBtn;
+    public GameObject m_AccItemBtn;
+    public GameObject m_RankRewardBtn;
+    public GameObject m_BattleBtn;
     public UILabel m_GuildRank;
     public UIGrid m_GuildRankList;
     public UILabel m_GuildReward;
@@ -25,6 +29,8 @@ public class BossFightWnd : EventRankWnd<BossFightWnd>
     protected override void Start()
     {
         base.Start();
+        m_ChallengeObj.SetActive(false);
+        m_ReportObj.SetActive(false);
         Post(m_APBtn, new C2M_BuyBossAP());
         Post(m_ChallengeBtn, new C2M_GetChallengeBossData());
         Post(m_BattleBtn, new C2M_BossCreateBattle());

@@ -20,6 +20,7 @@ public class ChallengeWnd : GeneralWnd<ChallengeWnd>
 
     void Start()
     {
+        m_MissionObj.SetActive(false);
         UIEventListener.Get(m_MissionBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetChallengeMissionData { uMapID = m_ChallengeData.uSpMapID });
         UIEventListener.Get(m_ItemBtn).onClick = go => NetworkTask.PostPacket(new C2M_GetChallengeAccItem { uSpMapID = m_ChallengeData.uSpMapID });
         UIEventListener.Get(m_BattleBtn).onClick = go => NetworkTask.PostPacket(new C2M_ChallengeCreateBattle { uMapID = m_ChallengeData.uSpMapID });

@@ -18,6 +18,8 @@ public class ChangeMainHeroWnd : MonoBehaviour
     public GameObject m_MessageBtn;
     public UIGrid m_HeroList;
     [NonSerialized] public InputNameWnd m_InputNameWnd;
+    /// <summary>The hero last chosen in the list: the main hero once the server accepts it.</summary>
+    [NonSerialized] public long m_lChosenID;
 
     void Start()
     {
@@ -44,7 +46,7 @@ public class ChangeMainHeroWnd : MonoBehaviour
         {
             long lUniqID = hero.lUniqID;
             UIEventListener.Get(ListItemObj.Create(m_HeroList, _HERODATA_.GetData(hero.uXID).pName, _STRINGDATA_.GetString(177) + hero.nLevel).gameObject).onClick =
-                go => NetworkTask.PostPacket(new C2M_ChangeMainHero { lUniqID = lUniqID });
+                go => NetworkTask.PostPacket(new C2M_ChangeMainHero { lUniqID = m_lChosenID = lUniqID });
         }
     }
 

@@ -11,15 +11,11 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 /// boss, hit wall, immediate battle): the ranking asked with the rank button (RankType is the
 /// ranking's eType), the champion's words and the player's rank, the time left, the event's
 /// picture, and the items that an event bonus or a rank reward just gave. An event's Start wires
-/// its AP, accumulated item, rank reward and battle buttons to its requests.
+/// the buttons it has of its own (AP, accumulated item, rank reward, battle) to its requests.
 /// </summary>
 public abstract class EventRankWnd<T> : GeneralWnd<T> where T : EventRankWnd<T>
 {
     public GameObject m_RankBtn;
-    public GameObject m_APBtn;
-    public GameObject m_AccItemBtn;
-    public GameObject m_RankRewardBtn;
-    public GameObject m_BattleBtn;
     public UIGrid m_RankList;
     public UILabel m_ChampionTalk;
     public UILabel m_MyRank;

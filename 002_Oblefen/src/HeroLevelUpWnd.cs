@@ -29,5 +29,6 @@ public class HeroLevelUpWnd : GeneralWnd<HeroLevelUpWnd>
     {
         Init(data.HeroData);
         m_SuccessAnim.SetActive(true);
+        Oblefen.Tasks.MainTask.m_MainTask.ReFreshUIData();
     }
 }

@@ -15,6 +15,12 @@ public class HeroSelectWnd2 : MonoBehaviour
 
     void Start()
     {
+        ReFreshUIData();
+    }
+
+    /// <summary>Lists the player's heroes again, as the player's data now holds them, none picked.</summary>
+    public void ReFreshUIData()
+    {
         UpdateHeroNum();
         ListHeroes(m_HeroList, m_Picked, false);
     }

@@ -7,6 +7,10 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 /// </summary>
 public class HitWallWnd : EventRankWnd<HitWallWnd>
 {
+    public GameObject m_APBtn;
+    public GameObject m_AccItemBtn;
+    public GameObject m_RankRewardBtn;
+    public GameObject m_BattleBtn;
     public UILabel m_Reward;
     public GameObject m_SkillBtn;
 

@@ -10,6 +10,8 @@ public class ImmediateWnd : EventRankWnd<ImmediateWnd>
 {
     public UISprite m_SendGuildMsgBg;
     public bool m_IsSendGuildMsg;
+    public GameObject m_AccItemBtn;
+    public GameObject m_RankRewardBtn;
     public GameObject m_DailyQuestBtn;
 
     protected override byte RankType { get { return 9; } }

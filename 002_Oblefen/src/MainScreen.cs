@@ -79,6 +79,8 @@ public class MainScreen : MonoBehaviour
         m_APLabel.text = GData.PlayerParams.GetAP(GData.PlayerParams.GetServerTimeTicks(), nAPLimit) + "/" + nAPLimit;
         // Flag bit 61 is the free rename; the JP build renames in the change-main-hero window.
         m_Rename.SetActive(!GData.CheckCountry_JP() && (data.lFlag & (1L << 61)) != 0);
+        if (m_HeroWnd != null)
+            m_HeroWnd.m_HeroSelectWnd2.ReFreshUIData();
     }
 
     public void ChangeTitleAndBg(string pBG, string pAtlas)
@@ -86,16 +88,21 @@ public class MainScreen : MonoBehaviour
         m_BG.LoadAndSetIconExbyAtlas(pBG, pAtlas);
     }
 
-    /// <summary>The party's leader, the main hero; null with no party.</summary>
+    /// <summary>The hero made the main hero in the player's page; 0 while none is.</summary>
+    long m_lMainHeroID;
+
+    /// <summary>The main hero: the one made so in the player's page, else the party's leader; null with neither.</summary>
     public DB_HERO_DATA GetMainHero()
     {
         long[] party = GData.PlayerParams.m_Party;
-        return party.Length == 0 ? null : GData.PlayerParams.GetHeroDataBylUniqID(party[0]);
+        return GData.PlayerParams.GetHeroDataBylUniqID(m_lMainHeroID) ?? (party.Length == 0 ? null : GData.PlayerParams.GetHeroDataBylUniqID(party[0]));
     }
 
-    /// <summary>Shows the picture of the main hero.</summary>
+    /// <summary>The server accepted the hero chosen in the player's page: it is the main hero, and its picture shows.</summary>
     public IEnumerator SetMainHeroPic()
     {
+        if (m_ChangeMainHeroWnd != null)
+            m_lMainHeroID = m_ChangeMainHeroWnd.m_lChosenID;
         DB_HERO_DATA hero = GetMainHero();
         if (hero != null)
         {

@@ -72,10 +72,10 @@ public class MainWnd : GeneralWnd<MainWnd>
         UIEventListener.Get(m_CombineBtn).onClick = go => Open(BackKeys.BackBtnType.COMBINE_WND, () => MainScreen.self.OpenCombineWnd());
         UIEventListener.Get(m_EquipBtn).onClick = go => Open(BackKeys.BackBtnType.EQUIP_WND_VER2, () => MainScreen.self.OpenEquipWnd());
         UIEventListener.Get(m_InteractiveBtn).onClick = go => Open(BackKeys.BackBtnType.INTERACTIVE_WND, () => MainScreen.self.OpenInteractiveWnd());
-        UIEventListener.Get(m_MadelCollectionBtn).onClick = go => MainScreen.self.OpenMadelCollectionWnd();
-        UIEventListener.Get(m_PrincessQuestBtn).onClick = go => MainScreen.self.OpenPrincessQuestWnd();
-        UIEventListener.Get(m_WorkShopBtn).onClick = go => MainScreen.self.OpenWorkShopWnd();
-        UIEventListener.Get(m_PeachTreeBtn).onClick = go => MainScreen.self.OpenPeachTreeWnd();
+        UIEventListener.Get(m_MadelCollectionBtn).onClick = go => Open(BackKeys.BackBtnType.MADEL_COLLECTION_WND, () => MainScreen.self.OpenMadelCollectionWnd());
+        UIEventListener.Get(m_PrincessQuestBtn).onClick = go => Open(BackKeys.BackBtnType.PRINCESS_QUEST_WND, () => MainScreen.self.OpenPrincessQuestWnd());
+        UIEventListener.Get(m_WorkShopBtn).onClick = go => Open(BackKeys.BackBtnType.WORKSHOP_WND, () => MainScreen.self.OpenWorkShopWnd());
+        UIEventListener.Get(m_PeachTreeBtn).onClick = go => Open(BackKeys.BackBtnType.PEACH_TREE_WND, () => MainScreen.self.OpenPeachTreeWnd());
         UIEventListener.Get(m_SpDailyGiftBtn).onClick = go => Open(BackKeys.BackBtnType.SPECIAL_DAILY_GIFT_WND, () => MainScreen.self.OpenSpecialDailyGiftWnd());
         m_SpDailyGiftBtn.SetActive(GData.PlayerParams.m_SpecialDailySchedule.Length > 0);
         if (m_bShowDailyGiftWnd)

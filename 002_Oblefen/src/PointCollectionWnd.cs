@@ -10,6 +10,10 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 /// </summary>
 public class PointCollectionWnd : EventRankWnd<PointCollectionWnd>
 {
+    public GameObject m_APBtn;
+    public GameObject m_AccItemBtn;
+    public GameObject m_RankRewardBtn;
+    public GameObject m_BattleBtn;
     public GameObject m_ReadyWnd;
     public UIGrid m_DefHeroList;
     public bool m_bOnGetDef;

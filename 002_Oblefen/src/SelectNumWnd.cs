@@ -58,9 +58,38 @@ public class SelectNumWnd : GeneralWnd<SelectNumWnd>
         m_Price.text = (m_ShopData.uShopProductPrice * m_nNum).ToString();
     }
 
+    /// <summary>Buys uCount of the product, unless the player holds less of its currency than their price.</summary>
     public static void Buy(DB_SHOP_ITEM_DATA ShopData, byte cCurrency, uint uCount)
     {
+        if (!CheckEnoughCurrency(ShopData.uShopProductPrice * (long)uCount, cCurrency))
+            return;
         NetworkTask.PostPacket(new C2M_BuyShopItem { cCurrency = cCurrency, uCount = uCount, uShopID = ShopData.uShopProductID });
+    }
+
+    /// <summary>ShopObj.CheckEnoughCurrency's test on a price: false, with the same note (gems: the way to buy
+    /// them), when the player holds less of the currency.</summary>
+    static bool CheckEnoughCurrency(long lPrice, byte cCurrency)
+    {
+        FY.PlayerParams p = GData.PlayerParams;
+        long lHeld;
+        int nNote;
+        switch (cCurrency)
+        {
+            case 1: lHeld = p.GetPoints(); nNote = 0; break;
+            case 2: lHeld = p.m_SelfData.nCharms; nNote = 3601; break;
+            case 3: lHeld = p.m_MyPvPBattleData.iPvPPoint; nNote = 8229; break;
+            case 6: lHeld = p.m_MyPvEBattleData.iPvEPoint; nNote = 8341; break;
+            case 9: lHeld = p.m_SelfData.nCasinoCoin; nNote = 10364; break;
+            case 10: lHeld = p.GetItemNum(p.m_EventShopSchedule.uCoinItem); nNote = 3828; break;
+            default: return true;
+        }
+        if (lPrice <= lHeld)
+            return true;
+        if (nNote == 0)
+            Oblefen.Tasks.MainTask.m_MainTask.GoToChargePoint();
+        else
+            MainScreen.SendNote(nNote);
+        return false;
     }
 
     /// <summary>Asks whether to buy one of the product for its price in gems, and buys it on yes.</summary>

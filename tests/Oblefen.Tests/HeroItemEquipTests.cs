@@ -46,6 +46,16 @@ namespace Oblefen.Tests
             return Runtime.Find(path).GetComponent<UILabel>().text;
         }
 
+        /// <summary>The heroes of the main screen's hero list, by id.</summary>
+        static string MainHeroList()
+        {
+            Transform list = MainScreen.self.m_HeroWnd.m_HeroSelectWnd2.m_HeroList.transform;
+            string[] ids = new string[list.childCount];
+            for (int i = 0; i < ids.Length; i++) ids[i] = list.GetChild(i).name;
+            Array.Sort(ids);
+            return string.Join(",", ids);
+        }
+
         void Asked(string request)
         {
             Assert.True(m_Server.WaitFor("recv " + request));
@@ -59,7 +69,7 @@ namespace Oblefen.Tests
             Click("m_LevelUpBtn");
             Asked("C2M_UpdataLevelUp {lHeroUID=70001}");
             Assert.True(Game.RunUntil(() => Label("HeroLevelUpWnd/m_HeroName") == "Swordsman Lv.13"));
-            Assert.Equal(4500, GData.PlayerParams.m_SelfData.nMoney);
+            Assert.Equal("4500", MainScreen.self.m_MoneyLabel.text);
         }
 
         [Fact]
@@ -133,7 +143,8 @@ namespace Oblefen.Tests
             Asked("C2M_DeleteHero {lHeroUIDs=[70003]}");
             Assert.True(Game.RunUntil(() => Label("HeroMenuWnd/m_HeroNum") == "2/30"));
             Assert.Equal(2, GeneralWnd<HeroMenuWnd>.m_Self.m_HeroList.transform.childCount);
-            Assert.Equal("5600", MainScreen.self.m_MoneyLabel.text);
+            Assert.True(Game.RunUntil(() => MainScreen.self.m_MoneyLabel.text == "5600"));
+            Assert.Equal("70001,70002", MainHeroList());
         }
 
         [Fact]
@@ -241,6 +252,7 @@ namespace Oblefen.Tests
             Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
             Assert.Equal(string.Format(_STRINGDATA_.GetString(8806), "Monk"), AlertWnd.m_Self.m_Message.text);
             Assert.Equal(1003u, GData.PlayerParams.GetHeroDataBylUniqID(70004).uXID);
+            Assert.Equal("70001,70002,70003,70004", MainHeroList());
         }
 
         [Fact]

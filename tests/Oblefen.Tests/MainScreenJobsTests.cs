@@ -103,7 +103,7 @@ namespace Oblefen.Tests
             Assert.Equal(GData.PlayerParams.m_HeroDatas.Count, page.m_HeroList.transform.childCount);
             Click(page.m_HeroList.transform.GetChild(1).gameObject);
             Answered("C2M_ChangeMainHero {lUniqID=70002}", "M2C_ChangeMainHero {cResult=0");
-            Assert.Equal("ResDATA/MERC/1/", MainScreen.self.m_MainHeroPic.spriteName);
+            Assert.Equal("ResDATA/MERC/2_awake/", MainScreen.self.m_MainHeroPic.spriteName);
         }
 
         [Fact]

@@ -279,6 +279,7 @@ namespace Oblefen.Tests
             Assert.Equal("Swordsman", Text("m_EnemyList/ListItemObj/m_Name"));
             Click("BattleWnd/m_VerifyBtn");
             Shows("C2M_AddendumBossVerifyBattle {uBossID=1}", "m_BattleReportWnd/m_ItemList/ListItemObj/m_Name", "Old book");
+            Assert.Equal("", Text("m_BattleReportWnd/m_Money") + Text("m_BattleReportWnd/m_Exp"));
             Click("m_BattleReportWnd/m_OKBtn");
             Assert.Null(Runtime.Find("BattleWnd"));
         }

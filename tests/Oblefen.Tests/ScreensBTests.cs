@@ -61,6 +61,7 @@ namespace Oblefen.Tests
         public void TheNumberPickerBuysNoMoreThanTheLimitLeaves()
         {
             GData.PlayerParams.LoadShopData(new[] { new DB_SHOP_ITEM_DATA { uShopProductID = 9, uBuyNum = 1 } });
+            GData.PlayerParams.m_SelfData.nCharms = 40;
             SelectNumWnd wnd = SelectNumWnd.Create(GData.m_MainPanel.transform, Vector3.zero);
             wnd.SetData(new DB_SHOP_ITEM_DATA { uShopProductID = 9, uShopProductLimit = 3, uShopProductPrice = 20 }, 2, 0);
             wnd.PlayAnim(true);
