@@ -45,8 +45,9 @@ public class ChangeMainHeroWnd : MonoBehaviour
         foreach (DB_HERO_DATA hero in GData.PlayerParams.m_HeroDatas.Values)
         {
             long lUniqID = hero.lUniqID;
-            UIEventListener.Get(ListItemObj.Create(m_HeroList, _HERODATA_.GetData(hero.uXID).pName, _STRINGDATA_.GetString(177) + hero.nLevel).gameObject).onClick =
-                go => NetworkTask.PostPacket(new C2M_ChangeMainHero { lUniqID = m_lChosenID = lUniqID });
+            ListItemObj line = ListItemObj.Create(m_HeroList, _HERODATA_.GetData(hero.uXID).pName, _STRINGDATA_.GetString(177) + hero.nLevel);
+            line.name = lUniqID.ToString();
+            UIEventListener.Get(line.gameObject).onClick = go => NetworkTask.PostPacket(new C2M_ChangeMainHero { lUniqID = m_lChosenID = lUniqID });
         }
     }
 
