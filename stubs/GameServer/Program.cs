@@ -84,7 +84,7 @@ static class Program
     /// <summary>Whether a key "C2M_Xxx Field=value" names this request and the value of its field.</summary>
     static bool Matches(string key, ProtocolBase request)
     {
-        string[] parts = key.Split(' ', '=');
+        string[] parts = key.Split(new[] { ' ', '=' }, 3);
         FieldInfo f = request.GetType().GetField(parts.Length == 3 && parts[0] == request.GetType().Name ? parts[1] : "");
         return f != null && Convert.ToString(f.GetValue(request), System.Globalization.CultureInfo.InvariantCulture) == parts[2];
     }

@@ -100,7 +100,8 @@ namespace Oblefen.Tests
             }
             Received("C2M_CombineItem {ItemID=3, HeroID=1, Num=1}");
             Received("C2M_CombineItem {ItemID=3, HeroID=1, Num=10}");
-            Assert.Equal(10u, GData.PlayerParams.GetItemNum(102));
+            Assert.Equal(11u, GData.PlayerParams.GetItemNum(102));
+            Game.KeptLevelAndBag(80002, 80005);
         }
 
         [Fact]
@@ -113,12 +114,14 @@ namespace Oblefen.Tests
             Received("C2M_BuyInteractiveTimes {}");
             Note(3837);
             Assert.Equal(_STRINGDATA_.GetString(8208) + "1", GeneralWnd<InteractiveWnd>.m_Self.m_ProduceTime.text);
+            Game.KeptLevelAndBag(80003);
 
             Rub();
             Received("C2M_PrincessMaker {uXID=1, bAction=7}");
             Assert.True(Game.RunUntil(() => MainScreen.self.m_TalkWnd != null && MainScreen.self.m_TalkWnd.gameObject.activeSelf));
             Assert.Equal("Swordsman", MainScreen.self.m_TalkWnd.m_Name1.text);
             Assert.Equal("[00ff00]5", GeneralWnd<InteractiveWnd>.m_Self.m_LabelStatus[0].text);
+            Game.KeptLevelAndBag(80003);
 
             Rub();
             Click("m_YesBtn");
@@ -162,7 +165,7 @@ namespace Oblefen.Tests
         }
 
         [Fact]
-        public void WorkshopResearchesATechIsRefusedItsNextLevelAndResets()
+        public void WorkshopResearchesATechThenItsNextLevelAndResets()
         {
             LogIn();
             Click("m_WorkShopBtn");
@@ -173,7 +176,7 @@ namespace Oblefen.Tests
             Assert.Equal("Injection study Lv2 Lv.2", research.transform.GetChild(0).GetComponent<ListItemObj>().m_Name.text);
             Click("m_ResearchList/ListItemObj");
             Received("C2M_TechResearch {uTechID=102}");
-            Note(5313);
+            Note(string.Format(_STRINGDATA_.GetString(5315), "Injection study Lv2"));
 
             Click("m_ResetBtn");
             Received("C2M_TechReset {}");

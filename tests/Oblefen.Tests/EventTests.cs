@@ -16,9 +16,10 @@ namespace Oblefen.Tests
         /// <summary>
         /// Logs in with the shipped replies (each key of <paramref name="replaced"/> answered as it
         /// says instead), clicks each comma-separated button path in turn, and waits for the label
-        /// at labelPath to read text (for the object to be shown where text is null).
+        /// at labelPath to read text (for the object to be shown where text is null), and for shown
+        /// to hold when given.
         /// </summary>
-        static void Play(string clicks, string request, string labelPath, string text, string replaced = null)
+        static void Play(string clicks, string request, string labelPath, string text, string replaced = null, Func<bool> shown = null)
         {
             JsonObject replies = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies.json"))).AsObject();
             if (replaced != null)
@@ -42,6 +43,7 @@ namespace Oblefen.Tests
                 Assert.True(Game.RunUntil(() => server.Output.Contains("recv " + request)), request);
                 Assert.True(Game.RunUntil(() => Runtime.Find(labelPath) != null
                     && (text == null || Runtime.Find(labelPath).GetComponent<UILabel>().text == text)), labelPath + " " + text);
+                Assert.True(shown == null || Game.RunUntil(shown));
             }
         }
 
@@ -95,11 +97,17 @@ namespace Oblefen.Tests
         [InlineData(Skill + "m_UpgradeBtn", "C2M_HitWallUpgradeSkill {bType=1}", "m_Message", "Skill upgraded.")]
         [InlineData(Skill + "m_ResetBtn", "C2M_HitWallResetSkill {}", "m_Message", "Skills reset.")]
         [InlineData("m_PointCollectionBtn,m_DefBtn", "C2M_GetPointCollectionDef {}", "m_DefHeroList/ListItemObj/m_Name", "Archer")]
-        [InlineData("m_PvPBtn,m_EditBtn,m_SetTeamBtn", "C2M_SetPvPTeam {lHeroUniqIDs=[70001, 70002]}", "m_DefenderList/ListItemObj/m_Name", "100")]
         [InlineData("m_PvPBtn,m_BuyCountBtn", "C2M_BuyPvPBattleCount {}", "m_Message", "PvP battles bought.")]
         public void EachButtonSendsItsRequestAndShowsTheReply(string clicks, string request, string labelPath, string text)
         {
             Play(clicks, request, labelPath, text);
+        }
+
+        [Fact]
+        public void ThePartySetAsThePvPTeamShowsBothHeroes()
+        {
+            Play("m_PvPBtn,m_EditBtn,m_SetTeamBtn", "C2M_SetPvPTeam {lHeroUniqIDs=[70001, 70002]}", "m_DefenderList/ListItemObj/m_Name", "100", null,
+                () => Runtime.Find("PvPWnd/m_TeamList").transform.childCount == 2);
         }
 
         [Theory]

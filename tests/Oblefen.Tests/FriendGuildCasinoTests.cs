@@ -219,8 +219,10 @@ namespace Oblefen.Tests
             Assert.True(Note("Reserve leader set."));
         }
 
-        [Fact]
-        public void TheRecruitsAreListedAndOneTakenIn()
+        [Theory]
+        [InlineData("m_AgreeBtn", "True", "Application accepted.")]
+        [InlineData("m_RefuseBtn", "False", "Application declined.")]
+        public void TheRecruitsAreListedAndOneAnswered(string button, string agree, string note)
         {
             Click(CreateGuild(OpenGuildList(), "Moonlight").m_RecruitBtn);
             Assert.True(Game.RunUntil(() => GeneralWnd<GuildMemberWnd>.m_Self != null && GeneralWnd<GuildMemberWnd>.m_Self.m_MemberList.transform.childCount == 1));
@@ -228,9 +230,9 @@ namespace Oblefen.Tests
             Assert.True(wnd.m_RecruitTitle.activeSelf);
             Assert.False(wnd.m_ReserveLeaderBtn.activeSelf);
             Click(Line(wnd.m_MemberList, 0));
-            Click(wnd.m_AgreeBtn);
-            Sent("C2M_ReplyGuildRecruit {lAid=10006, bAgree=True}");
-            Assert.True(Note("Application accepted."));
+            Click(button == "m_AgreeBtn" ? wnd.m_AgreeBtn : wnd.m_RefuseBtn);
+            Sent("C2M_ReplyGuildRecruit {lAid=10006, bAgree=" + agree + "}");
+            Assert.True(Note(note));
         }
 
         [Fact]

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.Json.Nodes;
 using FY.Tasks.Base;
 using UnityEngine;
 using Xunit;
@@ -36,6 +38,18 @@ namespace Oblefen.Tests
                 Runtime.Frame();
             }
             return true;
+        }
+
+        /// <summary>The player's level and flags are the log-in's, and so is each stack of the bag
+        /// but the changed ones, as the shipped replies log in.</summary>
+        public static void KeptLevelAndBag(params long[] lChanged)
+        {
+            JsonNode login = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies.json")))["C2M_MapLogin"];
+            Assert.Equal((long)login[0]["SelfData"]["lFlag"], GData.PlayerParams.m_SelfData.lFlag);
+            Assert.Equal("30", MainScreen.self.m_LevelLabel.text);
+            foreach (JsonNode item in login.AsArray().First(reply => (string)reply["class"] == "M2C_LoadMainWndData")["ItemDatas"].AsArray())
+                if (Array.IndexOf(lChanged, (long)item["lUniqID"]) < 0)
+                    Assert.Equal((uint)item["uNum"], GData.PlayerParams.m_ItemDatas[(long)item["lUniqID"]].uNum);
         }
 
         public static int FreePort()

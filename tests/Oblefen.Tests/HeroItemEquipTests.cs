@@ -120,7 +120,7 @@ namespace Oblefen.Tests
             Asked("C2M_Explode {lHeroUID=70003}");
             Assert.True(Game.RunUntil(() => Label("ExplodeWnd/m_Comment") == "The hero broke up."));
             Assert.Null(GData.PlayerParams.GetHeroDataBylUniqID(70003));
-            Assert.Equal(6u, GData.PlayerParams.m_ItemDatas[80002].uNum);
+            Assert.Equal(111u, GData.PlayerParams.m_ItemDatas[80002].uNum);
         }
 
         [Fact]
@@ -172,7 +172,8 @@ namespace Oblefen.Tests
             Asked("C2M_UseItem {lUniqID=80001, uUseNum=1}");
             Assert.True(Game.RunUntil(() => MainScreen.self.m_APLabel.text == "50/60"));
             Assert.Equal("2", Label("ItemDataWnd/m_SellNumLabel"));
-            Assert.Equal("2/30", Label("ItemMenu/m_ItemNum"));
+            Assert.Equal("11/30", Label("ItemMenu/m_ItemNum"));
+            Game.KeptLevelAndBag(80001);
         }
 
         [Fact]
@@ -199,6 +200,23 @@ namespace Oblefen.Tests
             Assert.True(Game.RunUntil(() => MainScreen.self.m_MoneyLabel.text == "5030"));
             Assert.Equal(_STRINGDATA_.GetString(4913), AlertWnd.m_Self.m_Message.text);
             Assert.Null(Runtime.Find("ItemMenu/m_Grid/80001"));
+            Game.KeptLevelAndBag(80001);
+        }
+
+        [Fact]
+        public void InjectingSmithStonesFillsTheMeltingPot()
+        {
+            LogIn();
+            Click("m_ItemBtn");
+            Click("80002");
+            Click("m_InjectionBtn");
+            Click("m_YesBtn");
+            Asked("C2M_InjectionItem {lItemUniqueID=80002, iInjectionNum=110}");
+            Assert.True(Game.RunUntil(() => AlertWnd.m_Self != null));
+            Assert.Equal(_STRINGDATA_.GetString(4934), AlertWnd.m_Self.m_Message.text);
+            Assert.Equal(1000, GData.PlayerParams.m_SelfData.nMeltingPotExp);
+            Assert.Null(Runtime.Find("ItemMenu/m_Grid/80002"));
+            Game.KeptLevelAndBag(80002);
         }
 
         [Fact]
@@ -211,6 +229,9 @@ namespace Oblefen.Tests
             Click("m_AlluseBtn");
             Asked("C2M_UseItem {lUniqID=80020, uUseNum=3}");
             Assert.True(Game.RunUntil(() => !GData.PlayerParams.m_ItemDatas.ContainsKey(80020)));
+            Assert.Equal(3u, GData.PlayerParams.GetItemNum(5001));
+            Assert.Equal(107u, GData.PlayerParams.m_ItemDatas[80002].uNum);
+            Game.KeptLevelAndBag(80002, 80020);
         }
 
         [Fact]

@@ -81,9 +81,14 @@ namespace Oblefen.Tests
         }
 
         [Fact]
-        public void APlayerWithoutARoleCreatesItFromTheNameBox()
+        public void ANewAccountCreatesItsRoleFromTheNameBox()
         {
-            GData.PlayerParams.m_SelfData.pName = "";
+            Game.Start();
+            Assert.True(Game.RunUntil(() => TitleTask.m_TitleWnd != null));
+            TitleTask.m_TitleWnd.m_AccountInput.text = "new-player";
+            Click(TitleTask.m_TitleWnd.m_LoginBtn);
+            Assert.True(Game.RunUntil(() => GeneralWnd<MainWnd>.m_Self != null && GData.PlayerParams.m_SelfData.login_id == 10009));
+            Assert.Equal("", MainScreen.self.m_PlayerName.text);
             Click(MainScreen.self.m_Rename);
             MainScreen.self.m_InputNameWnd.m_NameInput.text = "Brisa";
             Click(MainScreen.self.m_InputNameWnd.m_OkBtn);
@@ -99,6 +104,8 @@ namespace Oblefen.Tests
             page.m_MessageInput.text = "Hello all";
             Click(page.m_MessageBtn);
             Answered("C2M_ChangeMessage {pMessage=\"Hello all\"}", "M2C_ChangeMessage");
+            Assert.Equal(_STRINGDATA_.GetString(177) + "30", page.m_Level.text);
+            Game.KeptLevelAndBag();
 
             Assert.Equal(GData.PlayerParams.m_HeroDatas.Count, page.m_HeroList.transform.childCount);
             Click(page.m_HeroList.transform.GetChild(1).gameObject);
@@ -134,6 +141,12 @@ namespace Oblefen.Tests
             Click(Msg(1).m_LikeBtn);
             Assert.True(Game.RunUntil(() => Note() == "You already liked this."));
             Assert.True(m_Server.WaitFor("recv C2M_MsgLike {lMsgID=2}"));
+
+            GeneralWnd<MsgBoardWnd>.m_Self.m_Input.text = "See you at the gate";
+            Click(GeneralWnd<MsgBoardWnd>.m_Self.m_SendBtn);
+            Assert.True(Game.RunUntil(() => GeneralWnd<MsgBoardWnd>.m_Self.m_MsgList.transform.childCount == 3));
+            Assert.Equal("See you at the gate", Msg(2).m_Info.text);
+            Assert.Equal("Ayla", Msg(2).m_Name.text);
         }
 
         /// <summary>The mailbox opened from the main menu, its two mails listed.</summary>
@@ -188,6 +201,7 @@ namespace Oblefen.Tests
             Assert.True(m_Server.WaitFor("recv C2M_GetMailGift {lMailID=501}"));
             Assert.Equal(8u, GData.PlayerParams.GetItemNum(101));
             Assert.Equal("40/60", MainScreen.self.m_APLabel.text);
+            Game.KeptLevelAndBag(80001);
         }
 
         [Fact]
@@ -231,6 +245,7 @@ namespace Oblefen.Tests
             Assert.True(m_Server.WaitFor("recv C2M_GetGiftBox {lGiftID=601}"));
             Assert.Equal("Sign-in ticket", box.m_GiftList.transform.GetChild(0).GetComponent<ListItemObj>().m_Name.text);
             Assert.Equal(2u, GData.PlayerParams.GetItemNum(102));
+            Game.KeptLevelAndBag();
         }
     }
 }

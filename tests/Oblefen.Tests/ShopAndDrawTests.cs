@@ -14,6 +14,7 @@ namespace Oblefen.Tests
 
         public ShopAndDrawTests()
         {
+            GData.PlayerParams = new FY.PlayerParams();
             Game.Start();
             m_Server = new Proc("GameServer", "7100 " + Path.Combine(AppContext.BaseDirectory, "replies.json"));
             Assert.True(m_Server.WaitFor("listening"));
@@ -170,7 +171,7 @@ namespace Oblefen.Tests
         }
 
         [Fact]
-        public void DailySignInForOneDayThenManyWithoutTicketsBuysThem()
+        public void DailySignInForOneDaySpendsATicketAndGivesTheDaysGift()
         {
             Click("m_DailyGiftBtn");
             Sent("C2M_GetShopProduct {ProductType=7}");
@@ -178,7 +179,16 @@ namespace Oblefen.Tests
             Click("DailyGiftWnd/m_SignOneBtn");
             Sent("C2M_GetPreviousDailyGift {uDailyGiftSPID=12, iTimes=1}");
             Assert.True(Game.RunUntil(() => Text("DailyGiftWnd/m_SignMultiBtnTitle") == "Sign in 17 days"));
+            Assert.Equal(30u, GData.PlayerParams.GetItemNum(253));
+            Assert.Equal(4u, GData.PlayerParams.GetItemNum(101));
+            Game.KeptLevelAndBag(80001, 80010);
+        }
 
+        [Fact]
+        public void DailySignInWithTooFewTicketsBuysThem()
+        {
+            GData.PlayerParams.m_ItemDatas[80010].uNum = 10;
+            Click("m_DailyGiftBtn");
             Click("DailyGiftWnd/m_SignMultiBtn");
             Assert.Equal("You need Sign-in ticket. Buy 5 for 100 gems?", Text("AlertYesNo/m_Message"));
             Click("AlertYesNo/m_YesBtn");
@@ -198,6 +208,9 @@ namespace Oblefen.Tests
             Click("m_DailyGiftBtn");
             Click("DailyGiftWnd/m_SignMultiBtn");
             Sent("C2M_GetPreviousDailyGift {uDailyGiftSPID=12, iTimes=18}");
+            Assert.True(Game.RunUntil(() => GData.PlayerParams.GetItemNum(253) == 16));
+            Assert.Equal(11u, GData.PlayerParams.GetItemNum(101));
+            Game.KeptLevelAndBag(80001, 80010, 80011);
         }
 
         [Fact]
