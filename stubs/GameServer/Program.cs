@@ -4,6 +4,9 @@
 // replies, each {"class": "M2C_Xxx", "field": value, ...}, filled into the game's protocol class
 // and sent with the game's own framing. A key may also name one of the request's field values
 // ("C2M_Xxx Field=8"); such a key is taken before the bare class name.
+// It reads lines on its standard input: "push KEY" sends the replies under the key "push KEY"
+// to the game last connected (the messages a server sends on its own), "drop" closes that
+// connection and keeps listening.
 //   usage: GameServer <port> <replies.json>
 using System;
 using System.Collections;
@@ -23,6 +26,7 @@ static class Program
     static readonly Dictionary<string, Type> s_ByName = new Dictionary<string, Type>();
     static readonly Dictionary<ProtocolID, Type> s_ById = new Dictionary<ProtocolID, Type>();
     static JsonElement s_Replies;
+    static TcpClient s_Client;
 
     static void Main(string[] args)
     {
@@ -35,9 +39,12 @@ static class Program
         TcpListener listener = new TcpListener(IPAddress.Loopback, int.Parse(args[0]));
         listener.Start();
         Console.WriteLine("listening on 127.0.0.1:" + args[0]);
+        Thread console = new Thread(ReadCommands);
+        console.IsBackground = true;
+        console.Start();
         while (true)
         {
-            TcpClient client = listener.AcceptTcpClient();
+            TcpClient client = s_Client = listener.AcceptTcpClient();
             Thread session = new Thread(() => Serve(client));
             session.IsBackground = true;
             session.Start();
@@ -66,19 +73,45 @@ static class Program
                     Console.WriteLine("recv " + Describe(request));
                     JsonElement replies = s_Replies.EnumerateObject().Where(p => Matches(p.Name, request)).Select(p => p.Value).FirstOrDefault();
                     if (replies.ValueKind == JsonValueKind.Undefined && !s_Replies.TryGetProperty(type.Name, out replies)) continue;
-                    foreach (JsonElement reply in replies.EnumerateArray())
-                    {
-                        ProtocolBase answer = (ProtocolBase)Fill(s_ByName[reply.GetProperty("class").GetString()], reply);
-                        lock (client) NetworkTask.WritePacket(stream, answer);
-                        Console.WriteLine("send " + Describe(answer));
-                    }
+                    Send(client, replies);
                 }
             }
-            catch (IOException)
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException)
             {
             }
         }
         Console.WriteLine("disconnected");
+    }
+
+    static void Send(TcpClient client, JsonElement replies)
+    {
+        foreach (JsonElement reply in replies.EnumerateArray())
+        {
+            ProtocolBase answer = (ProtocolBase)Fill(s_ByName[reply.GetProperty("class").GetString()], reply);
+            lock (client) NetworkTask.WritePacket(client.GetStream(), answer);
+            Console.WriteLine("send " + Describe(answer));
+        }
+    }
+
+    /// <summary>The commands typed on standard input, until it ends; the server keeps running after.</summary>
+    static void ReadCommands()
+    {
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            JsonElement replies;
+            try
+            {
+                if (line == "drop") s_Client.Client.Shutdown(SocketShutdown.Both);
+                else if (line.StartsWith("push ") && s_Replies.TryGetProperty(line, out replies)) Send(s_Client, replies);
+                else Console.WriteLine("unknown command " + line);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("not done: " + e.Message);
+            }
+        }
     }
 
     /// <summary>Whether a key "C2M_Xxx Field=value" names this request and the value of its field.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for the Unity player (the host's part, not the engine): creates the scene's start
 // object, runs frames, and reads typed commands on standard input:
 //   click NAME | input NAME TEXT | key KEYCODE | wait SECONDS | dump | quit
+//   (NAME#N: the Nth active object of that name or path, from 1, in the order dump prints them)
 //   drag NAME SECONDS X1 Y1 X2 Y2 ... (a finger pressed on NAME at screen point X1 Y1, sliding through
 //     the points in that many seconds, then lifted)
 //   place CLASS (a new object carrying the game's component CLASS, as a scene places it)

@@ -21,6 +21,7 @@ namespace Oblefen.Tests
             foreach (TaskType type in Enum.GetValues(typeof(TaskType)))
                 for (Task task; (task = GData.GetTask(type)) != null; ) GData.ReleaseTask(task);
             TitleWnd.m_CurrentConnection = null;
+            Oblefen.Tasks.TitleTask.CancelResendProtocol();
             new GameObject("GameMainObject").AddComponent<GameMainObject>();
             Runtime.Frame();
         }
@@ -73,6 +74,13 @@ namespace Oblefen.Tests
         }
 
         public string Output { get { lock (m_Lines) return string.Join("\n", m_Lines); } }
+
+        /// <summary>Types a line on the program's standard input.</summary>
+        public void Type(string line)
+        {
+            m_Process.StandardInput.WriteLine(line);
+            m_Process.StandardInput.Flush();
+        }
 
         public bool WaitFor(string text)
         {

@@ -15,11 +15,17 @@ public class UISlider : MonoBehaviour
     /// <summary>The number of stops along the slider (0: any value).</summary>
     public int numberOfSteps;
 
-    /// <summary>The slider's position, from 0 to 1.</summary>
+    /// <summary>The slider's position, from 0 to 1; a change is told to the window above it (OnSliderChange, with the new value).</summary>
     public float sliderValue
     {
         get { return m_Value; }
-        set { m_Value = value < 0f ? 0f : value > 1f ? 1f : value; }
+        set
+        {
+            float v = Mathf.Clamp01(value);
+            if (v == m_Value) return;
+            m_Value = v;
+            for (Transform t = transform.parent; t != null; t = t.parent) t.gameObject.SendMessage("OnSliderChange", v);
+        }
     }
 }
 

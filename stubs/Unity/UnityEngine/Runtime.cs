@@ -15,14 +15,18 @@ namespace UnityEngine
         /// <summary>The objects at the top of the tree.</summary>
         public static Transform[] Roots() { return m_Roots.ToArray(); }
 
-        /// <summary>An active object by name or slash-separated path from a root, or null.</summary>
+        /// <summary>An active object by name or slash-separated path from a root, or null; "NAME#N" is
+        /// the Nth (from 1) active object of that name or path, in the order of the tree.</summary>
         public static GameObject Find(string path)
         {
+            int hash = path.LastIndexOf('#'), n;
+            if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out n)) n = 1;
+            else path = path.Substring(0, hash);
             foreach (Transform root in Roots())
                 foreach (Transform t in Walk(root))
                 {
                     string full = PathOf(t);
-                    if (t.gameObject.activeInHierarchy && (t.gameObject.name == path || full == path || full.EndsWith("/" + path)))
+                    if (t.gameObject.activeInHierarchy && (t.gameObject.name == path || full == path || full.EndsWith("/" + path)) && --n == 0)
                         return t.gameObject;
                 }
             return null;

@@ -82,6 +82,9 @@ namespace TELRELIN.NetworkTasks
                 if (link.connect.IsCompleted && link.client.Connected)
                 {
                     ConnectStatus = ConnectStatus.Connected;
+                    // What could not be sent while the link was down goes out again, after the log-in, from the main task's queue.
+                    foreach (ProtocolBase kept in m_C2M_BackupList) m_C2M_Queue.Enqueue(kept);
+                    m_C2M_BackupList.Clear();
                     Thread reader = new Thread(() => Read(link));
                     reader.IsBackground = true;
                     reader.Start();
