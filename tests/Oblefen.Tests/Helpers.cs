@@ -53,6 +53,17 @@ namespace Oblefen.Tests
                     Assert.Equal((uint)item["uNum"], GData.PlayerParams.m_ItemDatas[(long)item["lUniqID"]].uNum);
         }
 
+        /// <summary>The server stand-in with the shipped replies on the port, the text from in them turned to to.</summary>
+        public static Proc ShippedServer(int port, string from = null, string to = null)
+        {
+            string replies = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies.json")).Replace("\"wPort\": 7100", "\"wPort\": " + port);
+            string file = Path.Combine(Path.GetTempPath(), "replies-" + port + ".json");
+            File.WriteAllText(file, from == null ? replies : replies.Replace(from, to));
+            Proc server = new Proc("GameServer", port + " " + file);
+            Assert.True(server.WaitFor("listening"));
+            return server;
+        }
+
         public static int FreePort()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

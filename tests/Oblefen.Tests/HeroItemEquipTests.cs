@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Oblefen.Tasks;
 using TELRELIN.GameData;
 using UnityEngine;
@@ -16,11 +15,7 @@ namespace Oblefen.Tests
         void LogIn(string from = null, string to = null)
         {
             int port = Game.FreePort();
-            string replies = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies.json")).Replace("\"wPort\": 7100", "\"wPort\": " + port);
-            string file = Path.Combine(Path.GetTempPath(), "replies-" + port + ".json");
-            File.WriteAllText(file, from == null ? replies : replies.Replace(from, to));
-            m_Server = new Proc("GameServer", port + " " + file);
-            Assert.True(m_Server.WaitFor("listening"));
+            m_Server = Game.ShippedServer(port, from, to);
             Game.Start();
             LoginTests.PointAt(port);
             TitleTask.m_TitleWnd.m_AccountInput.text = "player-1";

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using TELRELIN.GameData;
 using UnityEngine;
 using Xunit;
@@ -19,11 +18,7 @@ namespace Oblefen.Tests
         void LogIn(string from = null, string to = null)
         {
             int port = Game.FreePort();
-            string replies = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies.json")).Replace("\"wPort\": 7100", "\"wPort\": " + port);
-            string file = Path.Combine(Path.GetTempPath(), "replies-" + port + ".json");
-            File.WriteAllText(file, from == null ? replies : replies.Replace(from, to));
-            m_Server = new Proc("GameServer", port + " " + file);
-            Assert.True(m_Server.WaitFor("listening"));
+            m_Server = Game.ShippedServer(port, from, to);
             GData.PlayerParams = new FY.PlayerParams();
             Game.Start();
             LoginTests.LogIn(port);
