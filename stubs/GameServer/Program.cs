@@ -76,8 +76,10 @@ static class Program
                     Send(client, replies);
                 }
             }
-            catch (Exception e) when (e is IOException || e is ObjectDisposedException)
+            // A link dropped while a reply is being sent ends the session, not the server.
+            catch (Exception e) when (e is IOException || e is InvalidOperationException)
             {
+                Console.WriteLine("link closed: " + e.Message);
             }
         }
         Console.WriteLine("disconnected");
