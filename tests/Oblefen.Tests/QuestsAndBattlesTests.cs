@@ -38,7 +38,7 @@ namespace Oblefen.Tests
             Runtime.Frame();
         }
 
-        static string Text(string path)
+        internal static string Text(string path)
         {
             GameObject go = Runtime.Find(path);
             return go == null ? null : go.GetComponent<UILabel>().text;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using TELRELIN.GameData;
 using UnityEngine;
 using Xunit;
+using static Oblefen.Tests.QuestsAndBattlesTests;
 
 namespace Oblefen.Tests
 {
@@ -37,12 +38,6 @@ namespace Oblefen.Tests
             Runtime.Frame();
             Runtime.Find(path).SendMessage("OnClick");
             Runtime.Frame();
-        }
-
-        static string Text(string path)
-        {
-            GameObject go = Runtime.Find(path);
-            return go == null ? null : go.GetComponent<UILabel>().text;
         }
 
         /// <summary>The server got the request, the game running on.</summary>

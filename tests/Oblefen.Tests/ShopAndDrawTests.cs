@@ -35,7 +35,7 @@ namespace Oblefen.Tests
             Runtime.Find(path).SendMessage("OnClick");
         }
 
-        static string Text(string path)
+        internal static string Text(string path)
         {
             Assert.True(Game.RunUntil(() => Runtime.Find(path) != null), path);
             return Runtime.Find(path).GetComponent<UILabel>().text;

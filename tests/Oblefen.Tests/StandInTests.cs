@@ -5,6 +5,7 @@ using Oblefen.Tasks;
 using TELRELIN.NetworkTasks;
 using UnityEngine;
 using Xunit;
+using static Oblefen.Tests.ShopAndDrawTests;
 
 namespace Oblefen.Tests
 {
@@ -37,12 +38,6 @@ namespace Oblefen.Tests
             Assert.True(Game.RunUntil(() => Runtime.Find(path) != null), path);
             Runtime.Frame();
             Runtime.Find(path).SendMessage("OnClick");
-        }
-
-        static string Text(string path)
-        {
-            Assert.True(Game.RunUntil(() => Runtime.Find(path) != null), path);
-            return Runtime.Find(path).GetComponent<UILabel>().text;
         }
 
         [Fact]
