@@ -1,10 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 using TELRELIN.GameData;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+using TELRELIN.NetworkTasks;
 
 /// <summary>
 /// The store's gem packages (the _IAB_ table). A package is bought from the phone's store through
-/// FY.Native; the server credits the gems once the store's receipt reaches it (M2C_InAppBilling).
+/// FY.Native; the server credits the gems once the store's receipt reaches it (M2C_InAppBilling). In JP
+/// the server is asked first (C2M_JPBillingCheckConnect), and its answer buys the package chosen.
 /// </summary>
 public class BuyPointWnd : GeneralWnd<BuyPointWnd>
 {
@@ -43,7 +46,8 @@ public class BuyPointWnd : GeneralWnd<BuyPointWnd>
             UIEventListener.Get(ListItemObj.Create(m_BuyBtnList, pProduct, _STRINGDATA_.GetString(75)).gameObject).onClick = go =>
             {
                 m_pProduct = pProduct;
-                GoAskToBuy();
+                if (GData.CheckCountry_JP()) NetworkTask.PostPacket(new C2M_JPBillingCheckConnect());
+                else GoAskToBuy();
             };
         }
     }

@@ -168,6 +168,28 @@ namespace Oblefen.Tests
             Assert.Equal("gems_60", iab.pProduct);
             Assert.Equal("gems_60", GData.PlayerParams.m_UnCashData[iab.pToken].pProduct);
             Assert.Equal("50", Text("m_PointLabel"));
+            Assert.DoesNotContain("C2M_JPBillingCheckConnect", m_Server.Output);
+        }
+
+        [Fact]
+        public void InJapanAPackageIsBoughtWhenTheServerAnswersItsCheck()
+        {
+            GameMainObject.g_Country = "JP";
+            try
+            {
+                Click("m_ShopStreetBtn");
+                Click("ShopStreetWnd/m_BuyPointBtn");
+                int nIabs = BuyPointWnd.m_Iabs.Count;
+                Click("m_BuyBtnList/ListItemObj#2");
+                Sent("C2M_JPBillingCheckConnect {}");
+                Assert.True(Game.RunUntil(() => BuyPointWnd.m_Iabs.Count == nIabs + 1));
+                Assert.Equal("gems_300", BuyPointWnd.m_Iabs[nIabs].pProduct);
+                Assert.Equal("50", Text("m_PointLabel"));
+            }
+            finally
+            {
+                GameMainObject.g_Country = "TW";
+            }
         }
 
         [Fact]
@@ -239,8 +261,11 @@ namespace Oblefen.Tests
         {
             Click("m_APLabel");
             Click("RecoverApWnd/m_BuyBtns0");
+            Assert.True(Game.RunUntil(() => Text("UseAPNumWnd/m_SellNumLabel") == "1"));
+            Assert.Equal("50", Text("UseAPNumWnd/m_RecoveredAP"));
             Click("UseAPNumWnd/m_PlusBtn");
-            Click("UseAPNumWnd/m_PlusBtn");
+            Assert.Equal("2", Text("UseAPNumWnd/m_SellNumLabel"));
+            Assert.Equal("60", Text("UseAPNumWnd/m_RecoveredAP"));
             Click("UseAPNumWnd/m_UseBtn");
             Assert.Equal("Use AP potion S x2?", Text("AlertYesNo/m_Message"));
             Click("AlertYesNo/m_YesBtn");

@@ -159,6 +159,7 @@ namespace TELRELIN.Network
         C2M_InjectEquipBuff,
         C2M_InjectionItem,
         C2M_ItemMeltingPot,
+        C2M_JPBillingCheckConnect,
         C2M_LoadEquipBuffData,
         C2M_LoadGiftBoxList,
         C2M_LoadMailData,

@@ -15,7 +15,7 @@ public class UISlider : MonoBehaviour
     /// <summary>The number of stops along the slider (0: any value).</summary>
     public int numberOfSteps;
 
-    /// <summary>The slider's position, from 0 to 1; a change is told to the window above it (OnSliderChange, with the new value).</summary>
+    /// <summary>The slider's position, from 0 to 1; it is told to the window above it (OnSliderChange, with the value) at the start and on a change.</summary>
     public float sliderValue
     {
         get { return m_Value; }
@@ -24,8 +24,15 @@ public class UISlider : MonoBehaviour
             float v = Mathf.Clamp01(value);
             if (v == m_Value) return;
             m_Value = v;
-            for (Transform t = transform.parent; t != null; t = t.parent) t.gameObject.SendMessage("OnSliderChange", v);
+            TellWindow();
         }
+    }
+
+    void Start() { TellWindow(); }
+
+    void TellWindow()
+    {
+        for (Transform t = transform.parent; t != null; t = t.parent) t.gameObject.SendMessage("OnSliderChange", m_Value);
     }
 }
 

@@ -77,6 +77,14 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		}
 	}
 
+	public class C2M_JPBillingCheckConnect : ProtocolBase
+	{
+		public C2M_JPBillingCheckConnect()
+		{
+			ID = ProtocolID.C2M_JPBillingCheckConnect;
+		}
+	}
+
 	public class M2C_JPBillingCheckConnect : ProtocolBase
 	{
 		public M2C_JPBillingCheckConnect()
