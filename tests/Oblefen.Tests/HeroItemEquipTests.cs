@@ -17,9 +17,7 @@ namespace Oblefen.Tests
             int port = Game.FreePort();
             m_Server = Game.ShippedServer(port, from, to);
             Game.Start();
-            LoginTests.PointAt(port);
-            TitleTask.m_TitleWnd.m_AccountInput.text = "player-1";
-            Click("m_LoginBtn");
+            LoginTests.LogIn(port);
             Assert.True(Game.RunUntil(() => GeneralWnd<MainWnd>.m_Self != null && GData.PlayerParams.m_ItemDatas.ContainsKey(80025)));
         }
 

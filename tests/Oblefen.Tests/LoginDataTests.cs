@@ -20,9 +20,7 @@ namespace Oblefen.Tests
             Assert.True(m_Server.WaitFor("listening"));
             GData.PlayerParams = new FY.PlayerParams();
             Game.Start();
-            LoginTests.PointAt(7100);
-            TitleTask.m_TitleWnd.m_AccountInput.text = "player-1";
-            Click("m_LoginBtn");
+            LoginTests.LogIn(7100);
             if (bTerms) Click("m_AgreeBtn");
             Assert.True(Game.RunUntil(() => m_Server.Output.Contains("recv C2M_LoadServerSet {}")));
             Assert.True(Game.RunUntil(() => MainScreen.self != null && MainScreen.self.m_ServerSet != null && GeneralWnd<MainWnd>.m_Self != null));

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Oblefen.Tasks;
 using TELRELIN.GameData;
 using UnityEngine;
@@ -13,19 +12,14 @@ namespace Oblefen.Tests
     {
         Proc m_Server;
 
-        /// <summary>Logs in from fresh player data against the shipped replies, the text from in them turned to to.</summary>
+        /// <summary>Logs in from fresh player data against the shipped replies on a free port, the text from in them turned to to.</summary>
         void LogIn(string from = null, string to = null)
         {
-            string replies = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies.json"));
-            string file = Path.Combine(Path.GetTempPath(), "replies-slips-" + Environment.ProcessId + ".json");
-            File.WriteAllText(file, from == null ? replies : replies.Replace(from, to));
-            m_Server = new Proc("GameServer", "7100 " + file);
-            Assert.True(m_Server.WaitFor("listening"));
+            int port = Game.FreePort();
+            m_Server = Game.ShippedServer(port, from, to);
             GData.PlayerParams = new FY.PlayerParams();
             Game.Start();
-            LoginTests.PointAt(7100);
-            TitleTask.m_TitleWnd.m_AccountInput.text = "player-1";
-            Click("m_LoginBtn");
+            LoginTests.LogIn(port);
             Assert.True(Game.RunUntil(() => GeneralWnd<MainWnd>.m_Self != null && GData.PlayerParams.m_ItemDatas.ContainsKey(80025)));
         }
 

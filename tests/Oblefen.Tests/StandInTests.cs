@@ -27,9 +27,7 @@ namespace Oblefen.Tests
 
         void LogIn()
         {
-            Assert.True(Game.RunUntil(() => TitleTask.m_TitleWnd != null));
-            TitleTask.m_TitleWnd.m_AccountInput.text = "player-1";
-            Click("m_LoginBtn");
+            LoginTests.LogIn(7100);
             Assert.True(Game.RunUntil(() => GeneralWnd<MainWnd>.m_Self != null && GData.PlayerParams.m_HeroDatas.Count >= 2));
         }
 
