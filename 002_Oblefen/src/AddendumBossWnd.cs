@@ -21,8 +21,8 @@ public class AddendumBossWnd : GeneralWnd<AddendumBossWnd>
         {
             m_HeroBigPic.LoadAndSetIconExbyCharaPic(GData.PlayerParams.GetCharaPic(oData), SetMainHeroPicEx, null, true, false);
         }
-        UIEventListener.Get(m_FinishBtn).onClick += CloseWnd;
-        UIEventListener.Get(m_ChallengeBtn).onClick += ChallengeBtn;
+        UIEventListener.Get(m_FinishBtn).onClick = CloseWnd;
+        UIEventListener.Get(m_ChallengeBtn).onClick = ChallengeBtn;
     }
 
     private void CloseWnd(GameObject obj)

@@ -71,7 +71,7 @@ public class CombineItemViewObj : MonoBehaviour
         if (m_CombineItemData != null)
         {
             //消耗物资 
-
+            m_CheckItem = true;
             for (int i = 0; i < m_CombineItemData.uItemID.Length; i++)
             {
                 if (m_CombineItemData.uItemID[i] != 0)

@@ -654,6 +654,7 @@ public class CombineWnd : GeneralWnd<CombineWnd>
                     break;
             }
         }
+        this.m_tempstring = string.Empty;
         switch (this.m_CombineItemData.uAppointNumerical)
         {
             case 1:

@@ -117,7 +117,7 @@ public class DailyGiftWnd : MonoBehaviour
     public void UpdateDailyGiftItems()
     {
         this.m_DailyGiftData = TELRELIN.GameData._GAMEDATA_<uint, TELRELIN.GameData._SPECIALITEMDATA_>.GetData(GData.PlayerParams.GetDailyGiftIDByMonth());
-        System.DateTime now = System.DateTime.Now;
+        System.DateTime now = new System.DateTime(GData.PlayerParams.GetServerTimeTicks());
         for (int i = 0; i < 0x1f; i++)
         {
             if (i > (System.DateTime.DaysInMonth(now.Year, now.Month) - 1))

@@ -293,7 +293,7 @@ public class DrawCardObj : GeneralWnd<DrawCardObj>
 
     IEnumerator GetPic()
     {
-        if (!DrawCardWnd_New.g_PicReady)
+        while (!DrawCardWnd_New.g_PicReady)
         {
             yield return new WaitForEndOfFrame();
         }

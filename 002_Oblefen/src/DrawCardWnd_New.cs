@@ -253,7 +253,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 			{
 				if (data.drawcardSchedule.bannerPicId >= 0)
 				{
-					DrawCardWnd_New.g_PicURLDic.Add(data.drawcardSchedule.bannerPicId, new Texture2D(1, 1));
+					DrawCardWnd_New.g_PicURLDic[data.drawcardSchedule.bannerPicId] = new Texture2D(1, 1);
 				}
 			}
 			foreach (int data in Enumerable.ToList<int>(DrawCardWnd_New.g_PicURLDic.Keys))
@@ -265,6 +265,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 				{
 					DrawCardWnd_New.g_PicURLDic[data] = www.texture;
 				}
+				www.Dispose();
 			}
 			DrawCardWnd_New.g_PicReady = true;
 			TELRELIN.NetworkTasks.NetworkTask.DestroyConnectingObject();
@@ -297,7 +298,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 	{
 		foreach (DrawCardHeroObj current in this.m_HeroViewList)
 		{
-			current.m_HeroAni.gameObject.transform.rotation = new Quaternion(0f, (float)((!bleft) ? 0 : 180), 0f, 0f);
+			current.m_HeroAni.gameObject.transform.rotation = Quaternion.Euler(new Vector3(0f, (float)((!bleft) ? 0 : 180), 0f));
 			string charaSDPicID = GData.PlayerParams.GetCharaSDPicID(current.m_HeroData.uXID, current.m_HeroData.IsAwakeSDSet());
 			current.m_HeroAni.namePrefix = charaSDPicID + "r-";
 			current.m_HeroPic.MakePixelPerfect();
@@ -411,6 +412,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 
 	public void ShowDrawCardLog()
 	{
+		base.StopCoroutine("CreateDrawCardHeroObj");
 		if (this.m_DrawCardLogGrid.transform.childCount != 0)
 		{
 			for (int i = 0; i < this.m_DrawCardLogGrid.transform.childCount; i++)
@@ -423,7 +425,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 		}
 		if (GData.PlayerParams.CheckNewHandFlag(PlayerDBData.NEW_HAND_FLAG.INITED_DRAWCARD))
 		{
-			base.StartCoroutine(this.CreateDrawCardHeroObj());
+			base.StartCoroutine("CreateDrawCardHeroObj");
 		}
 	}
 

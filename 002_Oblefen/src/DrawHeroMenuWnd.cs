@@ -120,6 +120,7 @@ public class DrawHeroMenuWnd : MonoBehaviour
     public void CreateHeroBallNew(TELRELIN.Network.Protocols.GameClient.GameServer.DrawCardInfo[] drawCardList, byte currencyType, TELRELIN.Network.Protocols.GameClient.GameServer.DB_SPDRAW_CARD_DATA spDrawCardData, TELRELIN.Network.Protocols.GameClient.GameServer.DrawCardLog[] drawCardLogs)
     {
         int totalSort = 0;
+        totalTimes = 0;
         MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.NULL, BackKeys.BackBtnType.DRAW_CARD_MENU);
         gameObject.SetActive(true);
         ClearList();

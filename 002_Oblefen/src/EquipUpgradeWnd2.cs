@@ -770,7 +770,7 @@ public class EquipUpgradeWnd2 : GeneralWnd<EquipUpgradeWnd2> {
 
         int num = m_OldTarget.GetSelectNum();
         m_UseNum.text = num.ToString();
-        m_Slider.numberOfSteps = (num > 0) ? num + 1 : 0;
+        m_Slider.numberOfSteps = (m_OldTarget.m_ItemDBData.uNum > 0) ? (int)m_OldTarget.m_ItemDBData.uNum + 1 : 0;
         m_Slider.sliderValue = num * 1f / m_OldTarget.m_ItemDBData.uNum;
     }
 

@@ -129,7 +129,7 @@ public class EquipWnd_Ver2 : GeneralWnd<EquipWnd_Ver2>
         }
         m_HeroSDPic.MakePixelPerfect();
 
-        m_HeroSDPic.gameObject.transform.localRotation = page == (byte)Page.WEAPON ? new UnityEngine.Quaternion(0, 0, 0, 0) : new UnityEngine.Quaternion(0, 180, 0, 0);
+        m_HeroSDPic.gameObject.transform.localRotation = page == (byte)Page.WEAPON ? UnityEngine.Quaternion.identity : new UnityEngine.Quaternion(0, 180, 0, 0);
     }
 
     public void SetEquipSprite()

@@ -359,7 +359,7 @@ public class InteractiveWnd : GeneralWnd<InteractiveWnd>
         long lAllRange = 0;
         bool bFirst = true;
         ProtoHero PHero = new ProtoHero(m_InteractiveHeroDBData);
-        Vector4 Area = GData.PlayerParams.GetCharaPic(PHero.uXID, PHero.bAwakeSet) == PHero.GroupData.pAwakePicID ?
+        Vector4 Area = GData.PlayerParams.GetCharaPic(PHero.uXID, PHero.bAwakeSet) == string.Format("{0}/", "ResDATA/MERC/" + PHero.GroupData.pAwakePicID) ?
             new Vector4(PHero.GroupData.sATouchArea[0], PHero.GroupData.sATouchArea[1], PHero.GroupData.sATouchArea[2], PHero.GroupData.sATouchArea[3]) :
             new Vector4(PHero.GroupData.sTouchArea[0], PHero.GroupData.sTouchArea[1], PHero.GroupData.sTouchArea[2], PHero.GroupData.sTouchArea[3]);
         float nPicX = Area.x;
@@ -386,7 +386,7 @@ public class InteractiveWnd : GeneralWnd<InteractiveWnd>
            fNewPosX = pressPos.x * Xrate - 360;
            fNewPosY = pressPos.y * Yrate - 640;
 
-           m_Hand.transform.position = new Vector3(fNewPosX, fNewPosY, m_Hand.transform.position.z);
+           m_Hand.transform.localPosition = new Vector3(fNewPosX, fNewPosY, m_Hand.transform.localPosition.z);
 
            bool bMove = ((fNewPosX - fOldPosX) > 1.0f || (fNewPosX - fOldPosX) < -1.0f || (fNewPosY - fOldPosY) > 1.0f || (fNewPosY - fOldPosY) < -1.0f);
 		   if (fNewPosX < rightLine && fNewPosX > leftLine && fNewPosY < upLine && fNewPosY > downLine && bMove == true )

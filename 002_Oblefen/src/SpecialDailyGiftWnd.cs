@@ -74,6 +74,7 @@ public class SpecialDailyGiftWnd : MonoBehaviour
         {
             this.m_AnnTexture.mainTexture = www.texture;
         }
+        www.Dispose();
     }
 
     public void UpdateDailyGiftItems()
@@ -100,7 +101,7 @@ public class SpecialDailyGiftWnd : MonoBehaviour
                 if (data != null)
                 {
                     this.m_ItemObjList[i].GetComponent<SpecialDailyGiftObj>().m_ItemPic.LoadAndSetIconExbyItemIcon(data.pIcon, data.pPath, null, null);
-                    this.m_ItemObjList[i].m_LastDay.SetActive(i < this.m_GetGiftCount);
+                    this.m_ItemObjList[i].m_LastDay.SetActive((i < this.m_GetGiftCount) && (i != (this.m_GetGiftCount - 1)));
                 }
             }
         }
@@ -167,7 +168,7 @@ public class SpecialDailyGiftWnd : MonoBehaviour
         if (index > 2)
         {
             moveY = ((this.m_DraggablePanel.panel.clipRange.y - this.m_ItemObjList[index - 1].gameObject.transform.localPosition.y) - 50f) / frameCount;
-            for (int frame = 0; frame <= frameCount; frame++)
+            for (int frame = 0; frame < frameCount; frame++)
             {
                 this.m_DraggablePanel.gameObject.transform.localPosition += new Vector3(0f, moveY, 0f);
                 this.m_DraggablePanel.panel.clipRange -= new Vector4(0f, moveY, 0f, 0f);
@@ -202,16 +203,16 @@ public class SpecialDailyGiftWnd : MonoBehaviour
             if (index >= 1)
             {
                 moveY = (this.m_DraggablePanel.panel.clipRange.y - this.m_ItemObjList[index].gameObject.transform.localPosition.y) / frameCount;
-                for (int frame = 0; frame <= frameCount; frame++)
+                for (int frame = 0; frame < frameCount; frame++)
                 {
                     this.m_DraggablePanel.gameObject.transform.localPosition += new Vector3(0f, moveY, 0f);
                     this.m_DraggablePanel.panel.clipRange -= new Vector4(0f, moveY, 0f, 0f);
                     yield return new WaitForSeconds(0.02f);
                 }
             }
-            this.m_ItemObjList[this.m_GetGiftCount].m_Tween.from = new Vector3(this.m_ItemObjList[index].m_Tween.to.x,
-                this.m_ItemObjList[index].m_Tween.transform.localPosition.y,
-                this.m_ItemObjList[index].m_Tween.transform.localPosition.z);
+            this.m_ItemObjList[this.m_GetGiftCount].m_Tween.from = new Vector3(this.m_ItemObjList[this.m_GetGiftCount].m_Tween.to.x,
+                this.m_ItemObjList[this.m_GetGiftCount].m_Tween.transform.localPosition.y,
+                this.m_ItemObjList[this.m_GetGiftCount].m_Tween.transform.localPosition.z);
             SpecialDailyGiftObj nextObj = this.m_ItemObjList[this.m_GetGiftCount];
             nextObj.m_Tween.to += new Vector3(-20f, 0f, 0f);
             this.m_ItemObjList[this.m_GetGiftCount].m_Tween.Play(true);

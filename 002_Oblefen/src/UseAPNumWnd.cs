@@ -66,7 +66,7 @@ public class UseAPNumWnd : GeneralWnd<UseAPNumWnd>
 
         int ownApItemNum                    = (int)GData.PlayerParams.GetItemNum(m_uApItemXID);
         m_Slider.numberOfSteps              = ownApItemNum > nStep ? nStep : ownApItemNum;             //显示滑杆
-        m_Slider.sliderValue = (float)needAPStep / (float)m_Slider.numberOfSteps;               //显示应该到达的值
+        m_Slider.sliderValue = (float)needAPStep / (float)Math.Max(1, m_Slider.numberOfSteps - 1);               //显示应该到达的值
         //----------------------------
         m_ItemData                          = GameData._GAMEDATA_<uint, GameData._ITEMDATA_>.GetData(m_uApItemXID);
         m_Icon.LoadAndSetIconExbyItemIcon(m_ItemData.pIcon, m_ItemData.pPath);

@@ -129,6 +129,20 @@ namespace Oblefen.Tests
         }
 
         [Fact]
+        public void AnAwakenedMainHerosHeadIsRubbedWithinItsAwakeTouchArea()
+        {
+            LogIn();
+            Click("m_ChangeMainHeroWnd/m_HeroList/70002");
+            Assert.True(Game.RunUntil(() => MainScreen.self.m_MainHeroPic.spriteName == "ResDATA/MERC/2_awake/"));
+            Click("m_InteractiveBtn");
+            Rub();
+            Click("m_YesBtn");
+            Note(3837);
+            Rub();
+            Received("C2M_PrincessMaker {uXID=2, bAction=7}");
+        }
+
+        [Fact]
         public void GivingAPresentShowsTheHerosNewValueAndAnswer()
         {
             LogIn();

@@ -64,6 +64,17 @@ namespace Oblefen.Tests
             return server;
         }
 
+        /// <summary>What the game reported on its error output while the action ran.</summary>
+        public static string Errors(Action action)
+        {
+            TextWriter console = Console.Error;
+            StringWriter errors = new StringWriter();
+            Console.SetError(errors);
+            try { action(); }
+            finally { Console.SetError(console); }
+            return errors.ToString();
+        }
+
         public static int FreePort()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

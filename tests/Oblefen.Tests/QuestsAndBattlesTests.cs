@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using Oblefen.Tasks;
 using TELRELIN.GameData;
 using UnityEngine;
@@ -191,12 +192,16 @@ namespace Oblefen.Tests
             Assert.Equal(_STRINGDATA_.GetString(10175), Text("m_BattleReportWnd/m_Reward"));
             Assert.True(Game.RunUntil(() => Text("m_BattleReportWnd/m_ItemList/ListItemObj/m_Name") == "Smith stone"));
             Click("m_BattleReportWnd/m_OKBtn");
+            // Hidden and shown again, the window still finishes the battle once.
+            GeneralWnd<AddendumBossWnd>.m_Self.ObjShow(false);
+            GeneralWnd<AddendumBossWnd>.m_Self.ObjShow(true, 1);
             Click("AddendumBossWnd/m_FinishBtn");
             Recv("C2M_CheckBossOpen {}");
             Assert.True(Game.RunUntil(() => Runtime.Find("BattleWnd/m_BossOpenObj") != null));
             Click("BattleWnd/m_BossOpenObj");
             Assert.Null(Runtime.Find("BattleWnd"));
             Assert.True(Runtime.Find("PartyWnd/m_GoBattleLabel").activeSelf);
+            Assert.Single(Regex.Matches(m_Server.Output, "recv C2M_CheckBossOpen"));
         }
 
         [Fact]

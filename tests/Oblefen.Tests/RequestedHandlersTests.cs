@@ -245,5 +245,20 @@ namespace Oblefen.Tests
             Assert.True(Game.RunUntil(() => Runtime.Find("InviteFriendBattleWnd/m_FriendList/ListItemObj") != null));
             Assert.Equal(new[] { "1000010002", "1000010004" }, Lines("InviteFriendBattleWnd/m_FriendList", false));
         }
+
+        [Fact]
+        public void TheInviteListOverTheBossFightIsHandledWithoutAnError()
+        {
+            LogIn();
+            Click("m_BossFightBtn");
+            Assert.True(Game.RunUntil(() => GeneralWnd<BossFightWnd>.m_Self != null));
+            Click("m_MainBtn");
+            Assert.DoesNotContain("Exception", Game.Errors(() =>
+            {
+                Click("m_FriendBtn");
+                Click("FriendWnd/m_InviteBattleBtn");
+                Assert.True(Game.RunUntil(() => Runtime.Find("InviteFriendBattleWnd/m_FriendList/ListItemObj") != null));
+            }));
+        }
     }
 }

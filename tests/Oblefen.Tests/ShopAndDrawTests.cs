@@ -69,6 +69,20 @@ namespace Oblefen.Tests
         }
 
         [Fact]
+        public void DrawsSharingABannerPictureOpenTheirWindow()
+        {
+            int port = Game.FreePort();
+            using (Game.ShippedServer(port, "\"bannerPicId\": -1", "\"bannerPicId\": 7"))
+            {
+                Game.Start();
+                LoginTests.LogIn(port);
+                Click("m_ShopStreetBtn");
+                Click("ShopStreetWnd/m_DrawCardBtn");
+                Assert.True(Game.RunUntil(() => GeneralWnd<DrawCardWnd_New>.m_Self != null));
+            }
+        }
+
+        [Fact]
         public void ItemDrawShowsTheItemAndThePoolOdds()
         {
             OpenDraws();

@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-        internal static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+        public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
         /// <summary>The same rotation scaled to unit length; no rotation when all four are zero.</summary>
         internal Quaternion Normalized()
@@ -43,7 +43,7 @@ namespace UnityEngine
         internal Quaternion Inverse() { return new Quaternion(-x, -y, -z, w); }
 
         /// <summary>Degrees about z, then x, then y.</summary>
-        internal static Quaternion Euler(Vector3 e)
+        public static Quaternion Euler(Vector3 e)
         {
             return Axis(0f, 1f, 0f, e.y).Times(Axis(1f, 0f, 0f, e.x)).Times(Axis(0f, 0f, 1f, e.z));
         }

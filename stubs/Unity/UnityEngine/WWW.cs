@@ -21,6 +21,9 @@ namespace UnityEngine
 
         public bool isDone { get { return true; } }
 
+        /// <summary>Nothing is held: the file was read at once.</summary>
+        public void Dispose() { }
+
         public string text { get { return m_Text; } }
 
         /// <summary>Null: the blank placeholder counts as loaded.</summary>

@@ -151,9 +151,12 @@ namespace Oblefen.Tasks
 					GData.PlayerParams.SetPointsData(recvparam.aPointsData);
 					ReFreshUIData();
 
-					GeneralWnd<GiftBoxWnd>.m_Self.GetGiftSuccess();
-					// The gift list is replaced with the boxes sent in the reply.
-					GeneralWnd<GiftBoxWnd>.m_Self.SetData(recvparam.cGiftBoxDatas, 0);
+					if (GeneralWnd<GiftBoxWnd>.m_Self != null)
+					{
+						GeneralWnd<GiftBoxWnd>.m_Self.GetGiftSuccess();
+						// The gift list is replaced with the boxes sent in the reply.
+						GeneralWnd<GiftBoxWnd>.m_Self.SetData(recvparam.cGiftBoxDatas, 0);
+					}
 					break;
 				case 1:
 					//背包空间不足，无法领取

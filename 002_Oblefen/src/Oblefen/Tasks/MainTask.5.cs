@@ -565,7 +565,7 @@ namespace Oblefen.Tasks
                     }
                     break;
                 case M2C_GetPointCollectionDef.ResultType.FAIL_STATE_ERROR:
-                    if (GeneralWnd<PointCollectionWnd>.m_Self.m_bOnGetDef)
+                    if (GeneralWnd<PointCollectionWnd>.m_Self != null && GeneralWnd<PointCollectionWnd>.m_Self.m_bOnGetDef)
                     {
                         SendNote(5323, null);
                     }

@@ -639,7 +639,7 @@ namespace Oblefen.Tasks
                 // The stamp is stored only while the invite window is open; otherwise the previous
                 // stamp stays.
                 InviteFriendBattleWnd.g_stamp = retProtocol.stamp;
-                if (BossFightWnd.m_Self != null && AlertPartyWnd.m_Self.m_PartyObj.m_HeroSelectWnd != null)
+                if (BossFightWnd.m_Self != null && AlertPartyWnd.m_Self != null && AlertPartyWnd.m_Self.m_PartyObj.m_HeroSelectWnd != null)
                 {
                     AlertPartyWnd.m_Self.m_PartyObj.m_HeroSelectWnd.gameObject.SetActive(false);
                 }

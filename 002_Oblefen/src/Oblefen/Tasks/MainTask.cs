@@ -597,7 +597,7 @@ namespace Oblefen.Tasks
         {
             M2C_GuildAsk recvparam = new M2C_GuildAsk();
             recvparam.Unpack(protocol.Data);
-            if (GeneralWnd<GuildListWnd>.m_Self != null)
+            if (GeneralWnd<GuildListWnd>.m_Self != null && GeneralWnd<GuildDetailWnd>.m_Self != null)
             {
                 GeneralWnd<GuildDetailWnd>.m_Self.CloseGuildDetail(null);
             }

@@ -949,7 +949,7 @@ namespace Oblefen.Tasks
         public void CheckArgeement(uint cServerID, string pAccount, string pTime, string pTicket, byte cSubSet = 0, string pMobileAccount = "")
         {
             ShowTitleWnd((byte)TitleWnd.Page.Connecting);
-            if (WWWResLoader.m_Agreement != null && !WWWResLoader.m_Agreement.isDone)
+            if (WWWResLoader.m_Agreement == null || !WWWResLoader.m_Agreement.isDone)
             {
                 return;
             }
