@@ -33,33 +33,33 @@ namespace Oblefen.Tests
                     Assert.Equal("1234", MainScreen.self.m_MoneyLabel.text);
                 }) },
             // M2C_ChangeSpecialName, result 1: string 3812.
-            { "MainTask.2.cs", Case(new M2C_ChangeSpecialName { result = 1 }, () => Assert.Equal("Not enough affection.", Note)) },
+            { "MainTask.GuildBossAndPrincess.cs", Case(new M2C_ChangeSpecialName { result = 1 }, () => Assert.Equal("Not enough affection.", Note)) },
             // M2C_EnablePlayMoneyTree, enabled: the wish tree window opens.
-            { "MainTask.3.cs", Case(new M2C_EnablePlayMoneyTree { bEnable = true }, () => Assert.True(GeneralWnd<GuildMoneyTreeWnd>.m_Self != null)) },
+            { "MainTask.MailGuildAndHeroUpgrade.cs", Case(new M2C_EnablePlayMoneyTree { bEnable = true }, () => Assert.True(GeneralWnd<GuildMoneyTreeWnd>.m_Self != null)) },
             // M2C_GetBossFightData, result 1: string 4312.
-            { "MainTask.4.cs", Case(new M2C_GetBossFightData { cResult = 1 }, () => Assert.Equal("Not available now.", Note)) },
+            { "MainTask.BossFightImmediateAndHitWall.cs", Case(new M2C_GetBossFightData { cResult = 1 }, () => Assert.Equal("Not available now.", Note)) },
             // M2C_AwakeningRankUp, hero level too low: string 1509.
-            { "MainTask.5.cs", Case(new M2C_AwakeningRankUp { cResult = (byte)M2C_AwakeningRankUp.ResultType.FAIL_HERO_LEVEL_NOT_ENOUGH },
+            { "MainTask.BattlesAndPointCollection.cs", Case(new M2C_AwakeningRankUp { cResult = (byte)M2C_AwakeningRankUp.ResultType.FAIL_HERO_LEVEL_NOT_ENOUGH },
                 () => Assert.Equal("The hero's level is too low.", Note)) },
             // M2C_GetLinkBox: the new link points are stored and string 5224 tells how many were got.
-            { "MainTask.6.cs", Case(new M2C_GetLinkBox { nTotalGet = 30, aAccResData = new M2C_AccResData { nLink = 130 } }, () =>
+            { "MainTask.BattleResultsAndFriends.cs", Case(new M2C_GetLinkBox { nTotalGet = 30, aAccResData = new M2C_AccResData { nLink = 130 } }, () =>
                 {
                     Assert.Equal(130, GData.PlayerParams.m_SelfData.nLink);
                     Assert.Equal("Got 30 link points.", Note);
                 }) },
             // M2C_ChangeMainHero, hero not found: string 1409.
-            { "MainTask.7.cs", Case(new M2C_ChangeMainHero { GetAndSetResult = M2C_ChangeMainHero.RESULT.ERROR_HERO_NOT_FOUND },
+            { "MainTask.ItemsAndFriends.cs", Case(new M2C_ChangeMainHero { GetAndSetResult = M2C_ChangeMainHero.RESULT.ERROR_HERO_NOT_FOUND },
                 () => Assert.Equal("This hero cannot be chosen.", Note)) },
             // M2C_BuyPvPBattleCount, result 1: string 8235.
-            { "MainTask.8.cs", Case(new M2C_BuyPvPBattleCount { result = 1 }, () => Assert.Equal("Not enough gems.", Note)) },
+            { "MainTask.QuestsAdventureAndPvP.cs", Case(new M2C_BuyPvPBattleCount { result = 1 }, () => Assert.Equal("Not enough gems.", Note)) },
             // M2C_GetEventShopSchedule: the event shop's schedule is stored.
-            { "MainTask.9.cs", Case(new M2C_GetEventShopSchedule { eventShopData = new DB_EVENTSHOPSCHEDULE_DATA { lID = 9, uCoinItem = 2001 } }, () =>
+            { "MainTask.DataLoadsEquipAndPeachTree.cs", Case(new M2C_GetEventShopSchedule { eventShopData = new DB_EVENTSHOPSCHEDULE_DATA { lID = 9, uCoinItem = 2001 } }, () =>
                 {
                     Assert.Equal(9, GData.PlayerParams.m_EventShopSchedule.lID);
                     Assert.Equal(2001u, GData.PlayerParams.m_EventShopSchedule.uCoinItem);
                 }) },
             // M2C_GetCasinoGamblerData, result 0: the casino window opens.
-            { "MainTask.10.cs", Case(new M2C_GetCasinoGamblerData { cResult = 0 }, () => Assert.True(GeneralWnd<CasinoWnd>.m_Self != null)) },
+            { "MainTask.ShopCasinoAndReconnect.cs", Case(new M2C_GetCasinoGamblerData { cResult = 0 }, () => Assert.True(GeneralWnd<CasinoWnd>.m_Self != null)) },
         };
 
         static Tuple<ProtocolBase, Action> Case(ProtocolBase message, Action check) { return Tuple.Create(message, check); }
@@ -75,15 +75,15 @@ namespace Oblefen.Tests
 
         [Theory]
         [InlineData("MainTask.cs")]
-        [InlineData("MainTask.2.cs")]
-        [InlineData("MainTask.3.cs")]
-        [InlineData("MainTask.4.cs")]
-        [InlineData("MainTask.5.cs")]
-        [InlineData("MainTask.6.cs")]
-        [InlineData("MainTask.7.cs")]
-        [InlineData("MainTask.8.cs")]
-        [InlineData("MainTask.9.cs")]
-        [InlineData("MainTask.10.cs")]
+        [InlineData("MainTask.GuildBossAndPrincess.cs")]
+        [InlineData("MainTask.MailGuildAndHeroUpgrade.cs")]
+        [InlineData("MainTask.BossFightImmediateAndHitWall.cs")]
+        [InlineData("MainTask.BattlesAndPointCollection.cs")]
+        [InlineData("MainTask.BattleResultsAndFriends.cs")]
+        [InlineData("MainTask.ItemsAndFriends.cs")]
+        [InlineData("MainTask.QuestsAdventureAndPvP.cs")]
+        [InlineData("MainTask.DataLoadsEquipAndPeachTree.cs")]
+        [InlineData("MainTask.ShopCasinoAndReconnect.cs")]
         public void ServerMessageReachesItsHandlerThroughTheTable(string file)
         {
             Game.Start();

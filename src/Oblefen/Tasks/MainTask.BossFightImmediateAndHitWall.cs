@@ -16,8 +16,6 @@ using FY;
 using FY.Battle;
 
 
-#region Namespace Oblefen.Tasks
-
 namespace Oblefen.Tasks
 {
     public partial class MainTask : Task
@@ -844,5 +842,3 @@ namespace Oblefen.Tasks
 		}
     }
 }
-
-#endregion
