@@ -137,8 +137,8 @@ public class CombineWnd : GeneralWnd<CombineWnd>
         {
             return;
         }
-        _HERODATA_ data2 = _GAMEDATA_<uint, _HERODATA_>.GetData(data.uHeroXID);
-        if (data2 == null)
+        _HERODATA_ hero = _GAMEDATA_<uint, _HERODATA_>.GetData(data.uHeroXID);
+        if (hero == null)
         {
             return;
         }
@@ -208,7 +208,7 @@ public class CombineWnd : GeneralWnd<CombineWnd>
             this.UpdateItemDetailWidges();
         }
     }
-    public void CombineYes(int num)
+    public void CombineYes(int count)
     {
         if (this.m_ChoiceItemID == 0u)
         {
@@ -222,7 +222,7 @@ public class CombineWnd : GeneralWnd<CombineWnd>
         {
             ItemID = this.m_ChoiceItemID,
             HeroID = this.m_ChoiceHeroID,
-            Num = num
+            Num = count
         });
     }
     public void ChangeCombinType(CombineWnd.CombineType type)
@@ -282,7 +282,7 @@ public class CombineWnd : GeneralWnd<CombineWnd>
                 this.m_RuleBtn.SetActive(false);
                 this.m_HeromMoonRabbit.SetActive(false);
                 this.m_SortConditionWnd.SetActive(false);
-                this.m_SelectHeroType = 3;
+                this.m_SelectHeroType = (byte)CombineWnd.SortType.PL;
                 if (GData.CheckCountry_JP())
                 {
                     this.m_HeroViewTitlePic.LoadAndSetIconExbyAtlas("herolist_JP", "uiWordForJP", true);
@@ -317,22 +317,22 @@ public class CombineWnd : GeneralWnd<CombineWnd>
     }
     private void SetPicActive(object obj)
     {
-        UISprite uISprite = obj as UISprite;
-        UISpriteAnimation component = uISprite.gameObject.GetComponent<UISpriteAnimation>();
+        UISprite heroPic = obj as UISprite;
+        UISpriteAnimation anim = heroPic.gameObject.GetComponent<UISpriteAnimation>();
         if (obj == null)
         {
             return;
         }
-        _HEROGROUPDATA_ data = _GAMEDATA_<uint, _HEROGROUPDATA_>.GetData(System.Convert.ToUInt32(uISprite.gameObject.name));
+        _HEROGROUPDATA_ data = _GAMEDATA_<uint, _HEROGROUPDATA_>.GetData(System.Convert.ToUInt32(heroPic.gameObject.name));
         if (data == null)
         {
             return;
         }
-        component.namePrefix = data.uSDPicID + "w-";
-        component.framesPerSecond = 8;
-        component.transform.localPosition = new Vector3(448f, -294f, 0f);
-        component.loop = true;
-        NGUITools.SetActive(component.gameObject, true);
+        anim.namePrefix = data.uSDPicID + "w-";
+        anim.framesPerSecond = 8;
+        anim.transform.localPosition = new Vector3(448f, -294f, 0f);
+        anim.loop = true;
+        NGUITools.SetActive(anim.gameObject, true);
     }
 
     #region [ItemCombine]
@@ -382,10 +382,10 @@ public class CombineWnd : GeneralWnd<CombineWnd>
 	{
 		this.m_ItemDetailReset.panel.clipRange = new Vector4(0f, -40f, this.m_ItemDetailReset.panel.clipRange.z, this.m_ItemDetailReset.panel.clipRange.w);
 		this.m_ItemDetailReset.transform.localPosition = new Vector3(0f, 0f, -20f);
-		SpringPanel component = this.m_ItemDetailReset.gameObject.GetComponent<SpringPanel>();
-		if (component != null)
+		SpringPanel springPanel = this.m_ItemDetailReset.gameObject.GetComponent<SpringPanel>();
+		if (springPanel != null)
 		{
-			UnityEngine.Object.Destroy(component);
+			UnityEngine.Object.Destroy(springPanel);
 		}
 		if (this.m_ItemDetailObjList.Count<ItemDetailObj>() != 0)
 		{
@@ -414,43 +414,43 @@ public class CombineWnd : GeneralWnd<CombineWnd>
 		for (int i = 0; i < 5; i++)
 		{
 			ItemDetailObj itemDetailObj = null;
-			int num = 0;
+			int round = 0;
 			while (true)
 			{
-				int num2 = num * 5 + i;
-				if (num2 >= tarItems.Count)
+				int index = round * 5 + i;
+				if (index >= tarItems.Count)
 				{
 					break;
 				}
-				Vector3 center = new Vector3(0f, (float)(-175 * num2), 0f);
+				Vector3 center = new Vector3(0f, (float)(-175 * index), 0f);
 				if (itemDetailObj == null)
 				{
-					ItemDetailObj itemObj = ItemDetailObj.CreateByComebine(this.m_ItemDetailArea.transform, center, tarItems[num2], new ItemDetailObj.ClickItem(this.ClickDetailItem));
+					ItemDetailObj itemObj = ItemDetailObj.CreateByComebine(this.m_ItemDetailArea.transform, center, tarItems[index], new ItemDetailObj.ClickItem(this.ClickDetailItem));
 					this.m_ItemDetailObjList.Add(itemObj);
 					itemDetailObj = itemObj;
 				}
 				else
 				{
-					itemDetailObj = ItemDetailObj.CloneByComebine(itemDetailObj, center, tarItems[num2], new ItemDetailObj.ClickItem(this.ClickDetailItem));
+					itemDetailObj = ItemDetailObj.CloneByComebine(itemDetailObj, center, tarItems[index], new ItemDetailObj.ClickItem(this.ClickDetailItem));
 					this.m_ItemDetailObjList.Add(itemDetailObj);
 				}
 				itemDetailObj.enabled = false;
-				num++;
+				round++;
 			}
 		}
 		this.UpdateItemDetailWidges();
 	}
 	private void UpdateItemDetailWidges()
 	{
-		float num = this.m_ItemDetailReset.panel.clipRange.x - this.m_ItemDetailReset.panel.clipRange.z / 2f;
-		float num2 = this.m_ItemDetailReset.panel.clipRange.x + this.m_ItemDetailReset.panel.clipRange.z / 2f;
-		float num3 = this.m_ItemDetailReset.panel.clipRange.y - this.m_ItemDetailReset.panel.clipRange.w / 2f - this.m_ItemDetailArea.transform.localPosition.y - 52.5f;
-		float num4 = this.m_ItemDetailReset.panel.clipRange.y + this.m_ItemDetailReset.panel.clipRange.w / 2f - this.m_ItemDetailArea.transform.localPosition.y + 52.5f;
+		float left = this.m_ItemDetailReset.panel.clipRange.x - this.m_ItemDetailReset.panel.clipRange.z / 2f;
+		float right = this.m_ItemDetailReset.panel.clipRange.x + this.m_ItemDetailReset.panel.clipRange.z / 2f;
+		float bottom = this.m_ItemDetailReset.panel.clipRange.y - this.m_ItemDetailReset.panel.clipRange.w / 2f - this.m_ItemDetailArea.transform.localPosition.y - 52.5f;
+		float top = this.m_ItemDetailReset.panel.clipRange.y + this.m_ItemDetailReset.panel.clipRange.w / 2f - this.m_ItemDetailArea.transform.localPosition.y + 52.5f;
 		foreach (ItemDetailObj current in this.m_ItemDetailObjList)
 		{
-			bool enabled = current.enabled;
-			current.enabled = (current.m_Center.x >= num && current.m_Center.x <= num2 && current.m_Center.y >= num3 && current.m_Center.y <= num4);
-			if (!enabled && current.enabled)
+			bool wasEnabled = current.enabled;
+			current.enabled = (current.m_Center.x >= left && current.m_Center.x <= right && current.m_Center.y >= bottom && current.m_Center.y <= top);
+			if (!wasEnabled && current.enabled)
 			{
 				current.SetCombineData();
 			}
@@ -467,10 +467,10 @@ public class CombineWnd : GeneralWnd<CombineWnd>
     {
         this.m_ItemReset.panel.clipRange = new Vector4(0f, 20f, this.m_ItemReset.panel.clipRange.z, this.m_ItemReset.panel.clipRange.w);
         this.m_ItemReset.gameObject.transform.localPosition = new Vector3(-28f, -50f, -10f);
-        SpringPanel component = this.m_ItemReset.gameObject.GetComponent<SpringPanel>();
-        if (component != null)
+        SpringPanel springPanel = this.m_ItemReset.gameObject.GetComponent<SpringPanel>();
+        if (springPanel != null)
         {
-            UnityEngine.Object.Destroy(component);
+            UnityEngine.Object.Destroy(springPanel);
         }
         if (this.m_ItemViewList.Count<CombineItemViewObj>() != 0)
         {
@@ -499,43 +499,43 @@ public class CombineWnd : GeneralWnd<CombineWnd>
         for (int i = 0; i < 20; i++)
         {
             CombineItemViewObj combineItemViewObj = null;
-            int num = 0;
+            int round = 0;
             while (true)
             {
-                int num2 = num * 20 + i;
-                if (num2 >= tarItems.Count)
+                int index = round * 20 + i;
+                if (index >= tarItems.Count)
                 {
                     break;
                 }
-                Vector3 center = new Vector3((float)(-160 + 160 * (i % 4)), (float)(-150 * (num2 / 4)), -5f);
+                Vector3 center = new Vector3((float)(-160 + 160 * (i % 4)), (float)(-150 * (index / 4)), -5f);
                 if (combineItemViewObj == null)
                 {
-                    CombineItemViewObj itemObj = CombineItemViewObj.Create(this.m_ItemListArea.transform, center, tarItems[num2], new CombineItemViewObj.ClickItem(this.ClickItem));
+                    CombineItemViewObj itemObj = CombineItemViewObj.Create(this.m_ItemListArea.transform, center, tarItems[index], new CombineItemViewObj.ClickItem(this.ClickItem));
                     this.m_ItemViewList.Add(itemObj);
                     combineItemViewObj = itemObj;
                 }
                 else
                 {
-                    combineItemViewObj = CombineItemViewObj.Clone(combineItemViewObj, center, tarItems[num2], new CombineItemViewObj.ClickItem(this.ClickItem));
+                    combineItemViewObj = CombineItemViewObj.Clone(combineItemViewObj, center, tarItems[index], new CombineItemViewObj.ClickItem(this.ClickItem));
                     this.m_ItemViewList.Add(combineItemViewObj);
                 }
                 combineItemViewObj.enabled = false;
-                num++;
+                round++;
             }
         }
         this.UpdateItemWidges();
     }
     private void UpdateItemWidges()
     {
-        float num = this.m_ItemReset.panel.clipRange.x - this.m_ItemReset.panel.clipRange.z / 2f;
-        float num2 = this.m_ItemReset.panel.clipRange.x + this.m_ItemReset.panel.clipRange.z / 2f;
-        float num3 = this.m_ItemReset.panel.clipRange.y - this.m_ItemReset.panel.clipRange.w / 2f - this.m_ItemListArea.transform.localPosition.y - 75f;
-        float num4 = this.m_ItemReset.panel.clipRange.y + this.m_ItemReset.panel.clipRange.w / 2f - this.m_ItemListArea.transform.localPosition.y + 75f;
+        float left = this.m_ItemReset.panel.clipRange.x - this.m_ItemReset.panel.clipRange.z / 2f;
+        float right = this.m_ItemReset.panel.clipRange.x + this.m_ItemReset.panel.clipRange.z / 2f;
+        float bottom = this.m_ItemReset.panel.clipRange.y - this.m_ItemReset.panel.clipRange.w / 2f - this.m_ItemListArea.transform.localPosition.y - 75f;
+        float top = this.m_ItemReset.panel.clipRange.y + this.m_ItemReset.panel.clipRange.w / 2f - this.m_ItemListArea.transform.localPosition.y + 75f;
         foreach (CombineItemViewObj current in this.m_ItemViewList)
         {
-            bool enabled = current.enabled;
-            current.enabled = (current.m_Center.x >= num && current.m_Center.x <= num2 && current.m_Center.y >= num3 && current.m_Center.y <= num4);
-            if (!enabled && current.enabled)
+            bool wasEnabled = current.enabled;
+            current.enabled = (current.m_Center.x >= left && current.m_Center.x <= right && current.m_Center.y >= bottom && current.m_Center.y <= top);
+            if (!wasEnabled && current.enabled)
             {
                 current.UpdateData();
             }
@@ -600,14 +600,14 @@ public class CombineWnd : GeneralWnd<CombineWnd>
         this.m_Dialog.text = string.Empty;
         this.m_CombineOdds.thinToFit = false;
         #region Calculations Combine
-        int num = 0;
+        int appointValue = 0;
         this.ClearItemObjList();
         if (this.m_Grid.transform.childCount != 0)
         {
             for (int i = 0; i < this.m_Grid.transform.childCount; i++)
             {
-                GameObject gameObject = this.m_Grid.transform.GetChild(i).gameObject;
-                UnityEngine.Object.Destroy(gameObject);
+                GameObject child = this.m_Grid.transform.GetChild(i).gameObject;
+                UnityEngine.Object.Destroy(child);
             }
             this.m_Grid.gameObject.transform.DetachChildren();
         }
@@ -621,36 +621,36 @@ public class CombineWnd : GeneralWnd<CombineWnd>
             return;
         }
         this.m_CombineItemData = data;
-        _ITEMDATA_ iTEMDATA_ = _GAMEDATA_<uint, _ITEMDATA_>.GetData(this.m_CombineItemData.uCombineItemID);
-        if (iTEMDATA_ == null)
+        _ITEMDATA_ item = _GAMEDATA_<uint, _ITEMDATA_>.GetData(this.m_CombineItemData.uCombineItemID);
+        if (item == null)
         {
             return;
         }
-        this.m_Icon.LoadAndSetIconExbyItemIcon(iTEMDATA_.pIcon, iTEMDATA_.pPath, null, null);
-        this.m_ItemTitle.text = iTEMDATA_.pName;
+        this.m_Icon.LoadAndSetIconExbyItemIcon(item.pIcon, item.pPath, null, null);
+        this.m_ItemTitle.text = item.pName;
         this.m_Dialog.text = _STRINGDATA_.GetString((m_ChoiceType == ChoiceWndType.CHOICEHERO) ? 8619u : 8630u);
-        DB_HERO_FEELING dB_HERO_FEELING = new DB_HERO_FEELING();
-        if (GData.PlayerParams.m_HeroFeelings.TryGetValue(this.m_ChoiceHeroID, out dB_HERO_FEELING) && this.m_CombineItemData.uAppointNumerical != 0u)
+        DB_HERO_FEELING feeling = new DB_HERO_FEELING();
+        if (GData.PlayerParams.m_HeroFeelings.TryGetValue(this.m_ChoiceHeroID, out feeling) && this.m_CombineItemData.uAppointNumerical != 0u)
         {
             switch (m_CombineItemData.uAppointNumerical)
             {
                 case 1:
-                    num = dB_HERO_FEELING.iNumericalA;
+                    appointValue = feeling.iNumericalA;
                     break;
                 case 2:
-                    num = dB_HERO_FEELING.iNumericalB;
+                    appointValue = feeling.iNumericalB;
                     break;
                 case 3:
-                    num = dB_HERO_FEELING.iNumericalC;
+                    appointValue = feeling.iNumericalC;
                     break;
                 case 4:
-                    num = dB_HERO_FEELING.iNumericalD;
+                    appointValue = feeling.iNumericalD;
                     break;
                 case 5:
-                    num = dB_HERO_FEELING.iNumericalE;
+                    appointValue = feeling.iNumericalE;
                     break;
                 case 6:
-                    num = dB_HERO_FEELING.iFavorability;
+                    appointValue = feeling.iFavorability;
                     break;
             }
         }
@@ -683,23 +683,23 @@ public class CombineWnd : GeneralWnd<CombineWnd>
             for (int j = 0; j < uLimitCharID.Length; j++)
             {
                 uint id = uLimitCharID[j];
-                _HEROGROUPDATA_ data2 = _GAMEDATA_<uint, _HEROGROUPDATA_>.GetData(id);
-                if (data2 == null)
+                _HEROGROUPDATA_ limitGroup = _GAMEDATA_<uint, _HEROGROUPDATA_>.GetData(id);
+                if (limitGroup == null)
                 {
                     continue;
                 }
-                _HERODATA_ data3 = _GAMEDATA_<uint, _HERODATA_>.GetData(data2.uHeroXID);
-                if (data3 == null)
+                _HERODATA_ limitHero = _GAMEDATA_<uint, _HERODATA_>.GetData(limitGroup.uHeroXID);
+                if (limitHero == null)
                 {
                     continue;
                 }
-                this.m_ItemComment.text = this.m_ItemComment.text + data3.pName + "、";
+                this.m_ItemComment.text = this.m_ItemComment.text + limitHero.pName + "、";
             }
             this.m_ItemComment.text = string.Concat(new string[]
             {
               this.m_ItemComment.text,
               "\n",
-              iTEMDATA_.pComment,
+              item.pComment,
               "\n",
               string.Format(_STRINGDATA_.GetString(8635u), this.m_tempstring)
             });
@@ -711,29 +711,29 @@ public class CombineWnd : GeneralWnd<CombineWnd>
             for (int j = 0; j < uAppointCharID.Length; j++)
             {
                 uint id2 = uAppointCharID[j];
-                _HEROGROUPDATA_ data4 = _GAMEDATA_<uint, _HEROGROUPDATA_>.GetData(id2);
-                if (data4 == null)
+                _HEROGROUPDATA_ appointGroup = _GAMEDATA_<uint, _HEROGROUPDATA_>.GetData(id2);
+                if (appointGroup == null)
                 {
                     continue;
                 }
-                _HERODATA_ data5 = _GAMEDATA_<uint, _HERODATA_>.GetData(data4.uHeroXID);
-                if (data5 == null)
+                _HERODATA_ appointHero = _GAMEDATA_<uint, _HERODATA_>.GetData(appointGroup.uHeroXID);
+                if (appointHero == null)
                 {
                     continue;
                 }
-                this.m_ItemComment.text = this.m_ItemComment.text + data5.pName + "、";
+                this.m_ItemComment.text = this.m_ItemComment.text + appointHero.pName + "、";
             }
             this.m_ItemComment.text = string.Concat(new string[]
             {
               this.m_ItemComment.text,
               "\n",
-              iTEMDATA_.pComment,
+              item.pComment,
               "\n",
               string.Format(_STRINGDATA_.GetString(8635u), this.m_tempstring)
             });
         }
 
-        int combineOdds = (int)CalculationsData.GetCombineOdds(this.m_CombineItemData, this.m_CombineItemData.uLimitCharID.Length > 0, this.m_ChoiceHeroID, num);
+        int combineOdds = CalculationsData.GetCombineOdds(this.m_CombineItemData, this.m_CombineItemData.uLimitCharID.Length > 0, this.m_ChoiceHeroID, appointValue);
         this.m_CombineOdds.text = combineOdds.ToString() + "%";
         this.m_BallPic.alpha = ((combineOdds / 100f < 0.5f) ? (combineOdds / 100f + 0.4f) : (combineOdds / 100f + 0.1f));
         this.m_CombineOdds.thinToFit = true;
@@ -772,26 +772,26 @@ public class CombineWnd : GeneralWnd<CombineWnd>
         }
     }
 
-    private bool CheckCanCombine(int num)
+    private bool CheckCanCombine(int count)
     {
-        bool result = true;
-        bool result2 = true;
+        bool canCombineOne = true;
+        bool canCombineTen = true;
         for (int i = 0; i < this.m_CombineItemData.uItemID.Length; i++)
         {
             if ((long)GData.PlayerParams.GetItemNum(this.m_CombineItemData.uItemID[i]) < this.m_CombineItemData.nNums[i])
             {
-                result = false;
+                canCombineOne = false;
             }
             if ((long)GData.PlayerParams.GetItemNum(this.m_CombineItemData.uItemID[i]) < this.m_CombineItemData.nNums[i] * 10)
             {
-                result2 = false;
+                canCombineTen = false;
             }
         }
-        if (num == 1)
+        if (count == 1)
         {
-            return result;
+            return canCombineOne;
         }
-        return result2;
+        return canCombineTen;
     }
     private bool CheckLimitHero(_COMBINEDATA_ CombineItem)
     {
@@ -801,8 +801,8 @@ public class CombineWnd : GeneralWnd<CombineWnd>
             uint[] uLimitCharID = CombineItem.uLimitCharID;
             for (int i = 0; i < uLimitCharID.Length; i++)
             {
-                uint num = uLimitCharID[i];
-                if (this.m_ChoiceHeroID == num)
+                uint heroID = uLimitCharID[i];
+                if (this.m_ChoiceHeroID == heroID)
                 {
                     result = true;
                     break;
@@ -821,8 +821,8 @@ public class CombineWnd : GeneralWnd<CombineWnd>
             {
                 return;
             }
-            _HERODATA_ data2 = _GAMEDATA_<uint, _HERODATA_>.GetData(data.uHeroXID);
-            if (data2 == null)
+            _HERODATA_ hero = _GAMEDATA_<uint, _HERODATA_>.GetData(data.uHeroXID);
+            if (hero == null)
             {
                 return;
             }
@@ -830,16 +830,16 @@ public class CombineWnd : GeneralWnd<CombineWnd>
             string picName = data.uSDPicID + "w-00";
             this.m_PicChoiceHero.LoadAndSetIconExbyCharaSDPic(picName, data.pPicPath, new WWWResLoader.LoadResBack(this.SetPicActive2), this.m_PicChoiceHero, true, true);
             this.m_AniChoiceHero.enabled = true;
-            DB_HERO_FEELING dB_HERO_FEELING = null;
-            if (GData.PlayerParams.m_HeroFeelings.TryGetValue(this.m_ChoiceHeroID, out dB_HERO_FEELING))
+            DB_HERO_FEELING feeling = null;
+            if (GData.PlayerParams.m_HeroFeelings.TryGetValue(this.m_ChoiceHeroID, out feeling))
             {
-                double num = (double)dB_HERO_FEELING.iFavorability / 10.0;
-                this.m_LabelStatus[0].text = dB_HERO_FEELING.iNumericalA.ToString();
-                this.m_LabelStatus[1].text = dB_HERO_FEELING.iNumericalB.ToString();
-                this.m_LabelStatus[2].text = dB_HERO_FEELING.iNumericalC.ToString();
-                this.m_LabelStatus[3].text = dB_HERO_FEELING.iNumericalD.ToString();
-                this.m_LabelStatus[4].text = dB_HERO_FEELING.iNumericalE.ToString();
-                this.m_LabelStatus[5].text = num.ToString("#0.0") + "%";
+                double favorability = (double)feeling.iFavorability / 10.0;
+                this.m_LabelStatus[0].text = feeling.iNumericalA.ToString();
+                this.m_LabelStatus[1].text = feeling.iNumericalB.ToString();
+                this.m_LabelStatus[2].text = feeling.iNumericalC.ToString();
+                this.m_LabelStatus[3].text = feeling.iNumericalD.ToString();
+                this.m_LabelStatus[4].text = feeling.iNumericalE.ToString();
+                this.m_LabelStatus[5].text = favorability.ToString("#0.0") + "%";
             }
             else
             {
@@ -984,22 +984,22 @@ public class CombineWnd : GeneralWnd<CombineWnd>
     }
     private void SetPicActive2(object obj)
     {
-        UISprite uISprite = obj as UISprite;
-        UISpriteAnimation component = uISprite.gameObject.GetComponent<UISpriteAnimation>();
+        UISprite heroPic = obj as UISprite;
+        UISpriteAnimation anim = heroPic.gameObject.GetComponent<UISpriteAnimation>();
         if (obj == null)
         {
             return;
         }
-        _HEROGROUPDATA_ data = _GAMEDATA_<uint, _HEROGROUPDATA_>.GetData(System.Convert.ToUInt32(uISprite.gameObject.name));
+        _HEROGROUPDATA_ data = _GAMEDATA_<uint, _HEROGROUPDATA_>.GetData(System.Convert.ToUInt32(heroPic.gameObject.name));
         if (data == null)
         {
             return;
         }
-        component.namePrefix = data.uSDPicID + "w-";
-        component.framesPerSecond = 8;
-        component.transform.localPosition = new Vector3(70f, -284f, 0f);
-        component.loop = true;
-        NGUITools.SetActive(component.gameObject, true);
+        anim.namePrefix = data.uSDPicID + "w-";
+        anim.framesPerSecond = 8;
+        anim.transform.localPosition = new Vector3(70f, -284f, 0f);
+        anim.loop = true;
+        NGUITools.SetActive(anim.gameObject, true);
     }
 
     #endregion
@@ -1038,8 +1038,8 @@ public class CombineWnd : GeneralWnd<CombineWnd>
             }
             this.m_HeroViewList.Clear();
         }
-        int num = 0;
-        int num2 = 0;
+        int loggedCount = 0;
+        int heroCount = 0;
         List<_HEROGROUPDATA_> list = new List<_HEROGROUPDATA_>();
         if (m_CombineItemData.uLimitCharID.Length > 0)
         {
@@ -1049,24 +1049,24 @@ public class CombineWnd : GeneralWnd<CombineWnd>
                 var item = uLimitCharID[i];
                 _HEROGROUPDATA_ data = _GAMEDATA_<uint, _HEROGROUPDATA_>.GetData(item);
                 list.Add(data);
-                num2++;
+                heroCount++;
                 if (GData.PlayerParams.IsLogHeroPicID(data.id))
                 {
-                    num++;
+                    loggedCount++;
                 }
             }
         }
         else
         {
-            foreach (var item2 in _GAMEDATA_<uint, _HEROGROUPDATA_>.GetDataList())
+            foreach (var heroGroup in _GAMEDATA_<uint, _HEROGROUPDATA_>.GetDataList())
             {
-                if (item2.cGroup == m_SelectHeroType)
+                if (heroGroup.cGroup == m_SelectHeroType)
                 {
-                    list.Add(item2);
-                    num2++;
-                    if (GData.PlayerParams.IsLogHeroPicID(item2.id))
+                    list.Add(heroGroup);
+                    heroCount++;
+                    if (GData.PlayerParams.IsLogHeroPicID(heroGroup.id))
                     {
-                        num++;
+                        loggedCount++;
                     }
                 }
             }
@@ -1077,50 +1077,50 @@ public class CombineWnd : GeneralWnd<CombineWnd>
             return;
         }
         this.OnShowChooseHero(list);
-        this.m_HeroCountLabel.text = string.Format(_STRINGDATA_.GetString(5807u), num.ToString() + "/" + num2.ToString());
+        this.m_HeroCountLabel.text = string.Format(_STRINGDATA_.GetString(5807u), loggedCount.ToString() + "/" + heroCount.ToString());
     }
     private void OnShowChooseHero(List<_HEROGROUPDATA_> tarHeros)
     {
         for (int i = 0; i < 20; i++)
         {
             CombineHeroObj combineHeroObj = null;
-            int num = 0;
+            int round = 0;
             while (true)
             {
-                int num2 = num * 20 + i;
-                if (num2 >= tarHeros.Count)
+                int index = round * 20 + i;
+                if (index >= tarHeros.Count)
                 {
                     break;
                 }
-                Vector3 center = new Vector3((float)(-170 + 170 * (i % 4)), (float)(-300 * (num2 / 4)), -5f);
+                Vector3 center = new Vector3((float)(-170 + 170 * (i % 4)), (float)(-300 * (index / 4)), -5f);
                 if (combineHeroObj == null)
                 {
-                    CombineHeroObj heroObj = CombineHeroObj.Create(this.m_HeroListArea.transform, center, tarHeros[num2], new CombineHeroObj.ClickHero(this.ClickHero));
+                    CombineHeroObj heroObj = CombineHeroObj.Create(this.m_HeroListArea.transform, center, tarHeros[index], new CombineHeroObj.ClickHero(this.ClickHero));
                     this.m_HeroViewList.Add(heroObj);
                     combineHeroObj = heroObj;
                 }
                 else
                 {
-                    combineHeroObj = CombineHeroObj.Clone(combineHeroObj, center, tarHeros[num2], new CombineHeroObj.ClickHero(this.ClickHero));
+                    combineHeroObj = CombineHeroObj.Clone(combineHeroObj, center, tarHeros[index], new CombineHeroObj.ClickHero(this.ClickHero));
                     this.m_HeroViewList.Add(combineHeroObj);
                 }
                 combineHeroObj.enabled = false;
-                num++;
+                round++;
             }
         }
         this.UpdateHeroWidges();
     }
     private void UpdateHeroWidges()
     {
-        float num = this.m_HeroReset.panel.clipRange.x - this.m_HeroReset.panel.clipRange.z / 2f;
-        float num2 = this.m_HeroReset.panel.clipRange.x + this.m_HeroReset.panel.clipRange.z / 2f;
-        float num3 = this.m_HeroReset.panel.clipRange.y - this.m_HeroReset.panel.clipRange.w / 2f - this.m_HeroListArea.transform.localPosition.y - 75f;
-        float num4 = this.m_HeroReset.panel.clipRange.y + this.m_HeroReset.panel.clipRange.w / 2f - this.m_HeroListArea.transform.localPosition.y + 75f;
+        float left = this.m_HeroReset.panel.clipRange.x - this.m_HeroReset.panel.clipRange.z / 2f;
+        float right = this.m_HeroReset.panel.clipRange.x + this.m_HeroReset.panel.clipRange.z / 2f;
+        float bottom = this.m_HeroReset.panel.clipRange.y - this.m_HeroReset.panel.clipRange.w / 2f - this.m_HeroListArea.transform.localPosition.y - 75f;
+        float top = this.m_HeroReset.panel.clipRange.y + this.m_HeroReset.panel.clipRange.w / 2f - this.m_HeroListArea.transform.localPosition.y + 75f;
         foreach (CombineHeroObj current in this.m_HeroViewList)
         {
-            bool enabled = current.enabled;
-            current.enabled = (current.m_Center.x >= num && current.m_Center.x <= num2 && current.m_Center.y >= num3 && current.m_Center.y <= num4);
-            if (!enabled && current.enabled)
+            bool wasEnabled = current.enabled;
+            current.enabled = (current.m_Center.x >= left && current.m_Center.x <= right && current.m_Center.y >= bottom && current.m_Center.y <= top);
+            if (!wasEnabled && current.enabled)
             {
                 current.UpdateData();
             }
