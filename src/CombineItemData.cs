@@ -50,11 +50,11 @@ public class CombineItemData : GeneralWnd<CombineItemData>
     {
         if (m_btn2 != null)
         {
-            UIEventListener.Get(m_btn2.gameObject).onClick += OnItemClick;
+            UIEventListener.Get(m_btn2.gameObject).onClick += OnCombineClick;
         }
         if (m_btn1 != null)
         {
-            UIEventListener.Get(m_btn1.gameObject).onClick += OnItemClick1;
+            UIEventListener.Get(m_btn1.gameObject).onClick += OnCancelClick;
         }
     }
 
@@ -127,8 +127,8 @@ public class CombineItemData : GeneralWnd<CombineItemData>
             {
                 for (int j = 0; j < m_HeroEquipStatusAreaGrid[i].transform.childCount; j++)
                 {
-                    GameObject pGameObject = this.m_HeroEquipStatusAreaGrid[i].transform.GetChild(j).gameObject;
-                    GameObject.Destroy(pGameObject);
+                    GameObject child = this.m_HeroEquipStatusAreaGrid[i].transform.GetChild(j).gameObject;
+                    GameObject.Destroy(child);
                 }
                 this.m_HeroEquipStatusAreaGrid[i].gameObject.transform.DetachChildren();
             }
@@ -199,7 +199,7 @@ public class CombineItemData : GeneralWnd<CombineItemData>
 
     }
 
-    private void OnItemClick(GameObject obj)
+    private void OnCombineClick(GameObject obj)
     {
         GData.soundManager.PlayClickNext();
         if (m_CombineData.uLimitCharID.Length > 0)
@@ -218,7 +218,7 @@ public class CombineItemData : GeneralWnd<CombineItemData>
     }
 
 
-    private void OnItemClick1(GameObject obj)
+    private void OnCancelClick(GameObject obj)
     {
         GData.soundManager.PlayClickCancel();
         MainScreen.self.m_BackKeys.PlayBack();
