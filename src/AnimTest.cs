@@ -17,10 +17,10 @@ public class AnimTest : MonoBehaviour
             Obj.transform.eulerAngles = Vector3.zero;
             Obj.transform.localScale = Vector3.one;
             ParticleScaler.AddParticleScaler(Obj);
-            Animator component = Obj.GetComponent<Animator>();
-            if (component != null)
+            Animator animator = Obj.GetComponent<Animator>();
+            if (animator != null)
             {
-                component.enabled = true;
+                animator.enabled = true;
             }
         }
         if (Obj != null)

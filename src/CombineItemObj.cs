@@ -20,7 +20,7 @@ public class CombineItemObj : GeneralWnd<CombineItemObj>
 
     public uint m_ItemIDData;
 
-    public delegate void ClickItem(CombineItemObj CombineItemViewObj);
+    public delegate void ClickItem(CombineItemObj itemObj);
 
     public ClickItem m_ClickItem = null;
 
