@@ -126,7 +126,7 @@ public class CombineWnd : GeneralWnd<CombineWnd>
     #endregion
 
     private bool m_ShowHeroInfo;
-    private string m_tempstring;
+    private string m_AppointNumericalName;
 
     private void Start()
     {
@@ -654,26 +654,26 @@ public class CombineWnd : GeneralWnd<CombineWnd>
                     break;
             }
         }
-        this.m_tempstring = string.Empty;
+        this.m_AppointNumericalName = string.Empty;
         switch (this.m_CombineItemData.uAppointNumerical)
         {
             case 1:
-                this.m_tempstring = _STRINGDATA_.GetString(3843u);
+                this.m_AppointNumericalName = _STRINGDATA_.GetString(3843u);
                 break;
             case 2:
-                this.m_tempstring = _STRINGDATA_.GetString(3844u);
+                this.m_AppointNumericalName = _STRINGDATA_.GetString(3844u);
                 break;
             case 3:
-                this.m_tempstring = _STRINGDATA_.GetString(3845u);
+                this.m_AppointNumericalName = _STRINGDATA_.GetString(3845u);
                 break;
             case 4:
-                this.m_tempstring = _STRINGDATA_.GetString(3846u);
+                this.m_AppointNumericalName = _STRINGDATA_.GetString(3846u);
                 break;
             case 5:
-                this.m_tempstring = _STRINGDATA_.GetString(3847u);
+                this.m_AppointNumericalName = _STRINGDATA_.GetString(3847u);
                 break;
             case 6:
-                this.m_tempstring = _STRINGDATA_.GetString(3848u);
+                this.m_AppointNumericalName = _STRINGDATA_.GetString(3848u);
                 break;
         }
         if (this.m_CombineItemData.uLimitCharID.Length > 0)
@@ -701,7 +701,7 @@ public class CombineWnd : GeneralWnd<CombineWnd>
               "\n",
               item.pComment,
               "\n",
-              string.Format(_STRINGDATA_.GetString(8635u), this.m_tempstring)
+              string.Format(_STRINGDATA_.GetString(8635u), this.m_AppointNumericalName)
             });
         }
         else if (this.m_CombineItemData.uAppointCharID != null)
@@ -729,7 +729,7 @@ public class CombineWnd : GeneralWnd<CombineWnd>
               "\n",
               item.pComment,
               "\n",
-              string.Format(_STRINGDATA_.GetString(8635u), this.m_tempstring)
+              string.Format(_STRINGDATA_.GetString(8635u), this.m_AppointNumericalName)
             });
         }
 
