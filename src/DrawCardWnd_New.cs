@@ -112,7 +112,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 	{
 		GData.soundManager.PlayBgm("02_summon_take01", "ResDATA/BGM", false);
 		this.m_DrawcardDataEx.Clear();
-		int num = 0;
+		int slot = 0;
 		int centerIdx = 0;
 		for (int i = 0; i < protocol.drawcardDatas.Length; i++)
 		{
@@ -120,18 +120,18 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 			{
 				continue;
 			}
-			if (!this.m_DrawcardDataEx.ContainsKey(num))
+			if (!this.m_DrawcardDataEx.ContainsKey(slot))
 			{
 				if ((CalculationsData.WhatToDraw(protocol.drawcardDatas[i].drawcardSchedule.drawType) == 1 || CalculationsData.WhatToDraw(protocol.drawcardDatas[i].drawcardSchedule.drawType) == 2) && (protocol.drawcardDatas[i].drawcardSchedule.onedrawLimit == 0 || (protocol.drawcardDatas[i].drawcardSchedule.onedrawLimit > 0 && protocol.drawcardDatas[i].drawcardSchedule.onedrawLimit <= protocol.drawcardDatas[i].dbDrawcardLimit.onedrawTimes)) && (protocol.drawcardDatas[i].drawcardSchedule.tendrawLimit == 0 || (protocol.drawcardDatas[i].drawcardSchedule.tendrawLimit > 0 && protocol.drawcardDatas[i].drawcardSchedule.tendrawLimit <= protocol.drawcardDatas[i].dbDrawcardLimit.tendrawTimes)))
 				{
 					continue;
 				}
-				this.m_DrawcardDataEx.Add(num, protocol.drawcardDatas[i]);
+				this.m_DrawcardDataEx.Add(slot, protocol.drawcardDatas[i]);
 				if (protocol.drawcardDatas[i].drawcardSchedule.id == DrawCardWnd_New.g_CenterIndex)
 				{
-					centerIdx = num;
+					centerIdx = slot;
 				}
-				num++;
+				slot++;
 			}
 		}
 		if (this.m_DrawcardDataEx.Count == 0)
@@ -172,28 +172,28 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 	public void RefreshData()
 	{
 		this.m_DrawcardDataEx.Remove(this.m_select);
-		DRAWCARD_DATA_EX[] array = Enumerable.ToArray<DRAWCARD_DATA_EX>(this.m_DrawcardDataEx.Values);
+		DRAWCARD_DATA_EX[] drawcardDatas = Enumerable.ToArray<DRAWCARD_DATA_EX>(this.m_DrawcardDataEx.Values);
 		this.m_DrawcardDataEx.Clear();
-		int num = 0;
+		int slot = 0;
 		int centerIdx = 0;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < drawcardDatas.Length; i++)
 		{
-			if (!GData.PlayerParams.CheckNewHandFlag(PlayerDBData.NEW_HAND_FLAG.INITED_DRAWCARD) && array[i].drawcardSchedule.drawType != 0)
+			if (!GData.PlayerParams.CheckNewHandFlag(PlayerDBData.NEW_HAND_FLAG.INITED_DRAWCARD) && drawcardDatas[i].drawcardSchedule.drawType != 0)
 			{
 				continue;
 			}
-			if (!this.m_DrawcardDataEx.ContainsKey(num))
+			if (!this.m_DrawcardDataEx.ContainsKey(slot))
 			{
-				if ((CalculationsData.WhatToDraw(array[i].drawcardSchedule.drawType) == 1 || CalculationsData.WhatToDraw(array[i].drawcardSchedule.drawType) == 2) && (array[i].drawcardSchedule.onedrawLimit == 0 || (array[i].drawcardSchedule.onedrawLimit > 0 && array[i].drawcardSchedule.onedrawLimit <= array[i].dbDrawcardLimit.onedrawTimes)) && (array[i].drawcardSchedule.tendrawLimit == 0 || (array[i].drawcardSchedule.tendrawLimit > 0 && array[i].drawcardSchedule.tendrawLimit <= array[i].dbDrawcardLimit.tendrawTimes)))
+				if ((CalculationsData.WhatToDraw(drawcardDatas[i].drawcardSchedule.drawType) == 1 || CalculationsData.WhatToDraw(drawcardDatas[i].drawcardSchedule.drawType) == 2) && (drawcardDatas[i].drawcardSchedule.onedrawLimit == 0 || (drawcardDatas[i].drawcardSchedule.onedrawLimit > 0 && drawcardDatas[i].drawcardSchedule.onedrawLimit <= drawcardDatas[i].dbDrawcardLimit.onedrawTimes)) && (drawcardDatas[i].drawcardSchedule.tendrawLimit == 0 || (drawcardDatas[i].drawcardSchedule.tendrawLimit > 0 && drawcardDatas[i].drawcardSchedule.tendrawLimit <= drawcardDatas[i].dbDrawcardLimit.tendrawTimes)))
 				{
 					continue;
 				}
-				this.m_DrawcardDataEx.Add(num, array[i]);
-				if (array[i].drawcardSchedule.id == DrawCardWnd_New.g_CenterIndex)
+				this.m_DrawcardDataEx.Add(slot, drawcardDatas[i]);
+				if (drawcardDatas[i].drawcardSchedule.id == DrawCardWnd_New.g_CenterIndex)
 				{
-					centerIdx = num;
+					centerIdx = slot;
 				}
-				num++;
+				slot++;
 			}
 		}
 		if (this.m_DrawcardDataEx.Count == 0)
@@ -256,14 +256,14 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 					DrawCardWnd_New.g_PicURLDic[data.drawcardSchedule.bannerPicId] = new Texture2D(1, 1);
 				}
 			}
-			foreach (int data in Enumerable.ToList<int>(DrawCardWnd_New.g_PicURLDic.Keys))
+			foreach (int picId in Enumerable.ToList<int>(DrawCardWnd_New.g_PicURLDic.Keys))
 			{
-				string url = GData.wwwResLoader.URL + "AnnouncePic/" + data.ToString() + ".jpg";
+				string url = GData.wwwResLoader.URL + "AnnouncePic/" + picId.ToString() + ".jpg";
 				WWW www = new WWW(url);
 				yield return www;
 				if (www.error == null)
 				{
-					DrawCardWnd_New.g_PicURLDic[data] = www.texture;
+					DrawCardWnd_New.g_PicURLDic[picId] = www.texture;
 				}
 				www.Dispose();
 			}
@@ -276,11 +276,11 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 
 	private void ResetObjData(int nCenter)
 	{
-		int num = (nCenter - 1 + this.m_DrawcardDataEx.Count) % this.m_DrawcardDataEx.Count;
-		int num2 = (nCenter + 1 + this.m_DrawcardDataEx.Count) % this.m_DrawcardDataEx.Count;
-		this.m_DrawCardObjs[0].SetData(this.m_DrawcardDataEx[num]);
+		int leftIndex = (nCenter - 1 + this.m_DrawcardDataEx.Count) % this.m_DrawcardDataEx.Count;
+		int rightIndex = (nCenter + 1 + this.m_DrawcardDataEx.Count) % this.m_DrawcardDataEx.Count;
+		this.m_DrawCardObjs[0].SetData(this.m_DrawcardDataEx[leftIndex]);
 		this.m_DrawCardObjs[1].SetData(this.m_DrawcardDataEx[nCenter]);
-		this.m_DrawCardObjs[2].SetData(this.m_DrawcardDataEx[num2]);
+		this.m_DrawCardObjs[2].SetData(this.m_DrawcardDataEx[rightIndex]);
 		for (int i = 0; i < this.m_CheckBoxs.Length; i++)
 		{
 			if (i == nCenter)
@@ -296,22 +296,22 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 
 	public void LogDragContent(bool bleft)
 	{
-		foreach (DrawCardHeroObj current in this.m_HeroViewList)
+		foreach (DrawCardHeroObj heroView in this.m_HeroViewList)
 		{
-			current.m_HeroAni.gameObject.transform.rotation = Quaternion.Euler(new Vector3(0f, (float)((!bleft) ? 0 : 180), 0f));
-			string charaSDPicID = GData.PlayerParams.GetCharaSDPicID(current.m_HeroData.uXID, current.m_HeroData.IsAwakeSDSet());
-			current.m_HeroAni.namePrefix = charaSDPicID + "r-";
-			current.m_HeroPic.MakePixelPerfect();
+			heroView.m_HeroAni.gameObject.transform.rotation = Quaternion.Euler(new Vector3(0f, (float)((!bleft) ? 0 : 180), 0f));
+			string charaSDPicID = GData.PlayerParams.GetCharaSDPicID(heroView.m_HeroData.uXID, heroView.m_HeroData.IsAwakeSDSet());
+			heroView.m_HeroAni.namePrefix = charaSDPicID + "r-";
+			heroView.m_HeroPic.MakePixelPerfect();
 		}
 	}
 
 	public void LogPressContent()
 	{
-		foreach (DrawCardHeroObj current in this.m_HeroViewList)
+		foreach (DrawCardHeroObj heroView in this.m_HeroViewList)
 		{
-			string charaSDPicID = GData.PlayerParams.GetCharaSDPicID(current.m_HeroData.uXID, current.m_HeroData.IsAwakeSDSet());
-			current.m_HeroAni.namePrefix = charaSDPicID + "w-";
-			current.m_HeroPic.MakePixelPerfect();
+			string charaSDPicID = GData.PlayerParams.GetCharaSDPicID(heroView.m_HeroData.uXID, heroView.m_HeroData.IsAwakeSDSet());
+			heroView.m_HeroAni.namePrefix = charaSDPicID + "w-";
+			heroView.m_HeroPic.MakePixelPerfect();
 		}
 	}
 
@@ -369,32 +369,32 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 		this.m_BambooCurtain.duration = 0.1f;
 		this.m_BambooCurtain.Play(false);
 		this.m_fTotalMoveX += delta.x * 1.5f;
-		float num = Mathf.Abs(this.m_fTotalMoveX % 720f / 720f);
-		float num2 = Mathf.Abs(this.m_fTotalMoveX) / 720f % (float)this.m_DrawcardDataEx.Count * ((this.m_fTotalMoveX >= 0f) ? 1f : -1f);
-		int num3 = (this.m_select - (int)num2 + this.m_DrawcardDataEx.Count) % this.m_DrawcardDataEx.Count;
-		int num4 = (this.m_select - Mathf.RoundToInt(num2) + this.m_DrawcardDataEx.Count) % this.m_DrawcardDataEx.Count;
+		float moveRatio = Mathf.Abs(this.m_fTotalMoveX % TITLE_INTEVAL / TITLE_INTEVAL);
+		float movedTitles = Mathf.Abs(this.m_fTotalMoveX) / TITLE_INTEVAL % (float)this.m_DrawcardDataEx.Count * ((this.m_fTotalMoveX >= 0f) ? 1f : -1f);
+		int passedSelect = (this.m_select - (int)movedTitles + this.m_DrawcardDataEx.Count) % this.m_DrawcardDataEx.Count;
+		int nearestSelect = (this.m_select - Mathf.RoundToInt(movedTitles) + this.m_DrawcardDataEx.Count) % this.m_DrawcardDataEx.Count;
 		for (int i = 0; i < this.m_DrawCardObjs.Length; i++)
 		{
 			if (this.m_fTotalMoveX >= 0f)
 			{
-				int num5 = (i + 1 + this.m_DrawCardObjs.Length) % this.m_DrawCardObjs.Length;
-				this.m_DrawCardObjs[i].transform.localPosition = this.m_EventTitlePos[i] + new Vector3(this.m_fTotalMoveX % 720f, (this.m_EventTitlePos[num5].y - this.m_EventTitlePos[i].y) * num, (this.m_EventTitlePos[num5].z - this.m_EventTitlePos[i].z) * num);
-				this.m_DrawCardObjs[i].transform.localScale = Vector3.Lerp(this.m_StoneScale[i], this.m_StoneScale[num5], num);
+				int nextSlot = (i + 1 + this.m_DrawCardObjs.Length) % this.m_DrawCardObjs.Length;
+				this.m_DrawCardObjs[i].transform.localPosition = this.m_EventTitlePos[i] + new Vector3(this.m_fTotalMoveX % TITLE_INTEVAL, (this.m_EventTitlePos[nextSlot].y - this.m_EventTitlePos[i].y) * moveRatio, (this.m_EventTitlePos[nextSlot].z - this.m_EventTitlePos[i].z) * moveRatio);
+				this.m_DrawCardObjs[i].transform.localScale = Vector3.Lerp(this.m_StoneScale[i], this.m_StoneScale[nextSlot], moveRatio);
 			}
 			else
 			{
-				int num6 = (i - 1 + this.m_DrawCardObjs.Length) % this.m_DrawCardObjs.Length;
-				this.m_DrawCardObjs[i].transform.localPosition = this.m_EventTitlePos[i] + new Vector3(this.m_fTotalMoveX % 720f, (this.m_EventTitlePos[num6].y - this.m_EventTitlePos[i].y) * num, (this.m_EventTitlePos[num6].z - this.m_EventTitlePos[i].z) * num);
-				this.m_DrawCardObjs[i].transform.localScale = Vector3.Lerp(this.m_StoneScale[i], this.m_StoneScale[num6], num);
+				int prevSlot = (i - 1 + this.m_DrawCardObjs.Length) % this.m_DrawCardObjs.Length;
+				this.m_DrawCardObjs[i].transform.localPosition = this.m_EventTitlePos[i] + new Vector3(this.m_fTotalMoveX % TITLE_INTEVAL, (this.m_EventTitlePos[prevSlot].y - this.m_EventTitlePos[i].y) * moveRatio, (this.m_EventTitlePos[prevSlot].z - this.m_EventTitlePos[i].z) * moveRatio);
+				this.m_DrawCardObjs[i].transform.localScale = Vector3.Lerp(this.m_StoneScale[i], this.m_StoneScale[prevSlot], moveRatio);
 			}
 		}
-		if (this.m_nChildWndSelect != num4)
+		if (this.m_nChildWndSelect != nearestSelect)
 		{
-			this.m_nChildWndSelect = num4;
+			this.m_nChildWndSelect = nearestSelect;
 		}
-		if (this.m_nSelectInMoving != num3)
+		if (this.m_nSelectInMoving != passedSelect)
 		{
-			this.m_nSelectInMoving = num3;
+			this.m_nSelectInMoving = passedSelect;
 			this.ResetObjData(this.m_nSelectInMoving);
 		}
 	}
@@ -417,8 +417,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 		{
 			for (int i = 0; i < this.m_DrawCardLogGrid.transform.childCount; i++)
 			{
-				GameObject gameObject = this.m_DrawCardLogGrid.transform.GetChild(i).gameObject;
-				UnityEngine.Object.Destroy(gameObject);
+				UnityEngine.Object.Destroy(this.m_DrawCardLogGrid.transform.GetChild(i).gameObject);
 			}
 			this.m_DrawCardLogGrid.gameObject.transform.DetachChildren();
 			this.m_HeroViewList.Clear();
@@ -432,29 +431,26 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 	private IEnumerator CreateDrawCardHeroObj()
 	{
 		this.m_PickUp.gameObject.SetActive(GData.CheckCountry_JP());
-		DrawCardLog[] drawCardLogs = new DrawCardLog[0];
-		drawCardLogs = this.m_DrawCardObjs[1].m_DrawcardDataEx.drawcardLog;
+		DrawCardLog[] drawCardLogs = this.m_DrawCardObjs[1].m_DrawcardDataEx.drawcardLog;
 		if (drawCardLogs.Length > 0)
 		{
 			this.m_DrawCardLogWnd.gameObject.SetActive(true);
-			Dictionary<uint, int> datas = new Dictionary<uint, int>();
+			Dictionary<uint, int> lastTimes = new Dictionary<uint, int>();
 			if (CalculationsData.WhatToDraw(this.m_DrawCardObjs[1].m_DrawcardDataEx.drawcardSchedule.drawType) == 3)
 			{
 				DB_SPDRAW_CARD_DATA dbSpDrawcardData = this.m_DrawCardObjs[1].m_DrawcardDataEx.dbSpDrawcardData;
-				foreach (HeroStatus current in dbSpDrawcardData.nBaseLastTimes)
+				foreach (HeroStatus baseStatus in dbSpDrawcardData.nBaseLastTimes)
 				{
-					datas[current.uHeroID] = (int)current.nLastTimes;
+					lastTimes[baseStatus.uHeroID] = baseStatus.nLastTimes;
 				}
-				foreach (HeroStatus current2 in dbSpDrawcardData.nDrawTimes)
+				foreach (HeroStatus drawnStatus in dbSpDrawcardData.nDrawTimes)
 				{
-					datas[current2.uHeroID] = datas[current2.uHeroID] - (int)current2.nLastTimes;
+					lastTimes[drawnStatus.uHeroID] = lastTimes[drawnStatus.uHeroID] - drawnStatus.nLastTimes;
 				}
 			}
 			int i = 0;
-			DrawCardLog[] array = drawCardLogs;
-			for (int j = 0; j < array.Length; j++)
+			foreach (DrawCardLog drawCardLog in drawCardLogs)
 			{
-				DrawCardLog drawCardLog = array[j];
 				DrawCardHeroObj drawCardHeroObj = DrawCardHeroObj.Create(this.m_DrawCardLogGrid.transform);
 				DB_HERO_DATA hero_data = new DB_HERO_DATA
 				{
@@ -471,9 +467,9 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 				}
 				if (GData.CheckCountry_JP() && CalculationsData.WhatToDraw(this.m_DrawCardObjs[1].m_DrawcardDataEx.drawcardSchedule.drawType) == 3)
 				{
-					drawCardHeroObj.m_LastTime.text = "x" + datas[hero_data.uXID].ToString();
-					int num2 = (int)((float)drawCardHeroObj.m_LastTime.relativeSize.x * drawCardHeroObj.m_LastTime.transform.localScale.x);
-					drawCardHeroObj.m_LastTimeBG.transform.localScale = new Vector3((float)(30 + num2), 34f, 1f);
+					drawCardHeroObj.m_LastTime.text = "x" + lastTimes[hero_data.uXID].ToString();
+					int lastTimeWidth = (int)(drawCardHeroObj.m_LastTime.relativeSize.x * drawCardHeroObj.m_LastTime.transform.localScale.x);
+					drawCardHeroObj.m_LastTimeBG.transform.localScale = new Vector3((float)(30 + lastTimeWidth), 34f, 1f);
 				}
 				else
 				{
@@ -521,11 +517,11 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 		MainScreen.self.m_MenuBottoms.SetBlock(!GData.PlayerParams.CheckNewHandFlag(PlayerDBData.NEW_HAND_FLAG.INITED_MAINFB), false);
 		MainScreen.self.m_BackKeys.gameObject.SetActive(false);
 		this.m_DrawCardAnim = DrawCardAnim.Create(base.transform, new Vector3(0f, 0f, -400f), protocol.dbHeroData, new DrawCardAnim.DisableAnimWndFunc(this.CloseDrawAnim));
-		foreach (DRAWCARD_DATA_EX current in this.m_DrawcardDataEx.Values)
+		foreach (DRAWCARD_DATA_EX drawcardData in this.m_DrawcardDataEx.Values)
 		{
-			if (current.drawcardSchedule.id == protocol.dbDrawcardLimit.scheduleID)
+			if (drawcardData.drawcardSchedule.id == protocol.dbDrawcardLimit.scheduleID)
 			{
-				current.dbDrawcardLimit = protocol.dbDrawcardLimit;
+				drawcardData.dbDrawcardLimit = protocol.dbDrawcardLimit;
 				this.ResetObjData(this.m_select);
 				break;
 			}
@@ -555,11 +551,11 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 		MainScreen.self.m_MenuBottoms.SetBlock(true, false);
 		MainScreen.self.m_BackKeys.gameObject.SetActive(false);
 		this.m_DrawItemAnim = DrawItemAnim.Create(base.transform, new Vector3(0f, 0f, -400f), protocol.getItemList, new DrawItemAnim.DisableAnimWndFunc(this.CloseDrawAnim));
-		foreach (DRAWCARD_DATA_EX current in this.m_DrawcardDataEx.Values)
+		foreach (DRAWCARD_DATA_EX drawcardData in this.m_DrawcardDataEx.Values)
 		{
-			if (current.drawcardSchedule.id == protocol.dbDrawcardLimit.scheduleID)
+			if (drawcardData.drawcardSchedule.id == protocol.dbDrawcardLimit.scheduleID)
 			{
-				current.dbDrawcardLimit = protocol.dbDrawcardLimit;
+				drawcardData.dbDrawcardLimit = protocol.dbDrawcardLimit;
 				this.ResetObjData(this.m_select);
 				break;
 			}
