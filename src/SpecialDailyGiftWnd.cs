@@ -45,15 +45,15 @@ public class SpecialDailyGiftWnd : MonoBehaviour
         string talkCharaPic = GData.PlayerParams.GetTalkCharaPic(data.uHeroID, data.bAwake);
         this.m_CharaPic.LoadAndSetIconExbyCharaPic(talkCharaPic, null, null, true, false);
         this.m_CharaPic.pivot = UIWidget.Pivot.TopLeft;
-        Vector2 vector = (GData.PlayerParams.GetTalkCharaPic(data.uHeroID, data.bAwake) ==
+        Vector2 picCenter = (GData.PlayerParams.GetTalkCharaPic(data.uHeroID, data.bAwake) ==
             (string.Format("{0}/", "ResDATA/MERC/" + hero.pAwakePicID)))
             ? new Vector2(hero.nACenterX, hero.nACenterY)
             : new Vector2(hero.nCenterX, hero.nCenterY);
-        this.m_CharaPic.transform.localPosition = new Vector3(-202f, -619f, 0f) + new Vector3(vector.x, vector.y, 0f);
-        float x = this.m_CharaPic.transform.localPosition.x;
+        this.m_CharaPic.transform.localPosition = new Vector3(-202f, -619f, 0f) + new Vector3(picCenter.x, picCenter.y, 0f);
+        float targetX = this.m_CharaPic.transform.localPosition.x;
         this.m_CharaPic.transform.localPosition = new Vector3(-1400f, this.m_CharaPic.transform.localPosition.y, this.m_CharaPic.transform.localPosition.z);
         this.m_CharaTween.from = new Vector3(-1400f, this.m_CharaPic.transform.localPosition.y, this.m_CharaPic.transform.localPosition.z);
-        this.m_CharaTween.to = new Vector3(x, this.m_CharaPic.transform.localPosition.y, this.m_CharaPic.transform.localPosition.z);
+        this.m_CharaTween.to = new Vector3(targetX, this.m_CharaPic.transform.localPosition.y, this.m_CharaPic.transform.localPosition.z);
         this.UpdateDailyGiftItems();
         this.SetPic(this.m_SpDailyData.uBannerID.ToString());
         this.m_CharaTween.Play(true);
@@ -96,8 +96,7 @@ public class SpecialDailyGiftWnd : MonoBehaviour
             else
             {
                 this.m_ItemObjList[i].GetComponent<SpecialDailyGiftObj>().m_ItemXID = (uint)this.m_SepcialGiftData.nItem[i];
-                _ITEMDATA_ data = null;
-                data = _GAMEDATA_<uint, _ITEMDATA_>.GetData((uint)this.m_SepcialGiftData.nItem[i]);
+                _ITEMDATA_ data = _GAMEDATA_<uint, _ITEMDATA_>.GetData((uint)this.m_SepcialGiftData.nItem[i]);
                 if (data != null)
                 {
                     this.m_ItemObjList[i].GetComponent<SpecialDailyGiftObj>().m_ItemPic.LoadAndSetIconExbyItemIcon(data.pIcon, data.pPath, null, null);
@@ -118,19 +117,18 @@ public class SpecialDailyGiftWnd : MonoBehaviour
         UIEventListener.Get(component.gameObject).onClick += new UIEventListener.VoidDelegate(this.ClickItem);
         NGUITools.SetActive(component.gameObject, true);
         component.m_ItemXID = (uint)this.m_SepcialGiftData.nItem[index];
-        _ITEMDATA_ data = null;
-        data = _GAMEDATA_<uint, _ITEMDATA_>.GetData((uint)this.m_SepcialGiftData.nItem[index]);
+        _ITEMDATA_ data = _GAMEDATA_<uint, _ITEMDATA_>.GetData((uint)this.m_SepcialGiftData.nItem[index]);
         if (data != null)
         {
-            bool flag = (index < this.m_GetGiftCount) && (index != (this.m_GetGiftCount - 1));
+            bool receivedBefore = (index < this.m_GetGiftCount) && (index != (this.m_GetGiftCount - 1));
             component.m_ItemPic.LoadAndSetIconExbyItemIcon(data.pIcon, data.pPath, null, null);
-            component.m_LastDay.SetActive(flag);
-            component.m_ItemPic.color = flag ? Color.gray : Color.white;
-            component.m_ItemFrame.color = flag ? Color.gray : Color.white;
-            component.m_GiftObjBG.color = flag ? Color.gray : Color.white;
+            component.m_LastDay.SetActive(receivedBefore);
+            component.m_ItemPic.color = receivedBefore ? Color.gray : Color.white;
+            component.m_ItemFrame.color = receivedBefore ? Color.gray : Color.white;
+            component.m_GiftObjBG.color = receivedBefore ? Color.gray : Color.white;
             component.m_GetGiftDays.text = string.Format("{0} Day", index + 1);
-            float num2 = flag ? -50f : -30f;
-            component.m_Tween.to = new Vector3(num2, component.m_Tween.transform.localPosition.y, component.m_Tween.transform.localPosition.z);
+            float tweenToX = receivedBefore ? -50f : -30f;
+            component.m_Tween.to = new Vector3(tweenToX, component.m_Tween.transform.localPosition.y, component.m_Tween.transform.localPosition.z);
         }
         return component;
     }
@@ -189,14 +187,14 @@ public class SpecialDailyGiftWnd : MonoBehaviour
         TweenColor.Begin(this.m_ItemObjList[index].m_ItemFrame.gameObject, 0.1f, Color.gray);
         TweenColor.Begin(this.m_ItemObjList[index].m_GiftObjBG.gameObject, 0.1f, Color.gray);
         yield return new WaitForSeconds(0.1f);
-        GameObject obj2 = GData.dataLoadManager.LoadParticleObject("5108");
-        obj2.SetActive(true);
-        obj2.transform.parent = this.m_ItemObjList[index].m_LastDay.transform;
-        obj2.transform.localPosition = new Vector3(0f, 0f, -5f);
-        GameObject obj3 = GData.dataLoadManager.LoadParticleObject("5107");
-        obj3.SetActive(true);
-        obj3.transform.parent = this.m_ItemObjList[index].m_LastDay.transform;
-        obj3.transform.localPosition = new Vector3(0f, 0f, -10f);
+        GameObject particle5108 = GData.dataLoadManager.LoadParticleObject("5108");
+        particle5108.SetActive(true);
+        particle5108.transform.parent = this.m_ItemObjList[index].m_LastDay.transform;
+        particle5108.transform.localPosition = new Vector3(0f, 0f, -5f);
+        GameObject particle5107 = GData.dataLoadManager.LoadParticleObject("5107");
+        particle5107.SetActive(true);
+        particle5107.transform.parent = this.m_ItemObjList[index].m_LastDay.transform;
+        particle5107.transform.localPosition = new Vector3(0f, 0f, -10f);
         yield return new WaitForSeconds(0.5f);
         if (this.m_GetGiftCount != this.m_ItemObjList.Count)
         {
