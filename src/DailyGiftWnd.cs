@@ -90,14 +90,14 @@ public class DailyGiftWnd : MonoBehaviour
         this.m_ItemObjList[this.AnimNum].m_LastDay.transform.localScale = new Vector3(2f, 2f, 1f);
         TweenScale.Begin(this.m_ItemObjList[this.AnimNum].m_LastDay, 0.1f, new Vector3(1f, 1f, 1f));
         yield return new WaitForSeconds(0.1f);
-        UnityEngine.GameObject obj2 = GData.dataLoadManager.LoadParticleObject("5108");
-        obj2.SetActive(true);
-        obj2.transform.parent = this.m_ItemObjList[this.AnimNum].m_LastDay.transform;
-        obj2.transform.localPosition = new Vector3(0f, 0f, -5f);
-        UnityEngine.GameObject obj3 = GData.dataLoadManager.LoadParticleObject("5107");
-        obj3.SetActive(true);
-        obj3.transform.parent = this.m_ItemObjList[this.AnimNum].m_LastDay.transform;
-        obj3.transform.localPosition = new Vector3(0f, 0f, -10f);
+        UnityEngine.GameObject particle5108 = GData.dataLoadManager.LoadParticleObject("5108");
+        particle5108.SetActive(true);
+        particle5108.transform.parent = this.m_ItemObjList[this.AnimNum].m_LastDay.transform;
+        particle5108.transform.localPosition = new Vector3(0f, 0f, -5f);
+        UnityEngine.GameObject particle5107 = GData.dataLoadManager.LoadParticleObject("5107");
+        particle5107.SetActive(true);
+        particle5107.transform.parent = this.m_ItemObjList[this.AnimNum].m_LastDay.transform;
+        particle5107.transform.localPosition = new Vector3(0f, 0f, -10f);
         yield return new WaitForSeconds(0.5f);
         TELRELIN.GameData._ITEMDATA_ itemData = TELRELIN.GameData._GAMEDATA_<uint, TELRELIN.GameData._ITEMDATA_>.GetData((uint)this.m_DailyGiftData.nItem[this.AnimNum]);
         if (itemData != null)
@@ -118,7 +118,7 @@ public class DailyGiftWnd : MonoBehaviour
     {
         this.m_DailyGiftData = TELRELIN.GameData._GAMEDATA_<uint, TELRELIN.GameData._SPECIALITEMDATA_>.GetData(GData.PlayerParams.GetDailyGiftIDByMonth());
         System.DateTime now = new System.DateTime(GData.PlayerParams.GetServerTimeTicks());
-        for (int i = 0; i < 0x1f; i++)
+        for (int i = 0; i < 31; i++)
         {
             if (i > (System.DateTime.DaysInMonth(now.Year, now.Month) - 1))
             {
@@ -135,8 +135,7 @@ public class DailyGiftWnd : MonoBehaviour
             else
             {
                 this.m_ItemObjList[i].GetComponent<DailyGiftItem>().m_ItemXID = (uint)this.m_DailyGiftData.nItem[i];
-                TELRELIN.GameData._ITEMDATA_ itemdata = null;
-                itemdata = TELRELIN.GameData._GAMEDATA_<uint, TELRELIN.GameData._ITEMDATA_>.GetData((uint)this.m_DailyGiftData.nItem[i]);
+                TELRELIN.GameData._ITEMDATA_ itemdata = TELRELIN.GameData._GAMEDATA_<uint, TELRELIN.GameData._ITEMDATA_>.GetData((uint)this.m_DailyGiftData.nItem[i]);
                 if (itemdata != null)
                 {
                     this.m_ItemObjList[i].GetComponent<DailyGiftItem>().m_ItemPic.LoadAndSetIconExbyItemIcon(itemdata.pIcon, itemdata.pPath, null, null);
@@ -162,8 +161,7 @@ public class DailyGiftWnd : MonoBehaviour
         UIEventListener.Get(component.gameObject).onClick += new UIEventListener.VoidDelegate(this.ClickItem);
         NGUITools.SetActive(component.gameObject, true);
         component.m_ItemXID = (uint)this.m_DailyGiftData.nItem[index];
-        TELRELIN.GameData._ITEMDATA_ itemdata = null;
-        itemdata = TELRELIN.GameData._GAMEDATA_<uint, TELRELIN.GameData._ITEMDATA_>.GetData((uint)this.m_DailyGiftData.nItem[index]);
+        TELRELIN.GameData._ITEMDATA_ itemdata = TELRELIN.GameData._GAMEDATA_<uint, TELRELIN.GameData._ITEMDATA_>.GetData((uint)this.m_DailyGiftData.nItem[index]);
         if (itemdata != null)
         {
             component.m_ItemPic.LoadAndSetIconExbyItemIcon(itemdata.pIcon, itemdata.pPath, null, null);
@@ -185,14 +183,14 @@ public class DailyGiftWnd : MonoBehaviour
         if (!this.m_SystemOpen)
         {
             this.m_ExplainText.text = pOriginal;
-            this.m_ExplainText.gameObject.transform.localPosition = new Vector3(0f,
+            this.m_ExplainText.gameObject.transform.localPosition = new Vector3(OriginExplainLabelX,
                 this.m_ExplainText.gameObject.transform.localPosition.y,
                 this.m_ExplainText.gameObject.transform.localPosition.z);
         }
         else
         {
             this.m_ExplainText.text = (this.m_CanSignTimes > 0) ? pSign : pOriginal;
-            this.m_ExplainText.gameObject.transform.localPosition = new Vector3((this.m_CanSignTimes > 0) ? -112f : 0f,
+            this.m_ExplainText.gameObject.transform.localPosition = new Vector3((this.m_CanSignTimes > 0) ? SignExplainLabelX : OriginExplainLabelX,
                 this.m_ExplainText.gameObject.transform.localPosition.y,
                 this.m_ExplainText.gameObject.transform.localPosition.z);
         }
@@ -230,8 +228,8 @@ public class DailyGiftWnd : MonoBehaviour
             this.m_DailyGiftCounts = GData.PlayerParams.CheckSystemSwitchFlag(TELRELIN.Network.Protocols.GameClient.GameServer.A2M_SNSwitch.SYSTEM_SWITCH_FLAG.SSF_PVP_COIN)
                 ? GData.PlayerParams.m_DailyGiftData.iDailyGiftCount
                 : (int)GData.PlayerParams.m_SelfData.cDailyGiftCount;
-            System.DateTime time2 = new System.DateTime(this.m_DailyGiftTime);
-            if ((now.DayOfYear > time2.DayOfYear) || (now.Year > time2.Year))
+            System.DateTime lastGiftTime = new System.DateTime(this.m_DailyGiftTime);
+            if ((now.DayOfYear > lastGiftTime.DayOfYear) || (now.Year > lastGiftTime.Year))
             {
                 TELRELIN.NetworkTasks.NetworkTask.PostPacket(new TELRELIN.Network.Protocols.GameClient.GameServer.C2M_RefreshDailyGift());
             }
