@@ -128,20 +128,20 @@ public class DrawHeroMenuWnd : MonoBehaviour
         Dictionary<uint, int> lastTimes = new Dictionary<uint, int>();
         List<uint> pickUpHero=new List<uint>();
         Dictionary<uint,int> pickHeroIndex=new Dictionary<uint,int>();
-        foreach (TELRELIN.Network.Protocols.GameClient.GameServer.HeroStatus _drawCardInfo in spDrawCardData.nBaseLastTimes)
+        foreach (TELRELIN.Network.Protocols.GameClient.GameServer.HeroStatus heroStatus in spDrawCardData.nBaseLastTimes)
         {
-            lastTimes[_drawCardInfo.uHeroID] = _drawCardInfo.nLastTimes;
-            pickHeroIndex[_drawCardInfo.uHeroID] = _drawCardInfo.nIndex;
+            lastTimes[heroStatus.uHeroID] = heroStatus.nLastTimes;
+            pickHeroIndex[heroStatus.uHeroID] = heroStatus.nIndex;
         }
-        foreach (TELRELIN.Network.Protocols.GameClient.GameServer.HeroStatus _drawCardInfo in spDrawCardData.nDrawTimes)
+        foreach (TELRELIN.Network.Protocols.GameClient.GameServer.HeroStatus heroStatus in spDrawCardData.nDrawTimes)
         {
-            lastTimes[_drawCardInfo.uHeroID] -= _drawCardInfo.nLastTimes;
-            totalTimes += _drawCardInfo.nLastTimes;
+            lastTimes[heroStatus.uHeroID] -= heroStatus.nLastTimes;
+            totalTimes += heroStatus.nLastTimes;
         }
 
-        foreach (TELRELIN.Network.Protocols.GameClient.GameServer.DrawCardLog _drawCardInfo in drawCardLogs)
+        foreach (TELRELIN.Network.Protocols.GameClient.GameServer.DrawCardLog drawCardLog in drawCardLogs)
         {
-            pickUpHero.Add(_drawCardInfo.xid);
+            pickUpHero.Add(drawCardLog.xid);
         }
         int[] probHeroRank=new int[10];
         foreach (TELRELIN.Network.Protocols.GameClient.GameServer.DrawCardInfo drawCardInfo in drawCardList)
@@ -204,9 +204,9 @@ public class DrawHeroMenuWnd : MonoBehaviour
     #endregion
     public void ClearList()
     {
-        foreach (HeroMenuBall _obj in m_HeroBallList)
+        foreach (HeroMenuBall heroBall in m_HeroBallList)
         {
-            DestroyImmediate(_obj.gameObject);
+            DestroyImmediate(heroBall.gameObject);
         }
         m_HeroBallList.Clear();
         if (m_DrawCardOddsGrid != null)
