@@ -79,7 +79,7 @@ public class DrawCardObj : GeneralWnd<DrawCardObj>
         if (!string.IsNullOrEmpty(text)) text += "\n";
         text += m_DrawcardDataEx.drawcardSchedule.tendrawText;
         if (!string.IsNullOrEmpty(text)) text += "\n";
-        text += UpdateDrawGiftTimes();
+        text += GetDrawGiftTimesText();
 
         return text;
     }
@@ -95,7 +95,7 @@ public class DrawCardObj : GeneralWnd<DrawCardObj>
         m_DrawPrice.text = m_DrawcardDataEx.drawcardSchedule.onedrawPrice.ToString();
         m_Draw10Price.text = m_DrawcardDataEx.drawcardSchedule.tendrawPrice.ToString();
         UpdatenPointDrawTimes();
-        UpdateDrawGiftTimes();
+        GetDrawGiftTimesText();
 
 		//点数抽卡
         if (IsPointDraw()) 
@@ -259,10 +259,10 @@ public class DrawCardObj : GeneralWnd<DrawCardObj>
         StartCoroutine("GetPic");
     }
 
-    String UpdateDrawGiftTimes()
+    String GetDrawGiftTimesText()
     {
         int times = 0;
-        String str = string.Empty;
+        String giftTimesText = string.Empty;
         if (m_DrawcardDataEx.drawcardGift.lStartTime < m_DrawcardDataEx.drawcardGift.lEndTime && PlayerParams.Instance().GetServerTimeTicks() >= m_DrawcardDataEx.drawcardGift.lStartTime)
         {
             for (int i = 0; i < PlayerParams.Instance().m_DrawCardGiftTimes.Count; i++)
@@ -275,19 +275,19 @@ public class DrawCardObj : GeneralWnd<DrawCardObj>
             int needTime = CalculationsData.GetDrawCardGiftNeedTime(m_DrawcardDataEx.drawcardGift, times);
             if (needTime > 0)
             {
-                str = string.Format(_STRINGDATA_.GetString(1316), needTime);
+                giftTimesText = string.Format(_STRINGDATA_.GetString(1316), needTime);
             }
             else
             {
-                str = string.Empty;
+                giftTimesText = string.Empty;
             }
         }
         else
         {
-            str = string.Empty;
+            giftTimesText = string.Empty;
         }
 
-        return str;
+        return giftTimesText;
     }
 
 
