@@ -100,11 +100,11 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 		this.m_DrawCardObjs = new DrawCardObj[3];
 		for (int i = 0; i < 3; i++)
 		{
-			DrawCardObj component = GData.dataLoadManager.LoadObject("DrawCardObj", "ResGUI/ShopWnd/").GetComponent<DrawCardObj>();
-			component.transform.parent = this.m_DrawCardArea.transform;
-			component.transform.localPosition = this.m_EventTitlePos[i];
-			this.m_DrawCardObjs[i] = component;
-			component.gameObject.SetActive(true);
+			DrawCardObj drawCardObj = GData.dataLoadManager.LoadObject("DrawCardObj", "ResGUI/ShopWnd/").GetComponent<DrawCardObj>();
+			drawCardObj.transform.parent = this.m_DrawCardArea.transform;
+			drawCardObj.transform.localPosition = this.m_EventTitlePos[i];
+			this.m_DrawCardObjs[i] = drawCardObj;
+			drawCardObj.gameObject.SetActive(true);
 		}
 	}
 

@@ -21,14 +21,14 @@ public class ItemGiftObj : MonoBehaviour
 
     public static ItemGiftObj Create(Transform Parent, Vector3 Pos, string sObjectName, DB_ITEM_DATA cItemData, List<uint> likeItems, ClickItem dClickItem, bool bSkill = false)
     {
-        GameObject HeroIcon;
+        GameObject itemObj;
         ItemGiftObj cInstance;
 
-        HeroIcon = GData.dataLoadManager.LoadObject("ItemGiftObj", "ResGUI/HeroWnd/");
-        HeroIcon.transform.parent = Parent;
-        HeroIcon.transform.localPosition = Pos;
+        itemObj = GData.dataLoadManager.LoadObject("ItemGiftObj", "ResGUI/HeroWnd/");
+        itemObj.transform.parent = Parent;
+        itemObj.transform.localPosition = Pos;
 
-        cInstance = HeroIcon.GetComponent<ItemGiftObj>();
+        cInstance = itemObj.GetComponent<ItemGiftObj>();
         UIEventListener.Get(cInstance.m_Bg.gameObject).onClick = cInstance.ClickItemObj;
 
         NGUITools.SetActive(cInstance.gameObject, true);
