@@ -122,7 +122,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 			}
 			if (!this.m_DrawcardDataEx.ContainsKey(slot))
 			{
-				if ((CalculationsData.WhatToDraw(protocol.drawcardDatas[i].drawcardSchedule.drawType) == 1 || CalculationsData.WhatToDraw(protocol.drawcardDatas[i].drawcardSchedule.drawType) == 2) && (protocol.drawcardDatas[i].drawcardSchedule.onedrawLimit == 0 || (protocol.drawcardDatas[i].drawcardSchedule.onedrawLimit > 0 && protocol.drawcardDatas[i].drawcardSchedule.onedrawLimit <= protocol.drawcardDatas[i].dbDrawcardLimit.onedrawTimes)) && (protocol.drawcardDatas[i].drawcardSchedule.tendrawLimit == 0 || (protocol.drawcardDatas[i].drawcardSchedule.tendrawLimit > 0 && protocol.drawcardDatas[i].drawcardSchedule.tendrawLimit <= protocol.drawcardDatas[i].dbDrawcardLimit.tendrawTimes)))
+				if ((CalculationsData.WhatToDraw(protocol.drawcardDatas[i].drawcardSchedule.drawType) == CalculationsData.RECRUIT_TYPE || CalculationsData.WhatToDraw(protocol.drawcardDatas[i].drawcardSchedule.drawType) == CalculationsData.RESIENT_TYPE) && (protocol.drawcardDatas[i].drawcardSchedule.onedrawLimit == 0 || (protocol.drawcardDatas[i].drawcardSchedule.onedrawLimit > 0 && protocol.drawcardDatas[i].drawcardSchedule.onedrawLimit <= protocol.drawcardDatas[i].dbDrawcardLimit.onedrawTimes)) && (protocol.drawcardDatas[i].drawcardSchedule.tendrawLimit == 0 || (protocol.drawcardDatas[i].drawcardSchedule.tendrawLimit > 0 && protocol.drawcardDatas[i].drawcardSchedule.tendrawLimit <= protocol.drawcardDatas[i].dbDrawcardLimit.tendrawTimes)))
 				{
 					continue;
 				}
@@ -184,7 +184,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 			}
 			if (!this.m_DrawcardDataEx.ContainsKey(slot))
 			{
-				if ((CalculationsData.WhatToDraw(drawcardDatas[i].drawcardSchedule.drawType) == 1 || CalculationsData.WhatToDraw(drawcardDatas[i].drawcardSchedule.drawType) == 2) && (drawcardDatas[i].drawcardSchedule.onedrawLimit == 0 || (drawcardDatas[i].drawcardSchedule.onedrawLimit > 0 && drawcardDatas[i].drawcardSchedule.onedrawLimit <= drawcardDatas[i].dbDrawcardLimit.onedrawTimes)) && (drawcardDatas[i].drawcardSchedule.tendrawLimit == 0 || (drawcardDatas[i].drawcardSchedule.tendrawLimit > 0 && drawcardDatas[i].drawcardSchedule.tendrawLimit <= drawcardDatas[i].dbDrawcardLimit.tendrawTimes)))
+				if ((CalculationsData.WhatToDraw(drawcardDatas[i].drawcardSchedule.drawType) == CalculationsData.RECRUIT_TYPE || CalculationsData.WhatToDraw(drawcardDatas[i].drawcardSchedule.drawType) == CalculationsData.RESIENT_TYPE) && (drawcardDatas[i].drawcardSchedule.onedrawLimit == 0 || (drawcardDatas[i].drawcardSchedule.onedrawLimit > 0 && drawcardDatas[i].drawcardSchedule.onedrawLimit <= drawcardDatas[i].dbDrawcardLimit.onedrawTimes)) && (drawcardDatas[i].drawcardSchedule.tendrawLimit == 0 || (drawcardDatas[i].drawcardSchedule.tendrawLimit > 0 && drawcardDatas[i].drawcardSchedule.tendrawLimit <= drawcardDatas[i].dbDrawcardLimit.tendrawTimes)))
 				{
 					continue;
 				}
@@ -436,7 +436,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 		{
 			this.m_DrawCardLogWnd.gameObject.SetActive(true);
 			Dictionary<uint, int> lastTimes = new Dictionary<uint, int>();
-			if (CalculationsData.WhatToDraw(this.m_DrawCardObjs[1].m_DrawcardDataEx.drawcardSchedule.drawType) == 3)
+			if (CalculationsData.WhatToDraw(this.m_DrawCardObjs[1].m_DrawcardDataEx.drawcardSchedule.drawType) == CalculationsData.SPECIAL_REC_TYPE)
 			{
 				DB_SPDRAW_CARD_DATA dbSpDrawcardData = this.m_DrawCardObjs[1].m_DrawcardDataEx.dbSpDrawcardData;
 				foreach (HeroStatus baseStatus in dbSpDrawcardData.nBaseLastTimes)
@@ -465,7 +465,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 				{
 					drawCardHeroObj.m_HeroName.text = drawCardLog.playerName;
 				}
-				if (GData.CheckCountry_JP() && CalculationsData.WhatToDraw(this.m_DrawCardObjs[1].m_DrawcardDataEx.drawcardSchedule.drawType) == 3)
+				if (GData.CheckCountry_JP() && CalculationsData.WhatToDraw(this.m_DrawCardObjs[1].m_DrawcardDataEx.drawcardSchedule.drawType) == CalculationsData.SPECIAL_REC_TYPE)
 				{
 					drawCardHeroObj.m_LastTime.text = "x" + lastTimes[hero_data.uXID].ToString();
 					int lastTimeWidth = (int)(drawCardHeroObj.m_LastTime.relativeSize.x * drawCardHeroObj.m_LastTime.transform.localScale.x);
