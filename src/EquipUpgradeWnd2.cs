@@ -300,7 +300,7 @@ public class EquipUpgradeWnd2 : GeneralWnd<EquipUpgradeWnd2> {
                             StatusLight sLight = null;
                             if (j >= uTempAtk && j < uReinAtk)
                             {
-                                sLight = StatusLight.Create(m_HeroEquipStatusArea[i], (uint)0, j, false);
+                                sLight = StatusLight.Create(m_HeroEquipStatusArea[i], 0, j, false);
                             }
                             else
                             {
@@ -321,7 +321,7 @@ public class EquipUpgradeWnd2 : GeneralWnd<EquipUpgradeWnd2> {
                             StatusLight sLight = null;
                             if (j >= uTempDef && j < uReinDef)
                             {
-                                sLight = StatusLight.Create(m_HeroEquipStatusArea[i], (uint)0, j, false);
+                                sLight = StatusLight.Create(m_HeroEquipStatusArea[i], 0, j, false);
                             }
                             else
                             {
@@ -343,7 +343,7 @@ public class EquipUpgradeWnd2 : GeneralWnd<EquipUpgradeWnd2> {
                             StatusLight sLight = null;
                             if (j >= uTempHp && j < uReinHp)
                             {
-                                sLight = StatusLight.Create(m_HeroEquipStatusArea[i], (uint)0, j, false);
+                                sLight = StatusLight.Create(m_HeroEquipStatusArea[i], 0, j, false);
                             }
                             else
                             {
@@ -364,7 +364,7 @@ public class EquipUpgradeWnd2 : GeneralWnd<EquipUpgradeWnd2> {
                             StatusLight sLight = null;
                             if (j >= uTempCrit && j < uReinCrit)
                             {
-                                sLight = StatusLight.Create(m_HeroEquipStatusArea[i], (uint)0, j, false);
+                                sLight = StatusLight.Create(m_HeroEquipStatusArea[i], 0, j, false);
                             }
                             else
                             {
@@ -381,18 +381,18 @@ public class EquipUpgradeWnd2 : GeneralWnd<EquipUpgradeWnd2> {
 			}				
 		}
 	
-		foreach (var obj in LightObjs)
+		foreach (var statusLight in LightObjs)
 		{
-			obj.m_EffectObj = GData.dataLoadManager.LoadParticleObject("3021");
-			obj.m_EffectObj.transform.parent = obj.transform;
-			obj.m_EffectObj.transform.localPosition = new Vector3(0, 0, -30);
-			obj.m_EffectObj.transform.localScale = new Vector3(1, 1, 1);
-			obj.m_EffectObj.SetActive(true);
+			statusLight.m_EffectObj = GData.dataLoadManager.LoadParticleObject("3021");
+			statusLight.m_EffectObj.transform.parent = statusLight.transform;
+			statusLight.m_EffectObj.transform.localPosition = new Vector3(0, 0, -30);
+			statusLight.m_EffectObj.transform.localScale = new Vector3(1, 1, 1);
+			statusLight.m_EffectObj.SetActive(true);
             GData.soundManager.PlaySound("battle_flash02", "ResDATA/SOUND", true);
 
-			obj.m_Equip_Status.spriteName = "Equip_GrGrowed";
-			obj.m_Equip_Status.MakePixelPerfect();
-			Destroy(obj.m_EffectObj.gameObject, 1f);
+			statusLight.m_Equip_Status.spriteName = "Equip_GrGrowed";
+			statusLight.m_Equip_Status.MakePixelPerfect();
+			Destroy(statusLight.m_EffectObj.gameObject, 1f);
 			yield return new WaitForSeconds(GEAR_PARENT_DURATION);
 		}
 		m_CheckPoint = true;
@@ -468,12 +468,12 @@ public class EquipUpgradeWnd2 : GeneralWnd<EquipUpgradeWnd2> {
             foreach (var item in sortedItems)
             {
                 string hashKey = item.Key >= 100000000000000000 ? item.Value.uXID.ToString() + "_" + item.Value.lUniqID.ToString() : "_" + item.Value.uXID.ToString() + "_" + item.Value.lUniqID.ToString();
-                ItemObj obj = ItemObj.Create(m_Grid.transform, new Vector3(0, 0, -5), item.Value, ClickItem, null, false, false);
-                obj.SelectNum(0);
-                obj.name = hashKey;
-                m_ItemObjs.Add(hashKey, obj);
-                if (obj.gameObject.GetComponent<UIDragPanelContents>() == null)
-                    obj.gameObject.AddComponent<UIDragPanelContents>();
+                ItemObj itemObj = ItemObj.Create(m_Grid.transform, new Vector3(0, 0, -5), item.Value, ClickItem, null, false, false);
+                itemObj.SelectNum(0);
+                itemObj.name = hashKey;
+                m_ItemObjs.Add(hashKey, itemObj);
+                if (itemObj.gameObject.GetComponent<UIDragPanelContents>() == null)
+                    itemObj.gameObject.AddComponent<UIDragPanelContents>();
             }
         }
 		if (m_ItemObjs.Count > 0){
@@ -768,10 +768,10 @@ public class EquipUpgradeWnd2 : GeneralWnd<EquipUpgradeWnd2> {
             ChooseMaxToTarget();
         }
 
-        int num = m_OldTarget.GetSelectNum();
-        m_UseNum.text = num.ToString();
+        int selectNum = m_OldTarget.GetSelectNum();
+        m_UseNum.text = selectNum.ToString();
         m_Slider.numberOfSteps = (m_OldTarget.m_ItemDBData.uNum > 0) ? (int)m_OldTarget.m_ItemDBData.uNum + 1 : 0;
-        m_Slider.sliderValue = num * 1f / m_OldTarget.m_ItemDBData.uNum;
+        m_Slider.sliderValue = selectNum * 1f / m_OldTarget.m_ItemDBData.uNum;
     }
 
     public void OnSliderChange(object Step)

@@ -59,15 +59,15 @@ public class EquipWndObj_Ver2 : GeneralWnd<EquipWndObj_Ver2>
         rData.nBuffDur = data.nDuring;
         switch (data.cItemType)
         {
-            case 2:
+            case _EQUIPDATA_.CLOTH:
                 {
-                    rData.cDebuff = 0;
+                    rData.cDebuff = _BUFFDATA_.NEGATIVEBUFF;
                     target = _STRINGDATA_.GetString(4411);
                 }
                 break;
-            case 1:
+            case _EQUIPDATA_.WEAPON:
                 {
-                    rData.cDebuff = 1;
+                    rData.cDebuff = _BUFFDATA_.POSITIVEBUFF;
                     target = _STRINGDATA_.GetString(4413);
                 }
                 break;
@@ -217,23 +217,23 @@ public class EquipWndObj_Ver2 : GeneralWnd<EquipWndObj_Ver2>
         m_EquipComment.text = buffData == null ? _STRINGDATA_.GetString(4576) : TransData.GetSkill_BuffTip(data, buffData.fProb, target, heroData.nATK, heroData.nDEF, heroData.nHPMax, string.Empty);
 
         // 裝備說明
-        m_EquipDesc.text = _STRINGDATA_.GetString((uint)(m_EquipData.cType == 1 ? 9914 : 9915));
+        m_EquipDesc.text = _STRINGDATA_.GetString((uint)(m_EquipData.cType == _EQUIPDATA_.WEAPON ? 9914 : 9915));
 
         m_EquipName.text = m_EquipData.pName;
 
         switch (m_EquipData.cAttrib)
         {
-            case 1:
+            case _EQUIPDATA_.RED:
                 {
                     m_Self.m_EquipType.LoadAndSetIconExbyAtlas("jobicon_R", "ui_common01", true);
                 }
                 break;
-            case 2:
+            case _EQUIPDATA_.GREEN:
                 {
                     m_Self.m_EquipType.LoadAndSetIconExbyAtlas("jobicon_G", "ui_common01", true);
                 }
                 break;
-            case 3:
+            case _EQUIPDATA_.BLACK:
                 {
                     m_Self.m_EquipType.LoadAndSetIconExbyAtlas("jobicon_B", "ui_common01", true);
                 }
@@ -253,7 +253,7 @@ public class EquipWndObj_Ver2 : GeneralWnd<EquipWndObj_Ver2>
             return false;
         }
 
-        m_EquipData = _GAMEDATA_<uint, _EQUIPDATA_>.GetData((equipType == 1) ? m_HeroDBData.uWeapon : m_HeroDBData.uArmor);
+        m_EquipData = _GAMEDATA_<uint, _EQUIPDATA_>.GetData((equipType == (byte)EquipWnd_Ver2.EquipType.WEAPON) ? m_HeroDBData.uWeapon : m_HeroDBData.uArmor);
 
         return true;
     }

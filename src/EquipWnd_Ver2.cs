@@ -70,12 +70,12 @@ public class EquipWnd_Ver2 : GeneralWnd<EquipWnd_Ver2>
 
         if(m_ThisPage == EquipWnd_Ver2.Page.WEAPON)
         {
-            EquipWndObj2.cEquipType = 1;
+            EquipWndObj2.cEquipType = (byte)EquipType.WEAPON;
         }
 
         if (m_ThisPage == EquipWnd_Ver2.Page.ARMOR)
         {
-            EquipWndObj2.cEquipType = 2;
+            EquipWndObj2.cEquipType = (byte)EquipType.ARMOR;
         }
 
         EquipWndObj2.UpdateData();
@@ -189,12 +189,12 @@ public class EquipWnd_Ver2 : GeneralWnd<EquipWnd_Ver2>
 
         if (m_ThisPage == Page.WEAPON)
         {
-            EquipWndObj2.cEquipType = 1;
+            EquipWndObj2.cEquipType = (byte)EquipType.WEAPON;
         }
 
         if (m_ThisPage == Page.ARMOR)
         {
-            EquipWndObj2.cEquipType = 2;
+            EquipWndObj2.cEquipType = (byte)EquipType.ARMOR;
         }
 
         SetHeroSDPic((byte)m_ThisPage);
@@ -281,7 +281,7 @@ public class EquipWnd_Ver2 : GeneralWnd<EquipWnd_Ver2>
             case SubsetType.DRAW_BUFF:
                 {
                     C2M_GetShopProduct packet = new C2M_GetShopProduct();
-                    packet.ProductType = 8;
+                    packet.ProductType = (byte)EShoppingType.Recycling_Shop;
                     NetworkTask.PostPacket(packet);
 
                     MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.EQUIP_WND_VER2, BackKeys.BackBtnType.DRAW_EQUIP_BUFF_WND);

@@ -85,8 +85,7 @@ public class InjectSkillWnd : GeneralWnd<InjectSkillWnd>
         byte ShopProductType = m_Target.m_ItemDBData.aBuffdata.cGroup;
         uint uToken = GeneralWnd<DrawEquipBuffWnd>.m_Self.m_RecyclingShopDatas[ShopProductType - 1].uShopProductPrice;
         string confirm = string.Empty;
-        string str = m_ItemName.text;
-        confirm = string.Format(_STRINGDATA_.GetString(9922), str, uToken) + "\n\n" +
+        confirm = string.Format(_STRINGDATA_.GetString(9922), m_ItemName.text, uToken) + "\n\n" +
                     _STRINGDATA_.GetString(9923) + "\n\n" +
                     _STRINGDATA_.GetString(9924);
 
@@ -155,15 +154,15 @@ public class InjectSkillWnd : GeneralWnd<InjectSkillWnd>
         rData.nBuffDur = data.nDuring;
         switch (data.cItemType)
         {
-            case 2:
+            case _EQUIPDATA_.CLOTH:
                 {
-                    rData.cDebuff = 0;
+                    rData.cDebuff = _BUFFDATA_.NEGATIVEBUFF;
                     target = _STRINGDATA_.GetString(4411);
                 }
                 break;
-            case 1:
+            case _EQUIPDATA_.WEAPON:
                 {
-                    rData.cDebuff = 1;
+                    rData.cDebuff = _BUFFDATA_.POSITIVEBUFF;
                     target = _STRINGDATA_.GetString(4413);
                 }
                 break;
