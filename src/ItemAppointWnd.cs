@@ -135,7 +135,7 @@ public class ItemAppointWnd : GeneralWnd<ItemAppointWnd> {
 			m_ItemDetail.text = TELRELIN.GameData._STRINGDATA_.GetString(1321);
 			if (itemData.iGoodPoint != 0) {
 				m_LP.SetActive(true);
-				m_LPLabel.text = string.Format(TELRELIN.GameData._STRINGDATA_.GetString(1322),(float)(itemData.iGoodPoint/10f));
+				m_LPLabel.text = string.Format(TELRELIN.GameData._STRINGDATA_.GetString(1322),itemData.iGoodPoint/10f);
 			}else{
 				m_LP.SetActive(false);
 			}

@@ -106,11 +106,11 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 		tempData.nBuffDur = data.nDuring;
 		switch (data.cItemType)
 		{
-			case _ITEMDATA_.EQUIP:
+			case _EQUIPDATA_.CLOTH:
 				tempData.cDebuff = _BUFFDATA_.NEGATIVEBUFF;
 				target = _STRINGDATA_.GetString(4411);
 				break;
-			case 1:
+			case _EQUIPDATA_.WEAPON:
 				tempData.cDebuff = _BUFFDATA_.POSITIVEBUFF;
 				target = _STRINGDATA_.GetString(4413);
 				break;
@@ -279,7 +279,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 
 		//全部使用
 		m_AlluseBtn.SetActive(false);
-		if (GData.PlayerParams.CheckSystemSwitchFlag(A2M_SNSwitch.SYSTEM_SWITCH_FLAG.SYSTEM_OPENITEMALL) && GData.PlayerParams.GetVIPLevel() >= 3 && System.Array.IndexOf(types, (_ITEMDATA_.Type)(int)m_ItemData.cType) != -1 && m_ItemData.uStackNum == 1
+		if (GData.PlayerParams.CheckSystemSwitchFlag(A2M_SNSwitch.SYSTEM_SWITCH_FLAG.SYSTEM_OPENITEMALL) && GData.PlayerParams.GetVIPLevel() >= 3 && System.Array.IndexOf(types, (_ITEMDATA_.Type)m_ItemData.cType) != -1 && m_ItemData.uStackNum == 1
 			&& m_ItemData.nSPVal != 0 && m_ItemDBData.uNum > 1)
 		{
 			if (m_ItemData.cType == _ITEMDATA_.BOX)
@@ -329,29 +329,29 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 	private bool CheckBoxCanAllUse()
 	{
 		_SPECIALITEMDATA_ pData = _GAMEDATA_<uint, _SPECIALITEMDATA_>.GetData((uint)m_ItemData.nSPVal);
-		List<int> temp = new List<int>();
-		foreach (int j in pData.nItem)
+		List<int> materialIds = new List<int>();
+		foreach (int materialId in pData.nItem)
 		{
-			if (j == 0)
+			if (materialId == 0)
 			{
 				break;
 			}
 
-			if (temp.Contains(j))
+			if (materialIds.Contains(materialId))
 			{
 				continue;
 			}
-			temp.Add(j);
+			materialIds.Add(materialId);
 		}
 
 		//只有当开启道具所需要的尸骸ID都相同的时候，
 		//该道具允许批量开启
-		if (temp.Count > 1)
+		if (materialIds.Count > 1)
 		{
 			return false;
 		}
 
-		DB_ITEM_DATA pDaya =  GData.PlayerParams.FindItem((uint)temp[0]);
+		DB_ITEM_DATA pDaya =  GData.PlayerParams.FindItem((uint)materialIds[0]);
 		if(pDaya == null)
 		{
 			return false;
@@ -536,7 +536,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 			}
 		}
 
-		if (m_ItemData.cType == 1)                                   //背包开启道具需判断是否有足够的开启材料
+		if (m_ItemData.cType == _ITEMDATA_.BOX)                                   //背包开启道具需判断是否有足够的开启材料
 		{
 			_SPECIALITEMDATA_ pData = _GAMEDATA_<uint, _SPECIALITEMDATA_>.GetData((uint)m_ItemData.nSPVal);
 			if (pData == null)
@@ -556,18 +556,18 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 			}
 
 			Dictionary<uint, uint> itemNeedForCount = new Dictionary<uint, uint>();
-			foreach (int j in pData.nItem)
+			foreach (int materialId in pData.nItem)
 			{
-				if (j == 0)
+				if (materialId == 0)
 				{
 					continue;
 				}
 
-				if (!itemNeedForCount.ContainsKey((uint)j))
+				if (!itemNeedForCount.ContainsKey((uint)materialId))
 				{
-					itemNeedForCount.Add((uint)j,0);
+					itemNeedForCount.Add((uint)materialId,0);
 				}
-				itemNeedForCount[(uint)j]++;
+				itemNeedForCount[(uint)materialId]++;
 			}
 
 			if (itemNeedForCount.Count == 0)
@@ -575,9 +575,9 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 				return;
 			}
 
-			foreach (KeyValuePair<uint, uint> j in itemNeedForCount)
+			foreach (KeyValuePair<uint, uint> need in itemNeedForCount)
 			{
-				if (GData.PlayerParams.GetItemNum(j.Key) < j.Value)
+				if (GData.PlayerParams.GetItemNum(need.Key) < need.Value)
 				{
 					AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), _STRINGDATA_.GetString(4921));
 					return;
@@ -680,7 +680,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 
 	public void SendAllItem()
 	{
-		if (System.Array.IndexOf(types, (_ITEMDATA_.Type)(int)m_ItemData.cType) == -1)
+		if (System.Array.IndexOf(types, (_ITEMDATA_.Type)m_ItemData.cType) == -1)
 		{
 			return;
 		}
@@ -945,14 +945,14 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
         m_BackBlackAlpha = m_BackBlack.gameObject.AddComponent<TweenAlpha>();
 
 
-		BoxCollider[] elem = this.transform.GetComponentsInChildren<BoxCollider>(true);
-		if (elem != null)
+		BoxCollider[] boxes = this.transform.GetComponentsInChildren<BoxCollider>(true);
+		if (boxes != null)
 		{
-			foreach (BoxCollider j in elem)
+			foreach (BoxCollider box in boxes)
 			{
-				if (j != null)
+				if (box != null)
 				{
-					j.enabled = bForward;
+					box.enabled = bForward;
 				}
 			}
 		}
