@@ -38,15 +38,14 @@ public class RecoverApWnd : MonoBehaviour
 
     public static RecoverApWnd Create(Transform Parent, Vector3 Pos, bool bSelectNum)
     {
-        UnityEngine.Object ob = GData.dataLoadManager.LoadObject("RecoverApWnd", "ResGUI/ShopWnd/");
-        RecoverApWnd Obj = ((GameObject)ob).GetComponent<RecoverApWnd>();
-        Obj.transform.parent = Parent;
-        Obj.transform.localPosition = Pos;
-        NGUITools.SetActive(Obj.gameObject, true);
-        m_Self = Obj;
-        Obj.Init();
-        Obj.m_bSelectNum = bSelectNum;
-        return Obj;
+        RecoverApWnd wnd = GData.dataLoadManager.LoadObject("RecoverApWnd", "ResGUI/ShopWnd/").GetComponent<RecoverApWnd>();
+        wnd.transform.parent = Parent;
+        wnd.transform.localPosition = Pos;
+        NGUITools.SetActive(wnd.gameObject, true);
+        m_Self = wnd;
+        wnd.Init();
+        wnd.m_bSelectNum = bSelectNum;
+        return wnd;
     }
 
     void UpdateApItemNum(bool bState, object param)
@@ -82,9 +81,9 @@ public class RecoverApWnd : MonoBehaviour
         for(int i = 0; i < 3; ++i)
         {
             DB_SHOP_ITEM_DATA ShopData = GData.PlayerParams.GetSpecialProduct(m_ApItemXID[i]);
-            _ITEMDATA_ ItemTypeNum = _GAMEDATA_<UInt32, _ITEMDATA_>.GetData(m_ApItemXID[i]);
+            _ITEMDATA_ itemData = _GAMEDATA_<UInt32, _ITEMDATA_>.GetData(m_ApItemXID[i]);
             m_ShopDatas[i] = ShopData;
-            m_ApIcons[i].LoadAndSetIconExbyItemIcon(ItemTypeNum.pIcon, ItemTypeNum.pPath);
+            m_ApIcons[i].LoadAndSetIconExbyItemIcon(itemData.pIcon, itemData.pPath);
             UIEventListener.Get(m_BuyBtns[i]).onClick = m_ClickDo[i];
         }	
 

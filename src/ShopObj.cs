@@ -56,33 +56,33 @@ public class ShopObj : GeneralWnd<ShopObj>
 		m_Price.text = m_ShopData.uShopProductPrice.ToString();
         m_Price.thinToFit = true;
         m_RankObj.SetActive(false);
-        if (ShopData.cShopProductType == 1)
+        if (ShopData.cShopProductType == (byte)SELLTYPE.SELLTYPE_ITEM)
         {
-            _ITEMDATA_ temp = _GAMEDATA_<uint, _ITEMDATA_>.GetData(ShopData.uShopItemID);
-            if (temp == null)
+            _ITEMDATA_ itemData = _GAMEDATA_<uint, _ITEMDATA_>.GetData(ShopData.uShopItemID);
+            if (itemData == null)
                 return;
-            m_Icon.LoadAndSetIconExbyItemIcon(string.IsNullOrEmpty(temp.pIcon) ? "eq51043A" : temp.pIcon, temp.pPath);
-            m_RankObj.SetActive(temp.cType == 2);
-            m_Rank.text = temp.cRank.ToString();
+            m_Icon.LoadAndSetIconExbyItemIcon(string.IsNullOrEmpty(itemData.pIcon) ? "eq51043A" : itemData.pIcon, itemData.pPath);
+            m_RankObj.SetActive(itemData.cType == _ITEMDATA_.EQUIP);
+            m_Rank.text = itemData.cRank.ToString();
         }
-        else if (m_ShopData.cShopProductType == 5)
+        else if (m_ShopData.cShopProductType == (byte)SELLTYPE.SELLTYPE_HERO_PIECE)
         {
             m_Icon.LoadAndSetIconExbyItemIcon("si00007", "item_icon");
         }
-        else if (m_ShopData.cShopProductType == 6)
+        else if (m_ShopData.cShopProductType == (byte)SELLTYPE.SELLTYPE_PVE_PIECE)
         {
             m_Icon.LoadAndSetIconExbyItemIcon("si00008", "item_icon");
         }
-        else if (m_ShopData.cShopProductType == 7)
+        else if (m_ShopData.cShopProductType == (byte)SELLTYPE.SELLTYPE_COMPANION)
         {
             m_Icon.LoadAndSetIconExbyItemIcon("si00008", "item_icon");
         }
         else
         {
-            _SPECIALITEMDATA_ temp = _GAMEDATA_<uint, _SPECIALITEMDATA_>.GetData(ShopData.uShopItemID);
-            if (temp == null)
+            _SPECIALITEMDATA_ specialItemData = _GAMEDATA_<uint, _SPECIALITEMDATA_>.GetData(ShopData.uShopItemID);
+            if (specialItemData == null)
                 return;
-            m_Icon.LoadAndSetIconExbyItemIcon(string.IsNullOrEmpty(temp.pIcon) ? "eq51043A" : temp.pIcon, temp.pPath);
+            m_Icon.LoadAndSetIconExbyItemIcon(string.IsNullOrEmpty(specialItemData.pIcon) ? "eq51043A" : specialItemData.pIcon, specialItemData.pPath);
         }
 
         foreach (GameObject obj in m_Currency)
@@ -91,29 +91,29 @@ public class ShopObj : GeneralWnd<ShopObj>
         }
         switch (CurrencyType)
         {
-            case 1:
-			case 4:
+            case (byte)EShoppingType.PointShop:
+			case (byte)EShoppingType.Random_Shop:
                 NGUITools.SetActive(m_Currency[0], true);
                 if (GData.CheckCountry_JP())
                 {
                     m_CurrencyPic.gameObject.SetActive(false);
                 }
                 break;
-            case 2:
+            case (byte)EShoppingType.Charm_Shop:
                 NGUITools.SetActive(m_Currency[1], true);
                 break;
-            case 3:
+            case (byte)EShoppingType.PvP_Shop:
                 NGUITools.SetActive(m_Currency[2], true);
                 break;
-            case 6:
+            case (byte)EShoppingType.PvE_Shop:
                 NGUITools.SetActive(m_Currency[3], true);
                 break;
-            case 9:
+            case (byte)EShoppingType.Casino_Shop:
                 NGUITools.SetActive(m_Currency[4], true);
                 break;
-            case 10:
-                _ITEMDATA_ temp_item = _GAMEDATA_<uint, _ITEMDATA_>.GetData(ShopData.uShopProductCoinItem);
-                m_CoinitemPic.LoadAndSetIconExbyItemIcon(temp_item.pIcon, temp_item.pPath);
+            case (byte)EShoppingType.CoinItem_Shop:
+                _ITEMDATA_ coinItemData = _GAMEDATA_<uint, _ITEMDATA_>.GetData(ShopData.uShopProductCoinItem);
+                m_CoinitemPic.LoadAndSetIconExbyItemIcon(coinItemData.pIcon, coinItemData.pPath);
                 NGUITools.SetActive(m_Currency[5], true);
                 break;
             default: break;
@@ -156,14 +156,14 @@ public class ShopObj : GeneralWnd<ShopObj>
     }
     public void IsShowItemData(GameObject obj)
     {
-        _ITEMDATA_ temp = _GAMEDATA_<uint, _ITEMDATA_>.GetData(m_ShopData.uShopItemID);
-        if (temp == null)
+        _ITEMDATA_ itemData = _GAMEDATA_<uint, _ITEMDATA_>.GetData(m_ShopData.uShopItemID);
+        if (itemData == null)
         {
             return;
         }
-        if (m_ShopData.cShopProductType != 5 && m_ShopData.cShopProductType !=6)
+        if (m_ShopData.cShopProductType != (byte)SELLTYPE.SELLTYPE_HERO_PIECE && m_ShopData.cShopProductType !=(byte)SELLTYPE.SELLTYPE_PVE_PIECE)
         {
-            MainScreen.self.OpenItemTip(temp);
+            MainScreen.self.OpenItemTip(itemData);
         }
     }
     public bool CheckEnoughCurrency()

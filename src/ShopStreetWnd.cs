@@ -127,17 +127,17 @@ public class ShopStreetWnd : GeneralWnd<ShopStreetWnd>
     {
         if (GData.PlayerParams.m_DBShopFlag.lGetFlag == 31)
         {
-            string sTemp = string.Format(_STRINGDATA_.GetString(3705), _STRINGDATA_.GetString(3701));
+            string message = string.Format(_STRINGDATA_.GetString(3705), _STRINGDATA_.GetString(3701));
             GeneralWnd<AlertWnd>.m_Self = null;
-            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), sTemp, MainScreen.self.OpenMainWnd);
+            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), message, MainScreen.self.OpenMainWnd);
             return;
         }
         
         if (GData.PlayerParams.m_DBShopFlag.lCloseTime < GData.PlayerParams.GetServerTimeTicks())
         {
-            string sTemp = string.Format(_STRINGDATA_.GetString(3702), _STRINGDATA_.GetString(3701));
+            string message = string.Format(_STRINGDATA_.GetString(3702), _STRINGDATA_.GetString(3701));
             GeneralWnd<AlertWnd>.m_Self = null;
-            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), sTemp, MainScreen.self.OpenMainWnd);
+            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), message, MainScreen.self.OpenMainWnd);
             return;
         }
 		if(RandomShopWnd.m_Self == null)
