@@ -189,7 +189,7 @@ namespace Oblefen.Tasks
             {
                 m_TitleTask.ReleaseTask();
             }
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_Disconnect, null);
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_Disconnect, null);
             if (GData.GetChannels() == GameMainObject.Channels.LJ)
             {
                 AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1550), _STRINGDATA_.GetString(25), ResendProtocol);
@@ -210,9 +210,7 @@ namespace Oblefen.Tasks
 
         public static void GotoWebSite()
         {
-            string webSite = string.Empty;
-            webSite = _STRINGDATA_.GetString(32);
-            Application.OpenURL(webSite);
+            Application.OpenURL(_STRINGDATA_.GetString(32));
         }
 
         static public void ResendProtocol()
@@ -229,7 +227,7 @@ namespace Oblefen.Tasks
             TitleTask title_task = (TitleTask)GData.GetTask(TaskType.TitleTask);
             if (title_task == null)
             {
-                GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_Disconnect, null);
+                GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_Disconnect, null);
                 title_task = new TitleTask(50, true);
                 GData.AddTask(title_task);
             }
@@ -371,7 +369,7 @@ namespace Oblefen.Tasks
             protocol.pVerify = m_pVerify;
             protocol.bReconnect = is_reconnect;
             protocol.pMobileAccount = m_pMobileAccount;
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_SendMessageToServer, protocol);
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_SendMessageToServer, protocol);
             m_lateUpdateHandler = D_C2A_ConnectedIDLE;
         }
 
@@ -387,7 +385,7 @@ namespace Oblefen.Tasks
             protocol.pVerify = m_pVerify;
             protocol.bReconnect = is_reconnect;
             protocol.pMobileAccount = m_pMobileAccount;
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_SendMessageToServer, protocol);
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_SendMessageToServer, protocol);
             m_lateUpdateHandler = D_C2A_ConnectedIDLE;
         }
 
@@ -397,13 +395,13 @@ namespace Oblefen.Tasks
             protocol.login_id = login_id;
             protocol.pAccount = m_pAccount;
             protocol.pVerify = m_pVerify;
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_SendMessageToServer, protocol);
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_SendMessageToServer, protocol);
             m_lateUpdateHandler = D_C2A_ConnectedIDLE;
         }
 
         public void C2A_RequestConnect(uint cServerID, string pAccount, string pTime, string pTicket, byte cSubSet = 0, string pMobileAccount = "")
         {
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_Disconnect, null);
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_Disconnect, null);
 
             _CONNECTION_ connection = _GAMEDATA_<_CONNECTION_>.GetData(0 + cServerID);
             NetworkTask.DestroyConnectingObject();
@@ -441,7 +439,7 @@ namespace Oblefen.Tasks
                 string pIP = connection.pIP;
                 ushort wPort = connection.wPort;
                 Debug.Log("Connecting to " + pIP + " : " + wPort);
-                GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(pIP, wPort, 10f));
+                GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(pIP, wPort, 10f));
                 if (!is_reconnect)
                 {
                     ShowTitleWnd((byte)TitleWnd.Page.Connecting);
@@ -465,7 +463,7 @@ namespace Oblefen.Tasks
         IEnumerator C2A_EnterSecretAccountCo(string sAcc, string sPW)
         {
             NetworkTask.ShowConnectingObject(5f);
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(m_pIP, m_wPort, 3f));
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(m_pIP, m_wPort, 3f));
             NetworkTask nettask = (NetworkTask)GData.GetTask(TaskType.NetworkTask);
             while (nettask.ConnectStatus != ConnectStatus.Connected
                 && nettask.ConnectStatus != ConnectStatus.FailedConnect
@@ -478,7 +476,7 @@ namespace Oblefen.Tasks
             C2A_EnterSecretAccount send = new C2A_EnterSecretAccount();
             send.pAccount = sAcc;
             send.pPassword = sPW;
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_SendMessageToServer, send);
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_SendMessageToServer, send);
             if (!is_reconnect)
             {
                 ShowTitleWnd((byte)TitleWnd.Page.Connecting);
@@ -498,7 +496,7 @@ namespace Oblefen.Tasks
         IEnumerator C2A_RegisterAccountCo(string sAcc, string sPW)
         {
             NetworkTask.ShowConnectingObject(5f);
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(m_pIP, m_wPort, 3f));
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(m_pIP, m_wPort, 3f));
             NetworkTask nettask = (NetworkTask)GData.GetTask(TaskType.NetworkTask);
             while (nettask.ConnectStatus != ConnectStatus.Connected
                 && nettask.ConnectStatus != ConnectStatus.FailedConnect
@@ -513,7 +511,7 @@ namespace Oblefen.Tasks
             send.pAccount = sAcc;
             send.pPassword = sPW;
 
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_SendMessageToServer, send);
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_SendMessageToServer, send);
             if (!is_reconnect)
             {
                 ShowTitleWnd((byte)TitleWnd.Page.Connecting);
@@ -531,7 +529,7 @@ namespace Oblefen.Tasks
         IEnumerator C2A_InputContinueCodeCo(string ContinueCodePassword)
         {
             NetworkTask.ShowConnectingObject(5f);
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(m_pIP, m_wPort, 3f));
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(m_pIP, m_wPort, 3f));
             NetworkTask nettask = (NetworkTask)GData.GetTask(TaskType.NetworkTask);
             while (nettask.ConnectStatus != ConnectStatus.Connected
                 && nettask.ConnectStatus != ConnectStatus.FailedConnect
@@ -544,7 +542,7 @@ namespace Oblefen.Tasks
             C2A_InputContinueCode send = new C2A_InputContinueCode();
             send.pPassword = ContinueCodePassword;
 
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_SendMessageToServer, send);
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_SendMessageToServer, send);
             if (!is_reconnect)
             {
                 ShowTitleWnd((byte)TitleWnd.Page.Connecting);
@@ -560,7 +558,7 @@ namespace Oblefen.Tasks
                 PlayerPrefs.SetInt(SVR_DEFINE.PPKEYS_SERVER_INDEX, Convert.ToInt32(protocol.pPassword.Substring(0, 4)));
                 PlayerPrefs.SetString("ESTSAccountToken" + (PlayerPrefs.GetInt(SVR_DEFINE.PPKEYS_SERVER_INDEX)).ToString(), string.Empty);
                 PlayerPrefs.SetString("ESTSAccountToken" + (PlayerPrefs.GetInt(SVR_DEFINE.PPKEYS_SERVER_INDEX)).ToString(), protocol.Account);
-                GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(m_pIP, m_wPort, 3f));
+                GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(m_pIP, m_wPort, 3f));
                 NetworkTask nettask = (NetworkTask)GData.GetTask(TaskType.NetworkTask);
                 while (nettask.ConnectStatus != ConnectStatus.Connected
                     && nettask.ConnectStatus != ConnectStatus.FailedConnect
@@ -571,7 +569,7 @@ namespace Oblefen.Tasks
                 C2A_CheckContinueCode send = new C2A_CheckContinueCode();
                 send.Account = protocol.Account;
                 send.lContinueID = protocol.lContinueID;
-                GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_SendMessageToServer, send);
+                GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_SendMessageToServer, send);
             }
             else if (protocol.cResult == 1)
             {
@@ -612,20 +610,20 @@ namespace Oblefen.Tasks
             {
                 //存取predata  (沒有predata時，由server端回傳)
                 #region PreData
-                string flag_PD = PlayerPrefs.GetString("ESTSAccountToken" + (PlayerPrefs.GetInt(SVR_DEFINE.PPKEYS_SERVER_INDEX)).ToString());
-                if (flag_PD == string.Empty)
+                string savedAccount = PlayerPrefs.GetString("ESTSAccountToken" + (PlayerPrefs.GetInt(SVR_DEFINE.PPKEYS_SERVER_INDEX)).ToString());
+                if (savedAccount == string.Empty)
                 {
                     if (protocol.id > 0)
                     {
-                        flag_PD = protocol.pAccount;
+                        savedAccount = protocol.pAccount;
                         m_pAccount = protocol.pAccount;
-                        PlayerPrefs.SetString("ESTSAccountToken" + (PlayerPrefs.GetInt(SVR_DEFINE.PPKEYS_SERVER_INDEX)).ToString(), flag_PD);
+                        PlayerPrefs.SetString("ESTSAccountToken" + (PlayerPrefs.GetInt(SVR_DEFINE.PPKEYS_SERVER_INDEX)).ToString(), savedAccount);
                         PlayerPrefs.Save();
                     }
                 }
                 #endregion
 
-                GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_SendMessageToServer, new CMD_Disconnect());
+                GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_SendMessageToServer, new CMD_Disconnect());
                 C2M_RequestConnect(protocol.login_id, protocol.pIP, protocol.wPort, protocol.pVerify);
             }
             else
@@ -637,7 +635,7 @@ namespace Oblefen.Tasks
                 }
                 else
                 {
-                    GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_Disconnect, null);
+                    GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_Disconnect, null);
                     m_lateUpdateHandler = null;
                     ShowTitleWnd((byte)TitleWnd.Page.EnterAccount);
                 }
@@ -656,11 +654,11 @@ namespace Oblefen.Tasks
                 }
                 else
                 {
-                    string old = PlayerPrefs.GetString("ESTSAccountToken" + item.id.ToString());
+                    string savedAccount = PlayerPrefs.GetString("ESTSAccountToken" + item.id.ToString());
                     NetworkTask.DestroyConnectingObject();
-                    GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_Disconnect, null);
+                    GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_Disconnect, null);
                     m_lateUpdateHandler = null;
-                    C2A_RequestConnect(item.id, old, string.Empty, string.Empty, 0, string.Empty);
+                    C2A_RequestConnect(item.id, savedAccount, string.Empty, string.Empty, 0, string.Empty);
                     return;
                 }
             }
@@ -683,7 +681,7 @@ namespace Oblefen.Tasks
                 , _STRINGDATA_.GetString(60), false, false, false, false);
 
             NetworkTask.DestroyConnectingObject();
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_Disconnect, null);
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_Disconnect, null);
             m_lateUpdateHandler = null;
             ShowTitleWnd((byte)TitleWnd.Page.EnterAccount);
         }
@@ -713,7 +711,7 @@ namespace Oblefen.Tasks
             }
 
             NetworkTask.DestroyConnectingObject();
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_Disconnect, null);
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_Disconnect, null);
             m_lateUpdateHandler = null;
             ShowTitleWnd((byte)TitleWnd.Page.EnterAccount);
         }
@@ -764,9 +762,7 @@ namespace Oblefen.Tasks
 
         void OpenMaintanURL()
         {
-            string webSite = string.Empty;
-            webSite = _STRINGDATA_.GetString(32);
-            Application.OpenURL(webSite);
+            Application.OpenURL(_STRINGDATA_.GetString(32));
         }
 
         public void C2M_RequestConnect(long login_id, string pIP, ushort wPort, string pVerify)
@@ -777,7 +773,7 @@ namespace Oblefen.Tasks
             m_pIP = pIP;
             m_wPort = wPort;
             m_pVerify = pVerify;
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(pIP, wPort, 10f));
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(pIP, wPort, 10f));
             if (!is_reconnect)
             {
                 ShowTitleWnd((byte)TitleWnd.Page.Connecting);
@@ -791,7 +787,7 @@ namespace Oblefen.Tasks
             protocol.login_id = m_lLoginID;
             protocol.pVerify = m_pVerify;
             protocol.notify_token = GData.g_NotifyToken;
-            GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_SendMessageToServer, protocol);
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_SendMessageToServer, protocol);
             m_lateUpdateHandler = D_C2M_ConnectedIDLE;
         }
 
@@ -835,7 +831,7 @@ namespace Oblefen.Tasks
                 {
                     Debug.Log("Map login failed");
                    
-                    GData.PostMessage(TaskType.NetworkTask, (int)NetworkTask.Message_Disconnect, null);
+                    GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_Disconnect, null);
                     m_lateUpdateHandler = null;
 
                     if (GData.GetChannels() == GameMainObject.Channels.LJ)
