@@ -948,7 +948,7 @@ public class TalkWnd : MonoBehaviour {
                 m_WndTweenPos.Play(true);
                 yield return new WaitForSeconds(0.0625f);
                 m_WndTweenPos.from = m_WndTweenPos.transform.localPosition;
-                m_WndTweenPos.to = new Vector3(0f, TalkWnd.REAR_Z, 0f);
+                m_WndTweenPos.to = new Vector3(0f, -10f, 0f);
                 m_WndTweenPos.duration = 0.125f;
                 m_WndTweenPos.method = UITweener.Method.Linear;
                 m_WndTweenPos.style = UITweener.Style.Once;
