@@ -132,8 +132,8 @@ public class InteractiveWnd : GeneralWnd<InteractiveWnd>
 
             Vector2 charaCenter = GData.PlayerParams.GetCharaPic(heroData.uXID, heroData.bAwakeSet) ==
                 string.Format("{0}/", "ResDATA/MERC/" + heroData.GroupData.pAwakePicID)
-                ?new Vector2((float)heroData.GroupData.nACenterX, (float)heroData.GroupData.nACenterY)
-                :new Vector2((float)heroData.GroupData.nCenterX, (float)heroData.GroupData.nCenterY);
+                ?new Vector2(heroData.GroupData.nACenterX, heroData.GroupData.nACenterY)
+                :new Vector2(heroData.GroupData.nCenterX, heroData.GroupData.nCenterY);
 
             m_InteractiveHeroFace.transform.localPosition = new Vector3(0.0f, -525.0f, 0.0f) 
                 + new Vector3(charaCenter.x, charaCenter.y, 0);
