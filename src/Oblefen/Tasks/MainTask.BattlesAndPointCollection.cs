@@ -16,29 +16,29 @@ namespace Oblefen.Tasks
         // 撞墙无限闯关战斗结束
         public void M2C_HitWallVerifyBattleFunc(ProtocolBase protocol)
         {
-            M2C_HitWallVerifyBattle hitWallVerifyBattleFunc = new M2C_HitWallVerifyBattle();
-            hitWallVerifyBattleFunc.Unpack(protocol.Data);
+            M2C_HitWallVerifyBattle recvparam = new M2C_HitWallVerifyBattle();
+            recvparam.Unpack(protocol.Data);
 
-            if (hitWallVerifyBattleFunc.cResult == (int)_HITWALL_RESULT_DEFINE_._HITWALL_SUCCESS)
+            if (recvparam.cResult == (int)_HITWALL_RESULT_DEFINE_._HITWALL_SUCCESS)
             {
-                GData.PlayerParams.m_HitWallData = hitWallVerifyBattleFunc.aHitWalldata;
+                GData.PlayerParams.m_HitWallData = recvparam.aHitWalldata;
                 if (MainScreen.self != null && MainScreen.self.m_BattleWnd != null)
                 {
-                    MainScreen.self.m_BattleWnd.HitWallBattleFinish(hitWallVerifyBattleFunc.bWin, 0, hitWallVerifyBattleFunc.myInjure);
-                    if (hitWallVerifyBattleFunc.iReward != 0)
+                    MainScreen.self.m_BattleWnd.HitWallBattleFinish(recvparam.bWin, 0, recvparam.myInjure);
+                    if (recvparam.iReward != 0)
                     {
-                        AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0.0f, 0.0f, GData.DEPTH_POPUP3), string.Format(_STRINGDATA_.GetString(10174), hitWallVerifyBattleFunc.iReward), null);
+                        AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0.0f, 0.0f, GData.DEPTH_POPUP3), string.Format(_STRINGDATA_.GetString(10174), recvparam.iReward), null);
                     }
                 }
             }
 
-            if (hitWallVerifyBattleFunc.cResult == (int)_HITWALL_RESULT_DEFINE_._HITWALL_MISSION_FAIL)
+            if (recvparam.cResult == (int)_HITWALL_RESULT_DEFINE_._HITWALL_MISSION_FAIL)
             {
                 SendNote(5323, null);
                 return;
             }
 
-            if (hitWallVerifyBattleFunc.cResult == (int)_HITWALL_RESULT_DEFINE_._HITWALL_HINT_FAIL)
+            if (recvparam.cResult == (int)_HITWALL_RESULT_DEFINE_._HITWALL_HINT_FAIL)
             {
                 SendNote(8902, null);
                 return;
@@ -167,9 +167,9 @@ namespace Oblefen.Tasks
 
                 MainScreen.self.OpenChallengeWnd(challengeMapData);
 
-                C2M_GetChallengeMissionData C2MChallengeData = new C2M_GetChallengeMissionData();
-                C2MChallengeData.uMapID = challengeMapData.aChallengeData.uSpMapID;
-                NetworkTask.PostPacket(C2MChallengeData);
+                C2M_GetChallengeMissionData missionRequest = new C2M_GetChallengeMissionData();
+                missionRequest.uMapID = challengeMapData.aChallengeData.uSpMapID;
+                NetworkTask.PostPacket(missionRequest);
             }
         }
 
@@ -394,36 +394,36 @@ namespace Oblefen.Tasks
         }
         public void M2C_BossVerifyBattleFunc(ProtocolBase protocol)
         {
-            M2C_BossVerifyBattle bossVerifyBattleFunc = new M2C_BossVerifyBattle();
-            bossVerifyBattleFunc.Unpack(protocol.Data);
+            M2C_BossVerifyBattle recvparam = new M2C_BossVerifyBattle();
+            recvparam.Unpack(protocol.Data);
 
             {
-                if (bossVerifyBattleFunc.cResult == 0  && MainScreen.self != null && MainScreen.self.m_BattleWnd != null)
+                if (recvparam.cResult == 0  && MainScreen.self != null && MainScreen.self.m_BattleWnd != null)
                 {
-					MainScreen.self.m_BattleWnd.BossBattleFinish(bossVerifyBattleFunc.bWin, 0, 
-					                                             bossVerifyBattleFunc.BossHP, bossVerifyBattleFunc.myInjure, 
-					                                             bossVerifyBattleFunc.cBossFightData);
+					MainScreen.self.m_BattleWnd.BossBattleFinish(recvparam.bWin, 0, 
+					                                             recvparam.BossHP, recvparam.myInjure, 
+					                                             recvparam.cBossFightData);
                 }
             }
 
-            if (bossVerifyBattleFunc.cResult == (int)_BOSS_RESULT_DEFINE_._BOSS_MISSION_FAIL)
+            if (recvparam.cResult == (int)_BOSS_RESULT_DEFINE_._BOSS_MISSION_FAIL)
             {
                 SendNote(5323, null);
                 return;
             }
 
-            if (bossVerifyBattleFunc.cResult == (int)_BOSS_RESULT_DEFINE_._BOSS_HINT_FAIL)
+            if (recvparam.cResult == (int)_BOSS_RESULT_DEFINE_._BOSS_HINT_FAIL)
             {
                 SendNote(8902, null);
                 return;
             }
 
             //挑战天梯boss特殊处理
-            if (bossVerifyBattleFunc.cResult == (int)M2C_BossVerifyBattle.ResultType.SUCCESS_TIAN_BOSS)
+            if (recvparam.cResult == (int)M2C_BossVerifyBattle.ResultType.SUCCESS_TIAN_BOSS)
             {
                 if (MainScreen.self != null && MainScreen.self.m_BattleWnd != null)
                 {
-                    MainScreen.self.m_BattleWnd.BossBattleFinish(bossVerifyBattleFunc.bWin, 0, 0, 0, bossVerifyBattleFunc.cBossFightData);
+                    MainScreen.self.m_BattleWnd.BossBattleFinish(recvparam.bWin, 0, 0, 0, recvparam.cBossFightData);
                     SendNote(9365, null);
                 }
             }
@@ -431,21 +431,21 @@ namespace Oblefen.Tasks
 
         public void M2C_AddendumBossVerifyBattleFunc(ProtocolBase protocol)
         {
-            M2C_AddendumBossVerifyBattle addendumBossVerifyBattleFunc = new M2C_AddendumBossVerifyBattle();
-            addendumBossVerifyBattleFunc.Unpack(protocol.Data);
+            M2C_AddendumBossVerifyBattle recvparam = new M2C_AddendumBossVerifyBattle();
+            recvparam.Unpack(protocol.Data);
 
-            if (addendumBossVerifyBattleFunc.cResult == (int)M2C_AddendumBossVerifyBattle.ResultType.BOSS_SUCCESS)
+            if (recvparam.cResult == (int)M2C_AddendumBossVerifyBattle.ResultType.BOSS_SUCCESS)
             {
-                foreach (var dbItemData in addendumBossVerifyBattleFunc.GetReward)
+                foreach (var dbItemData in recvparam.GetReward)
                 {
                     if (dbItemData.lUniqID != 0)
                         GData.PlayerParams.UpdateItem(dbItemData);
                 }
                 ReFreshUIData();
-                MainScreen.self.m_BattleWnd.BattleFinishByAddBoss(addendumBossVerifyBattleFunc);
+                MainScreen.self.m_BattleWnd.BattleFinishByAddBoss(recvparam);
                 return;
             }
-            MainScreen.self.m_BattleWnd.BattleFinishByAddBoss(addendumBossVerifyBattleFunc);
+            MainScreen.self.m_BattleWnd.BattleFinishByAddBoss(recvparam);
 
         }
 
@@ -481,15 +481,15 @@ namespace Oblefen.Tasks
                         m2cverifybattle.AccResData = m2cGuildVerifyBattle.AccResData;
                         m2cverifybattle.AddHeros = m2cGuildVerifyBattle.AddHeros;
                         m2cverifybattle.AddRewardItems = m2cGuildVerifyBattle.AddRewardItems;
-                        List<uint> tmpXIDs = new List<uint>();
+                        List<uint> rewardItemXIDs = new List<uint>();
                         if (m2cGuildVerifyBattle.AddRewardItems != null)
                         {
-                            foreach (DB_ITEM_DATA tmpitemdat in m2cGuildVerifyBattle.AddRewardItems)
+                            foreach (DB_ITEM_DATA rewardItem in m2cGuildVerifyBattle.AddRewardItems)
                             {
-                                tmpXIDs.Add(tmpitemdat.uXID);
+                                rewardItemXIDs.Add(rewardItem.uXID);
                             }
                         }
-                        m2cverifybattle.RewardItemXIDs = tmpXIDs.ToArray();
+                        m2cverifybattle.RewardItemXIDs = rewardItemXIDs.ToArray();
                         m2cverifybattle.bFirstWin = false;
                         m2cverifybattle.bWin = m2cGuildVerifyBattle.bWin;
                         m2cverifybattle.nAddMeltingPotExp = m2cGuildVerifyBattle.nAddMeltingPotExp;
