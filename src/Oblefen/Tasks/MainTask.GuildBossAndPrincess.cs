@@ -555,15 +555,15 @@ namespace Oblefen.Tasks
                     // Snapshot of the hero's five feeling values, taken before UpdateHeroFeeling
                     // below so that setLikeAblilty gets the old values while temp carries the new
                     // ones. If the hero has no entry yet, or the map is null, all five stay 0.
-                    int[] colors = new int[5];
+                    int[] oldFeelingValues = new int[5];
                     DB_HERO_FEELING feeling;
                     if (PlayerParams.m_HeroFeelings != null && PlayerParams.m_HeroFeelings.TryGetValue(temp.cHerofeeling.uPic_XID, out feeling) && feeling != null)
                     {
-                        colors[0] = feeling.iNumericalA;
-                        colors[1] = feeling.iNumericalB;
-                        colors[2] = feeling.iNumericalC;
-                        colors[3] = feeling.iNumericalD;
-                        colors[4] = feeling.iNumericalE;
+                        oldFeelingValues[0] = feeling.iNumericalA;
+                        oldFeelingValues[1] = feeling.iNumericalB;
+                        oldFeelingValues[2] = feeling.iNumericalC;
+                        oldFeelingValues[3] = feeling.iNumericalD;
+                        oldFeelingValues[4] = feeling.iNumericalE;
                     }
                     // Must stay after the snapshot above; moving it earlier would make the old and
                     // new values the same.
@@ -582,7 +582,7 @@ namespace Oblefen.Tasks
                     else
                     {
                         if (GeneralWnd<PrincessWnd>.m_Self != null)
-                            GeneralWnd<PrincessWnd>.m_Self.setLikeAblilty(temp, colors);
+                            GeneralWnd<PrincessWnd>.m_Self.setLikeAblilty(temp, oldFeelingValues);
                     }
                     // The badge gets -2 while interactions remain and 0 once none are left.
                     CountObj.ShowCountObj(CountObj.CountType.INTERACT, PlayerParams.GetInteractive() > 0 ? -2 : 0);
