@@ -397,8 +397,8 @@ namespace Oblefen.Tasks
 				//删除帮会科技数据库类型的数据
 				foreach (uint key in _WORKSHOPDATA_.MaxTechLv.Keys.ToArray())
 				{
-					_WORKSHOPDATA_ _tech = _GAMEDATA_<uint, _WORKSHOPDATA_>.GetData(key);
-					if (_tech == null || _tech.ShopType != _WORKSHOPDATA_.SHOP_TYPE.GUILD)
+					_WORKSHOPDATA_ tech = _GAMEDATA_<uint, _WORKSHOPDATA_>.GetData(key);
+					if (tech == null || tech.ShopType != _WORKSHOPDATA_.SHOP_TYPE.GUILD)
 						continue;
 
 					uint techid = 0;
@@ -411,18 +411,18 @@ namespace Oblefen.Tasks
 				//依据接收的新数据，创建科技数据
 				for (int i = 0; i < recvparam.GTechDBData.Length; i++)
 				{
-					_WORKSHOPDATA_ _data = _GAMEDATA_<uint, _WORKSHOPDATA_>.GetData(recvparam.GTechDBData[i].uTechID);
+					_WORKSHOPDATA_ tech = _GAMEDATA_<uint, _WORKSHOPDATA_>.GetData(recvparam.GTechDBData[i].uTechID);
 					// A tech counts as learned only once its invested items reach the required
 					// tech points. For example, 50 invested against uNeedTechPoint 50 adds it, and
 					// 49 does not. Ids missing from the table are skipped.
-					if (_data != null && recvparam.GTechDBData[i].nInvestItemCount >= _data.uNeedTechPoint)
+					if (tech != null && recvparam.GTechDBData[i].nInvestItemCount >= tech.uNeedTechPoint)
 					{
 						// Only the account id and tech id are filled in; every other field keeps
 						// its default.
-						TELRELIN.Network.Protocols.GameClient.GameServer.DB_TECH_DATA _db = new TELRELIN.Network.Protocols.GameClient.GameServer.DB_TECH_DATA();
-						_db.lAccID = GData.PlayerParams.m_SelfData.login_id;
-						_db.uTechID = recvparam.GTechDBData[i].uTechID;
-						GData.PlayerParams.ReplaceTech(_db);
+						TELRELIN.Network.Protocols.GameClient.GameServer.DB_TECH_DATA learnedTech = new TELRELIN.Network.Protocols.GameClient.GameServer.DB_TECH_DATA();
+						learnedTech.lAccID = GData.PlayerParams.m_SelfData.login_id;
+						learnedTech.uTechID = recvparam.GTechDBData[i].uTechID;
+						GData.PlayerParams.ReplaceTech(learnedTech);
 					}
 				}
 				
@@ -468,7 +468,7 @@ namespace Oblefen.Tasks
 
 		public void M2C_GetBossReportFunc(TELRELIN.Network.ProtocolBase protocol)
 		{
-			TELRELIN.Network.Protocols.GameClient.GameServer.M2C_GetBossReport recvparam = new global::TELRELIN.Network.Protocols.GameClient.GameServer.M2C_GetBossReport();
+			TELRELIN.Network.Protocols.GameClient.GameServer.M2C_GetBossReport recvparam = new TELRELIN.Network.Protocols.GameClient.GameServer.M2C_GetBossReport();
 			recvparam.Unpack(protocol.Data);
 			if (recvparam.cResult == 2)
 			{
