@@ -674,7 +674,7 @@ namespace Oblefen.Tasks
 				
 				if(GeneralWnd<SkillAssignWnd>.m_Self != null)
 				{
-					GeneralWnd<SkillAssignWnd>.m_Self.Init(GData.PlayerParams.m_HitWallData, GData.PlayerParams.m_HitWallSchedule, (int)recvparam.bType );
+					GeneralWnd<SkillAssignWnd>.m_Self.Init(GData.PlayerParams.m_HitWallData, GData.PlayerParams.m_HitWallSchedule, recvparam.bType );
 				}
 				
 				SendNote(10167, null);
@@ -722,7 +722,7 @@ namespace Oblefen.Tasks
 				}
 				string szContent = string.Format(_STRINGDATA_.GetString(10169),recvparam.skillnum);
 				
-				AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0.0f ,0.0f ,-1500.0f), szContent);
+				AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0.0f ,0.0f ,GData.DEPTH_POPUP3), szContent);
 			}
 			else if(recvparam.cResult == 1)
 			{
