@@ -272,13 +272,13 @@ namespace Oblefen.Tasks
             // The customer ID is set before the login event so that af_login is tied to this login
             // ID.
             AppsFlyer.setCustomerUserID(GData.PlayerParams.m_SelfData.login_id.ToString());
-            Dictionary<string, string> _eventValue = new Dictionary<string, string>();
+            Dictionary<string, string> eventValues = new Dictionary<string, string>();
             // PlayerPrefs.GetInt returns 0 when no server index has been stored.
-            _eventValue.Add("world", PlayerPrefs.GetInt(SVR_DEFINE.PPKEYS_SERVER_INDEX).ToString());
-            _eventValue.Add("playerID", GData.PlayerParams.m_SelfData.login_id.ToString());
-            _eventValue.Add("points", GData.PlayerParams.m_SelfData.nPoints.ToString());
-            _eventValue.Add("freepoints", GData.PlayerParams.m_SelfData.nFreePoints.ToString());
-            AppsFlyer.trackRichEvent("af_login",_eventValue);
+            eventValues.Add("world", PlayerPrefs.GetInt(SVR_DEFINE.PPKEYS_SERVER_INDEX).ToString());
+            eventValues.Add("playerID", GData.PlayerParams.m_SelfData.login_id.ToString());
+            eventValues.Add("points", GData.PlayerParams.m_SelfData.nPoints.ToString());
+            eventValues.Add("freepoints", GData.PlayerParams.m_SelfData.nFreePoints.ToString());
+            AppsFlyer.trackRichEvent("af_login",eventValues);
             // 0 opens the main window; 1 to 4 resume an unfinished battle of that kind instead;
             // any other value opens neither.
             switch (recvparam.bNotFinishedBattleType)
