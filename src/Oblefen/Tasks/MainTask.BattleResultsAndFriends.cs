@@ -260,11 +260,11 @@ namespace Oblefen.Tasks
                 }
                 if ( GData.PlayerParams.CheckSystemSwitchFlag(A2M_SNSwitch.SYSTEM_SWITCH_FLAG.SYSTEM_INSTANTCOMMUNITUPDATE) )
                 {
-                    string str1 = recvparam.nSprinkerGet > 0 ? string.Format(_STRINGDATA_.GetString(9536), recvparam.nSprinkerGet) : "";
-                    string str2 = recvparam.nWeaponGet > 0 ? string.Format(_STRINGDATA_.GetString(9537), recvparam.nWeaponGet): "";
-                    if (str1 != "" || str2 != "")
+                    string sprinklerText = recvparam.nSprinkerGet > 0 ? string.Format(_STRINGDATA_.GetString(9536), recvparam.nSprinkerGet) : "";
+                    string weaponText = recvparam.nWeaponGet > 0 ? string.Format(_STRINGDATA_.GetString(9537), recvparam.nWeaponGet): "";
+                    if (sprinklerText != "" || weaponText != "")
                     {
-                        AlertWnd.Create( GData.m_MainPanel.transform, new Vector3( 0, 0, -1500 ), str1+str2, null, false );
+                        AlertWnd.Create( GData.m_MainPanel.transform, new Vector3( 0, 0, -1500 ), sprinklerText+weaponText, null, false );
                     }
                 } 
                 if (recvparam.bLockProduct && recvparam.bFirstWin)

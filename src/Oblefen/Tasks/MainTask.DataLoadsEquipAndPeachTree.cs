@@ -65,9 +65,9 @@ namespace Oblefen.Tasks
             if (recvparam.GetAndSetResult == M2C_Raids.RESULT.AND_SETUP)
             {
                 GData.PlayerParams.SetAccResData(recvparam.accResData);
-                foreach(DB_ITEM_DATA i in recvparam.addRewardItems)
+                foreach(DB_ITEM_DATA item in recvparam.addRewardItems)
                 {
-                    GData.PlayerParams.UpdateItem(i);
+                    GData.PlayerParams.UpdateItem(item);
                 }
                 GData.PlayerParams.UpdateHeroData(recvparam.addHeros);
                 ReFreshUIData();

@@ -87,8 +87,8 @@ namespace Oblefen.Tasks
 					{
 						if(MainScreen.self.m_QuestWndList.m_QuestWnd.m_QuestTarget != null)
 						{
-							_QUESTDATA_ QD = _GAMEDATA_<uint, _QUESTDATA_>.GetData( MainScreen.self.m_QuestWndList.m_QuestWnd.m_QuestTarget.m_QuestDBData.uQuestID) ;
-							if( QD.uEDTalk != (uint)0 )
+							_QUESTDATA_ questData = _GAMEDATA_<uint, _QUESTDATA_>.GetData( MainScreen.self.m_QuestWndList.m_QuestWnd.m_QuestTarget.m_QuestDBData.uQuestID) ;
+							if( questData.uEDTalk != 0 )
 							{
 								if( MainScreen.self.m_TalkWnd == null )
 								{
@@ -98,7 +98,7 @@ namespace Oblefen.Tasks
 									NGUITools.SetActive( MainScreen.self.m_TalkWnd.gameObject, true ) ;
 								}
 								MainScreen.self.m_TalkWnd.ObjShow(true) ;
-								MainScreen.self.m_TalkWnd.MainTalkPlay(QD.uEDTalk, null, false, bLvUp, recvparam.pRewardString) ;
+								MainScreen.self.m_TalkWnd.MainTalkPlay(questData.uEDTalk, null, false, bLvUp, recvparam.pRewardString) ;
 							}
 							else if( !bLvUp )
 							{

@@ -196,8 +196,8 @@ namespace Oblefen.Tasks
             {
                 GData.PlayerParams.m_DBShopFlag = recvparam.aDBShopFlag;
                 // Template 3703 is filled with string 3701. Choosing yes calls GetRandomShopData.
-                string pString = string.Format(_STRINGDATA_.GetString(3703), _STRINGDATA_.GetString(3701));
-                AlertYesNo.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1450), pString, MainScreen.self.GetRandomShopData, null);
+                string prompt = string.Format(_STRINGDATA_.GetString(3703), _STRINGDATA_.GetString(3701));
+                AlertYesNo.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1450), prompt, MainScreen.self.GetRandomShopData, null);
             }
         }
 
