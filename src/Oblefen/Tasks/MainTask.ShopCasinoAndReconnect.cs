@@ -475,7 +475,7 @@ namespace Oblefen.Tasks
         public void Reconnect()
         {
             NetworkTask.ShowConnectingObject(5);
-            GData.PostMessage(TaskType.NetworkTask, 20001, new MessageObject_ConnectServer(TitleTask.m_pIP, TitleTask.m_wPort, 10.0f));
+            GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_ConnectServer, new MessageObject_ConnectServer(TitleTask.m_pIP, TitleTask.m_wPort, 10.0f));
             m_lateUpdateHandler = D_ConnectingMapIDLE;
         }
 
@@ -499,7 +499,7 @@ namespace Oblefen.Tasks
                     pProtocol.login_id = TitleTask.m_lLoginID;
                     pProtocol.pVerify = TitleTask.m_pVerify;
                     pProtocol.notify_token = GData.g_NotifyToken;
-                    GData.PostMessage(TaskType.NetworkTask, 1, pProtocol);
+                    GData.PostMessage(TaskType.NetworkTask, NetworkTask.Message_SendMessageToServer, pProtocol);
                     // Switching the handler right after posting keeps the login from being sent
                     // again on the next frame.
                     m_lateUpdateHandler = D_ConnectIDLEUpDate;
@@ -519,7 +519,7 @@ namespace Oblefen.Tasks
                     else
                     {
                         if(TitleTask.m_TitleWnd != null)
-                            TitleTask.m_TitleTask.ShowTitleWnd(1);
+                            TitleTask.m_TitleTask.ShowTitleWnd((byte)TitleWnd.Page.Connecting);
 
                         // Any earlier disconnect dialog is destroyed, so at most one stays on
                         // screen.
@@ -578,7 +578,7 @@ namespace Oblefen.Tasks
                 GData.PlayerParams.m_DailyGiftData = protocol.aDailyGiftData;
                 GData.PlayerParams.m_SpecialDailySchedule = protocol.SpecialDailyGiftSchedules;
                 GData.PlayerParams.LoadNewHandDailySchedule(protocol.NewHandDailyGiftSchedules);
-                SendNote((uint)81);
+                SendNote(81);
             }
             else
             {
