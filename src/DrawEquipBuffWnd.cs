@@ -97,7 +97,7 @@ public class DrawEquipBuffWnd : GeneralWnd<DrawEquipBuffWnd>
     public void CreateAlertForConfirm()
     {
         EnterUpdateData();
-        AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), m_BuffName.text);
+        AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), m_BuffName.text);
     }
 
     static string BuffName(DB_EQUIP_BUFF_DATA buff)

@@ -34,6 +34,6 @@ public class PrincessQuestWnd : GeneralWnd<PrincessQuestWnd>
     /// <summary>Not enough affection (feeling points) for the quest.</summary>
     public void ErrorForNoFP()
     {
-        AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), _STRINGDATA_.GetString(3812));
+        AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(3812));
     }
 }

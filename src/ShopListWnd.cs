@@ -36,6 +36,6 @@ public abstract class ShopListWnd<T> : GeneralWnd<T> where T : ShopListWnd<T>
     public void M2C_DrawCard(DB_HERO_DATA[] heroDatas)
     {
         string[] names = Array.ConvertAll(heroDatas, hero => _HERODATA_.GetData(hero.uXID).pName);
-        AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), string.Format(_STRINGDATA_.GetString(8806), string.Join(" ", names)));
+        AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), string.Format(_STRINGDATA_.GetString(8806), string.Join(" ", names)));
     }
 }
