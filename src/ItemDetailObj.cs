@@ -20,21 +20,21 @@ public class ItemDetailObj : MonoBehaviour
 
     public static ItemDetailObj CreateByComebine(Transform parentTrans, Vector3 localPos, _COMBINEDATA_ combineData, ClickItem clickItem)
     {
-        ItemDetailObj script = GData.dataLoadManager.LoadObject("ItemDetailObj", "ResGUI/CombineWnd/").GetComponent<ItemDetailObj>();
-        script.transform.parent = parentTrans;
-        script.transform.localPosition = localPos;
-        NGUITools.SetActive(script.gameObject, true);
-        return script.SetData(localPos, combineData, clickItem);
+        ItemDetailObj obj = GData.dataLoadManager.LoadObject("ItemDetailObj", "ResGUI/CombineWnd/").GetComponent<ItemDetailObj>();
+        obj.transform.parent = parentTrans;
+        obj.transform.localPosition = localPos;
+        NGUITools.SetActive(obj.gameObject, true);
+        return obj.SetData(localPos, combineData, clickItem);
     }
 
     public static ItemDetailObj CloneByComebine(ItemDetailObj src, Vector3 localPos, _COMBINEDATA_ combineData, ClickItem clickItem)
     {
-        ItemDetailObj script = src.gameObject.AddComponent<ItemDetailObj>();
-        script.m_Bg = src.m_Bg;
-        script.m_Icon = src.m_Icon;
-        script.m_ItemName = src.m_ItemName;
-        script.m_ItemComment = src.m_ItemComment;
-        return script.SetData(localPos, combineData, clickItem);
+        ItemDetailObj clone = src.gameObject.AddComponent<ItemDetailObj>();
+        clone.m_Bg = src.m_Bg;
+        clone.m_Icon = src.m_Icon;
+        clone.m_ItemName = src.m_ItemName;
+        clone.m_ItemComment = src.m_ItemComment;
+        return clone.SetData(localPos, combineData, clickItem);
     }
 
     ItemDetailObj SetData(Vector3 localPos, _COMBINEDATA_ combineData, ClickItem clickItem)
