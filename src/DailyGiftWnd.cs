@@ -102,7 +102,7 @@ public class DailyGiftWnd : MonoBehaviour
         TELRELIN.GameData._ITEMDATA_ itemData = TELRELIN.GameData._GAMEDATA_<uint, TELRELIN.GameData._ITEMDATA_>.GetData((uint)this.m_DailyGiftData.nItem[this.AnimNum]);
         if (itemData != null)
         {
-            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, -1500f),
+            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, GData.DEPTH_POPUP3),
                 TELRELIN.GameData._STRINGDATA_.GetString(4915)
                 + "\n"
                 + itemData.pName + " x1", new AlertWnd.OnCallBack(this.Close), false);

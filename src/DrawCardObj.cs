@@ -336,7 +336,7 @@ public class DrawCardObj : GeneralWnd<DrawCardObj>
             if (CalculationsData.WhatToDraw(m_DrawcardDataEx.drawcardSchedule.drawType) == CalculationsData.RECRUIT_TYPE
                 || CalculationsData.WhatToDraw(m_DrawcardDataEx.drawcardSchedule.drawType) == CalculationsData.SPECIAL_REC_TYPE)
             {                
-                AlertYesNo.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, -1500f), _STRINGDATA_.GetString(4918), null, GotoMeltingPotWnd, "", _STRINGDATA_.GetString(1268));
+                AlertYesNo.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(4918), null, GotoMeltingPotWnd, "", _STRINGDATA_.GetString(1268));
                 return;
             }
         }
@@ -344,7 +344,7 @@ public class DrawCardObj : GeneralWnd<DrawCardObj>
         {
             if (CalculationsData.WhatToDraw(m_DrawcardDataEx.drawcardSchedule.drawType) == CalculationsData.RESIENT_TYPE)
             {                
-                AlertYesNo.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, -1500f), _STRINGDATA_.GetString(4917), null, GotoItemMenu, "", _STRINGDATA_.GetString(1317));
+                AlertYesNo.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(4917), null, GotoItemMenu, "", _STRINGDATA_.GetString(1317));
                 return;
             }
         }
@@ -352,7 +352,7 @@ public class DrawCardObj : GeneralWnd<DrawCardObj>
         {
             if (m_DrawcardDataEx.drawcardSchedule.onedrawLimit > 0 && m_DrawcardDataEx.dbDrawcardLimit.onedrawTimes >= m_DrawcardDataEx.drawcardSchedule.onedrawLimit)
             {
-                AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, -1500f), _STRINGDATA_.GetString(1306));
+                AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(1306));
                 return;
             }
         }
@@ -360,7 +360,7 @@ public class DrawCardObj : GeneralWnd<DrawCardObj>
         {
             if (m_DrawcardDataEx.drawcardSchedule.tendrawLimit > 0 && m_DrawcardDataEx.dbDrawcardLimit.tendrawTimes >= m_DrawcardDataEx.drawcardSchedule.tendrawLimit)
             {
-                AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, -1500f), _STRINGDATA_.GetString(1306));
+                AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(1306));
                 return;
             }
         }
@@ -399,7 +399,7 @@ public class DrawCardObj : GeneralWnd<DrawCardObj>
                 itemcost = (db_item == null) ? 0 : db_item.uNum;                
                 if (PlayerParams.Instance().m_SelfData.nMoney < (bTenDraw ? m_DrawcardDataEx.drawcardSchedule.tendrawPrice : m_DrawcardDataEx.drawcardSchedule.onedrawPrice) && itemcost == 0)
                 {
-                    AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, -1500f), _STRINGDATA_.GetString(4317));
+                    AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(4317));
                     return;
                 }
                 break;
@@ -409,7 +409,7 @@ public class DrawCardObj : GeneralWnd<DrawCardObj>
                 itemcost = (db_item == null) ? 0 : db_item.uNum;                
                 if (PlayerParams.Instance().m_SelfData.nLink < (bTenDraw ? m_DrawcardDataEx.drawcardSchedule.tendrawPrice : m_DrawcardDataEx.drawcardSchedule.onedrawPrice) && itemcost == 0)
                 {
-                    AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, -1500f), _STRINGDATA_.GetString(1215));
+                    AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(1215));
                     return;
                 }
                 break;

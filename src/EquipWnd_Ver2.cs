@@ -233,7 +233,7 @@ public class EquipWnd_Ver2 : GeneralWnd<EquipWnd_Ver2>
     {
         if (!GData.PlayerParams.CheckSystemSwitchFlag(TELRELIN.Network.Protocols.GameClient.GameServer.A2M_SNSwitch.SYSTEM_SWITCH_FLAG.FLAG_OPEN_DRAW_WND))
         {
-            AlertWnd.Create(GData.m_MainPanel.transform, new UnityEngine.Vector3(0, 0, -1500), _STRINGDATA_.GetString(2429));
+            AlertWnd.Create(GData.m_MainPanel.transform, new UnityEngine.Vector3(0, 0, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(2429));
             return;
         }
 

@@ -52,7 +52,7 @@ public class InjectSkillWnd : GeneralWnd<InjectSkillWnd>
 
         if (sortedItemList.Count <= 0)
         {
-            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), _STRINGDATA_.GetString(9952));
+            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(9952));
             BackKeys.self.PlayBack((GameObject)null);
             return;
         }
@@ -91,12 +91,12 @@ public class InjectSkillWnd : GeneralWnd<InjectSkillWnd>
 
         if (GData.PlayerParams.m_SelfData.nRecyclingPoint < uToken)
         {
-            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), _STRINGDATA_.GetString(9950));
+            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(9950));
             return;
         }
 
         m_Way = C2M_InjectEquipBuff.WayToDraw.ONE;
-        AlertYesNo.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), confirm, ConfirmToInjectSkill);
+        AlertYesNo.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), confirm, ConfirmToInjectSkill);
     }
 
     void ConfirmToInjectSkill()

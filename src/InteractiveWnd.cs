@@ -149,7 +149,7 @@ public class InteractiveWnd : GeneralWnd<InteractiveWnd>
             return;
         }
 
-        AlertYesNo.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500),
+        AlertYesNo.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3),
             string.Format(_STRINGDATA_.GetString(3813), itemData.pName),
             ConfirmToBuyInteractive);
     }
@@ -159,7 +159,7 @@ public class InteractiveWnd : GeneralWnd<InteractiveWnd>
     {
         if (GData.PlayerParams.GetItemNum(1015) <= 0)
         {
-            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500),
+            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3),
             _STRINGDATA_.GetString(3828), null);
             return;
         }
@@ -180,7 +180,7 @@ public class InteractiveWnd : GeneralWnd<InteractiveWnd>
         _HEROGROUPDATA_ groupData = _GAMEDATA_<uint, _HEROGROUPDATA_>.GetData(heroData.uPicid);
         if (groupData.uHeroQuestID == 0)
         {
-            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), _STRINGDATA_.GetString(3839), null);
+            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(3839), null);
             return;
         }
         MainScreen.self.OpenFavorabilityStoryReviewWnd(m_InteractiveHeroDBData);

@@ -234,6 +234,6 @@ public class ItemAppointWnd : GeneralWnd<ItemAppointWnd> {
 		if (GData.PlayerParams.IsItemFull(m_GetNum)) {
 			mess += "\n" + TELRELIN.GameData._STRINGDATA_.GetString(493);
 		}
-		AlertYesNo.Create(GData.m_MainPanel.transform,new Vector3(0,0,-1500),mess,SendAllItem,null,string.Empty,string.Empty,false,false,false,true);
+		AlertYesNo.Create(GData.m_MainPanel.transform,new Vector3(0,0,GData.DEPTH_POPUP3),mess,SendAllItem,null,string.Empty,string.Empty,false,false,false,true);
 	}
 }

@@ -500,7 +500,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 				_SPECIALITEMDATA_ pSpecializeData = _GAMEDATA_<uint, _SPECIALITEMDATA_>.GetData((uint)m_ItemData.nSPVal);
 				if ( !CheckItemFullCanUse(pSpecializeData) )                        //如果背包满了且开启物品满足条件则能继续开启， 否则不开启该物品
 				{
-					AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), _STRINGDATA_.GetString(4917));
+					AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(4917));
 					return;
 				}
 			}
@@ -512,7 +512,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 			if (GData.PlayerParams.IsHeroFull() )
 			{
 				AlertYesNo.Create(GData.m_MainPanel.transform,
-				new Vector3(0, 0, -1500),
+				new Vector3(0, 0, GData.DEPTH_POPUP3),
 				_STRINGDATA_.GetString(4918),
 				null,
 				OpenMeltingPotWnd,
@@ -531,7 +531,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 
 			if (nAP >= nAPLimit)
 			{
-				AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), _STRINGDATA_.GetString(1222));
+				AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(1222));
 				return;
 			}
 		}
@@ -579,7 +579,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 			{
 				if (GData.PlayerParams.GetItemNum(need.Key) < need.Value)
 				{
-					AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), _STRINGDATA_.GetString(4921));
+					AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(4921));
 					return;
 				}
 			}
@@ -597,7 +597,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 			if ((m_ItemData.nSPVal == 202 && GData.PlayerParams.GetItemAddHeroLimit() >= shopData.uShopProductLimit)
 				|| (m_ItemData.nSPVal == 212 && GData.PlayerParams.GetItemAddItemLimit() >= shopData.uShopProductLimit))
 			{
-				AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), _STRINGDATA_.GetString(3006));
+				AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(3006));
 				return;
 			}
 		}
@@ -669,7 +669,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 			sString = sString + "\n" + _STRINGDATA_.GetString(493);
 		}
 		AlertYesNo.Create(GData.m_MainPanel.transform,
-						  new Vector3(0, 0, -1500),
+						  new Vector3(0, 0, GData.DEPTH_POPUP3),
 						  sString,
 						  SendAllItem,
 						  null,
@@ -717,7 +717,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 			{
 				if (!CheckItemFullCanUse(pSpecializeData))
 				{
-					AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), _STRINGDATA_.GetString(4917));
+					AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(4917));
 					return;
 				}
 			}
@@ -778,7 +778,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 			, NewExp);
 
 		AlertYesNo.Create(GData.m_MainPanel.transform,
-				new Vector3(0, 0, -1500),
+				new Vector3(0, 0, GData.DEPTH_POPUP3),
 				sContent,
 				InjectionItem,
 				null,
@@ -818,7 +818,7 @@ public class ItemDataWnd : GeneralWnd<ItemDataWnd>
 		}
 
         AlertYesNo.Create(GData.m_MainPanel.transform,
-				new Vector3(0, 0, -1500),
+				new Vector3(0, 0, GData.DEPTH_POPUP3),
 				string.Format(_STRINGDATA_.GetString(4912),m_nSellNum,m_ItemData.pName, m_nSellNum * m_ItemData.nMoneyPrice),
 				SellItem,
 				null,

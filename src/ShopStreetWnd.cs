@@ -129,7 +129,7 @@ public class ShopStreetWnd : GeneralWnd<ShopStreetWnd>
         {
             string message = string.Format(_STRINGDATA_.GetString(3705), _STRINGDATA_.GetString(3701));
             GeneralWnd<AlertWnd>.m_Self = null;
-            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), message, MainScreen.self.OpenMainWnd);
+            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), message, MainScreen.self.OpenMainWnd);
             return;
         }
         
@@ -137,7 +137,7 @@ public class ShopStreetWnd : GeneralWnd<ShopStreetWnd>
         {
             string message = string.Format(_STRINGDATA_.GetString(3702), _STRINGDATA_.GetString(3701));
             GeneralWnd<AlertWnd>.m_Self = null;
-            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), message, MainScreen.self.OpenMainWnd);
+            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), message, MainScreen.self.OpenMainWnd);
             return;
         }
 		if(RandomShopWnd.m_Self == null)

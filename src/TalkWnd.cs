@@ -463,11 +463,11 @@ public class TalkWnd : MonoBehaviour {
         {
             if (!m_bLvUp)
             {
-                AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, -1500f), _STRINGDATA_.GetString(5110) + m_RewardTip, MainTask.m_MainTask.IsQuestNewHand, false);
+                AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(5110) + m_RewardTip, MainTask.m_MainTask.IsQuestNewHand, false);
             }
             else
             {
-                AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, -1500f), _STRINGDATA_.GetString(5110) + m_RewardTip, MainTask.m_MainTask.LvUpShow, false);
+                AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0f, 0f, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(5110) + m_RewardTip, MainTask.m_MainTask.LvUpShow, false);
             }
         }
         if (OnFinishBack != null)

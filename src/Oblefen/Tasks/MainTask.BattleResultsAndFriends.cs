@@ -256,7 +256,7 @@ namespace Oblefen.Tasks
 
                 if( recvparam.iActivityPoint != 0 )
                 {
-                    AlertWnd.Create( GData.m_MainPanel.transform, new Vector3( 0, 0, -1500 ), string.Format( _STRINGDATA_.GetString( 8934 ), recvparam.iActivityPoint ), null, false );
+                    AlertWnd.Create( GData.m_MainPanel.transform, new Vector3( 0, 0, GData.DEPTH_POPUP3 ), string.Format( _STRINGDATA_.GetString( 8934 ), recvparam.iActivityPoint ), null, false );
                 }
                 if ( GData.PlayerParams.CheckSystemSwitchFlag(A2M_SNSwitch.SYSTEM_SWITCH_FLAG.SYSTEM_INSTANTCOMMUNITUPDATE) )
                 {
@@ -264,7 +264,7 @@ namespace Oblefen.Tasks
                     string weaponText = recvparam.nWeaponGet > 0 ? string.Format(_STRINGDATA_.GetString(9537), recvparam.nWeaponGet): "";
                     if (sprinklerText != "" || weaponText != "")
                     {
-                        AlertWnd.Create( GData.m_MainPanel.transform, new Vector3( 0, 0, -1500 ), sprinklerText+weaponText, null, false );
+                        AlertWnd.Create( GData.m_MainPanel.transform, new Vector3( 0, 0, GData.DEPTH_POPUP3 ), sprinklerText+weaponText, null, false );
                     }
                 } 
                 if (recvparam.bLockProduct && recvparam.bFirstWin)

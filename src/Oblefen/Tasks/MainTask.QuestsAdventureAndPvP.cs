@@ -102,12 +102,12 @@ namespace Oblefen.Tasks
 							}
 							else if( !bLvUp )
 							{
-								AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500),  
+								AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3),  
 									_STRINGDATA_.GetString(5110) + recvparam.pRewardString, IsQuestNewHand ) ;
 							}
 							else
 							{
-								AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500),  
+								AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3),  
 									_STRINGDATA_.GetString(5110) + recvparam.pRewardString, LvUpShow ) ;
 							}
 						}
@@ -115,12 +115,12 @@ namespace Oblefen.Tasks
 						{
 							if( !bLvUp )
 							{
-								AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500),  
+								AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3),  
 									_STRINGDATA_.GetString(5110) + recvparam.pRewardString, IsQuestNewHand ) ;
 							}
 							else
 							{
-								AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500),  
+								AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3),  
 									_STRINGDATA_.GetString(5110) + recvparam.pRewardString, LvUpShow ) ;
 							}
 						}
@@ -133,12 +133,12 @@ namespace Oblefen.Tasks
 						MainScreen.self.m_QuestWndList.SetGuideQuest() ;
 						if( !bLvUp )
 						{
-							AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500),  
+							AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3),  
 								_STRINGDATA_.GetString(5110) + recvparam.pRewardString, IsQuestNewHand ) ;
 						}
 						else
 						{
-							AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500),  
+							AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3),  
 								_STRINGDATA_.GetString(5110) + recvparam.pRewardString, LvUpShow ) ;
 						}
 					}
@@ -147,12 +147,12 @@ namespace Oblefen.Tasks
 				{
 					if( !bLvUp )
 					{
-						AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500),  
+						AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3),  
 							_STRINGDATA_.GetString(5110) + recvparam.pRewardString, IsQuestNewHand ) ;
 					}
 					else
 					{
-						AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500),  
+						AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3),  
 							_STRINGDATA_.GetString(5110) + recvparam.pRewardString, LvUpShow ) ;
 					}
 				}

@@ -453,7 +453,7 @@ namespace Oblefen.Tasks
         {
             // Dialogs in this class each use their own z offset (-1300, -1450, -1500, -1550). New
             // dialogs should follow that layering.
-            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), pMsg, callBack, false);
+            AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), pMsg, callBack, false);
         }
 
         public void ReFreshUIData()

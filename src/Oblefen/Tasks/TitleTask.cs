@@ -422,7 +422,7 @@ namespace Oblefen.Tasks
                     GameObject.Destroy(MainScreen.self.gameObject);
                 }
 
-                AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), _STRINGDATA_.GetString(6));
+                AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), _STRINGDATA_.GetString(6));
             }
             else
             {
@@ -739,7 +739,7 @@ namespace Oblefen.Tasks
             }
             else
             {
-                AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, -1500), "Login account failed code: " + protocol.msg);
+                AlertWnd.Create(GData.m_MainPanel.transform, new Vector3(0, 0, GData.DEPTH_POPUP3), "Login account failed code: " + protocol.msg);
                 ShowTitleWnd((byte)TitleWnd.Page.EnterAccount);
             }
         }
