@@ -18,36 +18,36 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_ChangeMemberType(ProtocolBase protocol)
         {
-            M2C_ChangeMemberType temp = new M2C_ChangeMemberType();
-            temp.Unpack(protocol.Data);
+            M2C_ChangeMemberType recvparam = new M2C_ChangeMemberType();
+            recvparam.Unpack(protocol.Data);
             
             // Results 0 and 1 both rebuild the member list if it is open. 2 and 3 share one note,
             // 4 and 5 only notify, and any other result shows nothing.
-            if (temp.aResult == 0)
+            if (recvparam.aResult == 0)
             {
                 SendNote(5458);
                 if (GeneralWnd<GuildMemberWnd>.m_Self != null)
-                    GeneralWnd<GuildMemberWnd>.m_Self.Init(temp.memberObjs, GuildMemberWnd.WNDTYPE.MEMBER);
+                    GeneralWnd<GuildMemberWnd>.m_Self.Init(recvparam.memberObjs, GuildMemberWnd.WNDTYPE.MEMBER);
             }
-            else if (temp.aResult == 1)
+            else if (recvparam.aResult == 1)
             {
                 SendNote(7003);
                 if (GeneralWnd<GuildMemberWnd>.m_Self != null)
-                    GeneralWnd<GuildMemberWnd>.m_Self.Init(temp.memberObjs, GuildMemberWnd.WNDTYPE.MEMBER);
+                    GeneralWnd<GuildMemberWnd>.m_Self.Init(recvparam.memberObjs, GuildMemberWnd.WNDTYPE.MEMBER);
             }
-            else if (temp.aResult == 5)
+            else if (recvparam.aResult == 5)
             {
                 SendNote(5459);
             }
-            else if (temp.aResult == 4)
+            else if (recvparam.aResult == 4)
             {
                 SendNote(5460);
             }
-            else if (temp.aResult == 3)
+            else if (recvparam.aResult == 3)
             {
                 SendNote(5462);
             }
-            else if (temp.aResult == 2)
+            else if (recvparam.aResult == 2)
             {
                 SendNote(5462);
             }
@@ -58,10 +58,10 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_DropGuild(ProtocolBase protocol)
         {
-            M2C_DropGuild temp = new M2C_DropGuild();
-            temp.Unpack(protocol.Data);
+            M2C_DropGuild recvparam = new M2C_DropGuild();
+            recvparam.Unpack(protocol.Data);
             // Results 0 and 1 run the same leave path and differ only in the note shown.
-            if (temp.aResult == 0)
+            if (recvparam.aResult == 0)
             {
                 SendNote(5456);
                 // Counters are cleared and guild info is replaced before OpenMainWnd, so the main
@@ -69,31 +69,31 @@ namespace Oblefen.Tasks
                 MainScreen.self.m_GuildApplyNum = 0;
                 MainScreen.self.m_NoReadGuildMsgCount = 0;
                 PlayerParams.CheckItemFullTip();
-                PlayerParams.UpdateGuildInfo(temp.myGuildInfo);
+                PlayerParams.UpdateGuildInfo(recvparam.myGuildInfo);
                 MainScreen.self.OpenMainWnd();
             }
-            else if (temp.aResult == 1)
+            else if (recvparam.aResult == 1)
             {
                 SendNote(5457);
                 MainScreen.self.m_GuildApplyNum = 0;
                 MainScreen.self.m_NoReadGuildMsgCount = 0;
                 PlayerParams.CheckItemFullTip();
-                PlayerParams.UpdateGuildInfo(temp.myGuildInfo);
+                PlayerParams.UpdateGuildInfo(recvparam.myGuildInfo);
                 MainScreen.self.OpenMainWnd();
             }
-            else if (temp.aResult == 2)
+            else if (recvparam.aResult == 2)
             {
                 SendNote(5465);
             }
-            else if (temp.aResult == 3)
+            else if (recvparam.aResult == 3)
             {
                 SendNote(5466);
             }
-            else if (temp.aResult == 4)
+            else if (recvparam.aResult == 4)
             {
                 SendNote(5467);
             }
-            else if (temp.aResult == 5)
+            else if (recvparam.aResult == 5)
             {
                 SendNote(5468);
             }
@@ -105,29 +105,29 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_DoUsurpTheThrone(ProtocolBase protocol)
         {
-            M2C_DoUsurpTheThrone temp = new M2C_DoUsurpTheThrone();
-            temp.Unpack(protocol.Data);
+            M2C_DoUsurpTheThrone recvparam = new M2C_DoUsurpTheThrone();
+            recvparam.Unpack(protocol.Data);
 
-            switch (temp.result)
+            switch (recvparam.result)
             {
                 case 0:
                     SendNote(7038);
 
                     // Guild info first, then the player's own record, then the member window.
-                    PlayerParams.UpdateGuildInfo(temp.newGuildInfo);
+                    PlayerParams.UpdateGuildInfo(recvparam.newGuildInfo);
                     // Finds the player's own entry by login id. There is no break, so with a
                     // duplicate entry the last match wins. If the player is not in the list, their
                     // own member info stays unchanged.
-                    for(int i = 0; i < temp.cMemberObjs.Count; i++)
+                    for(int i = 0; i < recvparam.cMemberObjs.Count; i++)
                     {
-                        if (temp.cMemberObjs[i].lAid == PlayerParams.m_SelfData.login_id)
+                        if (recvparam.cMemberObjs[i].lAid == PlayerParams.m_SelfData.login_id)
                         {
-                            PlayerParams.UpdateGuildMyInfo(temp.cMemberObjs[i]);
+                            PlayerParams.UpdateGuildMyInfo(recvparam.cMemberObjs[i]);
                         }
                     }
 
                     if (GeneralWnd<GuildMemberWnd>.m_Self != null)
-                        GeneralWnd<GuildMemberWnd>.m_Self.Init(temp.cMemberObjs, GuildMemberWnd.WNDTYPE.MEMBER);
+                        GeneralWnd<GuildMemberWnd>.m_Self.Init(recvparam.cMemberObjs, GuildMemberWnd.WNDTYPE.MEMBER);
                     break;
 
                 case 1:
@@ -158,18 +158,18 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_SetReserveLeader(ProtocolBase protocol)
         {
-            M2C_SetReserveLeader temp = new M2C_SetReserveLeader();
-            temp.Unpack(protocol.Data);
+            M2C_SetReserveLeader recvparam = new M2C_SetReserveLeader();
+            recvparam.Unpack(protocol.Data);
 
             // Only the member window is refreshed. Stored guild info is left as is, unlike the
             // reset and usurp replies.
-            switch (temp.result)
+            switch (recvparam.result)
             {
                 case 0:
                     SendNote(7036);
 
                     if (GeneralWnd<GuildMemberWnd>.m_Self != null)
-                        GeneralWnd<GuildMemberWnd>.m_Self.Init(temp.cMemberObjs, GuildMemberWnd.WNDTYPE.MEMBER);
+                        GeneralWnd<GuildMemberWnd>.m_Self.Init(recvparam.cMemberObjs, GuildMemberWnd.WNDTYPE.MEMBER);
                     break;
 
                 case 1:
@@ -203,17 +203,17 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_RecallReserveLeader(ProtocolBase protocol)
         {
-            M2C_RecallReserveLeader temp = new M2C_RecallReserveLeader();
-            temp.Unpack(protocol.Data);
+            M2C_RecallReserveLeader recvparam = new M2C_RecallReserveLeader();
+            recvparam.Unpack(protocol.Data);
 
             // Like setting a reserve leader, success only rebuilds the open member window.
-            switch (temp.result)
+            switch (recvparam.result)
             {
                 case 0:
                     SendNote(7042);
 
                     if (GeneralWnd<GuildMemberWnd>.m_Self != null)
-                        GeneralWnd<GuildMemberWnd>.m_Self.Init(temp.cMemberObjs, GuildMemberWnd.WNDTYPE.MEMBER);
+                        GeneralWnd<GuildMemberWnd>.m_Self.Init(recvparam.cMemberObjs, GuildMemberWnd.WNDTYPE.MEMBER);
                     break;
 
                 case 1:
@@ -243,27 +243,27 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_ResetLeader(ProtocolBase protocol)
         {
-            M2C_ResetLeader temp = new M2C_ResetLeader();
-            temp.Unpack(protocol.Data);
+            M2C_ResetLeader recvparam = new M2C_ResetLeader();
+            recvparam.Unpack(protocol.Data);
 
-            switch (temp.result)
+            switch (recvparam.result)
             {
                 case 0:
                     SendNote(7037);
 
-                    PlayerParams.UpdateGuildInfo(temp.newGuildInfo);
+                    PlayerParams.UpdateGuildInfo(recvparam.newGuildInfo);
                     // Same self lookup as the usurp reply: no break, last match wins, and nothing
                     // changes if the player is missing.
-                    for (int i = 0; i < temp.cMemberObjs.Count; i++)
+                    for (int i = 0; i < recvparam.cMemberObjs.Count; i++)
                     {
-                        if (temp.cMemberObjs[i].lAid == PlayerParams.m_SelfData.login_id)
+                        if (recvparam.cMemberObjs[i].lAid == PlayerParams.m_SelfData.login_id)
                         {
-                            PlayerParams.UpdateGuildMyInfo(temp.cMemberObjs[i]);
+                            PlayerParams.UpdateGuildMyInfo(recvparam.cMemberObjs[i]);
                         }
                     }
 
                     if (GeneralWnd<GuildMemberWnd>.m_Self != null)
-                        GeneralWnd<GuildMemberWnd>.m_Self.Init(temp.cMemberObjs, GuildMemberWnd.WNDTYPE.MEMBER);
+                        GeneralWnd<GuildMemberWnd>.m_Self.Init(recvparam.cMemberObjs, GuildMemberWnd.WNDTYPE.MEMBER);
                     break;
 
                 case 1:
@@ -299,10 +299,10 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_GuildCreateBattle(ProtocolBase protocol)
         {
-            M2C_GuildCreateBattle temp = new M2C_GuildCreateBattle();
-            temp.Unpack(protocol.Data);
+            M2C_GuildCreateBattle recvparam = new M2C_GuildCreateBattle();
+            recvparam.Unpack(protocol.Data);
 
-            switch (temp.iResult)
+            switch (recvparam.iResult)
             {
                 case 0://成功
                     List<CHero> heros = new List<CHero>();
@@ -311,30 +311,30 @@ namespace Oblefen.Tasks
                     // the list position, becomes the hero's position, so filled slots 0 and 2 give
                     // a two-hero array with positions 0 and 2. cPlayerHeros must hold at least
                     // four entries or the indexing throws.
-                    if (temp.pBattle.cPlayerHeros[0].lUniqID != 0)
+                    if (recvparam.pBattle.cPlayerHeros[0].lUniqID != 0)
                     {
-                        CHero h1 = new CHero(temp.pBattle.cPlayerHeros[0], _WORKSHOPDATA_.GetTechBonus(temp.pBattle.uPlayerTechDataIDs), 0, BattleCalc.TeamIndex(false));
+                        CHero h1 = new CHero(recvparam.pBattle.cPlayerHeros[0], _WORKSHOPDATA_.GetTechBonus(recvparam.pBattle.uPlayerTechDataIDs), 0, BattleCalc.TeamIndex(false));
                         heros.Add(h1);
                     }
-                    if (temp.pBattle.cPlayerHeros[1].lUniqID != 0)
+                    if (recvparam.pBattle.cPlayerHeros[1].lUniqID != 0)
                     {
-                        CHero h2 = new CHero(temp.pBattle.cPlayerHeros[1], _WORKSHOPDATA_.GetTechBonus(temp.pBattle.uPlayerTechDataIDs), 1, BattleCalc.TeamIndex(false));
+                        CHero h2 = new CHero(recvparam.pBattle.cPlayerHeros[1], _WORKSHOPDATA_.GetTechBonus(recvparam.pBattle.uPlayerTechDataIDs), 1, BattleCalc.TeamIndex(false));
                         heros.Add(h2);
                     }
-                    if (temp.pBattle.cPlayerHeros[2].lUniqID != 0)
+                    if (recvparam.pBattle.cPlayerHeros[2].lUniqID != 0)
                     {
-                        CHero h3 = new CHero(temp.pBattle.cPlayerHeros[2], _WORKSHOPDATA_.GetTechBonus(temp.pBattle.uPlayerTechDataIDs), 2, BattleCalc.TeamIndex(false));
+                        CHero h3 = new CHero(recvparam.pBattle.cPlayerHeros[2], _WORKSHOPDATA_.GetTechBonus(recvparam.pBattle.uPlayerTechDataIDs), 2, BattleCalc.TeamIndex(false));
                         heros.Add(h3);
                     }
-                    if (temp.pBattle.cPlayerHeros[3].lUniqID != 0)
+                    if (recvparam.pBattle.cPlayerHeros[3].lUniqID != 0)
                     {
-                        CHero h4 =new CHero(temp.pBattle.cPlayerHeros[3], _WORKSHOPDATA_.GetTechBonus(temp.pBattle.uPlayerTechDataIDs), 3, BattleCalc.TeamIndex(false));
+                        CHero h4 =new CHero(recvparam.pBattle.cPlayerHeros[3], _WORKSHOPDATA_.GetTechBonus(recvparam.pBattle.uPlayerTechDataIDs), 3, BattleCalc.TeamIndex(false));
                         heros.Add(h4);
                     }
 
-                    MainScreen.self.BeforeOpenGuildBattleWnd(heros.ToArray(), temp.pBattle.uMapID, temp.pBattle.fDropRateBonus, 
-                                                            temp.pBattle.nSeed, temp.pBattle.uPlayerTechDataIDs,
-                                                            temp.pBattle.cGetWaveDataItems);
+                    MainScreen.self.BeforeOpenGuildBattleWnd(heros.ToArray(), recvparam.pBattle.uMapID, recvparam.pBattle.fDropRateBonus, 
+                                                            recvparam.pBattle.nSeed, recvparam.pBattle.uPlayerTechDataIDs,
+                                                            recvparam.pBattle.cGetWaveDataItems);
                     break;
 
                 case 1:
@@ -376,21 +376,21 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_BuyBossAPFunc(ProtocolBase protocol)
         {
-            M2C_BuyBossAP temp = new M2C_BuyBossAP();
-            temp.Unpack(protocol.Data);
+            M2C_BuyBossAP recvparam = new M2C_BuyBossAP();
+            recvparam.Unpack(protocol.Data);
 
-            switch (temp.bResult)
+            switch (recvparam.bResult)
             {
                 case 0://成功
                     // Boss fight data is replaced whole by the server copy.
-                    PlayerParams.m_DBBossFightData = temp.cBossData;
+                    PlayerParams.m_DBBossFightData = recvparam.cBossData;
                     //物品
-                    PlayerParams.LoadItemData(temp.aAllItems);
+                    PlayerParams.LoadItemData(recvparam.aAllItems);
                     // The reload flag is raised after every item load in this file.
                     PlayerParams.m_ReloadItem = true;
                     // All data is stored before ReFreshUIData below, so the shared UI reads the
                     // new values.
-                    PlayerParams.SetPointsData(temp.cPointsData);
+                    PlayerParams.SetPointsData(recvparam.cPointsData);
 
                     //刷新通用界面
                     ReFreshUIData();
@@ -426,21 +426,21 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_GetChallengeBossDataFunc(ProtocolBase protocol)
         {
-            M2C_GetChallengeBossData temp = new M2C_GetChallengeBossData();
-            temp.Unpack(protocol.Data);
+            M2C_GetChallengeBossData recvparam = new M2C_GetChallengeBossData();
+            recvparam.Unpack(protocol.Data);
             // Only result 0 touches the window, and only while it is open; the back-key entry is
             // registered along with it. Results 3 and 5 re-request data, and any other result does
             // nothing.
-            if (temp.cResult == 0)
+            if (recvparam.cResult == 0)
             {
                 if (GeneralWnd<BossFightWnd>.m_Self != null)
                 {
-                    GeneralWnd<BossFightWnd>.m_Self.SetMainHeroPic(temp.BossData);
+                    GeneralWnd<BossFightWnd>.m_Self.SetMainHeroPic(recvparam.BossData);
                     MainScreen.self.m_BackKeys.AddWnd(BackKeys.BackBtnType.BOSSFIGHTWND, 
                                                         BackKeys.BackBtnType.BOSSFIGHT_CHALLANGE);
                 }
             }
-            else if (temp.cResult == 3)
+            else if (recvparam.cResult == 3)
             {
                 // Asks for the boss fight data again so the client state follows the server before
                 // the note is shown.
@@ -449,7 +449,7 @@ namespace Oblefen.Tasks
 
                 SendNote(9345);
             }
-            else if (temp.cResult == 5)
+            else if (recvparam.cResult == 5)
             {
                 C2M_GetBossFightData req = new C2M_GetBossFightData();
                 NetworkTask.PostPacket(req);
@@ -464,69 +464,69 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_BossCreateBattleFunc(ProtocolBase protocol)
         {
-            M2C_BossCreateBattle temp = new M2C_BossCreateBattle();
-            temp.Unpack(protocol.Data);
+            M2C_BossCreateBattle recvparam = new M2C_BossCreateBattle();
+            recvparam.Unpack(protocol.Data);
 
             // Codes 5 and 6 re-request boss data, and 6 shows the same note as code 3 of the
             // challenge-data reply. Any unlisted code does nothing.
-            if (temp.cResult == 1)
+            if (recvparam.cResult == 1)
             {
                 SendNote(9336);
             }
-            else if (temp.cResult == 2)
+            else if (recvparam.cResult == 2)
             {
                 SendNote(5323);
             }
-            else if (temp.cResult == 3)
+            else if (recvparam.cResult == 3)
             {
                 SendNote(9043);
             }
-            else if (temp.cResult == 0)
+            else if (recvparam.cResult == 0)
             {//成功  
                 List<CHero> heros = new List<CHero>();
 
                 // Same slot rule as the guild battle: empty slots are skipped, slot indexes are
                 // kept and at least four entries are needed.
-                if (temp.pBattle.cPlayerHeros[0].lUniqID != 0)
+                if (recvparam.pBattle.cPlayerHeros[0].lUniqID != 0)
                 {
-                    CHero h1 = new CHero(temp.pBattle.cPlayerHeros[0], _WORKSHOPDATA_.GetTechBonus(temp.pBattle.uPlayerTechDataIDs), 0, BattleCalc.TeamIndex(false));
+                    CHero h1 = new CHero(recvparam.pBattle.cPlayerHeros[0], _WORKSHOPDATA_.GetTechBonus(recvparam.pBattle.uPlayerTechDataIDs), 0, BattleCalc.TeamIndex(false));
                     heros.Add(h1);
                 }
-                if (temp.pBattle.cPlayerHeros[1].lUniqID != 0)
+                if (recvparam.pBattle.cPlayerHeros[1].lUniqID != 0)
                 {
-                    CHero h2 = new CHero(temp.pBattle.cPlayerHeros[1], _WORKSHOPDATA_.GetTechBonus(temp.pBattle.uPlayerTechDataIDs), 1, BattleCalc.TeamIndex(false));
+                    CHero h2 = new CHero(recvparam.pBattle.cPlayerHeros[1], _WORKSHOPDATA_.GetTechBonus(recvparam.pBattle.uPlayerTechDataIDs), 1, BattleCalc.TeamIndex(false));
                     heros.Add(h2);
                 }
-                if (temp.pBattle.cPlayerHeros[2].lUniqID != 0)
+                if (recvparam.pBattle.cPlayerHeros[2].lUniqID != 0)
                 {
-                    CHero h3 = new CHero(temp.pBattle.cPlayerHeros[2], _WORKSHOPDATA_.GetTechBonus(temp.pBattle.uPlayerTechDataIDs), 2, BattleCalc.TeamIndex(false));
+                    CHero h3 = new CHero(recvparam.pBattle.cPlayerHeros[2], _WORKSHOPDATA_.GetTechBonus(recvparam.pBattle.uPlayerTechDataIDs), 2, BattleCalc.TeamIndex(false));
                     heros.Add(h3);
                 }
-                if (temp.pBattle.cPlayerHeros[3].lUniqID != 0)
+                if (recvparam.pBattle.cPlayerHeros[3].lUniqID != 0)
                 {
-                    CHero h4 = new CHero(temp.pBattle.cPlayerHeros[3], _WORKSHOPDATA_.GetTechBonus(temp.pBattle.uPlayerTechDataIDs), 3, BattleCalc.TeamIndex(false));
+                    CHero h4 = new CHero(recvparam.pBattle.cPlayerHeros[3], _WORKSHOPDATA_.GetTechBonus(recvparam.pBattle.uPlayerTechDataIDs), 3, BattleCalc.TeamIndex(false));
                     heros.Add(h4);
                 }
 
                 //打开战斗界面
-                MainScreen.self.BeforeOpenBossFightBattleWnd(heros.ToArray(), temp.pBattle.uMapID,
-                                                            temp.pBattle.nSeed, temp.pBattle.uPlayerTechDataIDs, temp.pBattle.BossData);
+                MainScreen.self.BeforeOpenBossFightBattleWnd(heros.ToArray(), recvparam.pBattle.uMapID,
+                                                            recvparam.pBattle.nSeed, recvparam.pBattle.uPlayerTechDataIDs, recvparam.pBattle.BossData);
             }
-            else if (temp.cResult == 4)
+            else if (recvparam.cResult == 4)
             {
                 // Result 4 calls the window's get-AP button handler as if it were clicked, with a
                 // null sender, and only while the window is open.
                 if (GeneralWnd<BossFightWnd>.m_Self != null)
                     GeneralWnd<BossFightWnd>.m_Self.OnGetAPBtn(null);
             }
-            else if (temp.cResult == 6)
+            else if (recvparam.cResult == 6)
             {
                 C2M_GetBossFightData req = new C2M_GetBossFightData();
                 NetworkTask.PostPacket(req);
 
                 SendNote(9345);
             }
-            else if (temp.cResult == 5)
+            else if (recvparam.cResult == 5)
             {
                 C2M_GetBossFightData req = new C2M_GetBossFightData();
                 NetworkTask.PostPacket(req);
@@ -543,9 +543,9 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_PrincessMaker(ProtocolBase protocol)
         {
-            M2C_PrincessMaker temp = new M2C_PrincessMaker();
-            temp.Unpack(protocol.Data);
-            switch (temp.result)
+            M2C_PrincessMaker recvparam = new M2C_PrincessMaker();
+            recvparam.Unpack(protocol.Data);
+            switch (recvparam.result)
             {
                 // Results 0, 1 and 2 share one path: store the new feeling and self data, then
                 // refresh the window that matches the action.
@@ -553,11 +553,11 @@ namespace Oblefen.Tasks
                 case 1:
                 case 2:
                     // Snapshot of the hero's five feeling values, taken before UpdateHeroFeeling
-                    // below so that setLikeAblilty gets the old values while temp carries the new
+                    // below so that setLikeAblilty gets the old values while recvparam carries the new
                     // ones. If the hero has no entry yet, or the map is null, all five stay 0.
                     int[] oldFeelingValues = new int[5];
                     DB_HERO_FEELING feeling;
-                    if (PlayerParams.m_HeroFeelings != null && PlayerParams.m_HeroFeelings.TryGetValue(temp.cHerofeeling.uPic_XID, out feeling) && feeling != null)
+                    if (PlayerParams.m_HeroFeelings != null && PlayerParams.m_HeroFeelings.TryGetValue(recvparam.cHerofeeling.uPic_XID, out feeling) && feeling != null)
                     {
                         oldFeelingValues[0] = feeling.iNumericalA;
                         oldFeelingValues[1] = feeling.iNumericalB;
@@ -567,22 +567,22 @@ namespace Oblefen.Tasks
                     }
                     // Must stay after the snapshot above; moving it earlier would make the old and
                     // new values the same.
-                    PlayerParams.UpdateHeroFeeling(temp.cHerofeeling);
-                    PlayerParams.LoadSelfData(temp.mySelfData);
+                    PlayerParams.UpdateHeroFeeling(recvparam.cHerofeeling);
+                    PlayerParams.LoadSelfData(recvparam.mySelfData);
                     // Action 7 belongs to InteractiveWnd and every other action to PrincessWnd.
                     // The selected hero is cleared before the dialog opens.
-                    if (temp.bAction == 7)
+                    if (recvparam.bAction == 7)
                     {
                         if (GeneralWnd<InteractiveWnd>.m_Self != null)
                         {
                             GeneralWnd<InteractiveWnd>.m_Self.SetInteractiveHero(null);
-                            GeneralWnd<InteractiveWnd>.m_Self.OpenDialogBoxForMoMoHead(temp);
+                            GeneralWnd<InteractiveWnd>.m_Self.OpenDialogBoxForMoMoHead(recvparam);
                         }
                     }
                     else
                     {
                         if (GeneralWnd<PrincessWnd>.m_Self != null)
-                            GeneralWnd<PrincessWnd>.m_Self.setLikeAblilty(temp, oldFeelingValues);
+                            GeneralWnd<PrincessWnd>.m_Self.setLikeAblilty(recvparam, oldFeelingValues);
                     }
                     // The badge gets -2 while interactions remain and 0 once none are left.
                     CountObj.ShowCountObj(CountObj.CountType.INTERACT, PlayerParams.GetInteractive() > 0 ? -2 : 0);
@@ -596,7 +596,7 @@ namespace Oblefen.Tasks
                 // Result 4 changes no data. It only has the matching window offer to buy more
                 // interactions.
                 case 4:
-                    if (temp.bAction == 7)
+                    if (recvparam.bAction == 7)
                     {
                         if (GeneralWnd<InteractiveWnd>.m_Self != null)
                             GeneralWnd<InteractiveWnd>.m_Self.SetBuyInteractive();
@@ -626,18 +626,18 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_ChangeSpecialName(ProtocolBase protocol)
         {
-            M2C_ChangeSpecialName temp = new M2C_ChangeSpecialName();
-            temp.Unpack(protocol.Data);
+            M2C_ChangeSpecialName recvparam = new M2C_ChangeSpecialName();
+            recvparam.Unpack(protocol.Data);
 
-            switch (temp.result)
+            switch (recvparam.result)
             {
                 case 0:
                     SendNote(3902);
                     // The single hero is wrapped in a one-element array for UpdateHeroData.
-                    PlayerParams.UpdateHeroData(new DB_HERO_DATA[] { temp.heroData });
+                    PlayerParams.UpdateHeroData(new DB_HERO_DATA[] { recvparam.heroData });
 
                     if (GeneralWnd<MadelCollectionWnd>.m_Self != null)
-                        GeneralWnd<MadelCollectionWnd>.m_Self.SetHero(temp.heroData);
+                        GeneralWnd<MadelCollectionWnd>.m_Self.SetHero(recvparam.heroData);
                     break;
 
                 case 1:
@@ -663,19 +663,19 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_ClearFavorabilityQuest(ProtocolBase protocol)
         {
-            M2C_ClearFavorabilityQuest temp = new M2C_ClearFavorabilityQuest();
-            temp.Unpack(protocol.Data);
+            M2C_ClearFavorabilityQuest recvparam = new M2C_ClearFavorabilityQuest();
+            recvparam.Unpack(protocol.Data);
 
-            switch (temp.result)
+            switch (recvparam.result)
             {
                 // Feeling, items and account resources are stored before ReFreshUIData, and the
                 // quest window is cleared last.
                 case 0:
-                    PlayerParams.UpdateHeroFeeling(temp.cHerofeeling);
+                    PlayerParams.UpdateHeroFeeling(recvparam.cHerofeeling);
                     //物品
-                    PlayerParams.LoadItemData(temp.cItemData);
+                    PlayerParams.LoadItemData(recvparam.cItemData);
                     PlayerParams.m_ReloadItem = true;
-                    PlayerParams.SetAccResData(temp.cAccResData);
+                    PlayerParams.SetAccResData(recvparam.cAccResData);
                     //刷新通用界面
                     ReFreshUIData();
 
@@ -738,21 +738,21 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_GivePresentToHero(ProtocolBase protocol)
         {
-            M2C_GivePresentToHero temp = new M2C_GivePresentToHero();
-            temp.Unpack(protocol.Data);
+            M2C_GivePresentToHero recvparam = new M2C_GivePresentToHero();
+            recvparam.Unpack(protocol.Data);
 
             // Runs before the result is checked, so the back step happens on every reply, failures
             // included.
             BackKeys.self.PlayBack();
 
             // Unlisted results do nothing beyond the back step above.
-            switch (temp.result)
+            switch (recvparam.result)
             {
                 case 0:
                     //物品
-                    PlayerParams.LoadItemData(temp.cItemData);
+                    PlayerParams.LoadItemData(recvparam.cItemData);
                     PlayerParams.m_ReloadItem = true;
-                    PlayerParams.UpdateHeroFeeling(temp.cHerofeeling);
+                    PlayerParams.UpdateHeroFeeling(recvparam.cHerofeeling);
                     if (GeneralWnd<InteractiveWnd>.m_Self != null)
                     {
                         GeneralWnd<InteractiveWnd>.m_Self.SetInteractiveHero(null);
@@ -780,17 +780,17 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_BuyInteractiveTimes(ProtocolBase protocol)
         {
-            M2C_BuyInteractiveTimes temp = new M2C_BuyInteractiveTimes();
-            temp.Unpack(protocol.Data);
+            M2C_BuyInteractiveTimes recvparam = new M2C_BuyInteractiveTimes();
+            recvparam.Unpack(protocol.Data);
 
             // Unlisted results are ignored without a note.
-            switch (temp.result)
+            switch (recvparam.result)
             {
                 case 0:
-                    PlayerParams.LoadItemData(temp.newItemDatas);
+                    PlayerParams.LoadItemData(recvparam.newItemDatas);
                     PlayerParams.m_ReloadItem = true;
                     // Self data is loaded before the labels below read GetInteractive.
-                    PlayerParams.LoadSelfData(temp.mySelfData);                    
+                    PlayerParams.LoadSelfData(recvparam.mySelfData);                    
                     SendNote(3837);
                     // Both windows get the same label text, string 8208 with the current
                     // interaction count appended.
@@ -828,15 +828,15 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_SetRecruitBoard(ProtocolBase protocol)
         {
-            M2C_SetRecruitBoard temp = new M2C_SetRecruitBoard();
-            temp.Unpack(protocol.Data);
+            M2C_SetRecruitBoard recvparam = new M2C_SetRecruitBoard();
+            recvparam.Unpack(protocol.Data);
 
             // Codes map per message: here 1 shows 7031 and 2 shows 5467, while 3 and 5 share 7039.
             // The case order has no effect.
-            switch (temp.aResult)
+            switch (recvparam.aResult)
             {
                 case 0:
-                    PlayerParams.UpdateGuildInfo(temp.myGuildInfo);
+                    PlayerParams.UpdateGuildInfo(recvparam.myGuildInfo);
                     if (GeneralWnd<GuildWnd_Ver2>.m_Self != null)
                         GeneralWnd<GuildWnd_Ver2>.m_Self.Init();
                     break;
@@ -872,14 +872,14 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_SetBulletinBoard(ProtocolBase protocol)
         {
-            M2C_SetBulletinBoard temp = new M2C_SetBulletinBoard();
-            temp.Unpack(protocol.Data);
+            M2C_SetBulletinBoard recvparam = new M2C_SetBulletinBoard();
+            recvparam.Unpack(protocol.Data);
 
             // Same code-to-note mapping as the recruit board reply.
-            switch (temp.aResult)
+            switch (recvparam.aResult)
             {
                 case 0:
-                    PlayerParams.UpdateGuildInfo(temp.myGuildInfo);
+                    PlayerParams.UpdateGuildInfo(recvparam.myGuildInfo);
                     if (GeneralWnd<GuildWnd_Ver2>.m_Self != null)
                         GeneralWnd<GuildWnd_Ver2>.m_Self.Init();
                     break;
@@ -915,15 +915,15 @@ namespace Oblefen.Tasks
         /// </summary>
         public void M2C_AddGuildBattleCount(ProtocolBase protocol)
         {
-            M2C_AddGuildBattleCount temp = new M2C_AddGuildBattleCount();
-            temp.Unpack(protocol.Data);
+            M2C_AddGuildBattleCount recvparam = new M2C_AddGuildBattleCount();
+            recvparam.Unpack(protocol.Data);
 
-            switch (temp.aResult)
+            switch (recvparam.aResult)
             {
                 case 0:
                     // The count is replaced with the server value, not incremented locally.
-                    PlayerParams.m_GuildMyInfo.iGuildBattleCount = temp.iCount;
-                    PlayerParams.LoadItemData(temp.newItemDatas);
+                    PlayerParams.m_GuildMyInfo.iGuildBattleCount = recvparam.iCount;
+                    PlayerParams.LoadItemData(recvparam.newItemDatas);
                     PlayerParams.m_ReloadItem = true;
                     
                     // On success it goes straight into GoMissionBattle with a null sender, but
