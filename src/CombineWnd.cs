@@ -387,27 +387,19 @@ public class CombineWnd : GeneralWnd<CombineWnd>
 		{
 			UnityEngine.Object.Destroy(springPanel);
 		}
-		if (this.m_ItemDetailObjList.Count<ItemDetailObj>() != 0)
+		if (this.m_ItemDetailObjList.Count != 0)
 		{
-			using (List<ItemDetailObj>.Enumerator enumerator = this.m_ItemDetailObjList.GetEnumerator())
+			foreach (ItemDetailObj itemDetail in this.m_ItemDetailObjList)
 			{
-				while (enumerator.MoveNext())
-				{
-					ItemDetailObj current = enumerator.Current;
-					UnityEngine.Object.DestroyObject(current.gameObject);
-				}
+				UnityEngine.Object.DestroyObject(itemDetail.gameObject);
 			}
 			this.m_ItemDetailObjList.Clear();
 		}
-		if (this.m_ItemViewList.Count<CombineItemViewObj>() != 0)
+		if (this.m_ItemViewList.Count != 0)
 		{
-			using (List<CombineItemViewObj>.Enumerator enumerator2 = this.m_ItemViewList.GetEnumerator())
+			foreach (CombineItemViewObj itemView in this.m_ItemViewList)
 			{
-				while (enumerator2.MoveNext())
-				{
-					CombineItemViewObj current2 = enumerator2.Current;
-					UnityEngine.Object.DestroyObject(current2.gameObject);
-				}
+				UnityEngine.Object.DestroyObject(itemView.gameObject);
 			}
 			this.m_ItemViewList.Clear();
 		}
@@ -422,7 +414,7 @@ public class CombineWnd : GeneralWnd<CombineWnd>
 				{
 					break;
 				}
-				Vector3 center = new Vector3(0f, (float)(-175 * index), 0f);
+				Vector3 center = new Vector3(0f, -175 * index, 0f);
 				if (itemDetailObj == null)
 				{
 					ItemDetailObj itemObj = ItemDetailObj.CreateByComebine(this.m_ItemDetailArea.transform, center, tarItems[index], new ItemDetailObj.ClickItem(this.ClickDetailItem));
@@ -472,27 +464,19 @@ public class CombineWnd : GeneralWnd<CombineWnd>
         {
             UnityEngine.Object.Destroy(springPanel);
         }
-        if (this.m_ItemViewList.Count<CombineItemViewObj>() != 0)
+        if (this.m_ItemViewList.Count != 0)
         {
-            using (List<CombineItemViewObj>.Enumerator enumerator = this.m_ItemViewList.GetEnumerator())
+            foreach (CombineItemViewObj itemView in this.m_ItemViewList)
             {
-                while (enumerator.MoveNext())
-                {
-                    CombineItemViewObj current = enumerator.Current;
-                    UnityEngine.Object.DestroyObject(current.gameObject);
-                }
+                UnityEngine.Object.DestroyObject(itemView.gameObject);
             }
             this.m_ItemViewList.Clear();
         }
-		if (this.m_ItemDetailObjList.Count<ItemDetailObj>() != 0)
+		if (this.m_ItemDetailObjList.Count != 0)
 		{
-			using (List<ItemDetailObj>.Enumerator enumerator = this.m_ItemDetailObjList.GetEnumerator())
+			foreach (ItemDetailObj itemDetail in this.m_ItemDetailObjList)
 			{
-				while (enumerator.MoveNext())
-				{
-					ItemDetailObj current = enumerator.Current;
-					UnityEngine.Object.DestroyObject(current.gameObject);
-				}
+				UnityEngine.Object.DestroyObject(itemDetail.gameObject);
 			}
 			this.m_ItemDetailObjList.Clear();
 		}
@@ -507,7 +491,7 @@ public class CombineWnd : GeneralWnd<CombineWnd>
                 {
                     break;
                 }
-                Vector3 center = new Vector3((float)(-160 + 160 * (i % 4)), (float)(-150 * (index / 4)), -5f);
+                Vector3 center = new Vector3(-160 + 160 * (i % 4), -150 * (index / 4), -5f);
                 if (combineItemViewObj == null)
                 {
                     CombineItemViewObj itemObj = CombineItemViewObj.Create(this.m_ItemListArea.transform, center, tarItems[index], new CombineItemViewObj.ClickItem(this.ClickItem));
@@ -1026,15 +1010,11 @@ public class CombineWnd : GeneralWnd<CombineWnd>
         this.SetNowPick();
         this.m_HeroReset.panel.clipRange = new Vector4(26f, 80f, 720f, 600f);
         this.m_HeroReset.transform.localPosition = new Vector3(-28f, -100f, -10f);
-        if (this.m_HeroViewList.Count<CombineHeroObj>() != 0)
+        if (this.m_HeroViewList.Count != 0)
         {
-            using (List<CombineHeroObj>.Enumerator enumerator = this.m_HeroViewList.GetEnumerator())
+            foreach (CombineHeroObj heroView in this.m_HeroViewList)
             {
-                while (enumerator.MoveNext())
-                {
-                    CombineHeroObj current = enumerator.Current;
-                    UnityEngine.Object.DestroyObject(current.gameObject);
-                }
+                UnityEngine.Object.DestroyObject(heroView.gameObject);
             }
             this.m_HeroViewList.Clear();
         }
@@ -1092,7 +1072,7 @@ public class CombineWnd : GeneralWnd<CombineWnd>
                 {
                     break;
                 }
-                Vector3 center = new Vector3((float)(-170 + 170 * (i % 4)), (float)(-300 * (index / 4)), -5f);
+                Vector3 center = new Vector3(-170 + 170 * (i % 4), -300 * (index / 4), -5f);
                 if (combineHeroObj == null)
                 {
                     CombineHeroObj heroObj = CombineHeroObj.Create(this.m_HeroListArea.transform, center, tarHeros[index], new CombineHeroObj.ClickHero(this.ClickHero));
