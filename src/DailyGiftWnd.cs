@@ -47,7 +47,7 @@ public class DailyGiftWnd : MonoBehaviour
         {
             this.UpdateSignTicket();
             this.m_CanSignTimes = Mathf.Min(new System.DateTime(GData.PlayerParams.GetServerTimeTicks()).Date.Day,
-                Enumerable.ToList<int>(this.m_DailyGiftData.nItem).FindAll(r => r > 0).Count) - this.m_DailyGiftCounts;
+                this.m_DailyGiftData.nItem.ToList().FindAll(r => r > 0).Count) - this.m_DailyGiftCounts;
             this.SetSignBtn();
             if (!this.bInit)
             {
@@ -347,7 +347,7 @@ public class DailyGiftWnd : MonoBehaviour
 
     private void UpdateSignTicket()
     {
-        this.m_ItemSignTicket = Enumerable.ToList<TELRELIN.Network.Protocols.GameClient.GameServer.DB_ITEM_DATA>(GData.PlayerParams.m_ItemDatas.Values).Find(r => (r.uXID == 253));
+        this.m_ItemSignTicket = GData.PlayerParams.m_ItemDatas.Values.ToList().Find(r => (r.uXID == 253));
         this.m_TicketNum = (this.m_ItemSignTicket == null) ? 0 : ((int)this.m_ItemSignTicket.uNum);
     }
 

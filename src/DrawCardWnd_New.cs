@@ -157,7 +157,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 			list.Add(component);
 		}
 		this.m_CheckBoxs = list.ToArray();
-		this.m_CheckBoxArea.transform.localPosition = new Vector3((float)((this.m_DrawcardDataEx.Count - 1) * -25), this.m_CheckBoxArea.transform.localPosition.y, this.m_CheckBoxArea.transform.localPosition.z);
+		this.m_CheckBoxArea.transform.localPosition = new Vector3((this.m_DrawcardDataEx.Count - 1) * -25, this.m_CheckBoxArea.transform.localPosition.y, this.m_CheckBoxArea.transform.localPosition.z);
 		this.m_CheckBoxArea.Reposition();
 		this.m_select = centerIdx;
 		this.ResetObjData(this.m_select);
@@ -172,7 +172,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 	public void RefreshData()
 	{
 		this.m_DrawcardDataEx.Remove(this.m_select);
-		DRAWCARD_DATA_EX[] drawcardDatas = Enumerable.ToArray<DRAWCARD_DATA_EX>(this.m_DrawcardDataEx.Values);
+		DRAWCARD_DATA_EX[] drawcardDatas = this.m_DrawcardDataEx.Values.ToArray();
 		this.m_DrawcardDataEx.Clear();
 		int slot = 0;
 		int centerIdx = 0;
@@ -219,7 +219,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 			list.Add(component);
 		}
 		this.m_CheckBoxs = list.ToArray();
-		this.m_CheckBoxArea.transform.localPosition = new Vector3((float)((this.m_DrawcardDataEx.Count - 1) * -25), this.m_CheckBoxArea.transform.localPosition.y, this.m_CheckBoxArea.transform.localPosition.z);
+		this.m_CheckBoxArea.transform.localPosition = new Vector3((this.m_DrawcardDataEx.Count - 1) * -25, this.m_CheckBoxArea.transform.localPosition.y, this.m_CheckBoxArea.transform.localPosition.z);
 		this.m_CheckBoxArea.Reposition();
 		this.m_select = centerIdx;
 		this.ResetObjData(this.m_select);
@@ -256,7 +256,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 					DrawCardWnd_New.g_PicURLDic[data.drawcardSchedule.bannerPicId] = new Texture2D(1, 1);
 				}
 			}
-			foreach (int picId in Enumerable.ToList<int>(DrawCardWnd_New.g_PicURLDic.Keys))
+			foreach (int picId in DrawCardWnd_New.g_PicURLDic.Keys.ToList())
 			{
 				string url = GData.wwwResLoader.URL + "AnnouncePic/" + picId.ToString() + ".jpg";
 				WWW www = new WWW(url);
@@ -298,7 +298,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 	{
 		foreach (DrawCardHeroObj heroView in this.m_HeroViewList)
 		{
-			heroView.m_HeroAni.gameObject.transform.rotation = Quaternion.Euler(new Vector3(0f, (float)((!bleft) ? 0 : 180), 0f));
+			heroView.m_HeroAni.gameObject.transform.rotation = Quaternion.Euler(new Vector3(0f, (!bleft) ? 0 : 180, 0f));
 			string charaSDPicID = GData.PlayerParams.GetCharaSDPicID(heroView.m_HeroData.uXID, heroView.m_HeroData.IsAwakeSDSet());
 			heroView.m_HeroAni.namePrefix = charaSDPicID + "r-";
 			heroView.m_HeroPic.MakePixelPerfect();
@@ -469,7 +469,7 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 				{
 					drawCardHeroObj.m_LastTime.text = "x" + lastTimes[hero_data.uXID].ToString();
 					int lastTimeWidth = (int)(drawCardHeroObj.m_LastTime.relativeSize.x * drawCardHeroObj.m_LastTime.transform.localScale.x);
-					drawCardHeroObj.m_LastTimeBG.transform.localScale = new Vector3((float)(30 + lastTimeWidth), 34f, 1f);
+					drawCardHeroObj.m_LastTimeBG.transform.localScale = new Vector3(30 + lastTimeWidth, 34f, 1f);
 				}
 				else
 				{

@@ -245,7 +245,7 @@ public class EquipWnd_Ver2 : GeneralWnd<EquipWnd_Ver2>
         MainScreen.self.ShowMenu(
             GeneralWnd<EquipWnd_Ver2>.m_Self.gameObject,
             new Transform[] { GeneralWnd<EquipWnd_Ver2>.m_Self.transform },
-            Enumerable.ToArray<UnityEngine.Vector3>(Enumerable.Repeat<UnityEngine.Vector3>(new UnityEngine.Vector3(-800, 0, 0), 1)),
+            new UnityEngine.Vector3[] { new UnityEngine.Vector3(-800, 0, 0) },
             false,
             false,
             OpenCallBack,
