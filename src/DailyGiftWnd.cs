@@ -154,20 +154,20 @@ public class DailyGiftWnd : MonoBehaviour
 
     public DailyGiftItem CreateDailyGiftItem(int index)
     {
-        DailyGiftItem component = GData.dataLoadManager.LoadObject("ItemObj", "ResGUI/DailyGiftWnd/").GetComponent<DailyGiftItem>();
-        component.transform.parent = this.m_ItemList.transform;
-        component.transform.localPosition = Vector3.zero;
-        component.name = index.ToString("#000");
-        UIEventListener.Get(component.gameObject).onClick += new UIEventListener.VoidDelegate(this.ClickItem);
-        NGUITools.SetActive(component.gameObject, true);
-        component.m_ItemXID = (uint)this.m_DailyGiftData.nItem[index];
+        DailyGiftItem giftItem = GData.dataLoadManager.LoadObject("ItemObj", "ResGUI/DailyGiftWnd/").GetComponent<DailyGiftItem>();
+        giftItem.transform.parent = this.m_ItemList.transform;
+        giftItem.transform.localPosition = Vector3.zero;
+        giftItem.name = index.ToString("#000");
+        UIEventListener.Get(giftItem.gameObject).onClick += new UIEventListener.VoidDelegate(this.ClickItem);
+        NGUITools.SetActive(giftItem.gameObject, true);
+        giftItem.m_ItemXID = (uint)this.m_DailyGiftData.nItem[index];
         TELRELIN.GameData._ITEMDATA_ itemdata = TELRELIN.GameData._GAMEDATA_<uint, TELRELIN.GameData._ITEMDATA_>.GetData((uint)this.m_DailyGiftData.nItem[index]);
         if (itemdata != null)
         {
-            component.m_ItemPic.LoadAndSetIconExbyItemIcon(itemdata.pIcon, itemdata.pPath, null, null);
-            component.m_LastDay.SetActive(index < this.m_DailyGiftCounts);
+            giftItem.m_ItemPic.LoadAndSetIconExbyItemIcon(itemdata.pIcon, itemdata.pPath, null, null);
+            giftItem.m_LastDay.SetActive(index < this.m_DailyGiftCounts);
         }
-        return component;
+        return giftItem;
     }
 
     private void SetSignBtn()

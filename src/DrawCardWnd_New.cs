@@ -146,17 +146,17 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 				UnityEngine.Object.DestroyImmediate(this.m_CheckBoxs[j].gameObject);
 			}
 		}
-		List<UICheckbox> list = new List<UICheckbox>();
+		List<UICheckbox> checkBoxes = new List<UICheckbox>();
 		for (int k = 0; k < this.m_DrawcardDataEx.Count; k++)
 		{
-			UICheckbox component = GData.dataLoadManager.LoadObject("CheckBox", "ResGUI/ShopWnd/").GetComponent<UICheckbox>();
-			component.transform.parent = this.m_CheckBoxArea.transform;
-			component.transform.localPosition = Vector3.zero;
-			component.gameObject.name = k.ToString("00000000#");
-			component.gameObject.SetActive(true);
-			list.Add(component);
+			UICheckbox checkBox = GData.dataLoadManager.LoadObject("CheckBox", "ResGUI/ShopWnd/").GetComponent<UICheckbox>();
+			checkBox.transform.parent = this.m_CheckBoxArea.transform;
+			checkBox.transform.localPosition = Vector3.zero;
+			checkBox.gameObject.name = k.ToString("00000000#");
+			checkBox.gameObject.SetActive(true);
+			checkBoxes.Add(checkBox);
 		}
-		this.m_CheckBoxs = list.ToArray();
+		this.m_CheckBoxs = checkBoxes.ToArray();
 		this.m_CheckBoxArea.transform.localPosition = new Vector3((this.m_DrawcardDataEx.Count - 1) * -25, this.m_CheckBoxArea.transform.localPosition.y, this.m_CheckBoxArea.transform.localPosition.z);
 		this.m_CheckBoxArea.Reposition();
 		this.m_select = centerIdx;
@@ -208,17 +208,17 @@ public class DrawCardWnd_New : GeneralWnd<DrawCardWnd_New>
 				UnityEngine.Object.DestroyImmediate(this.m_CheckBoxs[j].gameObject);
 			}
 		}
-		List<UICheckbox> list = new List<UICheckbox>();
+		List<UICheckbox> checkBoxes = new List<UICheckbox>();
 		for (int k = 0; k < this.m_DrawcardDataEx.Count; k++)
 		{
-			UICheckbox component = GData.dataLoadManager.LoadObject("CheckBox", "ResGUI/ShopWnd/").GetComponent<UICheckbox>();
-			component.transform.parent = this.m_CheckBoxArea.transform;
-			component.transform.localPosition = Vector3.zero;
-			component.gameObject.name = k.ToString("00000000#");
-			component.gameObject.SetActive(true);
-			list.Add(component);
+			UICheckbox checkBox = GData.dataLoadManager.LoadObject("CheckBox", "ResGUI/ShopWnd/").GetComponent<UICheckbox>();
+			checkBox.transform.parent = this.m_CheckBoxArea.transform;
+			checkBox.transform.localPosition = Vector3.zero;
+			checkBox.gameObject.name = k.ToString("00000000#");
+			checkBox.gameObject.SetActive(true);
+			checkBoxes.Add(checkBox);
 		}
-		this.m_CheckBoxs = list.ToArray();
+		this.m_CheckBoxs = checkBoxes.ToArray();
 		this.m_CheckBoxArea.transform.localPosition = new Vector3((this.m_DrawcardDataEx.Count - 1) * -25, this.m_CheckBoxArea.transform.localPosition.y, this.m_CheckBoxArea.transform.localPosition.z);
 		this.m_CheckBoxArea.Reposition();
 		this.m_select = centerIdx;

@@ -109,28 +109,28 @@ public class SpecialDailyGiftWnd : MonoBehaviour
 
     public SpecialDailyGiftObj CreateDailyGiftObj(int index)
     {
-        SpecialDailyGiftObj component = GData.dataLoadManager.LoadObject("SpecialDailyGiftObj", "ResGUI/DailyGiftWnd/").GetComponent<SpecialDailyGiftObj>();
-        component.transform.parent = this.m_ItemList.transform;
-        component.transform.localPosition = Vector3.zero;
-        component.gameObject.AddComponent<UIDragPanelContents>();
-        component.name = index.ToString("#000");
-        UIEventListener.Get(component.gameObject).onClick += new UIEventListener.VoidDelegate(this.ClickItem);
-        NGUITools.SetActive(component.gameObject, true);
-        component.m_ItemXID = (uint)this.m_SepcialGiftData.nItem[index];
+        SpecialDailyGiftObj giftObj = GData.dataLoadManager.LoadObject("SpecialDailyGiftObj", "ResGUI/DailyGiftWnd/").GetComponent<SpecialDailyGiftObj>();
+        giftObj.transform.parent = this.m_ItemList.transform;
+        giftObj.transform.localPosition = Vector3.zero;
+        giftObj.gameObject.AddComponent<UIDragPanelContents>();
+        giftObj.name = index.ToString("#000");
+        UIEventListener.Get(giftObj.gameObject).onClick += new UIEventListener.VoidDelegate(this.ClickItem);
+        NGUITools.SetActive(giftObj.gameObject, true);
+        giftObj.m_ItemXID = (uint)this.m_SepcialGiftData.nItem[index];
         _ITEMDATA_ data = _GAMEDATA_<uint, _ITEMDATA_>.GetData((uint)this.m_SepcialGiftData.nItem[index]);
         if (data != null)
         {
             bool receivedBefore = (index < this.m_GetGiftCount) && (index != (this.m_GetGiftCount - 1));
-            component.m_ItemPic.LoadAndSetIconExbyItemIcon(data.pIcon, data.pPath, null, null);
-            component.m_LastDay.SetActive(receivedBefore);
-            component.m_ItemPic.color = receivedBefore ? Color.gray : Color.white;
-            component.m_ItemFrame.color = receivedBefore ? Color.gray : Color.white;
-            component.m_GiftObjBG.color = receivedBefore ? Color.gray : Color.white;
-            component.m_GetGiftDays.text = string.Format("{0} Day", index + 1);
+            giftObj.m_ItemPic.LoadAndSetIconExbyItemIcon(data.pIcon, data.pPath, null, null);
+            giftObj.m_LastDay.SetActive(receivedBefore);
+            giftObj.m_ItemPic.color = receivedBefore ? Color.gray : Color.white;
+            giftObj.m_ItemFrame.color = receivedBefore ? Color.gray : Color.white;
+            giftObj.m_GiftObjBG.color = receivedBefore ? Color.gray : Color.white;
+            giftObj.m_GetGiftDays.text = string.Format("{0} Day", index + 1);
             float tweenToX = receivedBefore ? -50f : -30f;
-            component.m_Tween.to = new Vector3(tweenToX, component.m_Tween.transform.localPosition.y, component.m_Tween.transform.localPosition.z);
+            giftObj.m_Tween.to = new Vector3(tweenToX, giftObj.m_Tween.transform.localPosition.y, giftObj.m_Tween.transform.localPosition.z);
         }
-        return component;
+        return giftObj;
     }
 
     private void ClickItem(GameObject obj)
